@@ -1,0 +1,680 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+public partial class GUIHandlerMars : MonoBehaviour
+    {
+        public virtual int SelectUnit(int un, int typ)
+        {
+            if(typ == 17)
+            {
+                GameObject zlauncher = GameObject.Find("launchpad");
+                float zlx = zlauncher.transform.root.position.x;
+                Vector3 zz = UnityEngine.Camera.main.transform.position;
+                zz.x = zlx;
+                UnityEngine.Camera.main.transform.position = zz;
+
+                float zly = (zlauncher.transform.root.position.z - (1/Mathf.Sqrt(3) * UnityEngine.Camera.main.transform.position.y));
+                Vector3 zzz = UnityEngine.Camera.main.transform.position;
+                zzz.z = zly;
+                UnityEngine.Camera.main.transform.position = zzz;
+                bld_lander g5 = (bld_lander) zlauncher.GetComponent(typeof(bld_lander));
+                g5.OnMouseDown();
+            }
+            else
+            {
+                GameObject uglob = levelGen.levelUnits[un];
+                float ux = uglob.transform.root.position.x;
+                Vector3 uu = UnityEngine.Camera.main.transform.position;
+                uu.x = ux;
+                UnityEngine.Camera.main.transform.position = uu;
+
+                float uy = (uglob.transform.root.position.z - (1/Mathf.Sqrt(3) * UnityEngine.Camera.main.transform.position.y));
+                Vector3 uuu = UnityEngine.Camera.main.transform.position;
+                uuu.z = uy;
+                UnityEngine.Camera.main.transform.position = uuu;
+
+
+                int g = ((genericUnit) uglob.GetComponent(typeof(genericUnit))).getType();
+			    if(g == 1)
+			    {
+				    AstronautMove g1 = (AstronautMove) uglob.GetComponent(typeof(AstronautMove));
+                    g1.OnMouseDown();
+			    }
+			    else if(g == 2)
+			    {
+                    ClickToMove u = (ClickToMove) uglob.GetComponentInChildren(typeof(ClickToMove));
+				    u.OnMouseDown();
+			    }
+			    else if(g == 12)
+			    {
+				    bld_pallete anim = (bld_pallete) uglob.GetComponent(typeof(bld_pallete));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 13)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponentInChildren(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 8 || g == 14 || g == 15 || g == 16)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponent(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+                else if(g == 17)
+                {
+                    int zlx = UnitManager.LaunchpadX;
+                    Vector3 zz = UnityEngine.Camera.main.transform.position;
+                    zz.x = zlx;
+                    UnityEngine.Camera.main.transform.position = zz;
+
+                    float zly = (UnitManager.LaunchpadY - (1/Mathf.Sqrt(3) * UnityEngine.Camera.main.transform.position.y));
+                    Vector3 zzz = UnityEngine.Camera.main.transform.position;
+                    zzz.z = zly;
+                    UnityEngine.Camera.main.transform.position = zzz;
+                    bld_lander g5 = (bld_lander) uglob.GetComponent(typeof(bld_lander));
+                    g5.OnMouseDown();
+                }
+			    else if(g == 10)
+			    {
+				    bld_lander anim = (bld_lander) uglob.GetComponentInChildren(typeof(bld_lander));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 22)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponent(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 23)
+			    {
+				    miner anim = (miner) uglob.GetComponentInChildren(typeof(miner));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 24)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponent(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 25)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponent(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 27)
+			    {
+				    dozer anim = (dozer) uglob.GetComponentInChildren(typeof(dozer));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 29)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponentInChildren(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 30)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponent(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 31)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponentInChildren(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 32)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponentInChildren(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 33)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponent(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 34)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponentInChildren(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 35)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponentInChildren(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 36)
+			    {
+				    forklift anim = (forklift) uglob.GetComponent(typeof(forklift));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 37)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponent(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 38)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponent(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 39)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponent(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 41)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponent(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 42)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponent(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 43)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponentInChildren(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+			    else if(g == 44)
+			    {
+				    bld_habitat2 anim = (bld_habitat2) uglob.GetComponentInChildren(typeof(bld_habitat2));
+				    anim.OnMouseDown();
+			    }
+            }
+            return 0;
+        }
+
+        [Boo.Lang.DuckTyped()]
+        public virtual object GetControlType(int th)
+        {
+            if(th == 1)
+            {
+                return mini_astronaut;
+            }
+            else if(th == 2)
+            {
+                return mini_rover;
+            }
+            else if(th == 11)
+            {
+                return mini_methane;
+            }
+            else if(th == 12)
+            {
+                return bldPallete;
+            }
+            else if(th == 13)
+            {
+                return bldHabitat;
+            }
+            else if(th == 8)
+            {
+                return bldSolarPanel;
+            }
+            else if(th == 14)
+            {
+                return bldGreenhouse;
+            }
+            else if(th == 15)
+            {
+                return bldTunnel1;
+            }
+            else if(th == 16)
+            {
+                return bldTunnel2;
+            }
+            else if(th == 10)
+            {
+                return bldLaunchpad;
+            }
+            else if(th == 17)
+            {
+                return bldLaunchpad;
+            }
+            else if(th == 22)
+            {
+                return bldCryoWater;
+            }
+            else if(th == 23)
+            {
+                return mini_miner;
+            }
+            else if(th == 24)
+            {
+                return bldOxygen;
+            }
+            else if(th == 25)
+            {
+                return bldCryoMeth;
+            }
+            else if(th == 27)
+            {
+                return mini_dozer;
+            }
+            else if(th == 29)
+            {
+                return bldPrinter;
+            }
+            else if(th == 30)
+            {
+                return bldGeothermal;
+            }
+            else if(th == 31)
+            {
+                return bldBiolab;
+            }
+            else if(th == 32)
+            {
+                return bldGeolab;
+            }
+            else if(th == 33)
+            {
+                return bldFarm;
+            }
+            else if(th == 34)
+            {
+                return bldRefinery;
+            }
+            else if(th == 35)
+            {
+                return bldTerraform;
+            }
+            else if(th == 36)
+            {
+                return mini_forklift;
+            }
+            else if(th == 37)
+            {
+                return bldRecycle;
+            }
+            else if(th == 38)
+            {
+                return bldMonument;
+            }
+            else if(th == 39)
+            {
+                return bldRadar;
+            }
+            else if(th == 41)
+            {
+                return bldBonusHall;
+            }
+            else if(th == 42)
+            {
+                return bldBonusMine;
+            }
+            else if(th == 43)
+            {
+                return bldBonusHabitat;
+            }
+            else if(th == 44)
+            {
+                return bldBonusNuclear;
+            }
+            return 0;
+        }
+        
+        public virtual void MakeNewsWindow(int windowID)
+        {
+            int c1x = 62;
+            int x1y = 7;
+            int bhY = 172;
+            GUIStyle popStyle9 = new GUIStyle();
+            popStyle9.normal.textColor = new Color(0.9f, 0.9f, 0.9f);
+            popStyle9.fontSize = 12;
+            popStyle9.wordWrap = true;
+            GUIStyle popStyle10 = new GUIStyle();
+            popStyle10.normal.textColor = Color.white;
+            popStyle10.fontSize = 12;
+            popStyle10.fontStyle = FontStyle.Bold;
+            popStyle10.alignment = TextAnchor.LowerCenter;
+            string newsStr = ("Notification " + newsWindowItem.ToString() + "/" + newsWindow.ToString());
+            GUI.Label(new Rect(6, 0, 216, 25), newsStr, popStyle10);
+            GUI.Label(new Rect(10, 40, 196, 120), GetNewsText(((int) newsWindowText[newsWindowItem])), popStyle9);
+            if(GUI.Button(new Rect(x1y + 1, bhY, c1x, uButHeight-6), "Previous", whiteButton))
+            {
+                ((soundManager) UnityEngine.Camera.main.GetComponent(typeof(soundManager))).playSound(1001);
+                if(newsWindowItem > 1)
+                {
+                    newsWindowItem--;
+                }
+            }
+            if(GUI.Button(new Rect(x1y*2 + c1x + 1, bhY, c1x, uButHeight-6), "Next", whiteButton))
+            {
+                ((soundManager) UnityEngine.Camera.main.GetComponent(typeof(soundManager))).playSound(1001);
+                if(newsWindowItem < newsWindow)
+                {
+                    newsWindowItem++;
+                }
+            }
+            if(GUI.Button(new Rect(x1y*3 + c1x*2 + 1, bhY, c1x, uButHeight-6), "Close", whiteButton))
+            {
+                ((soundManager) UnityEngine.Camera.main.GetComponent(typeof(soundManager))).playSound(1001);
+                newsWindow = 0;
+                UnityRuntimeServices.Invoke(newsWindowText, "empty", new object[]{}, typeof(UnityEngine.MonoBehaviour));
+            }
+            GUI.DragWindow(new Rect(0,0,300,32));
+        }
+        
+        public virtual string GetNewsText(int txtcode)
+        {
+            string temp = null;
+            temp = "";
+            if(txtcode == 1)
+            {
+                temp = "There is insufficient food to support the colony. Build a greenhouse or bring additional food resources on the next launch.";
+            }
+            else if(txtcode == 2)
+            {
+                temp = "Your rocket has finished fueling and is ready to launch.";
+            }
+            else if(txtcode == 3)
+            {
+                temp = "Extract methane by building a cryotank over a methane resource. Small landers may be refuled with a methane extractor";
+            }
+            else if(txtcode == 4)
+            {
+                temp = "You have insufficient water to refuel the rocket. Extract water by building a cryotank over a water resource.";
+            }
+            else if(txtcode == 101)
+            {
+                temp = "Ore can be extracted with a mining vehicle and processed with a refinery. Use a 3D printer to print supplies from ore.";
+            }
+            else if(txtcode == 102)
+            {
+                temp = "Clay is required for research at the biology lab. Finding clay could suggest a nearby water source.";
+            }
+            else if(txtcode == 103)
+            {
+                temp = "Gypsum is required for research at the biology lab, allowing new farming techniques to be developed.";
+            }
+            else if(txtcode == 104)
+            {
+                temp = "Subsurface ice may be extracted by building a cryotank over the resource. Water is necessary for growing food, drinking, and refueling rockets.";
+            }
+            else if(txtcode == 105)
+            {
+                temp = "Methane may be extracted by building a cryotank over the resource. Methane is used to refuel rockets.";
+            }
+            else if(txtcode == 10)
+            {
+                temp = "There are insufficient water reserves. Build a cryotank over a water resource or bring more water on the next launch.";
+            }
+            else if(txtcode == 11)
+            {
+                temp = "There is insufficient food to support the colony. Build additional greenhouses or bring more food on the next launch.";
+            }
+            else if(txtcode == 12)
+            {
+                temp = "There are insufficient water reserves. Build a cryotank over a water resource or bring more water on the next launch.";
+            }
+            else if(txtcode == 13)
+            {
+                temp = "The miner has cleaned the area of minerals. Move to a new location or return the miner to a refinery for mineral processing.";
+            }
+            else if(txtcode == 14)
+            {
+                temp = "A new strain of microflora has been developed.";
+            }
+            else if(txtcode == 15)
+            {
+                temp = "There are insufficient resources to complete the research. 200 kg of clay and 200 kg of gypsum are required.";
+            }
+            else if(txtcode == 16)
+            {
+                temp = "There are insufficient resources to complete the research. Use the Dozer to push boulders into the geology lab rock grinder.";
+            }
+            else if(txtcode == 17)
+            {
+                temp = "Refinery efficiency has been upgraded. The refinery will now process minerals more effectively, resulting in a higher yield.";
+            }
+            else if(txtcode == 18)
+            {
+                temp = "A colonist has died from exposure. Life on Mars is rough, and sometimes losses are not preventable.";
+            }
+            else if(txtcode == 19)
+            {
+                temp = "A pressurized tube or habitat is low on oxygen! This area should be sealed off to prevent colonists from entering until oxygen has been restored.";
+            }
+            else if(txtcode == 20)
+            {
+                temp = "A meteorite has crippled part of the colony! This area should be sealed off quickly to prevent oxygen from escaping.";
+            }
+            else if(txtcode == 21)
+            {
+                temp = "This area should be sealed off quickly from the rest of the colony to prevent oxygen levels from falling.";
+            }
+            else if(txtcode == 22)
+            {
+                temp = "The pallet that the 3D printer is attached to is full. Move the contents of this pallet to continue printing.";
+            }
+            else if(txtcode == 23)
+            {
+                temp = "60 kg of ore is required to use the 3D printer. Once a miner has collected ore, bring the miner to a refinery to process material for printing.";
+            }
+            else if(txtcode == 24)
+            {
+                temp = "Solar panels gather dust over time, limiting the ability of the panels to generate electricity. Panels may be reparied with an astronaut.";
+            }
+            else if(txtcode == 25)
+            {
+                temp = "Act quickly to seal off any areas damaged by meteorites in order to keep oxygen levels at nominal levels.";
+            }
+            else if(txtcode == 26)
+            {
+                temp = "Act quickly to seal off any areas damaged by meteorites in order to keep oxygen at nominal levels.";
+            }
+            else if(txtcode == 27)
+            {
+                temp = "Dust devils can destroy most structures that lie in their path. Dust devil movement is erratic and unpredictable.";
+            }
+            else if(txtcode == 28)
+            {
+                temp = "In order to complete the research, aquire rock samples by using the Dozer to push boulders into the rock grinder on the back of the geology lab.";
+            }
+            else if(txtcode == 29)
+            {
+                temp = "Build additional solar panels or geothermal power plants, or repair any solar panels in need of maintenance.";
+            }
+            else if(txtcode == 30)
+            {
+                temp = "Build additional habitats, and ensure that each habitat has sufficient oxygen.";
+            }
+            else if(txtcode == 31)
+            {
+                temp = "Bring additional colonists or astronauts. Fires, air leaks, food spoiling, and other disasters occur when the population is too low.";
+            }
+            else if(txtcode == 32)
+            {
+                temp = "Mars has been successfully terraformed, and the atmosphere now contains a breathable amount of oxygen. Oxygen generators are no longer required for survival.";
+            }
+            else if(txtcode == 33)
+            {
+                temp = "It is only possible to have one launchpad. A launchpad can be moved by destroying the current launchpad first.";
+            }
+            else if(txtcode == 34)
+            {
+                temp = "A geology lab is required to build geothermal power plants and 3D printers.";
+            }
+            else if(txtcode == 35)
+            {
+                temp = "A biology lab is required to build farms.";
+            }
+            else if(txtcode == 36)
+            {
+                temp = "Some advanced structures require a launchpad, as the raw materials can only be transported by larger rockets.";
+            }
+            else if(txtcode == 37)
+            {
+                temp = "A population of 8 is required for some structures. Without enough colonists to run the colony, disasters may strike.";
+            }
+            else if(txtcode == 38)
+            {
+                temp = "Terraforming projects are large-scale endeavors and require a biology lab, a geology lab, and a population greater than 36.";
+            }
+            else if(txtcode == 39)
+            {
+                temp = "Click the red launch button to return to the launchpad and load another rocket.";
+            }
+            else if(txtcode == 40)
+            {
+                temp = "Land a rocket in the area designated by the blue arrow. If the landing zone is red, an obstacle is in the way. If the zone is green, the landing may be performed.";
+            }
+            else if(txtcode == 41)
+            {
+                temp = "Select the lander and deploy an astronaut.";
+            }
+            else if(txtcode == 42)
+            {
+                temp = "Select the astronaut and right click on the lander to pick up a box. Click the 'build' button and build a pallet in the area designated by the blue arrow.";
+            }
+            else if(txtcode == 43)
+            {
+                temp = "Continue unloading supplies until the pallet is full.";
+            }
+            else if(txtcode == 44)
+            {
+                temp = "Using the astronaut, pick up a box from the pallet. On the build menu, select a solar panel and place the solar panel in the area designated by the blue arrow. The solar panel requires two supplies to construct.";
+            }
+            else if(txtcode == 45)
+            {
+                temp = "Now that there is power, build a straight hallway in the area indicated by the blue arrow. Press TAB to orient the hallway so that the black arrow faces left. Then build a habitat next to the hallway. Press TAB to align the habitat entrance with the hallway door.";
+            }
+            else if(txtcode == 46)
+            {
+                temp = "The habitat needs oxygen to function. Build an oxygen generator below the hallway by pressing TAB until the black arrow points up. Then click on the hallway and open the left door so that oxygen can flow to the habitat.";
+            }
+            else if(txtcode == 47)
+            {
+                temp = "Now deploy the rover. Press 'explore' and navigate the rover to the blue arrow. Press the button on the corner of the minimap to turn on resource mode. Once the rover discovers water, build a water cryotank over the resource.";
+            }
+            else if(txtcode == 48)
+            {
+                temp = "No colonists available to recruit";
+            }
+            else if(txtcode == 49)
+            {
+                temp = "Astronaut recruited";
+            }
+            else if(txtcode == 50)
+            {
+                temp = "There is insufficient water or population to support a nuclear reactor. Shut down nuclear cores to avoid a meltdown.";
+            }
+            else if(txtcode == 51)
+            {
+                temp = "There is insufficient water or population to support a nuclear reactor. Shut down nuclear cores to avoid a meltdown.";
+            }
+            else if(txtcode == 52)
+            {
+                temp = "There is insufficient water or population to support a nuclear reactor. Shut down nuclear cores to avoid a meltdown.";
+            }
+            else if(txtcode == 53)
+            {
+                temp = "Hallway armor has been upgraded. Halls will now be better protected against meteorite impacts and dust devils.";
+            }
+            else if(txtcode == 54)
+            {
+                temp = "Solar panel output reduced. Increased levels of dust may break buildings or equipment.";
+            }
+            else if(txtcode == 55)
+            {
+                temp = "Stop all motorized units during high solar activity. Low levels of armor may expose colonists to radiation.";
+            }
+            else if(txtcode == 56)
+            {
+                temp = "Increased dust levels during the storm have destroyed part of the colony.";
+            }
+            else if(txtcode == 57)
+            {
+                temp = "The dust storm is over. Power levels will return to normal.";
+            }
+            else if(txtcode == 58)
+            {
+                temp = "The period of high solar activity is over. Motorized units may resume operation.";
+            }
+            else if(txtcode == 59)
+            {
+                temp = "Motorized units should not be used during periods of high solar activity.";
+            }
+            else if(txtcode == 60)
+            {
+                temp = "No supplies are available.";
+            }
+            else if(txtcode == 61)
+            {
+                temp = "This area is not reachable due to terrain or buildings blocking the path.";
+            }
+            else if(txtcode == 62)
+            {
+                temp = "Hallways may be upgraded to arboretums. Upgrading requires 20 kg ore and 20 kg clay.";
+            }
+            else if(txtcode == 98)
+            {
+                temp = "";
+            }
+            else
+            {
+                temp = "";
+            }
+            return temp;
+        }
+        
+        public virtual void MakeGraphWindow(int windowID)
+        {
+            int c1x = 100;
+            int x1y = 7;
+            int bhY = 172;
+            GUIStyle popStyle9 = new GUIStyle();
+            popStyle9.normal.textColor = new Color(0.1f, 0.1f, 0.1f);
+            popStyle9.fontSize = 12;
+            popStyle9.wordWrap = true;
+            popStyle9.alignment = TextAnchor.LowerLeft;
+            GUIStyle popStyle10 = new GUIStyle();
+            popStyle10.normal.textColor = Color.white;
+            popStyle10.fontSize = 12;
+            popStyle10.fontStyle = FontStyle.Bold;
+            popStyle10.alignment = TextAnchor.LowerCenter;
+            string newsStr = "Rover Instrument: Laser Raman Spectrometer";
+            GUI.Label(new Rect(6, 0, 400, 25), newsStr, popStyle10);
+            GUI.Label(new Rect(90, bhY, 200, 14), "Wavenumber [cm-1]", popStyle9);
+            if(GUI.Button(new Rect(290, 140, c1x, uButHeight-6), "Close", whiteButton))
+            {
+                graphWindow = 0;
+                ((soundManager) UnityEngine.Camera.main.GetComponent(typeof(soundManager))).playSound(1001);
+            }
+            Color[] tmpp = graphPlot.GetPixels(0,0,260,120);
+            graphPlot2.SetPixels(tmpp);
+            Color pcolor = Color.cyan;
+            if(Time.time > graphTimer)
+            {
+                graphArr = ((ClickToMove) 
+                    levelGen.levelUnits[UnitManager.CurrentUnit].GetComponentInChildren(typeof(ClickToMove))).GetData();
+                graphTimer = Time.time + 0.2f;
+            }
+            for(int p=0; p<260; p++)
+            {
+            if(p > 0)
+                if((int)graphArr[p-1] < (int)graphArr[p])    
+                    for(int pp=(int)graphArr[p-1]; pp<(int)graphArr[p]; pp++)
+                        graphPlot2.SetPixel(p, pp, pcolor);
+                else
+                    for(int pp=(int)graphArr[p]; pp<(int)graphArr[p-1]; pp++)
+                        graphPlot2.SetPixel(p, pp, pcolor);
+                else    graphPlot2.SetPixel(p, (int)graphArr[p], pcolor);
+            }
+            graphPlot2.Apply();
+            GUI.DrawTexture(new Rect(17, 37, 260, 120), graphPlot2);
+            
+            GUI.Label(new Rect(290, 35, 100, 14), "Spectral Analysis:", popStyle9);
+            GUI.Label(new Rect(290, 53, 130, 14), "Gypsum:", popStyle9);
+            GUI.Label(new Rect(290, 68, 130, 14), "Clay:", popStyle9);
+            GUI.Label(new Rect(290, 83, 130, 14), "Ore:", popStyle9);
+            GUI.Label(new Rect(290, 98, 130, 14), "Ice:", popStyle9);
+            GUI.Label(new Rect(290, 113, 130, 14), "Methane:", popStyle9);
+            GUI.Label(new Rect(360, 53, 130, 14), (graphArr[260].ToString() + "%"), popStyle9);
+            GUI.Label(new Rect(360, 68, 130, 14), (graphArr[261].ToString() + "%"), popStyle9);
+            GUI.Label(new Rect(360, 83, 130, 14), (graphArr[262].ToString() + "%"), popStyle9);
+            GUI.Label(new Rect(360, 98, 130, 14), (graphArr[263].ToString() + "%"), popStyle9);
+            GUI.Label(new Rect(360, 113, 130, 14), (graphArr[264].ToString() + "%"), popStyle9);
+            GUI.DragWindow(new Rect(0, 0, 600, 32));
+        }
+    }

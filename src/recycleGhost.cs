@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+using Boo.Lang;
+using UnityScript.Lang;
+
+[Serializable]
+public partial class recycleGhost : MonoBehaviour
+{
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Boo.Lang;
+using System.Collections;
+using UnityScript.Lang;
+
+[Serializable]
+public partial class removeGrid : MonoBehaviour
+{
+    public virtual void Start()
+    {
+        if (((Component)this.transform).position.x > 0)
+        {
+            StartCoroutine_Auto(GoGo());
+        }
+    }
+
+    public virtual IEnumerator GoGo()
+    {
+        yield return new WaitForSeconds(2);
+        AstarPath.active.UpdateGraphs(((Collider)((Component)this.transform).GetComponent(typeof(Collider))).bounds);
+        yield return new WaitForSeconds(2);
+        Destroy((UnityEngine.Object)this.gameObject);
+        yield break;
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using UnityEngine;
+using Boo.Lang;
+using UnityScript.Lang;
+
+[Serializable]
+public partial class rockpile : MonoBehaviour
+{
+    public GameObject sp;
+    public Bounds thB;
+    public virtual void Start()
+    {
+
+        if (PlayerPrefs.GetInt("Rockpile", 0) == 0 || PlayerPrefs.GetInt("SetLevel") != 5)
+        {
+            Destroy((UnityEngine.Object)this.gameObject);
+        }
+        thB = ((Renderer)sp.GetComponent(typeof(Renderer))).bounds;
+
+    }
+    public virtual void OnTriggerEnter(Collider other)
+    {
+
+        var num = 0;
+        num = ((genericUnit)((Component)other.transform.root).GetComponent(typeof(genericUnit))).getType();
+        if (num == 27)
+        {
+            PlayerPrefs.SetInt("Rockpile", 0);
+            UnityEngine.Object.Instantiate(GameObject.Find("DestroyParticle_Sound"), new Vector3(transform.position.x, 1.5f, transform.position.z), Quaternion.identity);
+            var tempY = -100;
+            var tempV = this.transform.position;
+            tempV.y = tempY;
+            this.transform.position = tempV;
+            AstarPath.active.UpdateGraphs(thB);
+            Destroy((UnityEngine.Object)this.gameObject);
+        }
+
+
+    }
+}

@@ -1,0 +1,213 @@
+using UnityEngine;
+using System.Collections;
+
+public class solarpanelfarmpanel : MonoBehaviour
+{
+    public int angle = 0;
+    public int direction = 0;
+    public GameObject masterPanel;
+    public int power;
+    public int age;
+    public int currentSol;
+    public int repairTimer;
+    public GameObject dirt1;
+    public int dirty;
+    public Texture2D dirtyIcon;
+    public int AstroID;
+
+    public virtual void Start()
+    {
+        GetComponent<Animation>().Play("solarpanelfarm");
+        angle = 0;
+        direction = 0;
+        if (transform.parent.position.x > 0)
+            UnitManager.numSolar++;
+        currentSol = 0;
+        if (transform.position.x < 0)
+            repairTimer = 50000;
+        StartCoroutine(FindAstro());
+    }
+
+    public virtual void Update()
+    {
+        if ((UnitManager.sols > repairTimer) && (currentSol != UnitManager.sols))
+        {
+            repairTimer = UnitManager.sols + int.Parse(Random.Range(160, 200) + "");
+            currentSol = UnitManager.sols;
+            if ((age < 6) && (power > 3))
+            {
+                int tempage = int.Parse(Random.Range(1, 3) + "");
+                age += tempage;
+
+                if ((power == 6) && (GUIHandlerMars.toggleSolarPanel))
+                {
+                    GUIHandlerMars.numNews = 1;
+                    GUIHandlerMars.newsPos = 0;
+                    GUIHandlerMars.newsText = "Solar panels need repair and maintenance!";
+                    GUIHandlerMars.newsX = ((int)transform.root.position.x);
+                    GUIHandlerMars.newsZ = ((int)transform.root.position.z);
+                    GUIHandlerMars.newsCode = 24;
+                }
+                power -= tempage;
+                UnitManager.resPowerAdd -= tempage;
+                var yv = 0.75f;
+                var temp31yv = dirt1.transform.position;
+                temp31yv.y = yv;
+                dirt1.transform.position = temp31yv;
+		
+            }
+            if ((power < 4) && (GUIHandlerMars.toggleSolarPanel))
+            {
+                GUIHandlerMars.numNews = 1;
+                GUIHandlerMars.newsPos = 0;
+                GUIHandlerMars.newsText = "Solar panel at 50% efficiency, needs repairing!";
+                GUIHandlerMars.newsX = ((int)transform.root.position.x);
+                GUIHandlerMars.newsZ = ((int)transform.root.position.z);
+                GUIHandlerMars.newsCode = 24;
+            }
+        }
+    }
+
+    public virtual void SetPower(int pW)
+    {
+        power = pW;
+        if (power < 6)
+        {
+            var yv4 = 0.75f;
+            var temp3yv4 = dirt1.transform.position;
+            temp3yv4.y = yv4;
+            dirt1.transform.position = temp3yv4;
+            dirty = 1;
+        }
+        else
+        {
+            var yv5 = -10000.558f;
+            var temp3yv5 = dirt1.transform.position;
+            temp3yv5.y = yv5;
+            dirt1.transform.position = temp3yv5;
+            dirty = 0;
+        }
+    }
+
+
+    public virtual void SetAge(int ag)
+    {
+        age = ag;
+        if (power < 6)
+        {
+            var yv6 = 0.75f;
+            var temp3yv6 = dirt1.transform.position;
+            temp3yv6.y = yv6;
+            dirt1.transform.position = temp3yv6;
+            dirty = 1;
+        }
+        else
+        {
+            var yv7 = -10000.558f;
+            var temp3yv7 = dirt1.transform.position;
+            temp3yv7.y = yv7;
+            dirt1.transform.position = temp3yv7;
+            dirty = 0;
+        }
+    }
+
+
+    public virtual int GetPower()
+    {
+        return power;
+    }
+
+
+    public virtual void Repair()
+    {
+        UnitManager.resPowerAdd += age;
+        age = 0;
+        power = 6;
+        repairTimer = UnitManager.sols + int.Parse(Random.Range(160, 200) + "");
+        ((soundManager)Camera.main.GetComponent(typeof(soundManager))).playSound(1004);
+        var yv8 = -10000.558f;
+        var temp3yv8 = dirt1.transform.position;
+        temp3yv8.y = yv8;
+        dirt1.transform.position = temp3yv8;
+		dirty = 0;
+    }
+
+
+    public virtual string GetSave()
+    {
+        string returnVar = null;
+        returnVar = System.Convert.ToString(power) + ":" + System.Convert.ToString(age) + ":" + System.Convert.ToString(angle) + ":" + System.Convert.ToString(repairTimer);
+        return returnVar;
+    }
+
+    public virtual int GetAstroID()
+    {
+        return AstroID;
+    }
+
+    public virtual System.Collections.IEnumerator FindAstro()
+    {
+        while (true)
+        {
+            yield return new WaitForSeconds(2);
+            if (power < 6)
+            {
+                int distance = 100;
+                int nearestrocket = 0;
+                AstroID = -1;
+                GameObject[] findRockets = GameObject.FindGameObjectsWithTag("astronaut");
+                for (int i = 0; i < findRockets.Length; i++)
+                {
+                    if (Vector3.Distance(findRockets[i].transform.position, transform.position) < distance)
+                    {
+                        if (findRockets[i].transform.position.x > 0)
+                        {
+                            if (UnitManager.CurrentUnit != findRockets[i].transform.root.GetComponent<genericUnit>().GetID())
+                                if (findRockets[i].transform.root.GetComponent<AstronautMove>().HasBox() == 0)
+                                {
+                                    nearestrocket = i;
+                                    distance = ((int)Vector3.Distance(findRockets[i].transform.position, transform.position));
+                                }
+                        }
+
+                    }
+                }
+                if (distance != 100)
+                    AstroID = findRockets[nearestrocket].transform.root.GetComponent<genericUnit>().GetID();
+
+            }
+        }
+    }
+
+
+    public virtual void SetSave(string pI)
+    {
+        string[] splitpoint = pI.Split(":"[0]);
+        power = int.Parse(splitpoint[0]);
+        age = int.Parse(splitpoint[1]);
+        angle = int.Parse(splitpoint[2]);
+        repairTimer = int.Parse(splitpoint[3]);
+        if (power < 6)
+        {
+            var yv9 = 0.75f;
+            var temp3yv9 = dirt1.transform.position;
+            temp3yv9.y = yv9;
+            dirt1.transform.position = temp3yv9;
+            dirty = 1;
+        }
+        else
+        {
+            var yv10 = -10000.558f;
+            var temp3yv10 = dirt1.transform.position;
+            temp3yv10.y = yv10;
+            dirt1.transform.position = temp3yv10;
+            dirty = 0;
+        }
+        UnitManager.resPowerAdd += 6 - age;
+    }
+
+
+    public virtual void Kill()
+    {
+    }
+}
