@@ -1,0 +1,139 @@
+// Stand-in for Unity's camera, audio, animation, particles, renderers, textures and WWW: they hold their values
+// and playing state; nothing is drawn or heard. The camera's rays are real (perspective, field of view 60);
+// Texture2D pixels are real arrays; WWW is a real HTTP GET.
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60;
+		public int cullingMask = -1;
+		public static Camera main
+		{
+			get
+			{
+				foreach (GameObject g in Host.Live())
+					if (g.tag == "MainCamera" && g.activeInHierarchy && g.GetComponent<Camera>() is Camera c && c.enabled) return c;
+				return null;
+			}
+		}
+		float TanHalf => Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+		float Aspect => (float)Screen.width / Screen.height;
+
+		/// <summary>The ray from the camera through a screen pixel (from the bottom left).</summary>
+		public Ray ScreenPointToRay(Vector3 p)
+		{
+			float x = (2 * p.x / Screen.width - 1) * TanHalf * Aspect, y = (2 * p.y / Screen.height - 1) * TanHalf;
+			return new Ray(transform.position, transform.rotation * new Vector3(x, y, 1));
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			Vector3 l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+			if (Mathf.Abs(l.z) < 1e-6f) l.z = 1e-6f;
+			return new Vector3((l.x / (l.z * TanHalf * Aspect) + 1) / 2 * Screen.width, (l.y / (l.z * TanHalf) + 1) / 2 * Screen.height, l.z);
+		}
+	}
+
+	public class AudioClip : Object
+	{
+		public float length;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		bool playing;
+		float started;
+		public AudioClip clip;
+		public float volume = 1, pitch = 1;
+		public bool loop, mute, playOnAwake = true;
+		public bool isPlaying => playing && (loop || clip == null || clip.length <= 0 || Time.time - started < clip.length);
+		public void Play() { playing = true; started = Time.time; }
+		public void Stop() => playing = false;
+		public void PlayOneShot(AudioClip c) { }
+		public void PlayOneShot(AudioClip c, float volumeScale) { }
+	}
+
+	public class Animation : Behaviour
+	{
+		public AnimationClip clip;
+		string current;
+		public bool isPlaying => current != null;
+		public bool Play() => Play(clip?.name);
+		public bool Play(string name) { current = name; return true; }
+		public bool IsPlaying(string name) => current == name;
+		public void Stop() => current = null;
+	}
+
+	public class AnimationClip : Object { }
+
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying { get; private set; }
+		public void Play() => isPlaying = true;
+		public void Stop() => isPlaying = false;
+	}
+
+	public class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+	}
+
+	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+
+	public class Texture2D : Texture
+	{
+		Color[] pixels;
+		public Texture2D(int width, int height) { Resize(width, height); }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		/// <summary>A blank placeholder (the player's art) with a name and a size.</summary>
+		public Texture2D(string name, int width = 64, int height = 64) : this(width, height) { this.name = name; }
+		public bool Resize(int w, int h) { base.width = w; base.height = h; pixels = new Color[w * h]; return true; }
+		int Index(int x, int y) => Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1);
+		public Color GetPixel(int x, int y) => pixels[Index(x, y)];
+		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
+		public Color[] GetPixels() => (Color[])pixels.Clone();
+		public Color[] GetPixels(int x, int y, int w, int h)
+		{
+			Color[] r = new Color[w * h];
+			for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) r[j * w + i] = GetPixel(x + i, y + j);
+			return r;
+		}
+		public void SetPixels(Color[] c) => Array.Copy(c, pixels, Math.Min(c.Length, pixels.Length));
+		public void Apply() { }
+	}
+
+	/// <summary>A real HTTP GET (HttpClient honours the http_proxy setting); yielded from a coroutine until done.</summary>
+	public class WWW
+	{
+		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+		readonly Task<string> task;
+		public WWW(string url)
+		{
+			this.url = url;
+			task = Task.Run(async () =>
+			{
+				using HttpResponseMessage r = await client.GetAsync(url);
+				string body = await r.Content.ReadAsStringAsync();
+				if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
+				return body;
+			});
+		}
+		public string url { get; }
+		public bool isDone => task.IsCompleted;
+		public string error { get; private set; }
+		public string text
+		{
+			get
+			{
+				try { return task.Result; }
+				catch (AggregateException e) { error = e.InnerException?.Message; return ""; }
+			}
+		}
+	}
+}

@@ -1,0 +1,132 @@
+// Stand-in for Unity's immediate-mode GUI: no pixels. Each frame's OnGUI calls are kept as the screen, one line
+// per control with its rectangle in screen coordinates and its text or texture name; a click that falls inside a
+// button's rectangle makes it return true, and a click on a slider moves it to that point.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+
+	[Serializable]
+	public class GUIStyleState
+	{
+		public Color textColor = Color.black;
+		public Texture2D background;
+	}
+
+	[Serializable]
+	public class GUIStyle
+	{
+		public string name = "";
+		public GUIStyleState normal = new GUIStyleState();
+		public int fontSize;
+		public FontStyle fontStyle;
+		public TextAnchor alignment;
+		public bool wordWrap;
+		public GUIStyle() { }
+		public GUIStyle(string name) { this.name = name; }
+	}
+
+	public class GUISkin : Object { }
+
+	public static class GUI
+	{
+		public delegate void WindowFunction(int id);
+
+		struct Area { public Vector2 offset; public Rect clip; }
+		static readonly Stack<Area> areas = new Stack<Area>();
+		static List<string> lines = new List<string>();
+		static bool clickUsed;
+		public static int depth { get; set; }
+
+		internal static void Reset() { areas.Clear(); lines = new List<string>(); }
+		internal static void BeginFrame()
+		{
+			areas.Clear();
+			areas.Push(new Area { clip = new Rect(0, 0, Screen.width, Screen.height) });
+			lines = new List<string>();
+			clickUsed = Input.clickButton != 0;
+		}
+		internal static List<string> EndFrame() => lines;
+
+		static Rect Abs(Rect r) { Vector2 o = areas.Peek().offset; return new Rect(r.x + o.x, r.y + o.y, r.width, r.height); }
+		static Rect Clip(Rect a)
+		{
+			Rect c = areas.Peek().clip;
+			float x = Math.Max(a.x, c.x), y = Math.Max(a.y, c.y);
+			return new Rect(x, y, Math.Max(0, Math.Min(a.xMax, c.xMax) - x), Math.Max(0, Math.Min(a.yMax, c.yMax) - y));
+		}
+		static Vector2 Mouse => new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+		static bool Clicked(Rect abs)
+		{
+			if (clickUsed || !abs.Contains(Mouse) || !areas.Peek().clip.Contains(Mouse)) return false;
+			clickUsed = true;
+			return true;
+		}
+		static string Num(float f) => f.ToString("0.##", CultureInfo.InvariantCulture);
+		static void Line(string kind, Rect r, string what)
+		{
+			string indent = new string(' ', 2 * (areas.Count - 1));
+			lines.Add($"{indent}{kind} [{Num(r.x)},{Num(r.y)} {Num(r.width)}x{Num(r.height)}] {what}");
+		}
+		static string Quote(string text) => "\"" + (text ?? "").Replace("\n", "\\n") + "\"";
+		static string TexName(Texture t) => t == null ? "(none)" : t.name == "" ? "(texture)" : t.name;
+
+		public static void Label(Rect r, string text) => Line("Label", Abs(r), Quote(text));
+		public static void Label(Rect r, string text, GUIStyle style) => Label(r, text);
+		public static void Label(Rect r, Texture image) => Line("Label", Abs(r), TexName(image));
+		public static void Label(Rect r, Texture image, GUIStyle style) => Label(r, image);
+		public static void Box(Rect r, string text) => Line("Box", Abs(r), Quote(text));
+		public static void Box(Rect r, string text, GUIStyle style) => Box(r, text);
+		public static void Box(Rect r, Texture image) => Line("Box", Abs(r), TexName(image));
+		public static void DrawTexture(Rect r, Texture image) => Line("Texture", Abs(r), TexName(image));
+
+		public static bool Button(Rect r, string text) => Button(r, text, (GUIStyle)null);
+		public static bool Button(Rect r, string text, GUIStyle style)
+		{
+			Rect a = Abs(r);
+			Line("Button", a, Quote(text) + (style != null && style.name != "" ? " (" + style.name + ")" : ""));
+			return Clicked(a);
+		}
+		public static bool Button(Rect r, Texture image) => Button(r, image, null);
+		public static bool Button(Rect r, Texture image, GUIStyle style)
+		{
+			Rect a = Abs(r);
+			Line("Button", a, TexName(image));
+			return Clicked(a);
+		}
+
+		public static float HorizontalSlider(Rect r, float value, float left, float right)
+		{
+			Rect a = Abs(r);
+			if (Clicked(a)) value = left + (right - left) * Mathf.Clamp01((Mouse.x - a.x) / a.width);
+			Line("Slider", a, Num(value) + " (" + Num(left) + ".." + Num(right) + ")");
+			return value;
+		}
+
+		public static Rect Window(int id, Rect r, WindowFunction func, string title) => Window(id, r, func, title, null);
+		public static Rect Window(int id, Rect r, WindowFunction func, string title, GUIStyle style)
+		{
+			Rect a = Abs(r);
+			Line("Window " + id, a, Quote(title));
+			areas.Push(new Area { offset = a.position, clip = Clip(a) });
+			try { func(id); } finally { areas.Pop(); }
+			return r;
+		}
+		public static void DragWindow(Rect r) { }
+		public static void DragWindow() { }
+
+		public static Vector2 BeginScrollView(Rect r, Vector2 scroll, Rect view)
+		{
+			Rect a = Abs(r);
+			Line("ScrollView", a, "scrolled " + Num(scroll.x) + "," + Num(scroll.y));
+			areas.Push(new Area { offset = a.position - view.position - scroll, clip = Clip(a) });
+			return scroll;
+		}
+		public static void EndScrollView() { if (areas.Count > 1) areas.Pop(); }
+	}
+}

@@ -1,0 +1,279 @@
+// Stand-in for the Unity engine's object model (Object, GameObject, Component, Transform, Behaviour,
+// MonoBehaviour, coroutines): plain objects kept by Host, written from what the game's scripts call.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		internal bool destroyed;
+		string objName = "";
+		public virtual string name { get => objName; set => objName = value; }
+
+		static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
+		public static implicit operator bool(Object o) => !IsNull(o);
+		public static bool operator ==(Object a, Object b) => IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b);
+		public static bool operator !=(Object a, Object b) => !(a == b);
+		public override bool Equals(object o) => o is Object ob ? this == ob : o == null && IsNull(this);
+		public override int GetHashCode() => base.GetHashCode();
+		public int GetInstanceID() => base.GetHashCode();
+		public override string ToString() => name + " (" + GetType().Name + ")";
+
+		public static void Destroy(Object obj) => Host.Destroy(obj, 0);
+		public static void Destroy(Object obj, float t) => Host.Destroy(obj, t);
+		public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
+		public static void DontDestroyOnLoad(Object obj) => Host.KeepOnLoad(obj);
+		public static Object Instantiate(Object original) => Host.Clone(original, null, null);
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Host.Clone(original, position, rotation);
+		public static T Instantiate<T>(T original) where T : Object => (T)Host.Clone(original, null, null);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Host.Clone(original, position, rotation);
+		public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
+		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+		public static Object[] FindObjectsOfType(Type t) =>
+			Host.Live().SelectMany(g => g.components.Cast<Object>().Prepend(g)).Where(t.IsInstanceOfType).ToArray();
+	}
+
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum Space { World, Self }
+
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		internal bool activeSelfFlag = true, isPrefab, keep;
+		public string tag = "Untagged";
+		public int layer;
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name, params Type[] types)
+		{
+			this.name = name;
+			components.Add(new Transform { gameObject = this });
+			Host.Register(this);
+			foreach (Type t in types) AddComponent(t);
+		}
+
+		public Transform transform => (Transform)components[0];
+		public GameObject gameObject => this;
+		public bool activeSelf => activeSelfFlag;
+		public bool activeInHierarchy => activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+		public bool active { get => activeInHierarchy; set => SetActive(value); }
+		public bool isStatic { get; set; }
+		public void SetActive(bool value)
+		{
+			if (activeSelfFlag == value) return;
+			bool was = activeInHierarchy;
+			activeSelfFlag = value;
+			if (was != activeInHierarchy) Host.ActiveChanged(this, value);
+		}
+		public bool CompareTag(string t) => tag == t;
+
+		public Component AddComponent(Type t) => Host.AddComponent(this, t);
+		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+		public Component GetComponent(Type t) => components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c));
+		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+		public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && Host.IsNamed(c.GetType(), type));
+		public Component[] GetComponents(Type t) => components.Where(c => !c.destroyed && t.IsInstanceOfType(c)).ToArray();
+		public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
+		internal IEnumerable<GameObject> Tree(bool includeInactive)
+		{
+			if (!includeInactive && !activeInHierarchy) yield break;
+			yield return this;
+			foreach (Transform c in transform.children.ToList())
+				foreach (GameObject g in c.gameObject.Tree(includeInactive)) yield return g;
+		}
+		public Component GetComponentInChildren(Type t) => GetComponentsInChildren(t, false).FirstOrDefault();
+		public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));
+		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) =>
+			Tree(includeInactive).SelectMany(g => g.GetComponents(t)).ToArray();
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
+		public Component GetComponentInParent(Type t)
+		{
+			for (Transform p = transform; p != null; p = p.parent) { Component c = p.gameObject.GetComponent(t); if (c != null) return c; }
+			return null;
+		}
+		public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
+
+		public void SendMessage(string method) => SendMessage(method, null, SendMessageOptions.RequireReceiver);
+		public void SendMessage(string method, object value) => SendMessage(method, value, SendMessageOptions.RequireReceiver);
+		public void SendMessage(string method, object value, SendMessageOptions options)
+		{
+			if (!Host.Send(this, method, value) && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + method + " has no receiver on " + name);
+		}
+		public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);
+		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			foreach (GameObject g in Tree(false).ToList()) Host.Send(g, method, value);
+		}
+		public void SendMessageUpwards(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			for (Transform p = transform; p != null; p = p.parent) Host.Send(p.gameObject, method, value);
+		}
+
+		public static GameObject Find(string name) => Host.Find(name);
+		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
+		public static GameObject FindGameObjectWithTag(string tag) => Host.Live().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
+		public static GameObject[] FindGameObjectsWithTag(string tag) => Host.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+	}
+
+	public class Component : Object
+	{
+		public GameObject gameObject { get; internal set; }
+		public Transform transform => gameObject.transform;
+		public override string name { get => gameObject.name; set => gameObject.name = value; }
+		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+		public bool CompareTag(string t) => gameObject.tag == t;
+		public Component GetComponent(Type t) => gameObject.GetComponent(t);
+		public T GetComponent<T>() => gameObject.GetComponent<T>();
+		public Component GetComponent(string type) => gameObject.GetComponent(type);
+		public Component[] GetComponents(Type t) => gameObject.GetComponents(t);
+		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
+		public Component GetComponentInChildren(Type t) => gameObject.GetComponentInChildren(t);
+		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
+		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) => gameObject.GetComponentsInChildren(t, includeInactive);
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
+		public Component GetComponentInParent(Type t) => gameObject.GetComponentInParent(t);
+		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
+		public void SendMessage(string method) => gameObject.SendMessage(method);
+		public void SendMessage(string method, object value) => gameObject.SendMessage(method, value);
+		public void SendMessage(string method, object value, SendMessageOptions o) => gameObject.SendMessage(method, value, o);
+		public void BroadcastMessage(string method, object value = null) => gameObject.BroadcastMessage(method, value);
+		public override string ToString() => name + " (" + GetType().Name + ")";
+	}
+
+	public class Behaviour : Component
+	{
+		bool enabledFlag = true;
+		public bool enabled
+		{
+			get => enabledFlag;
+			set { if (enabledFlag == value) return; enabledFlag = value; Host.EnabledChanged(this, value); }
+		}
+		public bool isActiveAndEnabled => enabledFlag && gameObject.activeInHierarchy;
+		internal void SetEnabledQuietly(bool value) => enabledFlag = value;
+	}
+
+	public class YieldInstruction { }
+	public class Coroutine : YieldInstruction { internal IEnumerator routine; internal bool done; }
+	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+	public class MonoBehaviour : Behaviour
+	{
+		public bool useGUILayout = true;
+		public static void print(object message) => Debug.Log(message);
+		public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
+		public Coroutine StartCoroutine(string method) => StartCoroutine(method, null);
+		public Coroutine StartCoroutine(string method, object value) =>
+			Host.StartCoroutine(this, (IEnumerator)Host.Call(this, method, value));
+		public void StopCoroutine(IEnumerator routine) => Host.StopCoroutines(this, routine);
+		public void StopCoroutine(Coroutine routine) => Host.StopCoroutines(this, routine?.routine);
+		public void StopCoroutine(string method) => Host.StopCoroutines(this, method);
+		public void StopAllCoroutines() => Host.StopCoroutines(this, null);
+		public void Invoke(string method, float time) => Host.StartCoroutine(this, Host.Later(this, method, time, -1));
+		public void InvokeRepeating(string method, float time, float repeat) => Host.StartCoroutine(this, Host.Later(this, method, time, repeat));
+		public void CancelInvoke() => Host.StopCoroutines(this, "invoke:");
+		public void CancelInvoke(string method) => Host.StopCoroutines(this, "invoke:" + method);
+	}
+
+	public sealed class Transform : Component, IEnumerable
+	{
+		internal readonly List<Transform> children = new List<Transform>();
+		Transform parentT;
+		public Vector3 localPosition;
+		Quaternion localRot = Quaternion.identity;
+		public Vector3 localScale = Vector3.one;
+
+		public Quaternion localRotation { get => localRot; set => localRot = value.Normalized(); }
+		public Transform parent { get => parentT; set => SetParent(value, true); }
+		public void SetParent(Transform p) => SetParent(p, true);
+		public void SetParent(Transform p, bool worldPositionStays)
+		{
+			Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
+			parentT?.children.Remove(this);
+			parentT = p;
+			p?.children.Add(this);
+			if (!worldPositionStays) return;
+			position = pos; rotation = rot;
+			Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+			localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+		}
+		static float Div(float a, float b) => b == 0 ? a : a / b;
+
+		public Vector3 position
+		{
+			get => parentT == null ? localPosition : parentT.TransformPoint(localPosition);
+			set => localPosition = parentT == null ? value : parentT.InverseTransformPoint(value);
+		}
+		public Quaternion rotation
+		{
+			get => parentT == null ? localRot : parentT.rotation * localRot;
+			set => localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
+		}
+		public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
+		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+		public Vector3 right => rotation * Vector3.right;
+		public Vector3 up => rotation * Vector3.up;
+		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
+		public int childCount => children.Count;
+		public Transform GetChild(int i) => children[i];
+		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
+		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
+		public void DetachChildren() { foreach (Transform c in children.ToList()) c.parent = null; }
+		public Transform Find(string path)
+		{
+			Transform t = this;
+			foreach (string part in path.Split('/'))
+			{
+				t = t.children.FirstOrDefault(c => c.name == part);
+				if (t == null) return null;
+			}
+			return t;
+		}
+		public Transform FindChild(string path) => Find(path);
+
+		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			Vector3 v = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
+			return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
+		}
+		public Vector3 TransformDirection(Vector3 d) => rotation * d;
+		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+
+		public void Translate(Vector3 v) => Translate(v, Space.Self);
+		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
+		public void Translate(Vector3 v, Space space) => position += space == Space.Self ? rotation * v : v;
+		public void Translate(float x, float y, float z, Space space) => Translate(new Vector3(x, y, z), space);
+		public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
+		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
+		public void Rotate(float x, float y, float z, Space space) => Rotate(new Vector3(x, y, z), space);
+		public void Rotate(Vector3 euler, Space space)
+		{
+			Quaternion q = Quaternion.Euler(euler);
+			if (space == Space.Self) localRotation = localRot * q; else rotation = q * rotation;
+		}
+		public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
+		public void Rotate(Vector3 axis, float angle, Space space)
+		{
+			if (space == Space.Self) localRotation = localRot * Quaternion.AngleAxis(angle, axis);
+			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+		}
+		public void RotateAround(Vector3 point, Vector3 axis, float angle)
+		{
+			Quaternion q = Quaternion.AngleAxis(angle, axis);
+			position = point + q * (position - point);
+			rotation = q * rotation;
+		}
+		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
+		public void LookAt(Vector3 target) => LookAt(target, Vector3.up);
+		public void LookAt(Vector3 target, Vector3 up) { if (target != position) rotation = Quaternion.LookRotation(target - position, up); }
+	}
+
+}

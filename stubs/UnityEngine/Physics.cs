@@ -1,0 +1,123 @@
+// Stand-in for Unity's physics: every Collider is an axis-aligned box (its object's position and scale, or a
+// BoxCollider's center and size). Raycast, OverlapSphere and CheckSphere test those boxes with layer masks;
+// Contacts sends trigger and collision messages when boxes start or stop overlapping. No forces are simulated.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		bool enabledFlag = true;
+		public bool enabled { get => enabledFlag; set => enabledFlag = value; }
+		public bool isTrigger;
+		protected virtual Bounds Local => new Bounds(Vector3.zero, Vector3.one);
+		/// <summary>The world box: the corners of the local box through the transform.</summary>
+		public Bounds bounds
+		{
+			get
+			{
+				Bounds l = Local, w = new Bounds(transform.TransformPoint(l.min), Vector3.zero);
+				for (int i = 1; i < 8; i++)
+					w.Encapsulate(transform.TransformPoint(new Vector3((i & 1) != 0 ? l.max.x : l.min.x, (i & 2) != 0 ? l.max.y : l.min.y, (i & 4) != 0 ? l.max.z : l.min.z)));
+				return w;
+			}
+		}
+		internal bool Live => enabledFlag && !destroyed && !gameObject.destroyed && !gameObject.isPrefab && gameObject.activeInHierarchy;
+		internal bool Moves => GetComponentInParent<Rigidbody>() != null || this is CharacterController;
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+		protected override Bounds Local => new Bounds(center, size);
+	}
+
+	public class CharacterController : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f, height = 2;
+		protected override Bounds Local => new Bounds(center, new Vector3(radius * 2, height, radius * 2));
+	}
+
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity;
+		public bool isKinematic, useGravity = true;
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point;
+		public float distance;
+		public Collider collider { get; internal set; }
+		public Transform transform => collider?.transform;
+	}
+
+	public class Collision
+	{
+		public Collider collider { get; internal set; }
+		public GameObject gameObject => collider.gameObject;
+		public Transform transform => collider.transform;
+	}
+
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = ~(1 << 2);
+		static IEnumerable<Collider> All(int mask) => Host.Live().Where(g => (mask & (1 << g.layer)) != 0)
+			.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live);
+
+		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
+		{
+			hit = new RaycastHit { distance = float.PositiveInfinity };
+			foreach (Collider c in All(layerMask))
+				if (c.bounds.IntersectRay(ray, out float d) && d <= maxDistance && d < hit.distance)
+					hit = new RaycastHit { distance = d, point = ray.GetPoint(d), collider = c };
+			return hit.collider != null;
+		}
+		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) => Raycast(ray, out hit, maxDistance, DefaultRaycastLayers);
+		public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray, out hit, float.PositiveInfinity, DefaultRaycastLayers);
+
+		public static Collider[] OverlapSphere(Vector3 p, float radius, int layerMask) =>
+			All(layerMask).Where(c => c.bounds.SqrDistance(p) <= radius * radius).ToArray();
+		public static Collider[] OverlapSphere(Vector3 p, float radius) => OverlapSphere(p, radius, DefaultRaycastLayers);
+		public static bool CheckSphere(Vector3 p, float radius, int layerMask) => All(layerMask).Any(c => c.bounds.SqrDistance(p) <= radius * radius);
+		public static bool CheckSphere(Vector3 p, float radius) => CheckSphere(p, radius, DefaultRaycastLayers);
+
+		/// <summary>Boxes that start or stop overlapping: OnTriggerEnter/Exit where a trigger is involved,
+		/// OnCollisionEnter for two solid boxes of which one has a Rigidbody or CharacterController.</summary>
+		internal static HashSet<(Collider, Collider)> Contacts(HashSet<(Collider, Collider)> previous)
+		{
+			List<Collider> all = All(~0).ToList();
+			var now = new HashSet<(Collider, Collider)>();
+			var boxes = all.Select(c => (c, b: c.bounds)).OrderBy(x => x.b.min.x).ToList();
+			for (int i = 0; i < boxes.Count; i++)
+				for (int j = i + 1; j < boxes.Count && boxes[j].b.min.x <= boxes[i].b.max.x; j++)
+				{
+					Collider a = boxes[i].c, b = boxes[j].c;
+					if (a.gameObject == b.gameObject || !boxes[i].b.Intersects(boxes[j].b)) continue;
+					bool trigger = a.isTrigger || b.isTrigger;
+					if (!trigger && !a.Moves && !b.Moves) continue;
+					now.Add(a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a));
+				}
+			foreach (var (a, b) in now.Where(p => !previous.Contains(p)).ToList())
+			{
+				if (a.isTrigger || b.isTrigger) { Tell(a, "OnTriggerEnter", b); Tell(b, "OnTriggerEnter", a); }
+				else { Tell(a, "OnCollisionEnter", new Collision { collider = b }); Tell(b, "OnCollisionEnter", new Collision { collider = a }); }
+			}
+			foreach (var (a, b) in previous.Where(p => !now.Contains(p) && (p.Item1.isTrigger || p.Item2.isTrigger)).ToList())
+			{
+				if (a.Live) Tell(a, "OnTriggerExit", b);
+				if (b.Live) Tell(b, "OnTriggerExit", a);
+			}
+			return now;
+		}
+
+		static void Tell(Collider c, string message, object other)
+		{
+			if (c.Live && (other is Collision || ((Collider)other).Live)) Host.Send(c.gameObject, message, other);
+		}
+	}
+}

@@ -1,0 +1,85 @@
+using UnityEngine;
+using Xunit;
+
+public class MenuTests
+{
+	[Fact]
+	public void SplashLoadsTheMainMenuAfterOneSecond()
+	{
+		using var g = new Game("Splash");
+		g.Do("seconds 0.9");
+		Assert.Equal("Splash", Application.loadedLevelName);
+		g.Do("seconds 0.2");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void EditorSplashLoadsTheMapEditor()
+	{
+		using var g = new Game("SplashEditor");
+		g.Do("seconds 1.1");
+		Assert.Equal("MapEditor", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void LargeRocketButtonRaisesTheWeightLimit()
+	{
+		using var g = new Game("MainMenu", "allowColonists0 1");
+		g.Do("frames 1");
+		Assert.Contains("Max allowable weight: 7000 kg", g.Screen);
+		g.Click("(butR2)").Do("frames 1");
+		Assert.Contains("Max allowable weight: 22000 kg", g.Screen);
+	}
+
+	[Fact]
+	public void VehiclePlusAddsItsWeight()
+	{
+		using var g = new Game("MainMenu");
+		g.Do("frames 1").Click("\"+\"", 2).Do("frames 1");
+		Assert.Contains("Total weight: 6100 kg", g.Screen);
+	}
+
+	[Fact]
+	public void LaunchOverTheWeightLimitDoesNothing()
+	{
+		using var g = new Game("MainMenu");
+		g.Do("frames 1").Click("\"+\"", 3).Click("\"+\"", 3).Click("Launch!").Do("seconds 12");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.False(PlayerPrefs.HasKey("Launch_Forklift0"));
+		Assert.Contains("Total weight: 7200 kg", g.Screen);
+	}
+
+	[Fact]
+	public void LaunchWritesTheCargoAndLoadsMarsAfterTheLaunch()
+	{
+		using var g = new Game("MainMenu");
+		g.Do("frames 1").Click("\"+\"", 0).Click("(lButRight)", 2).Click("Launch!");
+		Assert.Equal(1, PlayerPrefs.GetInt("Launch_SmallRover0"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Launch_Supplies0"));
+		g.Do("frames 2");
+		Assert.True(GameObject.Find("launch1").GetComponent<launch_rocket>().pad == 1);
+		g.Do("seconds 9");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.True(GameObject.Find("launch1").transform.position.y > 0);
+		g.Do("seconds 2");
+		Assert.Equal("Mars", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void SkipLoadsMarsAtOnce()
+	{
+		using var g = new Game("MainMenu");
+		g.Do("frames 1").Click("Launch!").Do("frames 2").Click("(skipButton)").Do("frames 1");
+		Assert.Equal("Mars", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void FirstLandingWithAnAstronautAsksToConfirm()
+	{
+		using var g = new Game("MainMenu");
+		g.Do("frames 1").Click("\"+\"", 2).Click("Launch!").Do("frames 1");
+		Assert.False(PlayerPrefs.HasKey("Launch_Astronaut0"));
+		g.Click("\"Launch\"");
+		Assert.Equal(1, PlayerPrefs.GetInt("Launch_Astronaut0"));
+	}
+}
