@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using Boo.Lang;
 
-public partial class AstronautMove : MonoBehaviour {
+public partial class AstronautMove : genericUnit {
 	
 	public virtual void SetA ( Vector3 target ) {
 		ptA = target;
@@ -55,7 +55,7 @@ public partial class AstronautMove : MonoBehaviour {
 		((AstarAI) (((Component) this).GetComponent ("AstarAI"))).NewPath (new Vector3 (targetPosition.x, this.transform.position.y, targetPosition.z));
 	}
 	[DuckTyped]
-	public virtual object GetID () {
+	public override int GetID () {
 		return uNumber;
 	}
 	

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class AstronautMove : MonoBehaviour {
+public partial class AstronautMove : genericUnit {
 
     public virtual void OnTriggerEnter ( Collider  other   ){
         int t = 0;

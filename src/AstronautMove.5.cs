@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using Boo.Lang.Runtime;
 
-public partial class AstronautMove : MonoBehaviour {
+public partial class AstronautMove : genericUnit {
 	
 	public virtual void SetTargetPositionNext(Vector3 vec){
 		finalBuildPosition = vec;

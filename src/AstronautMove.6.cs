@@ -1,7 +1,11 @@
 using UnityEngine;
 using System.Collections;
 
-public partial class AstronautMove : MonoBehaviour {
+public partial class AstronautMove : genericUnit {
+	CharacterState state;
+	float astroTouchRange = 2f;
+	int CheckingRange(int cell) { return cell; }
+
 	IEnumerator CheckAstroTask()
 	{
 		yield return new WaitForSeconds (Random.Range (1,4));

@@ -4,7 +4,7 @@ using Pathfinding;
 using System.Collections;
 
 [System.Serializable]
-public partial class AstronautMove : MonoBehaviour
+public partial class AstronautMove : genericUnit
 {
 	public float speed = 5f;
 	public Vector3 autoTarget;
@@ -39,7 +39,7 @@ public partial class AstronautMove : MonoBehaviour
 	Transform myTransform;
 	Rigidbody myRigid;
 	public float SnapTo = 0.5f;
-	object uNumber;
+	dynamic uNumber;
 	public GameObject sBox;
 	public string opDate;
 	Vector3 targetPositionNext;
@@ -50,7 +50,7 @@ public partial class AstronautMove : MonoBehaviour
 	object ptB;
 	object loop;
 	public float spawnDist = 1.0f;
-	object holdingBox;
+	dynamic holdingBox;
 	int setRoute;
 	public GameObject hair;
 	public RaycastHit hit;
@@ -72,7 +72,7 @@ public partial class AstronautMove : MonoBehaviour
 	public int thisAstronaut;
 	public Animation AstroAni;
 	public int cooldown;
-	public Component Aobj;
+	public dynamic Aobj;
 	public Terrain tData;
 	public float WalkMax;
 	public float isAIrunning;

@@ -677,4 +677,32 @@ public partial class GUIHandlerMars : MonoBehaviour
             GUI.Label(new Rect(360, 113, 130, 14), (graphArr[264].ToString() + "%"), popStyle9);
             GUI.DragWindow(new Rect(0, 0, 600, 32));
         }
+
+        // The HUD's state, shared with the scripts that post news, open windows or read the selection.
+        public static int numNews, newsPos, newsCode, newsX, newsZ;
+        public static string newsText = "", selectedText = "";
+        public static int cursor, helperGUI, submenu, exitmenu, helpWindow, resWindow, bacWindow, minerals;
+        public static float hSliderValue = 0.5f;
+        public static bool toggleSolarPanel = true;
+        public static Rect resWindowRect, bacWindowRect;
+        public static int patchglobal_pop100, patchglobal_pop36, patchglobal_research, patchglobal_terraform;
+
+        public Texture2D mini_astronaut, mini_rover, mini_methane, mini_miner, mini_dozer, mini_forklift;
+        public Texture2D bldPallete, bldHabitat, bldSolarPanel, bldGreenhouse, bldTunnel1, bldTunnel2, bldLaunchpad, bldCryoWater, bldOxygen, bldCryoMeth, bldPrinter;
+        public Texture2D bldGeothermal, bldBiolab, bldGeolab, bldFarm, bldRefinery, bldTerraform, bldRecycle, bldMonument, bldRadar, bldBonusHall, bldBonusMine, bldBonusHabitat, bldBonusNuclear;
+        public Texture2D graphPlot, graphPlot2, exitMenuGenetics1, exitMenuGenetics2, exitMenuGenetics3, exitMenuGenetics4, exitMenuGenetics5;
+        public GUIStyle whiteButton, whiteButton2;
+        public GameObject selectbox2;
+        public int uButHeight = 32;
+        public int newsWindow, newsWindowItem, newsWindowShow, newNotArrNum, graphWindow, currentScreen, tmpStr, tmpStrain;
+        public Array newsWindowText = new Array();
+        public float graphTimer;
+        public int[] graphArr = new int[265];
+        public Vector2 scrollViewVector3;
+
+        // Leaves Mars for the rocket screen (M or Esc, or the menu button).
+        public virtual void GoMenu()
+        {
+            Application.LoadLevel("MainMenu");
+        }
     }

@@ -4,8 +4,8 @@ using UnityScript.Lang;
 public class ME_Brush : MonoBehaviour {
 
     public LineRenderer lineRenderer;
-    static public double radius;
-    static public double strength;
+    static public float radius;
+    static public float strength;
     public int numPoints;
     public float angleDiff;
     public Array grid1 = new Array(4);

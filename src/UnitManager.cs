@@ -1,8 +1,46 @@
 using UnityEngine;
+using UnityScript.Lang;
 
-// The colony's shared state: the level being played and the sols that have passed on it.
+// The colony's shared state, read and written by every script of the "Mars" scene, and the clock that makes
+// sols pass (a script in the scene besides its statics).
 public class UnitManager : MonoBehaviour
 {
+	// The selected unit's kind, as uType holds it.
+	public static class UtilType
+	{
+		public const int Astronaut = 1;
+	}
+
+	// The level being played and its time.
+	public static int Lev;
 	public static string LevStr;
 	public static int sols;
+	public static float startTimeSecond;
+	public static int hasLoaded, killLoadingScreen;
+
+	// Selection and the command that waits for a point.
+	public static int CurrentUnit = -1, uType, placeObj, currentButton;
+	public static RaycastHit currentButtonLoc;
+
+	// Resources.
+	public static int resPop, resPopCapacity, resDeaths, resFoodSub, resWaterSub, resPowerAdd, resPowerSub, resOre;
+	public static float resMeth, resWaterTot, resFoodTot, weightedNeed;
+
+	// Counts of units and buildings.
+	public static int numRovers, numAstronaut, numForklift, numHall, numMine, numMonument, numRadar, numRecycle, numSolar, numTerraform;
+	public static GameObject[] unitArr = new GameObject[1000];
+	public static int unitArrCount;
+	public static object[] astroTaskArr = new object[1000], forkliftTaskArr = new object[1000];
+	public static object[] cryoWaterArr = new object[100], cryoMethaneArr = new object[100];
+	public static int cryoWaterNum, cryoMethaneNum;
+	public static int[][] controlGroups;
+
+	// Research, weather and the colony's story.
+	public static int techArmor, techFarm, techRefinery, isIndependent, badWeather, lastWeather, lastAirLeak;
+	public static int LaunchpadX = -10, LaunchpadY = -10, ColonistOriginX = -10, ColonistOriginZ = -10;
+	public static Color customColor = Color.white;
+	public static Array bacteriaArr;
+
+	public float solSeconds = 1; // game seconds in a sol
+	int startSol;
 }

@@ -10,7 +10,7 @@ public partial class removeGrid : MonoBehaviour
 {
     public virtual void Start()
     {
-        if (((Component)this.transform).position.x > 0)
+        if (this.transform.position.x > 0)
         {
             StartCoroutine_Auto(GoGo());
         }

@@ -163,7 +163,7 @@ public class solarpanelfarmpanel : MonoBehaviour
                         if (findRockets[i].transform.position.x > 0)
                         {
                             if (UnitManager.CurrentUnit != findRockets[i].transform.root.GetComponent<genericUnit>().GetID())
-                                if (findRockets[i].transform.root.GetComponent<AstronautMove>().HasBox() == 0)
+                                if ((int)findRockets[i].transform.root.GetComponent<AstronautMove>().HasBox() == 0)
                                 {
                                     nearestrocket = i;
                                     distance = ((int)Vector3.Distance(findRockets[i].transform.position, transform.position));

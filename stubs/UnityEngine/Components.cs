@@ -12,6 +12,7 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60;
 		public int cullingMask = -1;
+		public Rect pixelRect = new Rect(0, 0, Screen.width, Screen.height);
 		public static Camera main
 		{
 			get
@@ -67,6 +68,7 @@ namespace UnityEngine
 		public bool Play(string name) { current = name; return true; }
 		public bool IsPlaying(string name) => current == name;
 		public void Stop() => current = null;
+		public void Stop(string name) { if (current == name) current = null; }
 	}
 
 	public class AnimationClip : Object { }
@@ -106,6 +108,56 @@ namespace UnityEngine
 		}
 		public void SetPixels(Color[] c) => Array.Copy(c, pixels, Math.Min(c.Length, pixels.Length));
 		public void Apply() { }
+		/// <summary>Decodes a PNG (8-bit gray, gray+alpha, RGB or RGBA, not interlaced) into the texture, resizing it.</summary>
+		public bool LoadImage(byte[] data)
+		{
+			if (data.Length < 8 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G') return false;
+			int w = 0, h = 0, type = 0, pos = 8;
+			var idat = new System.IO.MemoryStream();
+			while (pos + 8 <= data.Length)
+			{
+				int len = data[pos] << 24 | data[pos + 1] << 16 | data[pos + 2] << 8 | data[pos + 3];
+				string kind = System.Text.Encoding.ASCII.GetString(data, pos + 4, 4);
+				if (kind == "IHDR")
+				{
+					w = data[pos + 8] << 24 | data[pos + 9] << 16 | data[pos + 10] << 8 | data[pos + 11];
+					h = data[pos + 12] << 24 | data[pos + 13] << 16 | data[pos + 14] << 8 | data[pos + 15];
+					if (data[pos + 16] != 8 || data[pos + 20] != 0) return false;
+					type = data[pos + 17];
+				}
+				else if (kind == "IDAT") idat.Write(data, pos + 8, len);
+				pos += 12 + len;
+			}
+			int channels = type == 0 ? 1 : type == 2 ? 3 : type == 4 ? 2 : type == 6 ? 4 : 0;
+			if (channels == 0 || w == 0) return false;
+			idat.Position = 0;
+			var raw = new System.IO.MemoryStream();
+			using (var z = new System.IO.Compression.ZLibStream(idat, System.IO.Compression.CompressionMode.Decompress)) z.CopyTo(raw);
+			byte[] b = raw.ToArray();
+			int stride = w * channels;
+			byte[] prev = new byte[stride], row = new byte[stride];
+			Resize(w, h);
+			for (int y = 0; y < h; y++)
+			{
+				int f = b[y * (stride + 1)];
+				for (int i = 0; i < stride; i++)
+				{
+					int a = i >= channels ? row[i - channels] : 0, up = prev[i], c = i >= channels ? prev[i - channels] : 0;
+					int p = a + up - c, pa = Math.Abs(p - a), pb = Math.Abs(p - up), pc = Math.Abs(p - c);
+					int pred = f == 1 ? a : f == 2 ? up : f == 3 ? (a + up) / 2 : f == 4 ? (pa <= pb && pa <= pc ? a : pb <= pc ? up : c) : 0;
+					row[i] = (byte)(b[y * (stride + 1) + 1 + i] + pred);
+				}
+				for (int x = 0; x < w; x++)
+				{
+					int o = x * channels;
+					float r = row[o] / 255f, g = channels >= 3 ? row[o + 1] / 255f : r, bl = channels >= 3 ? row[o + 2] / 255f : r;
+					float al = channels == 4 ? row[o + 3] / 255f : channels == 2 ? row[o + 1] / 255f : 1;
+					pixels[(h - 1 - y) * w + x] = new Color(r, g, bl, al);
+				}
+				(prev, row) = (row, prev);
+			}
+			return true;
+		}
 	}
 
 	/// <summary>A real HTTP GET (HttpClient honours the http_proxy setting); yielded from a coroutine until done.</summary>

@@ -167,6 +167,7 @@ namespace UnityEngine
 		public bool useGUILayout = true;
 		public static void print(object message) => Debug.Log(message);
 		public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
+		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
 		public Coroutine StartCoroutine(string method) => StartCoroutine(method, null);
 		public Coroutine StartCoroutine(string method, object value) =>
 			Host.StartCoroutine(this, (IEnumerator)Host.Call(this, method, value));

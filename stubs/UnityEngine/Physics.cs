@@ -46,6 +46,10 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool isKinematic, useGravity = true;
+		public void MovePosition(Vector3 p) => transform.position = p;
+		public void MoveRotation(Quaternion q) => transform.rotation = q;
+		public void Sleep() => velocity = Vector3.zero;
+		public bool IsSleeping() => velocity == Vector3.zero;
 	}
 
 	public struct RaycastHit
@@ -83,6 +87,11 @@ namespace UnityEngine
 		public static Collider[] OverlapSphere(Vector3 p, float radius, int layerMask) =>
 			All(layerMask).Where(c => c.bounds.SqrDistance(p) <= radius * radius).ToArray();
 		public static Collider[] OverlapSphere(Vector3 p, float radius) => OverlapSphere(p, radius, DefaultRaycastLayers);
+		public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask)
+		{
+			Bounds box = new Bounds(center, halfExtents * 2);
+			return All(layerMask).Where(c => c.bounds.Intersects(box)).ToArray();
+		}
 		public static bool CheckSphere(Vector3 p, float radius, int layerMask) => All(layerMask).Any(c => c.bounds.SqrDistance(p) <= radius * radius);
 		public static bool CheckSphere(Vector3 p, float radius) => CheckSphere(p, radius, DefaultRaycastLayers);
 
