@@ -14,7 +14,7 @@ namespace Player
 			Host.RegisterScene("Splash", () => Blanks(Make("Splash").AddComponent<SplashScreenGUI>()));
 			Host.RegisterScene("SplashEditor", () => Blanks(Make("Splash").AddComponent<Splash_Editor>()));
 			Host.RegisterScene("MainMenu", MainMenu);
-			Host.RegisterScene("Mars", () => Camera("Main Camera", new Vector3(50, 30, 30)));
+			Host.RegisterScene("Mars", Mars);
 			Host.RegisterScene("MapEditor", () => Camera("Main Camera", new Vector3(50, 60, 0)));
 		}
 

@@ -64,12 +64,20 @@ namespace Player
 			else PlayerPrefs.SetString(key, value);
 		}
 
+		// Where the object shows on the screen (GUI coordinates), for clicking it.
+		static string OnScreen(GameObject g)
+		{
+			if (Camera.main == null) return "";
+			Vector3 p = Camera.main.WorldToScreenPoint(g.transform.position);
+			return p.z > 0 && p.x >= 0 && p.y >= 0 && p.x < Screen.width && p.y < Screen.height ? $" at screen {(int)p.x},{(int)(Screen.height - p.y)}" : "";
+		}
+
 		void Objects(string name)
 		{
 			foreach (GameObject g in Host.Live().Where(g => g.transform.parent == null && g.name.StartsWith(name)))
 			{
 				string scripts = string.Join(", ", g.GetComponentsInChildren<MonoBehaviour>().Select(b => b.GetType().Name).Distinct());
-				output.WriteLine($"{g.name} {g.transform.position}{(g.activeSelf ? "" : " (inactive)")}{(scripts == "" ? "" : ": " + scripts)}");
+				output.WriteLine($"{g.name} {g.transform.position}{OnScreen(g)}{(g.activeSelf ? "" : " (inactive)")}{(scripts == "" ? "" : ": " + scripts)}");
 			}
 		}
 	}

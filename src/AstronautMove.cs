@@ -269,7 +269,7 @@ public partial class AstronautMove : genericUnit
 
 					}
 					
-					((AstarAI)this.GetComponent("AstarAI")).NewPath(new Vector3(UnitManager.currentButtonLoc.point.x, transform.position.y, UnitManager.currentButtonLoc.point.z),12);	
+					((AstarAI)this.GetComponent("AstarAI")).NewPath(new Vector3(targetPosition.x, transform.position.y, targetPosition.z),12);	
 
 				}
 					

@@ -350,7 +350,7 @@ public partial class GUIHandlerMars : MonoBehaviour
             {
                 ((soundManager) UnityEngine.Camera.main.GetComponent(typeof(soundManager))).playSound(1001);
                 newsWindow = 0;
-                UnityRuntimeServices.Invoke(newsWindowText, "empty", new object[]{}, typeof(UnityEngine.MonoBehaviour));
+                UnityRuntimeServices.Invoke(newsWindowText, "Clear", new object[]{}, typeof(UnityEngine.MonoBehaviour));
             }
             GUI.DragWindow(new Rect(0,0,300,32));
         }
@@ -699,6 +699,229 @@ public partial class GUIHandlerMars : MonoBehaviour
         public float graphTimer;
         public int[] graphArr = new int[265];
         public Vector2 scrollViewVector3;
+
+        // What the lander unloads.
+        public GameObject rover, astronaut, methaneExtractor, miner, dozer, forklift;
+        public string tickerText = "";
+        public float tickerTime;
+        public Rect commandRect = new Rect(0, 0, 320, 240);
+
+        public virtual void Start()
+        {
+            newsWindowShow = PlayerPrefs.GetInt("toggleMsg", 1);
+            commandRect = new Rect(0, Screen.height - 240, 320, 240);
+            resWindowRect = new Rect(Screen.width / 2 - 140, 60, 280, 200);
+            bacWindowRect = new Rect(Screen.width / 2 - 200, 100, 400, 207);
+        }
+
+        public virtual void Update()
+        {
+            // a script posted news: the ticker shows it; a notification joins the list, and the urgent ones open it
+            if (numNews == 1)
+            {
+                numNews = 0;
+                tickerText = newsText;
+                tickerTime = Time.time + 6;
+                if (GetNewsPriority(newsCode) > 0)
+                {
+                    if (newsWindowText.length == 0) newsWindowText.Add(0);
+                    newsWindowText.Add(newsCode);
+                    newNotArrNum++;
+                    if (newsWindowShow == 1 || GetNewsPriority(newsCode) == 2)
+                    {
+                        newsWindow = newsWindowText.length - 1;
+                        newsWindowItem = newsWindow;
+                    }
+                }
+            }
+            // a click on the ground while a command waits for its point
+            if (UnitManager.currentButton > 0 && UnitManager.placeObj == 0 && Input.GetKeyDown(KeyCode.Mouse0)
+                && !commandRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
+            {
+                RaycastHit hit;
+                if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, Mathf.Infinity, 1 << 8))
+                    UnitManager.currentButtonLoc = hit;
+            }
+        }
+
+        public virtual void OnGUI()
+        {
+            GUIStyle text = new GUIStyle();
+            text.normal.textColor = Color.white;
+            text.fontSize = 12;
+            text.wordWrap = true;
+            GUI.Label(new Rect(10, 5, Screen.width - 20, 20), "Sol " + UnitManager.sols + "   Population " + UnitManager.resPop + "/" + UnitManager.resPopCapacity
+                + "   Food " + (int)UnitManager.resFoodTot + " kg   Water " + (int)UnitManager.resWaterTot + " L   Power " + (UnitManager.resPowerAdd - UnitManager.resPowerSub)
+                + "   Ore " + UnitManager.resOre + " kg   Methane " + (int)UnitManager.resMeth + " kg", text);
+            if (Time.time < tickerTime) GUI.Label(new Rect(Screen.width / 2 - 200, 28, 400, 20), tickerText, text);
+            if (cursor > 0) GUI.Label(new Rect(Screen.width / 2 - 200, 48, 400, 20), cursor == 1 ? "Route: click the ground" : cursor == 2 ? "Move: click the ground" : "Demolish: click a building", text);
+
+            GUI.Label(new Rect(10, Screen.height - 235, 300, 60), selectedText, text);
+            Commands(text);
+            UnitList();
+
+            if (GUI.Button(new Rect(Screen.width - 110, Screen.height - 40, 100, 30), "Menu", whiteButton)) GoMenu();
+            if (GUI.Button(new Rect(Screen.width - 220, Screen.height - 40, 100, 30), "Resources", whiteButton)) SwitchMap();
+            if (GUI.Button(new Rect(Screen.width - 330, Screen.height - 40, 100, 30), "Notifications", whiteButton)) SwitchNotifications();
+            if (GUI.Button(new Rect(Screen.width - 440, Screen.height - 40, 100, 30), "Graph", whiteButton)) resWindow = 1 - resWindow;
+            GUI.Label(new Rect(Screen.width - 330, Screen.height - 70, 100, 20), "Volume", text);
+            hSliderValue = GUI.HorizontalSlider(new Rect(Screen.width - 220, Screen.height - 65, 210, 15), hSliderValue, 0, 1);
+
+            if (newsWindow > 0) GUI.Window(10, new Rect(Screen.width - 460, 60, 230, 205), MakeNewsWindow, "");
+            if (graphWindow == 1) GUI.Window(11, new Rect(Screen.width / 2 - 220, 60, 440, 200), MakeGraphWindow, "");
+            if (bacWindow == 1) bacWindowRect = GUI.Window(12, bacWindowRect, MakeBacWindow, "");
+            if (resWindow == 1) resWindowRect = GUI.Window(13, resWindowRect, MakeResWindow, "");
+            if (exitmenu > 0)
+            {
+                string[] patches = { "", "", "", "", "", "Population 100: a hundred people live in the colony!", "Population 36: the colony grows with no losses!", "Research: new farming and refining techniques!" };
+                GUI.Box(new Rect(Screen.width / 2 - 200, Screen.height / 2 - 60, 400, 120), "Achievement");
+                GUI.Label(new Rect(Screen.width / 2 - 180, Screen.height / 2 - 30, 360, 40), exitmenu < patches.Length ? patches[exitmenu] : "", text);
+                if (GUI.Button(new Rect(Screen.width / 2 - 50, Screen.height / 2 + 20, 100, 26), "Close", whiteButton)) exitmenu = 0;
+            }
+        }
+
+        // The selected unit's commands, and the build menu.
+        public virtual void Commands(GUIStyle text)
+        {
+            GUI.BeginGroup(commandRect);
+            GameObject unit = UnitManager.CurrentUnit >= 0 && UnitManager.CurrentUnit < levelGen.levelUnits.Length ? levelGen.levelUnits[UnitManager.CurrentUnit] : null;
+            int y = 70;
+            if (UnitManager.uType == 1 && submenu == 0)
+            {
+                if (GUI.Button(new Rect(10, y, 70, 26), "Move", whiteButton)) WaitForPoint(1, 2);
+                if (GUI.Button(new Rect(85, y, 70, 26), "Route", whiteButton)) WaitForPoint(2, 1);
+                if (GUI.Button(new Rect(160, y, 70, 26), "Demolish", whiteButton)) WaitForPoint(10, 3);
+                if (GUI.Button(new Rect(235, y, 70, 26), "Build", whiteButton)) { submenu = 1; Camera.main.GetComponent<soundManager>().playSound(1001); }
+            }
+            else if (UnitManager.uType == 1)
+            {
+                int[] codes = { 9, 4, 6, 7, 23, 3, 5, 8, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 37, 21, 22, 24, 25, 26 };
+                for (int i = 0; i < codes.Length; i++)
+                    if (GUI.Button(new Rect(10 + (i % 4) * 75, y - 40 + (i / 4) * 28, 72, 26), BuildName(codes[i]), whiteButton2))
+                    {
+                        UnitManager.currentButton = codes[i];
+                        submenu = 0;
+                        Camera.main.GetComponent<soundManager>().playSound(1001);
+                    }
+                if (GUI.Button(new Rect(10, y + 130, 72, 26), "Back", whiteButton)) submenu = 0;
+            }
+            else if (unit != null && unit.GetComponentInChildren<bld_lander>() != null && UnitManager.uType == 10)
+            {
+                bld_lander lander = unit.GetComponentInChildren<bld_lander>();
+                int[] inv = lander.GetInv();
+                GUI.Label(new Rect(10, y - 40, 300, 36), "LANDER  Fuel: " + lander.GetFuel() + "%  Supplies: " + lander.GetBoxes(), text);
+                string[] names = { "Rover", "Astronaut", "", "", "Methane Ext.", "Mineral Ext.", "Dozer", "Forklift" };
+                int[] things = { 1, 2, 3, 0, 4, 5, 6, 7 };
+                GameObject[] prefabs = { rover, astronaut, null, null, methaneExtractor, miner, dozer, forklift };
+                int b = 0;
+                for (int i = 0; i < 8; i++)
+                    if (prefabs[i] != null && inv[i] > 0 && GUI.Button(new Rect(10 + (b % 3) * 100, y + (b++ / 3) * 28, 96, 26), names[i] + " (" + inv[i] + ")", whiteButton))
+                        Unload(lander, things[i], prefabs[i]);
+                if (GUI.Button(new Rect(10, y + 60, 96, 26), "Refuel", whiteButton)) UnitManager.currentButton = 1;
+                if (GUI.Button(new Rect(110, y + 60, 96, 26), "Refuel now", whiteButton)) lander.Refuel();
+                if (GUI.Button(new Rect(210, y + 60, 96, 26), "Launch", whiteButton)) lander.StartCoroutine(lander.Launch());
+            }
+            else if (unit != null && UnitManager.uType == 27 && unit.GetComponentInChildren<dozer>() != null)
+            {
+                dozer d = unit.GetComponentInChildren<dozer>();
+                if (GUI.Button(new Rect(10, y, 96, 26), "Move", whiteButton)) WaitForPoint(1, 2);
+                if (GUI.Button(new Rect(110, y, 96, 26), d.GetDriveMode() == 1 ? "Drive" : "Bulldoze", whiteButton)) d.ChangeDriveMode();
+            }
+            else if (unit != null && (UnitManager.uType == 2 || UnitManager.uType == 23 || UnitManager.uType == 36))
+            {
+                if (GUI.Button(new Rect(10, y, 96, 26), UnitManager.uType == 2 ? "Explore" : "Move", whiteButton)) WaitForPoint(1, 2);
+                if (UnitManager.uType == 2 && GUI.Button(new Rect(110, y, 96, 26), "Spectrometer", whiteButton)) graphWindow = 1;
+            }
+            else if (unit != null && unit.GetComponentInChildren<printer>() != null)
+            {
+                printer pr = unit.GetComponentInChildren<printer>();
+                GUI.Label(new Rect(10, y - 40, 300, 36), "3D PRINTER  Queue: " + pr.GetQueue() + "  Progress: " + (int)pr.GetProgress() + "%", text);
+                if (GUI.Button(new Rect(10, y, 96, 26), "Print", whiteButton)) pr.Print();
+                if (GUI.Button(new Rect(110, y, 96, 26), "Autofill " + (pr.GetAutofill() == 1 ? "on" : "off"), whiteButton)) pr.SetAutofill();
+                if (GUI.Button(new Rect(210, y, 96, 26), "Cancel", whiteButton)) pr.Kill();
+            }
+            else if (unit != null && unit.GetComponentInChildren<bld_mine>() != null)
+            {
+                bld_mine mine = unit.GetComponentInChildren<bld_mine>();
+                GUI.Label(new Rect(10, y - 40, 300, 36), "MINE  Rate: " + mine.GetRate(), text);
+                if (GUI.Button(new Rect(10, y, 96, 26), "Rate -", whiteButton)) mine.DecreaseRate();
+                if (GUI.Button(new Rect(110, y, 96, 26), "Rate +", whiteButton)) mine.IncreaseRate();
+            }
+            else if (unit != null && UnitManager.uType == 33)
+            {
+                if (GUI.Button(new Rect(10, y, 96, 26), "Microflora", whiteButton)) { bacWindow = 1; currentScreen = 0; }
+            }
+            GUI.EndGroup();
+        }
+
+        // A command that waits for a point on the ground, as the astronaut's keys m, r and t start it.
+        public virtual void WaitForPoint(int button, int cursorType)
+        {
+            UnitManager.currentButton = button;
+            UnitManager.currentButtonLoc.point = new Vector3(0, UnitManager.currentButtonLoc.point.y, UnitManager.currentButtonLoc.point.z);
+            cursor = cursorType;
+            Camera.main.GetComponent<soundManager>().playSound(1001);
+        }
+
+        public virtual string BuildName(int button)
+        {
+            int[] codes = { 3, 4, 5, 6, 7, 8, 9, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 37, 21, 22, 23, 24, 25, 26 };
+            string[] names = { "Habitat", "Solar Panel", "Greenhouse", "Hall", "Junction", "Launchpad", "Pallet", "Water Tank", "O2 Gen.", "Meth. Tank", "Printer",
+                "Geothermal", "Biolab", "Geolab", "Farm", "Refinery", "Terraform", "Recycler", "Monument", "Radar", "Airlock", "Mine", "Habitat 2", "Nuclear" };
+            return names[System.Array.IndexOf(codes, button)];
+        }
+
+        // Unloads one unit of the lander's cargo beside it, as a new unit of the colony.
+        public virtual void Unload(bld_lander lander, int thing, GameObject prefab)
+        {
+            lander.SubInv(thing);
+            Vector3 p = lander.transform.position;
+            Vector3 spot = FreeSpot(p);
+            if (thing == 4) { levelGen.newUnitX = spot.x; levelGen.newUnitY = 0; }
+            GameObject unit = (GameObject)Instantiate(prefab, spot, Quaternion.identity);
+            UnitManager.numRovers += 1;
+            levelGen.levelUnits[UnitManager.numRovers] = unit;
+            unit.BroadcastMessage("SetID", UnitManager.numRovers, SendMessageOptions.DontRequireReceiver);
+            Camera.main.GetComponent<soundManager>().playSound(1001);
+        }
+
+        // The nearest free, walkable cell around the lander.
+        public virtual Vector3 FreeSpot(Vector3 p)
+        {
+            for (int r = 3; r < 10; r++)
+                for (int dx = -r; dx <= r; dx++)
+                    for (int dz = -r; dz <= r; dz++)
+                    {
+                        int x = (int)p.x + dx, z = (int)p.z + dz;
+                        if (Mathf.Max(Mathf.Abs(dx), Mathf.Abs(dz)) == r && x > 0 && z > 0 && x < 100 && z < 100 && levelGen.levelArr[x][z] == 0
+                            && AstarPath.active.GetNearest(new Vector3(x + 0.5f, 0, z + 0.5f)).node.walkable)
+                            return new Vector3(x + 0.5f, 0, z + 0.5f);
+                    }
+            return new Vector3(p.x + 3, 0, p.z);
+        }
+
+        // The colony's units, each a button with its icon that selects it.
+        public virtual void UnitList()
+        {
+            int n = 0;
+            for (int i = 1; i <= UnitManager.numRovers && i < levelGen.levelUnits.Length && n < 18; i++)
+            {
+                GameObject u = levelGen.levelUnits[i];
+                if (u == null || u.GetComponent<genericUnit>() == null) continue;
+                int typ = u.GetComponent<genericUnit>().getType();
+                Texture2D icon = GetControlType(typ) as Texture2D;
+                if (icon != null && GUI.Button(new Rect(Screen.width - 50, 60 + 38 * n++, 36, 36), icon)) SelectUnit(i, typ);
+            }
+        }
+
+        // The resource history graph.
+        public virtual void MakeResWindow(int windowID)
+        {
+            GUI.Label(new Rect(10, 5, 260, 20), "Water, population, power, methane, food (last 60)");
+            GetComponent<DrawLine>().SetPos(resWindowRect);
+            if (GUI.Button(new Rect(90, 170, 100, 24), "Close", whiteButton)) resWindow = 0;
+            GUI.DragWindow(new Rect(0, 0, 600, 32));
+        }
 
         // Leaves Mars for the rocket screen (M or Esc, or the menu button).
         public virtual void GoMenu()

@@ -43,4 +43,36 @@ public class UnitManager : MonoBehaviour
 
 	public float solSeconds = 1; // game seconds in a sol
 	int startSol;
+
+	// A new level starts: the level chosen on the menu, its time, and nothing of the last level's colony.
+	void Awake()
+	{
+		Lev = PlayerPrefs.GetInt("SetLevel"); LevStr = Lev.ToString(); if (Lev > 100) LevStr = PlayerPrefs.GetString("SetLevelStr");
+		startSol = PlayerPrefs.GetInt("Sols" + LevStr);
+		sols = startSol;
+		startTimeSecond = Time.time;
+		hasLoaded = 0; killLoadingScreen = 0;
+		CurrentUnit = -1; uType = 0; placeObj = 0; currentButton = 0; currentButtonLoc = new RaycastHit();
+		resPop = resPopCapacity = resDeaths = resFoodSub = resWaterSub = resPowerAdd = resPowerSub = resOre = 0;
+		resMeth = resWaterTot = resFoodTot = weightedNeed = 0;
+		numRovers = numAstronaut = numForklift = numHall = numMine = numMonument = numRadar = numRecycle = numSolar = numTerraform = 0;
+		unitArr = new GameObject[1000]; unitArrCount = 0;
+		for (int i = 0; i < 1000; i++) { astroTaskArr[i] = 0; forkliftTaskArr[i] = 0; }
+		for (int i = 0; i < 100; i++) { cryoWaterArr[i] = 0; cryoMethaneArr[i] = 0; }
+		cryoWaterNum = cryoMethaneNum = 0;
+		controlGroups = new int[10][];
+		for (int i = 0; i < 10; i++) controlGroups[i] = new int[] { 0, 0, 0, 0, 0 };
+		techArmor = techFarm = techRefinery = isIndependent = badWeather = lastWeather = lastAirLeak = 0;
+		LaunchpadX = LaunchpadY = ColonistOriginX = ColonistOriginZ = -10;
+		// the farms' microflora: name, the five genome shares (cyanobacteria first), food yield, quantity
+		bacteriaArr = new Array();
+		bacteriaArr.Add(new Array("Cyanobacteria", "1", "0", "0", "0", "0", "0 kg", "10"));
+		for (int i = 1; i < 10; i++) bacteriaArr.Add(new Array("", "0", "0", "0", "0", "0", "", "0"));
+	}
+
+	// Sols pass with game time.
+	void Update()
+	{
+		sols = startSol + (int)((Time.time - startTimeSecond) / solSeconds);
+	}
 }

@@ -19,8 +19,12 @@ public class levelGen : MonoBehaviour
 
 	void Start()
 	{
+		GameObject.Find("Loading").GetComponent<Loading>().KillMe();
 		if (PlayerPrefs.GetInt("Reload", 1) == 0)
 		{
+			// the rocket's food and water go to the colony's stores; its lander waits to be placed
+			UnitManager.resFoodTot += 10 * PlayerPrefs.GetInt("Launch_Food" + UnitManager.LevStr);
+			UnitManager.resWaterTot += 10 * PlayerPrefs.GetInt("Launch_Water" + UnitManager.LevStr);
 			UnitManager.placeObj = 10;
 			PlayerPrefs.SetInt("Reload", 1);
 		}

@@ -40,18 +40,22 @@ namespace UnityEngine
 		struct Area { public Vector2 offset; public Rect clip; }
 		static readonly Stack<Area> areas = new Stack<Area>();
 		static List<string> lines = new List<string>();
+		static List<Rect> taking = new List<Rect>(), tookLast = new List<Rect>();
 		static bool clickUsed;
 		public static int depth { get; set; }
 
-		internal static void Reset() { areas.Clear(); lines = new List<string>(); }
+		internal static void Reset() { areas.Clear(); lines = new List<string>(); tookLast = new List<Rect>(); }
 		internal static void BeginFrame()
 		{
 			areas.Clear();
 			areas.Push(new Area { clip = new Rect(0, 0, Screen.width, Screen.height) });
 			lines = new List<string>();
+			taking = new List<Rect>();
 			clickUsed = Input.clickButton != 0;
 		}
-		internal static List<string> EndFrame() => lines;
+		internal static List<string> EndFrame() { tookLast = taking; return lines; }
+		/// <summary>Whether a point (GUI coordinates) lies on a control of the last frame's GUI, which takes the click from the world behind it.</summary>
+		internal static bool Takes(Vector2 p) => tookLast.Exists(r => r.Contains(p));
 
 		static Rect Abs(Rect r) { Vector2 o = areas.Peek().offset; return new Rect(r.x + o.x, r.y + o.y, r.width, r.height); }
 		static Rect Clip(Rect a)
@@ -70,6 +74,7 @@ namespace UnityEngine
 		static string Num(float f) => f.ToString("0.##", CultureInfo.InvariantCulture);
 		static void Line(string kind, Rect r, string what)
 		{
+			if (kind != "Label" && kind != "Texture") taking.Add(kind.StartsWith("Window") || kind == "ScrollView" ? Clip(r) : r);
 			string indent = new string(' ', 2 * (areas.Count - 1));
 			lines.Add($"{indent}{kind} [{Num(r.x)},{Num(r.y)} {Num(r.width)}x{Num(r.height)}] {what}");
 		}
@@ -128,5 +133,12 @@ namespace UnityEngine
 			return scroll;
 		}
 		public static void EndScrollView() { if (areas.Count > 1) areas.Pop(); }
+
+		public static void BeginGroup(Rect r)
+		{
+			Rect a = Abs(r);
+			areas.Push(new Area { offset = a.position, clip = Clip(a) });
+		}
+		public static void EndGroup() { if (areas.Count > 1) areas.Pop(); }
 	}
 }

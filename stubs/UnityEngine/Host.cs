@@ -1,6 +1,8 @@
 // Stand-in for the Unity player's run loop: it keeps the scene's objects, runs the frames (Awake, Start,
 // FixedUpdate, Update, coroutines, trigger/collision and mouse messages, LateUpdate, OnGUI, destroys),
-// clones prefabs and loads scenes through the builders that the player program registers.
+// clones prefabs and loads scenes through the builders that the player program registers. A left click sends
+// OnMouseDown to the first collider under the mouse unless the GUI drawn there (a button, box, slider or window of
+// the last frame) takes it, as the game's HUD panels did.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -68,7 +70,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToList()) g.keep = false;
 			objects.Clear(); destroys.Clear(); routines.Clear(); awoken.Clear(); started.Clear(); contacts.Clear(); Errors.Clear();
 			pendingScene = null; SceneName = "";
-			Time.Reset(); Input.EndFrame(); GUI.Reset();
+			Time.Reset(); Input.Reset(); GUI.Reset();
 			Screen = new List<string>();
 		}
 
@@ -108,7 +110,7 @@ namespace UnityEngine
 		static void MouseDown()
 		{
 			Camera cam = Camera.main;
-			if (cam == null || Input.clickButton != 0) return;
+			if (cam == null || Input.clickButton != 0 || GUI.Takes(new Vector2(Input.mousePosition.x, UnityEngine.Screen.height - Input.mousePosition.y))) return;
 			if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, float.PositiveInfinity, ~(1 << 2)))
 				Send(hit.collider.gameObject, "OnMouseDown", null);
 		}

@@ -198,6 +198,7 @@ namespace UnityEngine
 			parentT?.children.Remove(this);
 			parentT = p;
 			p?.children.Add(this);
+			if (p != null && p.gameObject.isPrefab && !gameObject.isPrefab) Host.Prefab(gameObject);
 			if (!worldPositionStays) return;
 			position = pos; rotation = rot;
 			Vector3 ps = p == null ? Vector3.one : p.lossyScale;

@@ -70,6 +70,9 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
+		static readonly bool[,] ignored = new bool[32, 32];
+		/// <summary>The project's layer collision matrix: layers that never touch.</summary>
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { ignored[layer1, layer2] = ignore; ignored[layer2, layer1] = ignore; }
 		static IEnumerable<Collider> All(int mask) => Host.Live().Where(g => (mask & (1 << g.layer)) != 0)
 			.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live);
 
@@ -106,7 +109,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < boxes.Count && boxes[j].b.min.x <= boxes[i].b.max.x; j++)
 				{
 					Collider a = boxes[i].c, b = boxes[j].c;
-					if (a.gameObject == b.gameObject || !boxes[i].b.Intersects(boxes[j].b)) continue;
+					if (a.gameObject == b.gameObject || ignored[a.gameObject.layer, b.gameObject.layer] || !boxes[i].b.Intersects(boxes[j].b)) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && !a.Moves && !b.Moves) continue;
 					now.Add(a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a));

@@ -43,7 +43,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		internal static int clickButton = -1;
 		/// <summary>Pixels from the bottom left, as Unity gives them.</summary>
-		public static Vector3 mousePosition { get; private set; }
+		public static Vector3 mousePosition { get; private set; } = new Vector3(Screen.width / 2, Screen.height / 2, 0);
 
 		public static bool GetKeyDown(string name) => keys.Contains(name.ToLowerInvariant());
 		public static bool GetKeyDown(KeyCode key) => keys.Contains(Name(key));
@@ -76,6 +76,7 @@ namespace UnityEngine
 		public static void PressKey(string name) => keys.Add(name.ToLowerInvariant());
 		public static void SetAxis(string name, float value) => axes[name] = value;
 		internal static void EndFrame() { keys.Clear(); axes.Clear(); clickButton = -1; }
+		internal static void Reset() { EndFrame(); MoveMouse(Screen.width / 2, Screen.height / 2); }
 	}
 
 	public static class Application

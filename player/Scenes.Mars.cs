@@ -1,0 +1,148 @@
+// The "Mars" scene: the camera with the HUD and the placement grid, the colony's managers, the ground, the A* graph,
+// the templates that the scripts find by name (off the map, at negative x) and the prefabs that Inspector fields
+// point at. Layers: 8 ground, 9 units (they do not block the graph), 17 the placement grid.
+using System;
+using UnityEngine;
+
+namespace Player
+{
+	public static partial class Scenes
+	{
+		public const int GroundLayer = 8, UnitLayer = 9, GridLayer = 17, CursorLayer = 18;
+
+		static GameObject Prefab(string name, params Type[] components) => Host.Prefab(Make(name, default, components));
+
+		static GameObject Child(GameObject parent, string name, Vector3 local, params Type[] components)
+		{
+			GameObject g = Make(name, default, components);
+			g.transform.SetParent(parent.transform, false);
+			g.transform.localPosition = local;
+			if (parent.layer != 0) g.layer = parent.layer;
+			return g;
+		}
+
+		static BoxCollider Box(GameObject g, Vector3 center, Vector3 size, bool trigger = false)
+		{
+			BoxCollider c = g.AddComponent<BoxCollider>();
+			c.center = center; c.size = size; c.isTrigger = trigger;
+			return c;
+		}
+
+		static genericUnit Unit(GameObject g, int type)
+		{
+			genericUnit u = g.GetComponent<genericUnit>() ?? g.AddComponent<genericUnit>();
+			u.unitType = type;
+			return u;
+		}
+
+		static void Mars()
+		{
+			// the camera: HUD, sounds, placement grid, camera control, resource graph
+			GameObject cam = Camera("Main Camera", new Vector3(58, 23, 35), typeof(AudioSource));
+			cam.transform.eulerAngles = new Vector3(60, 0, 0);
+			GUIHandlerMars hud = Blanks(cam.AddComponent<GUIHandlerMars>());
+			Blanks(cam.AddComponent<soundManager>());
+			mouseGrid grid = cam.AddComponent<mouseGrid>();
+			MouseRtsJS rts = cam.AddComponent<MouseRtsJS>();
+			cam.AddComponent<DrawLine>();
+
+			// the colony's managers
+			Blanks(Make("Loading", default, typeof(Loading)).GetComponent<Loading>());
+			Make("UnitManager", default, typeof(UnitManager), typeof(levelGen));
+			GameObject patches = Make("PatchManager", default, typeof(PatchManager));
+			Make("SaveAction", default, typeof(SaveAction));
+			Make("AStar", default, typeof(AstarPath), typeof(GraphUpdateScene)).GetComponent<AstarPath>().collisionMask =
+				~((1 << GroundLayer) | (1 << UnitLayer) | (1 << GridLayer) | (1 << CursorLayer) | (1 << 2));
+
+			// the ground: the terrain, its collider on the ground layer, and the click that deselects
+			GameObject ground = Make("Terrain", default, typeof(Terrain), typeof(Ground));
+			ground.layer = GroundLayer;
+			ground.GetComponent<Terrain>().terrainData = new TerrainData(33, 32, new Vector3(100, 50, 100), 8);
+			Box(ground, new Vector3(50, -0.5f, 50), new Vector3(100, 1, 100));
+			GameObject selector = Make("Selector", new Vector3(-100, 0.1f, 0));
+			selector.transform.localScale = new Vector3(0.3f, 1, 0.3f);
+			hud.selectbox2 = Make("SelectorTerrain", new Vector3(-100, 0.1f, 0));
+			rts.BackPlane = Make("BackPlane", new Vector3(58, -1, 50));
+
+			// the placement grid: the footprint, its colour square, the entrance arrow, the blocked-cell markers,
+			// and the collider under the cursor that takes the placing click from the ground
+			grid.grid = Make("gridsize", new Vector3(-33, 1, 1));
+			grid.grid.layer = GridLayer;
+			grid.square = Child(grid.grid, "square", Vector3.zero, typeof(MeshRenderer));
+			grid.arrow = Child(grid.grid, "arrow", new Vector3(0, -100, 0));
+			GameObject cursor = Make("groundColliderParent", new Vector3(-500, 0, -100));
+			cursor.layer = CursorLayer;
+			Box(cursor, new Vector3(0, 0.1f, 0), new Vector3(10, 0.2f, 10), true);
+			// the layer collision matrix: units touch buildings and each other, not the ground or the cursor's collider
+			Physics.IgnoreLayerCollision(UnitLayer, GroundLayer);
+			for (int i = 0; i < 32; i++) Physics.IgnoreLayerCollision(CursorLayer, i);
+			GameObject planes = Make("groundColliderParentStatic");
+			for (int i = 0; i < 100; i++) Child(planes, "Plane " + i, new Vector3(50, -200, 50), typeof(MeshRenderer));
+
+			MarsUnits(hud, selector, grid.grid, patches);
+			MarsWeather();
+			tutorial tut = Blanks(Make("tutorial", default, typeof(tutorial)).GetComponent<tutorial>());
+			tut.arrow = Child(cam, "arrow", new Vector3(16, -56, 11));
+		}
+
+		// A plane with its own material, for the effects that tint or scroll it.
+		static GameObject Plane(GameObject parent, string name) => Child(parent, name, Vector3.zero, typeof(MeshRenderer));
+
+		// The weather: the scheduler with its prefabs, and the ambient effects over the map.
+		static void MarsWeather()
+		{
+			weather w = Make("weather", default, typeof(weather)).GetComponent<weather>();
+			w.tornado = Prefab("tornado", typeof(tornado));
+			w.tornado.GetComponent<tornado>().DestroyEffect = Prefab("DestroyEffect", typeof(meltdown));
+			Box(w.tornado, new Vector3(0, 1, 0), new Vector3(2, 2, 2), true);
+			w.tornado.AddComponent<Rigidbody>().isKinematic = true;
+			w.meteor = Prefab("meteor", typeof(meltdown));
+			w.dust = Prefab("dust", typeof(dustStormFilter));
+			w.dust.GetComponent<dustStormFilter>().plane = Plane(w.dust, "plane");
+			w.dustLarge = Prefab("dustLarge", typeof(dustStormLarge));
+			w.dustLarge.GetComponent<dustStormLarge>().plane = Plane(w.dustLarge, "plane");
+			w.solarFlare = Prefab("solarFlare", typeof(solarFlare));
+			w.solarFlare.GetComponent<solarFlare>().plane = Plane(w.solarFlare, "plane");
+			w.solarFlare.GetComponent<solarFlare>().Lamp = Child(w.solarFlare, "Lamp", Vector3.zero, typeof(Light)).GetComponent<Light>();
+			w.solarFlareFlare = Prefab("SolarFlareFlare", typeof(solarFlareFlare));
+			w.solarFlareFlare.GetComponent<solarFlareFlare>().plane = Plane(w.solarFlareFlare, "plane");
+			w.warning = Prefab("warning");
+			radarwarning rw = Child(w.warning, "ring", Vector3.zero, typeof(radarwarning)).GetComponent<radarwarning>();
+			rw.p1 = Plane(rw.gameObject, "p1");
+			rw.p2 = Plane(rw.gameObject, "p2");
+			GameObject sky = Make("environment", new Vector3(50, 14, 50), typeof(weatherEnvironment));
+			sky.GetComponent<weatherEnvironment>().plane = Plane(sky, "plane");
+		}
+
+		// The units: the astronaut and the lander, their templates and prefabs.
+		static void MarsUnits(GUIHandlerMars hud, GameObject selector, GameObject gridsize, GameObject patches)
+		{
+			// the lander: a template found by name and cloned where the player places it; the lander itself is its child
+			GameObject landerParent = Make("landerParent", new Vector3(-50, 0, -50));
+			Unit(landerParent, 10);
+			GameObject lander = Child(landerParent, "lander", Vector3.zero, typeof(AudioSource));
+			lander.AddComponent<Animation>();
+			Box(lander, new Vector3(0, 1, 0), new Vector3(3, 2, 3));
+			bld_lander bl = lander.AddComponent<bld_lander>();
+			bl.uType = 10; bl.selectbox = selector; bl.selX = 0.4f; bl.selZ = 0.4f;
+
+			// the astronaut prefab
+			GameObject astronaut = Prefab("astronaut", typeof(Rigidbody), typeof(AudioSource), typeof(Animation), typeof(AstarAI), typeof(Seeker));
+			astronaut.layer = UnitLayer;
+			Box(astronaut, new Vector3(0, 0.5f, 0), new Vector3(1.5f, 1, 1.5f), true);
+			Blanks(astronaut.AddComponent<soundManager>());
+			AstronautMove am = astronaut.AddComponent<AstronautMove>();
+			am.unitType = 1;
+			am.sBox = selector; am.gridsize = gridsize; am.PatchCheck = patches;
+			am.carrying = Child(astronaut, "carrying", new Vector3(0, -10, 0.3f));
+			am.hair = Child(astronaut, "hair", new Vector3(0, 1, 0));
+			am.groundLayer = (1 << GroundLayer) | 1;
+			am.gndLayer = 1;
+			am.gndClick = Prefab("gndClick", typeof(meltdown));
+			hud.astronaut = astronaut;
+			selectorBox = selector;
+			MarsVehicles(hud, am.gndClick);
+			MarsBuildings(am, am.gndClick);
+		}
+	}
+}

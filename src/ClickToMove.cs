@@ -1,0 +1,189 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+// The rover (unit type 2, on a child of the rover's root): drives where it is sent along an A* path (the HUD's
+// "Explore" point, or a right click while selected) and reads the ground under it with its Raman spectrometer
+// (GetData, drawn by the HUD's graph window). It also keeps the level's mineral maps that the miner digs.
+public class ClickToMove : MonoBehaviour
+{
+	public float speed = 5;
+	public float SnapTo = 0.5f;
+	public GameObject sBox; // the selection box ("Selector")
+	Vector3 targetPosition;
+
+	// Where each mineral peaks on the 260 points of the spectrum, and how wide: gypsum, clay, ore, ice, methane.
+	static readonly int[] peak = { 67, 45, 22, 226, 209 };
+	static readonly float[] width = { 3, 5, 4, 12, 3 };
+	static float mapsLoadedAt = -1;
+
+	public virtual void Start()
+	{
+		targetPosition = transform.root.position;
+		if (transform.root.position.x > 0)
+		{
+			UnitManager.unitArr[UnitManager.unitArrCount] = transform.root.gameObject;
+			UnitManager.unitArrCount++;
+		}
+	}
+
+	public virtual void Update()
+	{
+		if (UnitManager.CurrentUnit == GetID())
+		{
+			if (UnitManager.currentButton == 1 && UnitManager.currentButtonLoc.point.x > 0)
+			{
+				Move(UnitManager.currentButtonLoc.point);
+				UnitManager.currentButton = 0;
+				UnitManager.currentButtonLoc.point = new Vector3(0, UnitManager.currentButtonLoc.point.y, UnitManager.currentButtonLoc.point.z);
+				GUIHandlerMars.cursor = 0;
+			}
+			if (Input.GetKeyDown(KeyCode.Mouse1))
+			{
+				Plane groundPlane = new Plane(Vector3.up, transform.root.position);
+				Ray clickRay = Camera.main.ScreenPointToRay(Input.mousePosition);
+				float hitdist;
+				if (groundPlane.Raycast(clickRay, out hitdist)) Move(clickRay.GetPoint(hitdist));
+			}
+			Vector3 boxPosition = sBox.transform.position;
+			boxPosition.x = transform.root.position.x;
+			boxPosition.z = transform.root.position.z;
+			sBox.transform.position = boxPosition;
+		}
+		Drive();
+	}
+
+	public virtual void Move(Vector3 dest)
+	{
+		targetPosition = new Vector3(dest.x, transform.root.position.y, dest.z);
+		transform.root.GetComponent<AstarAI>().NewPath(targetPosition);
+		Camera.main.GetComponent<soundManager>().playSound(27, 1);
+	}
+
+	// Follows the A* path to the target; stops where the path ends (short of a blocked target) or fails.
+	void Drive()
+	{
+		Transform body = transform.root;
+		Vector3 pos = body.position;
+		if (Vector3.Distance(pos, targetPosition) < SnapTo)
+		{
+			body.position = new Vector3(targetPosition.x, pos.y, targetPosition.z);
+			return;
+		}
+		AstarAI ai = body.GetComponent<AstarAI>();
+		Vector3 next = ai.GetNextPt();
+		if (next == Vector3.zero)
+		{
+			if (ai.error) targetPosition = pos;
+			return;
+		}
+		next.y = pos.y;
+		Vector3 end = ai.GetColCheck();
+		end.y = pos.y;
+		if (next == end && Vector3.Distance(pos, end) < 0.01f)
+		{
+			targetPosition = pos;
+			return;
+		}
+		body.position = Vector3.MoveTowards(pos, next, Time.deltaTime * speed);
+		if ((next - pos).sqrMagnitude > 0.0001f)
+			transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(next - pos), Time.deltaTime * speed * 2);
+	}
+
+	public virtual void OnMouseDown()
+	{
+		UnitManager.CurrentUnit = GetID();
+		UnitManager.uType = 2;
+		GUIHandlerMars.helperGUI = 0;
+		Camera.main.GetComponent<soundManager>().playSound(27);
+		sBox.transform.position = new Vector3(transform.root.position.x, sBox.transform.position.y, transform.root.position.z);
+		sBox.transform.localScale = new Vector3(0.2f, sBox.transform.localScale.y, 0.2f);
+		GUIHandlerMars.selectedText = "MARS ROVER\nExplore the surface; the Raman spectrometer\nreads the minerals under the rover";
+	}
+
+	public virtual int GetID()
+	{
+		return transform.root.GetComponent<genericUnit>().GetID();
+	}
+
+	// How far the rover still has to drive (more than 1 while it is moving).
+	public virtual float GetSnap()
+	{
+		return Vector3.Distance(transform.root.position, targetPosition);
+	}
+
+	// The spectrometer's reading at the rover's cell: [0..259] the spectrum (0..119), [260..264] the percentages
+	// of gypsum, clay, ore, ice and methane (scaled down to 100 in all when the maps overlap more).
+	public virtual int[] GetData()
+	{
+		int[] data = new int[265];
+		float[] found = new float[5];
+		int x = (int)transform.root.position.x;
+		int z = (int)transform.root.position.z;
+		LoadMinerals();
+		if (x >= 0 && x < 100 && z >= 0 && z < 100)
+		{
+			found[0] = Mineral(ME_Minerals.minGyp, x, z);
+			found[1] = Mineral(ME_Minerals.minClay, x, z);
+			found[2] = Mineral(ME_Minerals.minOre, x, z);
+			found[3] = Mineral(ME_Minerals.minIce, x, z);
+			found[4] = Mineral(ME_Minerals.minMeth, x, z);
+		}
+		float total = 0;
+		for (int k = 0; k < 5; k++) total += Mathf.Clamp(found[k], 0, 1) * 100;
+		float scale = total > 100 ? 100 / total : 1;
+		for (int k = 0; k < 5; k++) data[260 + k] = Mathf.RoundToInt(Mathf.Clamp(found[k], 0, 1) * 100 * scale);
+		for (int p = 0; p < 260; p++)
+		{
+			float y = Random.Range(2, 6);
+			for (int k = 0; k < 5; k++)
+				y += data[260 + k] * 1.1f * Mathf.Exp(-(p - peak[k]) * (p - peak[k]) / (2 * width[k] * width[k]));
+			data[p] = (int)Mathf.Clamp(y, 0, 119);
+		}
+		return data;
+	}
+
+	// The level's mineral maps are ME_Minerals' 100 x 100 arrays ([x][z]). The game's scene has no map editor to lay
+	// them, so each new level lays them once: the random terrain (level 99) from the strings terraingen.Minerals
+	// saved (value x * 100 + z; clay above 1.05 is ice), any other level empty.
+	public static void LoadMinerals()
+	{
+		if (mapsLoadedAt == UnitManager.startTimeSecond) return;
+		mapsLoadedAt = UnitManager.startTimeSecond;
+		string[] gyp = Saved("RandomMinerals_Gypsum"), clay = Saved("RandomMinerals_Clay");
+		string[] ore = Saved("RandomMinerals_Ore"), meth = Saved("RandomMinerals_Methane");
+		for (int x = 0; x < 100; x++)
+		{
+			ME_Minerals.minGyp[x] = new Array(100);
+			ME_Minerals.minClay[x] = new Array(100);
+			ME_Minerals.minOre[x] = new Array(100);
+			ME_Minerals.minIce[x] = new Array(100);
+			ME_Minerals.minMeth[x] = new Array(100);
+			for (int z = 0; z < 100; z++)
+			{
+				int i = x * 100 + z;
+				float c = Value(clay, i);
+				((Array)ME_Minerals.minGyp[x])[z] = Value(gyp, i);
+				((Array)ME_Minerals.minClay[x])[z] = c > 1.05f ? 0 : c;
+				((Array)ME_Minerals.minOre[x])[z] = Value(ore, i);
+				((Array)ME_Minerals.minIce[x])[z] = c > 1.05f ? c : 0;
+				((Array)ME_Minerals.minMeth[x])[z] = Value(meth, i);
+			}
+		}
+	}
+
+	public static float Mineral(Array map, int x, int z)
+	{
+		return System.Convert.ToSingle(((Array)map[x])[z]);
+	}
+
+	static string[] Saved(string key)
+	{
+		if (UnitManager.Lev != 99) return new string[0];
+		return PlayerPrefs.GetString(key).Split(',');
+	}
+
+	static float Value(string[] values, int i)
+	{
+		return i < values.Length && values[i].Length > 0 ? UnityBuiltins.parseFloat(values[i]) : 0;
+	}
+}

@@ -1,0 +1,103 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+// A hall segment (unit type 15 straight, 16 junction, 45 airlock; 41 the old junction): counted in UnitManager.numHall
+// (after the first hall, mouseGrid wants new halls beside one), holds the air (0..100) that the oxygen blocks (oBlock)
+// bring through its "colonistTarget" child, and at a junction sends the air on. An airlock opens its doors for the
+// astronauts who pass.
+public class bld_hall : MonoBehaviour
+{
+	public GameObject air; // the oxygen block (oBlock) prefab, as bld_ogen's
+	public Animation door1; // airlock doors (children "airlockDoorParent1"/"airlockDoorParent2")
+	public Animation door2;
+	public int oxygen;
+	public int[] sides = { 2, 2, 2, 2 }; // the first four save fields, as the builder gives them ("2:2:2:2:0")
+	public float dist = 2; // one hall along: where a junction puts the air it sends on
+	bool counted;
+
+	public void Start()
+	{
+		if (transform.position.x > 0)
+		{
+			UnitManager.numHall++;
+			counted = true;
+		}
+	}
+
+	// Demolished, blown away or left with the scene.
+	public void OnDestroy()
+	{
+		if (counted)
+		{
+			UnitManager.numHall--;
+			counted = false;
+		}
+	}
+
+	public void AddOxygen(int o)
+	{
+		oxygen = Mathf.Clamp(oxygen + o, 0, 100);
+	}
+
+	public int GetOxygen()
+	{
+		return oxygen;
+	}
+
+	// A junction sends the air on: one block each way but back where it came from (dir is the block's way, as
+	// oBlock.SetDirectionFixed takes it: 1 -z, 2 -x, 3 +z, 4 +x), with what air it has left and its mode.
+	public void CreateThree(int dir, int oxy, int mode)
+	{
+		int back = dir + 2;
+		if (back > 4)
+		{
+			back -= 4;
+		}
+		for (int d = 1; d <= 4; d++)
+		{
+			if (d != back)
+			{
+				float x = transform.position.x;
+				float z = transform.position.z;
+				if (d == 1) z -= dist;
+				else if (d == 2) x -= dist;
+				else if (d == 3) z += dist;
+				else x += dist;
+				GameObject tmp = (GameObject)Instantiate(air, new Vector3((int)x, 1, (int)z), Quaternion.identity);
+				tmp.GetComponent<oBlock>().SetDirectionFixed(d);
+				tmp.GetComponent<oBlock>().SetMode(mode);
+				tmp.GetComponent<oBlock>().SetAir(oxy);
+			}
+		}
+	}
+
+	// An astronaut passes an airlock door (1 or 2).
+	public void PlayDoor(int d)
+	{
+		if (d == 1)
+		{
+			door1.Play();
+		}
+		else
+		{
+			door2.Play();
+		}
+	}
+
+	public string GetSave()
+	{
+		return sides[0] + ":" + sides[1] + ":" + sides[2] + ":" + sides[3] + ":" + oxygen;
+	}
+
+	// The save, and the hall type it is built as (the Lev 10 road prefab serves both 16 and 45).
+	public void SetSave(string pI, int t)
+	{
+		string[] s = pI.Split(':');
+		for (int i = 0; i < 4; i++)
+		{
+			sides[i] = UnityBuiltins.parseInt(s[i]);
+		}
+		oxygen = UnityBuiltins.parseInt(s[4]);
+		GetComponent<genericUnit>().unitType = t;
+	}
+}

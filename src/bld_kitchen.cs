@@ -1,0 +1,4 @@
+// The kitchen (unit type 30): a pressurised building.
+public class bld_kitchen : bld_pressurised
+{
+}

@@ -1,0 +1,295 @@
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+// The forklift (unit type 36, tag "forklift", on the unit's root): carries up to six supply boxes that astronauts
+// put on and take off its forks, drives where it is sent along an A* path, and turns its forks toward an astronaut
+// that comes for a box (SetRotTarget). While not selected and loaded, its AI (GetAI: 0 when idle) takes the boxes
+// to a broken building or a construction site, which it claims in UnitManager.forkliftTaskArr.
+public class forklift : MonoBehaviour
+{
+	public float speed = 5;
+	public float SnapTo = 0.5f;
+	public float reach = 1.5f; // how near the site's box it hands over boxes
+	public float waitForAstronaut = 10; // seconds its AI waits after turning toward an astronaut
+	public GameObject sBox; // the selection box ("Selector")
+	public int boxes;
+	int ai; // 1 while taking boxes to aiSite
+	GameObject aiSite;
+	int forkIndex;
+	float aiTimer;
+	Vector3 targetPosition;
+	Vector3 rotTarget;
+	int turning;
+
+	public virtual void Start()
+	{
+		targetPosition = transform.position;
+		if (transform.position.x > 0)
+		{
+			forkIndex = UnitManager.numForklift;
+			UnitManager.forkliftTaskArr[forkIndex] = 0;
+			UnitManager.numForklift++;
+			UnitManager.unitArr[UnitManager.unitArrCount] = gameObject;
+			UnitManager.unitArrCount++;
+		}
+	}
+
+	public virtual void Update()
+	{
+		if (UnitManager.CurrentUnit == GetID())
+		{
+			if (UnitManager.currentButton == 1 && UnitManager.currentButtonLoc.point.x > 0)
+			{
+				StopAI();
+				Move(UnitManager.currentButtonLoc.point);
+				Camera.main.GetComponent<soundManager>().playSound(27, 1);
+				UnitManager.currentButton = 0;
+				UnitManager.currentButtonLoc.point = new Vector3(0, UnitManager.currentButtonLoc.point.y, UnitManager.currentButtonLoc.point.z);
+				GUIHandlerMars.cursor = 0;
+			}
+			if (Input.GetKeyDown(KeyCode.Mouse1))
+			{
+				Plane groundPlane = new Plane(Vector3.up, transform.position);
+				Ray clickRay = Camera.main.ScreenPointToRay(Input.mousePosition);
+				float hitdist;
+				if (groundPlane.Raycast(clickRay, out hitdist))
+				{
+					StopAI();
+					Move(clickRay.GetPoint(hitdist));
+					Camera.main.GetComponent<soundManager>().playSound(27, 1);
+				}
+			}
+			Vector3 boxPosition = sBox.transform.position;
+			boxPosition.x = transform.position.x;
+			boxPosition.z = transform.position.z;
+			sBox.transform.position = boxPosition;
+		}
+		else if (ai == 0 && boxes > 0 && transform.position.x > 0 && GetSnap() < SnapTo && Time.time > aiTimer)
+		{
+			aiTimer = Time.time + 2;
+			FindWork();
+		}
+		if (ai == 1)
+		{
+			if (aiSite == null || (aiSite.tag != "broken" && aiSite.tag != "construction")) StopAI();
+			else if (NearSite())
+			{
+				targetPosition = transform.position;
+				HandOver();
+			}
+			else if (GetSnap() < SnapTo) StopAI(); // the path ended short of the site
+		}
+		Drive();
+		if (turning == 1)
+		{
+			Vector3 look = rotTarget - transform.position;
+			look.y = 0;
+			Quaternion want = Quaternion.LookRotation(look);
+			transform.rotation = Quaternion.RotateTowards(transform.rotation, want, Time.deltaTime * 180);
+			if (Quaternion.Angle(transform.rotation, want) < 1) turning = 0;
+		}
+	}
+
+	public virtual void Move(Vector3 dest)
+	{
+		targetPosition = new Vector3(dest.x, transform.position.y, dest.z);
+		turning = 0;
+		GetComponent<AstarAI>().NewPath(targetPosition);
+	}
+
+	// Follows the A* path to the target; stops where the path ends (short of a blocked target) or fails.
+	void Drive()
+	{
+		Vector3 pos = transform.position;
+		if (Vector3.Distance(pos, targetPosition) < SnapTo)
+		{
+			transform.position = new Vector3(targetPosition.x, pos.y, targetPosition.z);
+			return;
+		}
+		AstarAI path = GetComponent<AstarAI>();
+		Vector3 next = path.GetNextPt();
+		if (next == Vector3.zero)
+		{
+			if (path.error) targetPosition = pos;
+			return;
+		}
+		next.y = pos.y;
+		Vector3 end = path.GetColCheck();
+		end.y = pos.y;
+		if (next == end && Vector3.Distance(pos, end) < 0.01f)
+		{
+			targetPosition = pos;
+			return;
+		}
+		transform.position = Vector3.MoveTowards(pos, next, Time.deltaTime * speed);
+		if ((next - pos).sqrMagnitude > 0.0001f)
+			transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(next - pos), Time.deltaTime * speed * 2);
+	}
+
+	// The nearest broken building, else the nearest construction site, that no astronaut or other forklift claimed.
+	void FindWork()
+	{
+		string[] tags = { "broken", "construction" };
+		foreach (string tag in tags)
+		{
+			float bestDist = 100;
+			foreach (GameObject site in GameObject.FindGameObjectsWithTag(tag))
+			{
+				if (site.transform.position.x <= 0) continue;
+				if (tag == "construction" && site.transform.root.GetComponent<construction>().GetBuilt()) continue;
+				float dist = Vector3.Distance(site.transform.position, transform.position);
+				if (dist < bestDist && !Claimed(site.transform.root.GetComponent<genericUnit>().GetID()))
+				{
+					aiSite = site;
+					bestDist = dist;
+				}
+			}
+			if (aiSite != null) break;
+		}
+		if (aiSite == null) return;
+		int siteID = aiSite.transform.root.GetComponent<genericUnit>().GetID();
+		ai = 1;
+		UnitManager.forkliftTaskArr[forkIndex] = siteID;
+		targetPosition = new Vector3(aiSite.transform.position.x, transform.position.y, aiSite.transform.position.z);
+		turning = 0;
+		GetComponent<AstarAI>().NewPath(targetPosition, 0, siteID);
+		if (GetComponent<AstarAI>().GetError(siteID))
+		{
+			targetPosition = transform.position;
+			StopAI();
+		}
+	}
+
+	bool Claimed(int id)
+	{
+		for (int k = 0; k < UnitManager.numAstronaut; k++)
+			if (RuntimeServices.EqualityOperator(UnitManager.astroTaskArr[k], id)) return true;
+		for (int k = 0; k < UnitManager.numForklift; k++)
+			if (k != forkIndex && RuntimeServices.EqualityOperator(UnitManager.forkliftTaskArr[k], id)) return true;
+		return false;
+	}
+
+	bool NearSite()
+	{
+		Bounds b = aiSite.transform.root.GetComponent<genericUnit>().GetMesh();
+		Vector3 p = transform.position;
+		p.y = b.center.y;
+		return b.SqrDistance(p) < reach * reach;
+	}
+
+	// One box a frame: it repairs the broken building, or goes into the construction until it is finished.
+	void HandOver()
+	{
+		if (aiSite.tag == "broken")
+		{
+			int t = aiSite.transform.root.GetComponent<genericUnit>().getType();
+			if (t == 24) aiSite.transform.root.GetComponent<bld_ogen>().Repair();
+			else if (t == 37) aiSite.transform.root.GetComponent<bld_recycle>().Repair();
+			else if (t == 39) aiSite.transform.root.GetComponent<bld_radar>().Repair();
+			Camera.main.GetComponent<soundManager>().playSound(1004);
+			SubBox();
+			StopAI();
+			return;
+		}
+		construction site = aiSite.transform.root.GetComponent<construction>();
+		if (site.GetBuilt())
+		{
+			StopAI();
+			return;
+		}
+		bool last = site.ToFinish() == 1;
+		site.Build();
+		SubBox();
+		if (last || boxes == 0) StopAI();
+	}
+
+	void StopAI()
+	{
+		ai = 0;
+		aiSite = null;
+		UnitManager.forkliftTaskArr[forkIndex] = 0;
+	}
+
+	public virtual void OnMouseDown()
+	{
+		UnitManager.CurrentUnit = GetID();
+		UnitManager.uType = 36;
+		GUIHandlerMars.helperGUI = 0;
+		Camera.main.GetComponent<soundManager>().playSound(27);
+		sBox.transform.position = new Vector3(transform.position.x, sBox.transform.position.y, transform.position.z);
+		sBox.transform.localScale = new Vector3(0.2f, sBox.transform.localScale.y, 0.2f);
+		GUIHandlerMars.selectedText = "FORKLIFT\nCarries up to six supply boxes\nDeselect to automate construction and repair";
+	}
+
+	public virtual int GetID()
+	{
+		return GetComponent<genericUnit>().GetID();
+	}
+
+	// Stops and turns the forks toward an astronaut coming for a box, and waits for it a while.
+	public virtual void SetRotTarget(Vector3 pos)
+	{
+		StopAI();
+		aiTimer = Time.time + waitForAstronaut;
+		targetPosition = transform.position;
+		rotTarget = pos;
+		turning = 1;
+	}
+
+	// Whether a point (an astronaut) stands in front of the forks.
+	public virtual bool IsTarget(Vector3 pos)
+	{
+		Vector3 toPos = pos - transform.position;
+		toPos.y = 0;
+		Vector3 forks = transform.forward;
+		forks.y = 0;
+		return Vector3.Angle(forks, toPos) < 60;
+	}
+
+	public virtual int GetBoxes()
+	{
+		return boxes;
+	}
+
+	public virtual int HasBox()
+	{
+		return boxes > 0 ? 1 : 0;
+	}
+
+	public virtual void AddBox()
+	{
+		boxes++;
+	}
+
+	public virtual void SubBox()
+	{
+		boxes--;
+	}
+
+	public virtual int GetAI()
+	{
+		return ai;
+	}
+
+	// How far the forklift still has to drive (more than 1 while it is moving).
+	public virtual float GetSnap()
+	{
+		return Vector3.Distance(transform.position, targetPosition);
+	}
+
+	// After the save's x:y:z: its type, the point it drives to and its boxes (read back from [4] on).
+	public virtual string GetSaveAction(int ty)
+	{
+		return ty + ":" + targetPosition.x + ":" + targetPosition.y + ":" + targetPosition.z + ":" + boxes;
+	}
+
+	public virtual void SetSaveAction(string pI)
+	{
+		string[] saveD = pI.Split(':');
+		targetPosition.x = UnityScript.Lang.UnityBuiltins.parseFloat(saveD[4]);
+		targetPosition.y = UnityScript.Lang.UnityBuiltins.parseFloat(saveD[5]);
+		targetPosition.z = UnityScript.Lang.UnityBuiltins.parseFloat(saveD[6]);
+		boxes = UnityScript.Lang.UnityBuiltins.parseInt(saveD[7]);
+		GetComponent<AstarAI>().NewPath(new Vector3(targetPosition.x, transform.position.y, targetPosition.z));
+	}
+}
