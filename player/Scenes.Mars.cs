@@ -45,6 +45,7 @@ namespace Player
 			mouseGrid grid = cam.AddComponent<mouseGrid>();
 			MouseRtsJS rts = cam.AddComponent<MouseRtsJS>();
 			cam.AddComponent<DrawLine>();
+			cam.AddComponent<minimap>();
 
 			// the colony's managers
 			Blanks(Make("Loading", default, typeof(Loading)).GetComponent<Loading>());
@@ -55,10 +56,9 @@ namespace Player
 				~((1 << GroundLayer) | (1 << UnitLayer) | (1 << GridLayer) | (1 << CursorLayer) | (1 << 2));
 
 			// the ground: the terrain, its collider on the ground layer, and the click that deselects
-			GameObject ground = Make("Terrain", default, typeof(Terrain), typeof(Ground));
+			GameObject ground = RandomTerrain(new Vector3(0, -4, 0)).gameObject;
+			ground.AddComponent<Ground>();
 			ground.layer = GroundLayer;
-			ground.GetComponent<Terrain>().terrainData = new TerrainData(33, 32, new Vector3(100, 50, 100), 8);
-			Box(ground, new Vector3(50, -0.5f, 50), new Vector3(100, 1, 100));
 			GameObject selector = Make("Selector", new Vector3(-100, 0.1f, 0));
 			selector.transform.localScale = new Vector3(0.3f, 1, 0.3f);
 			hud.selectbox2 = Make("SelectorTerrain", new Vector3(-100, 0.1f, 0));

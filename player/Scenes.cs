@@ -15,7 +15,7 @@ namespace Player
 			Host.RegisterScene("SplashEditor", () => Blanks(Make("Splash").AddComponent<Splash_Editor>()));
 			Host.RegisterScene("MainMenu", MainMenu);
 			Host.RegisterScene("Mars", Mars);
-			Host.RegisterScene("MapEditor", () => Camera("Main Camera", new Vector3(50, 60, 0)));
+			Host.RegisterScene("MapEditor", MapEditor);
 		}
 
 		/// <summary>A new scene object at a place, with the components given.</summary>
@@ -61,6 +61,7 @@ namespace Player
 			m.Soundtrack = Make("Soundtrack", default, typeof(AudioSource));
 			m.Soundtrack2 = Make("Soundtrack2", default, typeof(AudioSource));
 			m.gas = Make("gas", default, typeof(AudioSource), typeof(ParticleSystem));
+			RandomTerrain(new Vector3(0, -4, 0));
 		}
 	}
 }

@@ -44,6 +44,7 @@ namespace Player
 				case "seconds": Frames((int)Math.Ceiling(Num(w[1]) / Time.Step)); break;
 				case "click": Input.Click(Num(w[1]), Num(w[2]), 0); Frames(1); break;
 				case "rclick": Input.Click(Num(w[1]), Num(w[2]), 1); Frames(1); break;
+				case "drag": Drag(Num(w[1]), Num(w[2]), Num(w[3]), Num(w[4]), w.Length > 5 ? int.Parse(w[5]) : 10); break;
 				case "key": Input.PressKey(rest); Frames(1); break;
 				case "axis": Input.SetAxis(string.Join(" ", w.Skip(1).Take(w.Length - 2)), Num(w[w.Length - 1])); Frames(1); break;
 				case "pref": Pref(w[1], string.Join(" ", w.Skip(2))); break;
@@ -55,6 +56,14 @@ namespace Player
 					break;
 				default: output.WriteLine("unknown command: " + line); break;
 			}
+		}
+
+		// The left button pressed at the first point, then held for n frames while the mouse moves to the second.
+		void Drag(float x1, float y1, float x2, float y2, int n)
+		{
+			Input.Click(x1, y1, 0);
+			Frames(1);
+			for (int i = 1; i <= n; i++) { Input.Hold(x1 + (x2 - x1) * i / n, y1 + (y2 - y1) * i / n, 0); Frames(1); }
 		}
 
 		static void Pref(string key, string value)

@@ -910,7 +910,7 @@ public partial class GUIHandlerMars : MonoBehaviour
                 if (u == null || u.GetComponent<genericUnit>() == null) continue;
                 int typ = u.GetComponent<genericUnit>().getType();
                 Texture2D icon = GetControlType(typ) as Texture2D;
-                if (icon != null && GUI.Button(new Rect(Screen.width - 50, 60 + 38 * n++, 36, 36), icon)) SelectUnit(i, typ);
+                if (icon != null && GUI.Button(new Rect(Screen.width - 50, 220 + 38 * n++, 36, 36), icon)) SelectUnit(i, typ);
             }
         }
 

@@ -43,8 +43,8 @@ public class ME_Brush : MonoBehaviour {
 
     public void DrawMinerals (Vector3 pt) {
 
-        float gx = Mathf.Round(pt.x);
-        float gz = Mathf.Round(pt.z);
+        float gx = Mathf.Min(Mathf.Round(pt.x), 98);
+        float gz = Mathf.Min(Mathf.Round(pt.z), 98);
 
         int cont = 0;
         int cont1 = 0;

@@ -120,13 +120,13 @@ public class ME_Minerals : MonoBehaviour
     public virtual void GridUpdateAll() {
         for (int index = 0; index < 10; index = index + 1) {
             for (int jndex = 0; jndex < 10; jndex = jndex + 1) {
-                this.GridUpdate(new Array(new[] { new int[] { index * 10, jndex * 10 } }));
+                this.GridUpdate(new Array { new int[] { index * 10, jndex * 10 } });
             }
         }
     }
 
     public virtual void GridUpdate(Array arr) {
-        int num = 200;
+        int num = -1;
         object obj6 = null;
         Color color = default(Color);
         for (int index = 0; index < arr.length; index = index + 1) {
@@ -282,7 +282,7 @@ public class ME_Minerals : MonoBehaviour
                 int tx = dx - xx;
                 int tz = dz - zz;
                 double xyNorm = 0.2f * ME_Brush.strength *
-                                Mathf.Exp((float)(-(xx * xx + zz * zz) / doubleRadiusInt));
+                                Mathf.Exp(-(float)(xx * xx + zz * zz) / doubleRadiusInt);
                 if (tx > 0 && tx < 100 && tz > 0 && tz < 100) {
                     if (MapEditorGUI.minType == 1) {
                         RuntimeServices.SetSlice(

@@ -19,6 +19,12 @@ public class levelGen : MonoBehaviour
 
 	void Start()
 	{
+		// the random level: made on its first play, rebuilt from its saved seeds after that
+		if (UnitManager.Lev == 99)
+		{
+			terraingen gen = FindObjectOfType<terraingen>();
+			if (PlayerPrefs.GetInt("RandomTerrain_v7") == 0) gen.BuildTerrain(); else gen.ReconstructTerrain();
+		}
 		GameObject.Find("Loading").GetComponent<Loading>().KillMe();
 		if (PlayerPrefs.GetInt("Reload", 1) == 0)
 		{

@@ -39,7 +39,7 @@ public class terraingen : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		if (Application.loadedLevelName == "MainMenu" && PlayerPrefs.GetInt("RandomTerrain_v1") > 0)
+		if (Application.loadedLevelName == "MainMenu" && PlayerPrefs.GetInt("RandomTerrain_v7") > 0)
 		{
 			ReconstructTerrainSimple();
 		}

@@ -108,6 +108,7 @@ namespace UnityEngine
 		public static float HorizontalSlider(Rect r, float value, float left, float right)
 		{
 			Rect a = Abs(r);
+			value = Mathf.Clamp(value, Math.Min(left, right), Math.Max(left, right));
 			if (Clicked(a)) value = left + (right - left) * Mathf.Clamp01((Mouse.x - a.x) / a.width);
 			Line("Slider", a, Num(value) + " (" + Num(left) + ".." + Num(right) + ")");
 			return value;

@@ -1,5 +1,5 @@
-// Stand-in for the Unity player's run loop: it keeps the scene's objects, runs the frames (Awake, Start,
-// FixedUpdate, Update, coroutines, trigger/collision and mouse messages, LateUpdate, OnGUI, destroys),
+// Stand-in for the Unity player's run loop: it keeps the scene's objects, runs the frames in Unity's order (Awake,
+// Start, FixedUpdate, trigger/collision messages, mouse messages, Update, coroutines, LateUpdate, OnGUI, destroys),
 // clones prefabs and loads scenes through the builders that the player program registers. A left click sends
 // OnMouseDown to the first collider under the mouse unless the GUI drawn there (a button, box, slider or window of
 // the last frame) takes it, as the game's HUD panels did.
@@ -84,10 +84,10 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours())
 				if (!started.Contains(b) && Runs(b)) { started.Add(b); Message(b, "Start", null); }
 			Each("FixedUpdate");
-			Each("Update");
-			StepRoutines();
 			contacts = Physics.Contacts(contacts);
 			if (Input.clickButton >= 0) MouseDown();
+			Each("Update");
+			StepRoutines();
 			Each("LateUpdate");
 			GUI.BeginFrame();
 			foreach (MonoBehaviour b in Behaviours()) if (Runs(b) && started.Contains(b)) Message(b, "OnGUI", null);

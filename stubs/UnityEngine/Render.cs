@@ -57,7 +57,14 @@ namespace UnityEngine
 
 	public class MeshFilter : Component
 	{
-		public Mesh mesh = new Mesh();
+		Mesh own;
+		public Mesh sharedMesh = new Mesh();
+		/// <summary>This filter's own copy of the shared mesh (made on first use, as Unity does).</summary>
+		public Mesh mesh
+		{
+			get => own ??= new Mesh { name = sharedMesh.name, vertices = (Vector3[])sharedMesh.vertices.Clone(), colors = (Color[])sharedMesh.colors.Clone() };
+			set => own = sharedMesh = value;
+		}
 	}
 
 	public class LineRenderer : Renderer
@@ -94,7 +101,7 @@ namespace UnityEngine
 		public Vector2 tileSize = new Vector2(15, 15), tileOffset;
 	}
 
-	/// <summary>Real height and alphamap arrays. Heights are 0..1 of size.y, indexed [y, x] as in Unity.</summary>
+	/// <summary>Real height and alphamap arrays. Heights are 0..1 of size.y, indexed [y, x] and kept in steps of 1/32766 as in Unity.</summary>
 	public class TerrainData : Object
 	{
 		float[,] heights;
@@ -127,7 +134,7 @@ namespace UnityEngine
 		public void SetHeights(int x, int y, float[,] values)
 		{
 			for (int j = 0; j < values.GetLength(0) && y + j < heightmapHeight; j++)
-				for (int i = 0; i < values.GetLength(1) && x + i < heightmapWidth; i++) heights[y + j, x + i] = Mathf.Clamp01(values[j, i]);
+				for (int i = 0; i < values.GetLength(1) && x + i < heightmapWidth; i++) heights[y + j, x + i] = Mathf.Round(Mathf.Clamp01(values[j, i]) * 32766) / 32766;
 		}
 		/// <summary>The height in world units at a heightmap sample.</summary>
 		public float GetHeight(int x, int y) => heights[Mathf.Clamp(y, 0, heightmapHeight - 1), Mathf.Clamp(x, 0, heightmapWidth - 1)] * size.y;

@@ -41,6 +41,7 @@ namespace UnityEngine
 	{
 		static readonly HashSet<string> keys = new HashSet<string>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+		static readonly HashSet<int> held = new HashSet<int>();
 		internal static int clickButton = -1;
 		/// <summary>Pixels from the bottom left, as Unity gives them.</summary>
 		public static Vector3 mousePosition { get; private set; } = new Vector3(Screen.width / 2, Screen.height / 2, 0);
@@ -49,6 +50,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) => keys.Contains(Name(key));
 		public static bool GetKey(string name) => GetKeyDown(name);
 		public static bool GetKey(KeyCode key) => GetKeyDown(key);
+		public static bool GetMouseButton(int button) => held.Contains(button) || keys.Contains("mouse " + button);
 		public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0;
 		public static bool anyKeyDown => keys.Count > 0;
 
@@ -73,9 +75,15 @@ namespace UnityEngine
 			clickButton = button;
 			keys.Add("mouse " + button);
 		}
+		/// <summary>The button held down (since an earlier frame's click) with the mouse at a point, for one frame.</summary>
+		public static void Hold(float x, float y, int button)
+		{
+			MoveMouse(x, y);
+			held.Add(button);
+		}
 		public static void PressKey(string name) => keys.Add(name.ToLowerInvariant());
 		public static void SetAxis(string name, float value) => axes[name] = value;
-		internal static void EndFrame() { keys.Clear(); axes.Clear(); clickButton = -1; }
+		internal static void EndFrame() { keys.Clear(); axes.Clear(); held.Clear(); clickButton = -1; }
 		internal static void Reset() { EndFrame(); MoveMouse(Screen.width / 2, Screen.height / 2); }
 	}
 

@@ -122,12 +122,22 @@ namespace Boo.Lang.Runtime
 
 		internal static object ConvertTo(object v, Type to) => v == null || to.IsInstanceOfType(v) ? v : Convert.ChangeType(v, to, CultureInfo.InvariantCulture);
 
+		/// <summary>Calls the method by name; on a Type, its static method (a lone params parameter takes all the arguments).</summary>
 		public static object Invoke(object target, string name, object[] args)
 		{
-			MethodInfo m = target.GetType().GetMethods(Members).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length
+			Type type = target as Type ?? target.GetType();
+			MethodInfo m = type.GetMethods(Members).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args.Length
 				&& x.GetParameters().Zip(args, (p, a) => a == null || p.ParameterType.IsInstanceOfType(a) || IsNumber(a) && p.ParameterType.IsPrimitive).All(ok => ok));
-			if (m == null) throw new MissingMethodException(target.GetType().Name, name);
-			return m.Invoke(target, m.GetParameters().Select((p, i) => ConvertTo(args[i], p.ParameterType)).ToArray());
+			if (m == null && (m = type.GetMethods(Members).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == 1
+				&& x.GetParameters()[0].IsDefined(typeof(ParamArrayAttribute), false))) != null)
+			{
+				Type e = m.GetParameters()[0].ParameterType.GetElementType();
+				Array packed = Array.CreateInstance(e, args.Length);
+				for (int i = 0; i < args.Length; i++) packed.SetValue(ConvertTo(args[i], e), i);
+				args = new object[] { packed };
+			}
+			if (m == null) throw new MissingMethodException(type.Name, name);
+			return m.Invoke(target is Type ? null : target, m.GetParameters().Select((p, i) => ConvertTo(args[i], p.ParameterType)).ToArray());
 		}
 	}
 }
@@ -141,9 +151,17 @@ namespace UnityScript.Lang
 	{
 		public Array() { }
 		public Array(int capacity) { for (int i = 0; i < capacity; i++) InnerList.Add(null); }
-		public Array(params object[] items) { foreach (object o in items) InnerList.Add(o); }
+		/// <summary>The items; a lone collection given (not a string) is copied item by item, as new Array(builtinArray).</summary>
+		public Array(params object[] items)
+		{
+			foreach (object o in items.Length == 1 && items[0] is IEnumerable e && !(items[0] is string) ? e.Cast<object>() : items) InnerList.Add(o);
+		}
 		public int length => Count;
-		public object this[int index] { get => InnerList[index]; set => InnerList[index] = value; }
+		public object this[int index]
+		{
+			get => InnerList[index];
+			set { while (Count <= index) InnerList.Add(null); InnerList[index] = value; }
+		}
 		public void Add(object o) => InnerList.Add(o);
 		public int Push(object o) { InnerList.Add(o); return Count; }
 		public object Pop() { object o = InnerList[Count - 1]; InnerList.RemoveAt(Count - 1); return o; }
@@ -155,10 +173,10 @@ namespace UnityScript.Lang
 		public static object Invoke(object target, string name, object[] args, Type scriptBaseType) => RuntimeServices.Invoke(target, name, args);
 		public static object GetProperty(object target, string name) => RuntimeServices.GetProperty(target, name);
 
-		/// <summary>Writes changed boxed structs back into their owners, innermost first.</summary>
+		/// <summary>Writes changed boxed structs back into their owners, innermost first, until the value is an object (held by reference).</summary>
 		public static void PropagateValueTypeChanges(ValueTypeChange[] changes)
 		{
-			foreach (ValueTypeChange c in changes) c.Apply();
+			foreach (ValueTypeChange c in changes) { if (!(c.Value is ValueType)) break; c.Apply(); }
 		}
 
 		public abstract class ValueTypeChange
