@@ -22,6 +22,7 @@ namespace Player
 			run.Start(scene);
 			TextReader input = script == null ? Console.In : new StreamReader(script);
 			for (string line; (line = input.ReadLine()) != null;) run.Do(line);
+			run.End();
 			return Host.Errors.Count == 0 ? 0 : 1;
 		}
 	}

@@ -57,6 +57,10 @@ namespace Player
 
 			// the ground: the terrain, its collider on the ground layer, and the click that deselects
 			GameObject ground = RandomTerrain(new Vector3(0, -4, 0)).gameObject;
+			TerrainData land = ground.GetComponent<Terrain>().terrainData;
+			float[,] floor = new float[land.heightmapHeight, land.heightmapWidth];
+			for (int i = 0; i < land.heightmapHeight; i++) for (int j = 0; j < land.heightmapWidth; j++) floor[i, j] = 0.01f;
+			land.SetHeights(0, 0, floor); // the level's floor lies at 0.01 of its height, at y = 0
 			ground.AddComponent<Ground>();
 			ground.layer = GroundLayer;
 			GameObject selector = Make("Selector", new Vector3(-100, 0.1f, 0));
@@ -121,6 +125,7 @@ namespace Player
 			GameObject landerParent = Make("landerParent", new Vector3(-50, 0, -50));
 			Unit(landerParent, 10);
 			GameObject lander = Child(landerParent, "lander", Vector3.zero, typeof(AudioSource));
+			lander.tag = "rocket";
 			lander.AddComponent<Animation>();
 			Box(lander, new Vector3(0, 1, 0), new Vector3(3, 2, 3));
 			bld_lander bl = lander.AddComponent<bld_lander>();
@@ -129,7 +134,7 @@ namespace Player
 			// the astronaut prefab
 			GameObject astronaut = Prefab("astronaut", typeof(Rigidbody), typeof(AudioSource), typeof(Animation), typeof(AstarAI), typeof(Seeker));
 			astronaut.layer = UnitLayer;
-			Box(astronaut, new Vector3(0, 0.5f, 0), new Vector3(1.5f, 1, 1.5f), true);
+			Box(astronaut, new Vector3(0, 0.55f, 0), new Vector3(2.2f, 1, 2.2f), true);
 			Blanks(astronaut.AddComponent<soundManager>());
 			AstronautMove am = astronaut.AddComponent<AstronautMove>();
 			am.unitType = 1;

@@ -13,9 +13,19 @@ namespace Player
 		string shownScene;
 		public Script(TextWriter output) { this.output = output; }
 
+		string startScene;
+
+		// The scene loads when the first action comes: the prefs that an earlier play left are in place before it.
 		public void Start(string scene)
 		{
-			Host.LoadScene(scene);
+			startScene = scene;
+		}
+
+		void Load()
+		{
+			if (startScene == null) return;
+			Host.LoadScene(startScene);
+			startScene = null;
 			SceneNote();
 		}
 
@@ -38,6 +48,7 @@ namespace Player
 			string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (w.Length == 0 || w[0].StartsWith("#")) return;
 			string rest = string.Join(" ", w.Skip(1));
+			if (w[0] != "pref") Load();
 			switch (w[0])
 			{
 				case "frames": Frames(int.Parse(w[1])); break;
@@ -57,6 +68,8 @@ namespace Player
 				default: output.WriteLine("unknown command: " + line); break;
 			}
 		}
+
+		public void End() => Load();
 
 		// The left button pressed at the first point, then held for n frames while the mouse moves to the second.
 		void Drag(float x1, float y1, float x2, float y2, int n)

@@ -11,6 +11,17 @@ public partial class AstronautMove : genericUnit {
 		ptB = target;
 		loop = 1;
 	}
+	// The route (r): the lander clicked is point A, the pallet built at point B is filled with boxes carried from A,
+	// until A is empty or B is full.
+	public virtual void Haul () {
+		task = 12;
+		Vector3 next = (Vector3) (Equals (holdingBox, 1) ? ptB : ptA);
+		if ( Vector2.Distance (new Vector2 (next.x, next.z), new Vector2 (targetPosition.x, targetPosition.z)) > 0.5f ) {
+			targetPosition = new Vector3 (next.x, this.transform.position.y, next.z);
+			((AstarAI) (((Component) this).GetComponent ("AstarAI"))).NewPath (targetPosition, 12);
+			AstroAni.Play ("astronautWalk");
+		}
+	}
 	public virtual void SetTask ( int tsk ) {
 		task = tsk;
 		if (task == 12 || task == 16 || task == 41 || task == 45) {

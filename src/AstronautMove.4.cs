@@ -173,6 +173,7 @@ public partial class AstronautMove : genericUnit {
                     SetCarryingHeight(-10);
                     holdingBox = 0;
                 }
+                if(carrying.transform.position.y > 0 && other.GetComponent<construction>() == null) return;
                 if(carrying.transform.position.y > 0 && !other.GetComponent<construction>().GetBuilt()){ // BUILD - only while holding a box
                         if(stop == 1){ 
                             

@@ -140,6 +140,7 @@ public partial class AstronautMove : genericUnit
 			gameObject.tag = "Untagged";
 		}
 
+		tData = Terrain.activeTerrain;
 		StartCoroutine (StuckCheck ());
 		StartCoroutine (SetTerrain ());
 

@@ -270,6 +270,7 @@ public partial class AstronautMove : genericUnit {
         int typ = 0;
         while (true) {
             yield return new WaitForSeconds(2);
+            if (Equals(loop, 1) && targetPositionNext.x == 0 && !Equals(ptA, Vector3.zero)) Haul();
             if (autoTarget.x != 0 || autoTarget.z != 0) {//auto delievery to - outsider function
                 CharacterState _characterState;
                 if (Equals(holdingBox, 1)) {

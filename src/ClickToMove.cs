@@ -4,12 +4,14 @@ using UnityScript.Lang;
 // The rover (unit type 2, on a child of the rover's root): drives where it is sent along an A* path (the HUD's
 // "Explore" point, or a right click while selected) and reads the ground under it with its Raman spectrometer
 // (GetData, drawn by the HUD's graph window). It also keeps the level's mineral maps that the miner digs.
+// The miner and the forklift derive from it for the driving (selection, move point, A* path); it moves
+// transform.root, so the script may sit on the unit's root or on a child.
 public class ClickToMove : MonoBehaviour
 {
 	public float speed = 5;
 	public float SnapTo = 0.5f;
 	public GameObject sBox; // the selection box ("Selector")
-	Vector3 targetPosition;
+	protected Vector3 targetPosition;
 
 	// Where each mineral peaks on the 260 points of the spectrum, and how wide: gypsum, clay, ore, ice, methane.
 	static readonly int[] peak = { 67, 45, 22, 226, 209 };
@@ -28,28 +30,31 @@ public class ClickToMove : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (UnitManager.CurrentUnit == GetID())
-		{
-			if (UnitManager.currentButton == 1 && UnitManager.currentButtonLoc.point.x > 0)
-			{
-				Move(UnitManager.currentButtonLoc.point);
-				UnitManager.currentButton = 0;
-				UnitManager.currentButtonLoc.point = new Vector3(0, UnitManager.currentButtonLoc.point.y, UnitManager.currentButtonLoc.point.z);
-				GUIHandlerMars.cursor = 0;
-			}
-			if (Input.GetKeyDown(KeyCode.Mouse1))
-			{
-				Plane groundPlane = new Plane(Vector3.up, transform.root.position);
-				Ray clickRay = Camera.main.ScreenPointToRay(Input.mousePosition);
-				float hitdist;
-				if (groundPlane.Raycast(clickRay, out hitdist)) Move(clickRay.GetPoint(hitdist));
-			}
-			Vector3 boxPosition = sBox.transform.position;
-			boxPosition.x = transform.root.position.x;
-			boxPosition.z = transform.root.position.z;
-			sBox.transform.position = boxPosition;
-		}
+		if (UnitManager.CurrentUnit == GetID()) Steer();
 		Drive();
+	}
+
+	// While selected it is sent to the HUD's move point or to a right click, and its selection box follows it.
+	protected void Steer()
+	{
+		if (UnitManager.currentButton == 1 && UnitManager.currentButtonLoc.point.x > 0)
+		{
+			Move(UnitManager.currentButtonLoc.point);
+			UnitManager.currentButton = 0;
+			UnitManager.currentButtonLoc.point = new Vector3(0, UnitManager.currentButtonLoc.point.y, UnitManager.currentButtonLoc.point.z);
+			GUIHandlerMars.cursor = 0;
+		}
+		if (Input.GetKeyDown(KeyCode.Mouse1))
+		{
+			Plane groundPlane = new Plane(Vector3.up, transform.root.position);
+			Ray clickRay = Camera.main.ScreenPointToRay(Input.mousePosition);
+			float hitdist;
+			if (groundPlane.Raycast(clickRay, out hitdist)) Move(clickRay.GetPoint(hitdist));
+		}
+		Vector3 boxPosition = sBox.transform.position;
+		boxPosition.x = transform.root.position.x;
+		boxPosition.z = transform.root.position.z;
+		sBox.transform.position = boxPosition;
 	}
 
 	public virtual void Move(Vector3 dest)
@@ -60,7 +65,7 @@ public class ClickToMove : MonoBehaviour
 	}
 
 	// Follows the A* path to the target; stops where the path ends (short of a blocked target) or fails.
-	void Drive()
+	protected void Drive()
 	{
 		Transform body = transform.root;
 		Vector3 pos = body.position;
@@ -91,13 +96,19 @@ public class ClickToMove : MonoBehaviour
 
 	public virtual void OnMouseDown()
 	{
+		Select(2, 0.2f, "MARS ROVER\nExplore the surface; the Raman spectrometer\nreads the minerals under the rover");
+	}
+
+	// Makes it the selected unit of this type, with its selection box of this size and the HUD's text.
+	protected void Select(int type, float boxSize, string text)
+	{
 		UnitManager.CurrentUnit = GetID();
-		UnitManager.uType = 2;
+		UnitManager.uType = type;
 		GUIHandlerMars.helperGUI = 0;
 		Camera.main.GetComponent<soundManager>().playSound(27);
 		sBox.transform.position = new Vector3(transform.root.position.x, sBox.transform.position.y, transform.root.position.z);
-		sBox.transform.localScale = new Vector3(0.2f, sBox.transform.localScale.y, 0.2f);
-		GUIHandlerMars.selectedText = "MARS ROVER\nExplore the surface; the Raman spectrometer\nreads the minerals under the rover";
+		sBox.transform.localScale = new Vector3(boxSize, sBox.transform.localScale.y, boxSize);
+		GUIHandlerMars.selectedText = text;
 	}
 
 	public virtual int GetID()
@@ -105,7 +116,7 @@ public class ClickToMove : MonoBehaviour
 		return transform.root.GetComponent<genericUnit>().GetID();
 	}
 
-	// How far the rover still has to drive (more than 1 while it is moving).
+	// How far the vehicle still has to drive (more than 1 while it is moving).
 	public virtual float GetSnap()
 	{
 		return Vector3.Distance(transform.root.position, targetPosition);

@@ -734,6 +734,7 @@ public partial class GUIHandlerMars : MonoBehaviour
                     }
                 }
             }
+            if (UnitManager.currentButton == 0) cursor = 0;
             // a click on the ground while a command waits for its point
             if (UnitManager.currentButton > 0 && UnitManager.placeObj == 0 && Input.GetKeyDown(KeyCode.Mouse0)
                 && !commandRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))

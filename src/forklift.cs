@@ -2,68 +2,35 @@ using UnityEngine;
 using Boo.Lang.Runtime;
 
 // The forklift (unit type 36, tag "forklift", on the unit's root): carries up to six supply boxes that astronauts
-// put on and take off its forks, drives where it is sent along an A* path, and turns its forks toward an astronaut
-// that comes for a box (SetRotTarget). While not selected and loaded, its AI (GetAI: 0 when idle) takes the boxes
-// to a broken building or a construction site, which it claims in UnitManager.forkliftTaskArr.
-public class forklift : MonoBehaviour
+// put on and take off its forks, drives as the rover does (ClickToMove, its base) along an A* path, and turns its
+// forks toward an astronaut that comes for a box (SetRotTarget). While not selected and loaded, its AI (GetAI: 0 when
+// idle) takes the boxes to a broken building or a construction site, which it claims in UnitManager.forkliftTaskArr.
+public class forklift : ClickToMove
 {
-	public float speed = 5;
-	public float SnapTo = 0.5f;
 	public float reach = 1.5f; // how near the site's box it hands over boxes
 	public float waitForAstronaut = 10; // seconds its AI waits after turning toward an astronaut
-	public GameObject sBox; // the selection box ("Selector")
 	public int boxes;
 	int ai; // 1 while taking boxes to aiSite
 	GameObject aiSite;
 	int forkIndex;
 	float aiTimer;
-	Vector3 targetPosition;
 	Vector3 rotTarget;
 	int turning;
 
-	public virtual void Start()
+	public override void Start()
 	{
-		targetPosition = transform.position;
+		base.Start();
 		if (transform.position.x > 0)
 		{
 			forkIndex = UnitManager.numForklift;
 			UnitManager.forkliftTaskArr[forkIndex] = 0;
 			UnitManager.numForklift++;
-			UnitManager.unitArr[UnitManager.unitArrCount] = gameObject;
-			UnitManager.unitArrCount++;
 		}
 	}
 
-	public virtual void Update()
+	public override void Update()
 	{
-		if (UnitManager.CurrentUnit == GetID())
-		{
-			if (UnitManager.currentButton == 1 && UnitManager.currentButtonLoc.point.x > 0)
-			{
-				StopAI();
-				Move(UnitManager.currentButtonLoc.point);
-				Camera.main.GetComponent<soundManager>().playSound(27, 1);
-				UnitManager.currentButton = 0;
-				UnitManager.currentButtonLoc.point = new Vector3(0, UnitManager.currentButtonLoc.point.y, UnitManager.currentButtonLoc.point.z);
-				GUIHandlerMars.cursor = 0;
-			}
-			if (Input.GetKeyDown(KeyCode.Mouse1))
-			{
-				Plane groundPlane = new Plane(Vector3.up, transform.position);
-				Ray clickRay = Camera.main.ScreenPointToRay(Input.mousePosition);
-				float hitdist;
-				if (groundPlane.Raycast(clickRay, out hitdist))
-				{
-					StopAI();
-					Move(clickRay.GetPoint(hitdist));
-					Camera.main.GetComponent<soundManager>().playSound(27, 1);
-				}
-			}
-			Vector3 boxPosition = sBox.transform.position;
-			boxPosition.x = transform.position.x;
-			boxPosition.z = transform.position.z;
-			sBox.transform.position = boxPosition;
-		}
+		if (UnitManager.CurrentUnit == GetID()) Steer();
 		else if (ai == 0 && boxes > 0 && transform.position.x > 0 && GetSnap() < SnapTo && Time.time > aiTimer)
 		{
 			aiTimer = Time.time + 2;
@@ -90,40 +57,12 @@ public class forklift : MonoBehaviour
 		}
 	}
 
-	public virtual void Move(Vector3 dest)
+	// The player's move stops its AI.
+	public override void Move(Vector3 dest)
 	{
-		targetPosition = new Vector3(dest.x, transform.position.y, dest.z);
+		StopAI();
 		turning = 0;
-		GetComponent<AstarAI>().NewPath(targetPosition);
-	}
-
-	// Follows the A* path to the target; stops where the path ends (short of a blocked target) or fails.
-	void Drive()
-	{
-		Vector3 pos = transform.position;
-		if (Vector3.Distance(pos, targetPosition) < SnapTo)
-		{
-			transform.position = new Vector3(targetPosition.x, pos.y, targetPosition.z);
-			return;
-		}
-		AstarAI path = GetComponent<AstarAI>();
-		Vector3 next = path.GetNextPt();
-		if (next == Vector3.zero)
-		{
-			if (path.error) targetPosition = pos;
-			return;
-		}
-		next.y = pos.y;
-		Vector3 end = path.GetColCheck();
-		end.y = pos.y;
-		if (next == end && Vector3.Distance(pos, end) < 0.01f)
-		{
-			targetPosition = pos;
-			return;
-		}
-		transform.position = Vector3.MoveTowards(pos, next, Time.deltaTime * speed);
-		if ((next - pos).sqrMagnitude > 0.0001f)
-			transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(next - pos), Time.deltaTime * speed * 2);
+		base.Move(dest);
 	}
 
 	// The nearest broken building, else the nearest construction site, that no astronaut or other forklift claimed.
@@ -210,20 +149,9 @@ public class forklift : MonoBehaviour
 		UnitManager.forkliftTaskArr[forkIndex] = 0;
 	}
 
-	public virtual void OnMouseDown()
+	public override void OnMouseDown()
 	{
-		UnitManager.CurrentUnit = GetID();
-		UnitManager.uType = 36;
-		GUIHandlerMars.helperGUI = 0;
-		Camera.main.GetComponent<soundManager>().playSound(27);
-		sBox.transform.position = new Vector3(transform.position.x, sBox.transform.position.y, transform.position.z);
-		sBox.transform.localScale = new Vector3(0.2f, sBox.transform.localScale.y, 0.2f);
-		GUIHandlerMars.selectedText = "FORKLIFT\nCarries up to six supply boxes\nDeselect to automate construction and repair";
-	}
-
-	public virtual int GetID()
-	{
-		return GetComponent<genericUnit>().GetID();
+		Select(36, 0.2f, "FORKLIFT\nCarries up to six supply boxes\nDeselect to automate construction and repair");
 	}
 
 	// Stops and turns the forks toward an astronaut coming for a box, and waits for it a while.
@@ -269,12 +197,6 @@ public class forklift : MonoBehaviour
 	public virtual int GetAI()
 	{
 		return ai;
-	}
-
-	// How far the forklift still has to drive (more than 1 while it is moving).
-	public virtual float GetSnap()
-	{
-		return Vector3.Distance(transform.position, targetPosition);
 	}
 
 	// After the save's x:y:z: its type, the point it drives to and its boxes (read back from [4] on).

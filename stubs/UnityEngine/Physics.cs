@@ -13,15 +13,17 @@ namespace UnityEngine
 		public bool enabled { get => enabledFlag; set => enabledFlag = value; }
 		public bool isTrigger;
 		protected virtual Bounds Local => new Bounds(Vector3.zero, Vector3.one);
-		/// <summary>The world box: the corners of the local box through the transform.</summary>
+		/// <summary>The world box: the local box at its place, scaled, and turned by the object's nearest quarter turn
+		/// about the vertical (a unit that turns freely keeps its box; a building turned by 90 degrees turns its box).</summary>
 		public Bounds bounds
 		{
 			get
 			{
-				Bounds l = Local, w = new Bounds(transform.TransformPoint(l.min), Vector3.zero);
-				for (int i = 1; i < 8; i++)
-					w.Encapsulate(transform.TransformPoint(new Vector3((i & 1) != 0 ? l.max.x : l.min.x, (i & 2) != 0 ? l.max.y : l.min.y, (i & 4) != 0 ? l.max.z : l.min.z)));
-				return w;
+				Bounds l = Local;
+				Vector3 size = Vector3.Scale(l.size, transform.lossyScale);
+				size = new Vector3(Mathf.Abs(size.x), Mathf.Abs(size.y), Mathf.Abs(size.z));
+				if (Mathf.RoundToInt(transform.eulerAngles.y / 90) % 2 == 1) size = new Vector3(size.z, size.y, size.x);
+				return new Bounds(transform.TransformPoint(l.center), size);
 			}
 		}
 		internal bool Live => enabledFlag && !destroyed && !gameObject.destroyed && !gameObject.isPrefab && gameObject.activeInHierarchy;
