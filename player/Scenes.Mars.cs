@@ -84,6 +84,7 @@ namespace Player
 			for (int i = 0; i < 100; i++) Child(planes, "Plane " + i, new Vector3(50, -200, 50), typeof(MeshRenderer));
 
 			MarsUnits(hud, selector, grid.grid, patches);
+			MarsSave(hud);
 			MarsWeather();
 			tutorial tut = Blanks(Make("tutorial", default, typeof(tutorial)).GetComponent<tutorial>());
 			tut.arrow = Child(cam, "arrow", new Vector3(16, -56, 11));

@@ -927,6 +927,7 @@ public partial class GUIHandlerMars : MonoBehaviour
         // Leaves Mars for the rocket screen (M or Esc, or the menu button).
         public virtual void GoMenu()
         {
+            levelGen.SaveColony();
             Application.LoadLevel("MainMenu");
         }
     }

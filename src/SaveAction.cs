@@ -13,7 +13,7 @@ public class SaveAction : MonoBehaviour
 	}
 	
 	public virtual void  Update (){
-		if (!(Time.time <= sT + 4)) if (gogo == 0) { gogo = 1; Lo(); }
+		if (!(Time.time <= sT + 0.5f)) if (gogo == 0) { gogo = 1; Lo(); }
 	}
 	
 	public virtual void  Lo (){
@@ -31,7 +31,7 @@ public class SaveAction : MonoBehaviour
 							if (UnityBuiltins.parseInt(Astronaut2.transform.position.x)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(arAstParts[0])))
 								if (UnityBuiltins.parseInt (Astronaut2.transform.position.z)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(arAstParts[2])))
 									 (Astronaut2.GetComponent(typeof(AstronautMove)) as AstronautMove)
-										 .SetSaveAction(arAst[i]);
+										 .SetSaveAction(arAst[i].Split(":"[0], 5)[4]);
 						}
 					} else if (UnityBuiltins.parseInt(arAstParts[3]) == 23) { // miner
 					Astronauts = GameObject.FindGameObjectsWithTag("miner");

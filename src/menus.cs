@@ -417,7 +417,7 @@ public class menus : MonoBehaviour
 				numMinExt = 0; numDozer = 0; numSatellite = 0; numColonist = 0; 
 			}
 	
-			if ((PlayerPrefs.GetInt("allowColonists" + LevStr) > 0) && (PlayerPrefs.GetInt("RocketLanded" + UnitManager.LevStr) == 0) && (GUI.Button(new Rect(191 + 1, 14, 32, 50),"" , butR2))) {
+			if ((PlayerPrefs.GetInt("allowColonists" + LevStr) > 0) && (PlayerPrefs.GetInt("RocketLanded" + LevStr) == 0) && (GUI.Button(new Rect(191 + 1, 14, 32, 50),"" , butR2))) {
 				showRocketNew = 0; 	
 				GameObject.Find("Main Camera").GetComponent<AudioSource>().Play();
 				
@@ -487,7 +487,7 @@ public class menus : MonoBehaviour
 
 			
 			if (isRocket3 == 1) {
-				if ((PlayerPrefs.GetInt("allowColonists" + LevStr) > 0) && (PlayerPrefs.GetInt("RocketLanded" + UnitManager.LevStr) == 0) && (GUI.Button(new Rect(120, 14, 32, 50),	"" , butR4))) {
+				if ((PlayerPrefs.GetInt("allowColonists" + LevStr) > 0) && (PlayerPrefs.GetInt("RocketLanded" + LevStr) == 0) && (GUI.Button(new Rect(120, 14, 32, 50),	"" , butR4))) {
 					showRocketNew = 0; 
 					GameObject.Find("Main Camera").GetComponent<AudioSource>().Play();
 					
@@ -1186,8 +1186,8 @@ public class menus : MonoBehaviour
 		textStyle2.fontSize = 12;
 		textStyle2.fontStyle = FontStyle.Bold; 
 		textStyle2.alignment = TextAnchor.LowerCenter;
-		float Dates = Mathf.Floor(UnitManager.sols / 669);
-		int Dates2 = UnitManager.sols % 669;
+		float Dates = Mathf.Floor(PlayerPrefs.GetInt("Sols" + LevStr) / 669);
+		int Dates2 = PlayerPrefs.GetInt("Sols" + LevStr) % 669;
 		string myStr = string.Empty; 
 		if (Lev == 1) myStr = "Gusev Crater  [" + Dates + "y " + Dates2 + "d]"; 
 		if (Lev == 2) myStr = "Meridiani Planum  [" + Dates + "y " + Dates2 + "d]"; 

@@ -381,7 +381,7 @@ namespace UnityEngine
 				IEnumerator e = r.stack.Peek();
 				bool more;
 				try { more = e.MoveNext(); }
-				catch (Exception x) { Debug.LogException(x); more = false; r.stack.Clear(); }
+				catch (Exception x) { Debug.LogException(x); r.stack.Clear(); break; }
 				if (!more) { r.stack.Pop(); continue; }
 				switch (e.Current)
 				{
