@@ -86,37 +86,10 @@ namespace Player
 			MarsUnits(hud, selector, grid.grid, patches);
 			MarsSave(hud);
 			MarsWeather();
-			tutorial tut = Blanks(Make("tutorial", default, typeof(tutorial)).GetComponent<tutorial>());
-			tut.arrow = Child(cam, "arrow", new Vector3(16, -56, 11));
-		}
-
-		// A plane with its own material, for the effects that tint or scroll it.
-		static GameObject Plane(GameObject parent, string name) => Child(parent, name, Vector3.zero, typeof(MeshRenderer));
-
-		// The weather: the scheduler with its prefabs, and the ambient effects over the map.
-		static void MarsWeather()
-		{
-			weather w = Make("weather", default, typeof(weather)).GetComponent<weather>();
-			w.tornado = Prefab("tornado", typeof(tornado));
-			w.tornado.GetComponent<tornado>().DestroyEffect = Prefab("DestroyEffect", typeof(meltdown));
-			Box(w.tornado, new Vector3(0, 1, 0), new Vector3(2, 2, 2), true);
-			w.tornado.AddComponent<Rigidbody>().isKinematic = true;
-			w.meteor = Prefab("meteor", typeof(meltdown));
-			w.dust = Prefab("dust", typeof(dustStormFilter));
-			w.dust.GetComponent<dustStormFilter>().plane = Plane(w.dust, "plane");
-			w.dustLarge = Prefab("dustLarge", typeof(dustStormLarge));
-			w.dustLarge.GetComponent<dustStormLarge>().plane = Plane(w.dustLarge, "plane");
-			w.solarFlare = Prefab("solarFlare", typeof(solarFlare));
-			w.solarFlare.GetComponent<solarFlare>().plane = Plane(w.solarFlare, "plane");
-			w.solarFlare.GetComponent<solarFlare>().Lamp = Child(w.solarFlare, "Lamp", Vector3.zero, typeof(Light)).GetComponent<Light>();
-			w.solarFlareFlare = Prefab("SolarFlareFlare", typeof(solarFlareFlare));
-			w.solarFlareFlare.GetComponent<solarFlareFlare>().plane = Plane(w.solarFlareFlare, "plane");
-			w.warning = Prefab("warning");
-			radarwarning rw = Child(w.warning, "ring", Vector3.zero, typeof(radarwarning)).GetComponent<radarwarning>();
-			rw.p1 = Plane(rw.gameObject, "p1");
-			rw.p2 = Plane(rw.gameObject, "p2");
-			GameObject sky = Make("environment", new Vector3(50, 14, 50), typeof(weatherEnvironment));
-			sky.GetComponent<weatherEnvironment>().plane = Plane(sky, "plane");
+			MarsTutorial();
+			MarsMusic();
+			MarsGlobe(cam);
+			OldToolbar(hud);
 		}
 
 		// The units: the astronaut and the lander, their templates and prefabs.
@@ -131,6 +104,8 @@ namespace Player
 			Box(lander, new Vector3(0, 1, 0), new Vector3(3, 2, 3));
 			bld_lander bl = lander.AddComponent<bld_lander>();
 			bl.uType = 10; bl.selectbox = selector; bl.selX = 0.4f; bl.selZ = 0.4f;
+			bl.pE1 = Child(lander, "pE1", Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+			bl.pE2 = Child(lander, "pE2", Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 
 			// the astronaut prefab
 			GameObject astronaut = Prefab("astronaut", typeof(Rigidbody), typeof(AudioSource), typeof(Animation), typeof(AstarAI), typeof(Seeker));

@@ -1,6 +1,9 @@
 // The "Mars" scene's prefabs: the vehicles that the lander unloads, the construction sites, the buildings they turn
 // into, the markers, and the templates that scripts find by name. A building's body collider covers its footprint
-// (2 sx x 2 sz cells, as mouseGrid measures it); buildings that take air have a "colonistTarget" trigger.
+// (2 sx x 2 sz cells, as mouseGrid measures it); buildings that take air have a "colonistTarget" trigger, and walls
+// ("HallCap" triggers, which stop the air blocks) on every side but the entrance, local +x (where mouseGrid wants the
+// hall at rotation 0); halls have doors there too, shut until the player opens them. The caps lie on layer 2 (no
+// raycast, no click), which the units do not touch.
 using System;
 using UnityEngine;
 
@@ -55,21 +58,55 @@ namespace Player
 			Box(part, new Vector3(0, 1, 0), new Vector3(2 * sx - 0.1f, 2, 2 * sz - 0.1f));
 			bld_habitat2 sel = part.AddComponent<bld_habitat2>();
 			sel.selectbox = selectorBox; sel.title = title; sel.selX = 0.2f * sx; sel.selZ = 0.2f * sz;
-			if (takesAir) Box(Child(partOnChild ? part : root, "colonistTarget", new Vector3(0, 1, 0)), Vector3.zero, new Vector3(1.5f, 1, 1.5f), true);
+			if (takesAir)
+			{
+				GameObject inside = partOnChild ? part : root;
+				Box(Child(inside, "colonistTarget", new Vector3(0, 1, 0)), Vector3.zero, new Vector3(1.5f, 1, 1.5f), true);
+				Cap(inside, new Vector3(0.3f - sx, 1, 0), new Vector3(0.2f, 1, 2 * sz - 0.2f));
+				Cap(inside, new Vector3(0, 1, sz - 0.3f), new Vector3(2 * sx - 0.2f, 1, 0.2f));
+				Cap(inside, new Vector3(0, 1, 0.3f - sz), new Vector3(2 * sx - 0.2f, 1, 0.2f));
+			}
 			return root;
 		}
 
+		static ParticleSystem Particles(GameObject parent, string name) => Child(parent, name, Vector3.up, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+
+		// A wall or a shut door that the air blocks stop at.
+		static GameObject Cap(GameObject parent, Vector3 local, Vector3 size)
+		{
+			GameObject cap = Child(parent, "HallCap", local);
+			cap.tag = "HallCap";
+			cap.layer = 2;
+			Box(cap, Vector3.zero, size, true);
+			return cap;
+		}
+
+		// A hall runs along its local z: its doors are its two ends, a junction's its four sides.
 		static GameObject Hall(string name, int type)
 		{
-			GameObject hall = Host.Prefab(Building(name, type, 1, 1, "HALL", false, true, typeof(bld_hall)));
-			hall.GetComponent<bld_hall>().air = air;
-			return hall;
+			GameObject hall = Make(name, default, typeof(bld_hall));
+			Unit(hall, type);
+			Box(hall, new Vector3(0, 1, 0), new Vector3(1.9f, 2, 1.9f));
+			bld_habitat2 sel = hall.AddComponent<bld_habitat2>();
+			sel.selectbox = selectorBox; sel.title = "HALL"; sel.selX = 0.2f; sel.selZ = 0.2f;
+			Box(Child(hall, "colonistTarget", new Vector3(0, 1, 0)), Vector3.zero, new Vector3(1.5f, 1, 1.5f), true);
+			bld_hall h = hall.GetComponent<bld_hall>();
+			h.air = air;
+			h.doors[0] = Cap(hall, new Vector3(0, 1, 0.9f), new Vector3(1.8f, 1, 0.2f));
+			h.doors[2] = Cap(hall, new Vector3(0, 1, -0.9f), new Vector3(1.8f, 1, 0.2f));
+			if (type == 16)
+			{
+				h.doors[1] = Cap(hall, new Vector3(0.9f, 1, 0), new Vector3(0.2f, 1, 1.8f));
+				h.doors[3] = Cap(hall, new Vector3(-0.9f, 1, 0), new Vector3(0.2f, 1, 1.8f));
+			}
+			return Host.Prefab(hall);
 		}
 
 		// The construction sites and every building that a site or the astronaut makes.
 		static void MarsBuildings(AstronautMove am, GameObject gndClick)
 		{
 			air = Prefab("air", typeof(oBlock));
+			air.layer = 2; // the units and the mouse pass through the air
 			Box(air, Vector3.zero, new Vector3(0.4f, 0.4f, 0.4f), true);
 			air.GetComponent<oBlock>().gassy = Prefab("gassy", typeof(meltdown));
 
@@ -77,6 +114,7 @@ namespace Player
 			GameObject solar = Host.Prefab(Building("solarpanelfarm", 8, 1, 1, "SOLAR PANEL", false, false));
 			GameObject panel = Child(solar, "panel", Vector3.zero, typeof(Animation), typeof(solarpanelfarmpanel));
 			panel.tag = "solar";
+			panel.GetComponent<solarpanelfarmpanel>().power = 6;
 			panel.GetComponent<solarpanelfarmpanel>().dirt1 = Child(panel, "dirt", new Vector3(0, -10, 0));
 			Blanks(panel.GetComponent<solarpanelfarmpanel>());
 			b[8] = solar;
@@ -86,8 +124,17 @@ namespace Player
 			Child(b[14], "door", new Vector3(-2, 0, 0));
 			b[17] = Host.Prefab(Building("launchpad", 17, 4, 4, "LAUNCHPAD", false, false, typeof(bld_launchpad)));
 			bld_launchpad pad = b[17].GetComponent<bld_launchpad>();
-			pad.rocket = Child(b[17], "rocket", Vector3.zero);
+			// the pad's rocket is the launchpad that the HUD finds by name: a lander of type 17 that holds supplies
+			pad.rocket = Child(b[17], "launchpad", Vector3.zero, typeof(AudioSource));
+			pad.rocket.tag = "rocket";
+			bld_lander padRocket = pad.rocket.AddComponent<bld_lander>();
+			padRocket.uType = 17; padRocket.selectbox = selectorBox; padRocket.selX = 0.8f; padRocket.selZ = 0.8f;
 			pad.rocketRocket = Child(pad.rocket, "rocketRocket", Vector3.zero, typeof(Animation));
+			padRocket.Rocket = pad.rocketRocket;
+			ParticleSystem[] flames = new ParticleSystem[10];
+			for (int i = 0; i < 10; i++) flames[i] = Particles(pad.rocket, "pE" + (i + 1));
+			padRocket.pE1 = flames[0]; padRocket.pE2 = flames[1]; padRocket.pE3 = flames[2]; padRocket.pE4 = flames[3]; padRocket.pE5 = flames[4];
+			padRocket.pE6 = flames[5]; padRocket.pE7 = flames[6]; padRocket.pE8 = flames[7]; padRocket.pE9 = flames[8]; padRocket.pE10 = flames[9];
 			pad.elevator = Child(b[17], "elevator", Vector3.zero, typeof(Animation));
 			pad.Door = Child(b[17], "Door", Vector3.zero);
 			b[17].AddComponent<AudioSource>();
@@ -95,9 +142,14 @@ namespace Player
 			b[25] = b[22];
 			b[24] = Host.Prefab(Building("o2generator", 24, 1, 1, "O2 GENERATOR", false, false, typeof(Animation), typeof(bld_ogen)));
 			b[24].tag = "ogen";
-			Blanks(b[24].GetComponent<bld_ogen>()).air = air;
+			bld_ogen ogen = Blanks(b[24].GetComponent<bld_ogen>());
+			ogen.air = air;
+			ogen.partOK = Particles(b[24], "partOK");
+			ogen.partN1 = Particles(b[24], "partN1");
+			ogen.partN2 = Particles(b[24], "partN2");
 			b[29] = Host.Prefab(Building("printer", 29, 1, 1, "3D PRINTER", true, false));
 			GameObject pr = b[29].transform.Find("part").gameObject;
+			pr.transform.localEulerAngles = new Vector3(0, 180, 0); // the printer looks at its pallet on the building's +x side, as mouseGrid places it
 			pr.AddComponent<Animation>();
 			printer p = pr.AddComponent<printer>();
 			p.lighter = Child(pr, "light", Vector3.up, typeof(Light));
@@ -113,7 +165,7 @@ namespace Player
 			b[35].transform.Find("part").gameObject.AddComponent<bld_terraform>();
 			b[37] = Host.Prefab(Building("recycler", 37, 1, 1, "RECYCLER", false, false, typeof(bld_recycle)));
 			b[37].tag = "recycle";
-			Blanks(b[37].GetComponent<bld_recycle>());
+			Blanks(b[37].GetComponent<bld_recycle>()).brokenPart = Particles(b[37], "brokenPart");
 			b[38] = Host.Prefab(Building("monument", 38, 1, 1, "MONUMENT", false, false, typeof(bld_monument)));
 			b[39] = Host.Prefab(Building("radar", 39, 2, 2, "RADAR", false, false, typeof(bld_radar)));
 			b[39].tag = "radar";
@@ -165,6 +217,29 @@ namespace Player
 			Box(clearing, Vector3.zero, new Vector3(8, 1, 8), true);
 			Make("DestroyParticle_NoSound", new Vector3(-80, 0, -80));
 			Make("DestroyParticle_Sound", new Vector3(-80, 0, -80));
+			// boulders that the dozer pushes (unit type 26): a solid box, which the units' triggers touch
+			foreach (Vector3 at in new[] { new Vector3(42, 0.7f, 54), new Vector3(48, 0.7f, 60), new Vector3(70, 0.7f, 34) })
+			{
+				GameObject boulder = Make("rock", at, typeof(Rigidbody), typeof(rock), typeof(rock2));
+				Unit(boulder, 26);
+				Box(boulder, Vector3.zero, new Vector3(1.4f, 1.4f, 1.4f));
+				boulder.GetComponent<rock2>().groundLayer = 1 << GroundLayer;
+			}
+			// the rock pile that blocks a pass on level 5 until a dozer clears it (it goes at once on other levels): its
+			// stones block the paths, its trigger (on the units' layer, off the ground's) feels the dozer
+			GameObject pile = Make("rockpile", new Vector3(30, 0, 70), typeof(rockpile));
+			pile.layer = UnitLayer;
+			Unit(pile, 28); // rock2 leaves types 26 (rocks), 27 (the dozer) and 28 alone
+			Box(pile, new Vector3(0, 1, 0), new Vector3(6.4f, 2, 6.4f), true);
+			GameObject stones = Child(pile, "stones", new Vector3(0, 1, 0), typeof(MeshRenderer));
+			stones.layer = 0;
+			stones.transform.localScale = new Vector3(6, 2, 6);
+			Box(stones, Vector3.zero, Vector3.one);
+			pile.GetComponent<rockpile>().sp = stones;
+			// the transport rocket that the old spawn toolbar puts down (mouseGrid placeObj 3)
+			GameObject rocket = Make("rocketParent", new Vector3(-100, 0, -100));
+			Box(Child(rocket, "rocket", Vector3.zero, typeof(bld_rocket)), new Vector3(0, 2, 0), new Vector3(2, 4, 2));
+			Physics.IgnoreLayerCollision(2, UnitLayer);
 			// a live radar that built radars turn with
 			GameObject radar = Building("radarTemplate", 39, 2, 2, "RADAR", false, false, typeof(bld_radar));
 			radar.tag = "radar";

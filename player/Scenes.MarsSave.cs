@@ -1,6 +1,6 @@
 // The "Mars" scene's levelGen: the prefab of each unit type code, from which it restores a saved colony (the HUD's
 // unload prefabs, the astronaut's construction sites, halls and pallet, the sites' buildings, the templates found
-// by name), and the effects that a restored O2 generator or recycler shows as it is broken or repaired.
+// by name).
 using UnityEngine;
 
 namespace Player
@@ -18,15 +18,6 @@ namespace Player
 			p[12] = am.bPallet; p[15] = am.bHall1; p[16] = am.bHall2; p[45] = am.bHallAirlock;
 			p[18] = am.Construction1x1; p[19] = am.Construction1x2; p[20] = am.Construction2x2; p[21] = am.Construction4x4;
 
-			bld_ogen ogen = p[24].GetComponent<bld_ogen>();
-			if (ogen.partOK == null)
-			{
-				ogen.partOK = Child(p[24], "partOK", Vector3.up, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-				ogen.partN1 = Child(p[24], "partN1", Vector3.up, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-				ogen.partN2 = Child(p[24], "partN2", Vector3.up, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-			}
-			bld_recycle recycler = p[37].GetComponent<bld_recycle>();
-			if (recycler.brokenPart == null) recycler.brokenPart = Child(p[37], "brokenPart", Vector3.up, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 		}
 	}
 }

@@ -39,7 +39,7 @@ public partial class AstronautMove : genericUnit
 	Transform myTransform;
 	Rigidbody myRigid;
 	public float SnapTo = 0.5f;
-	dynamic uNumber;
+	dynamic uNumber = 0;
 	public GameObject sBox;
 	public string opDate;
 	Vector3 targetPositionNext;

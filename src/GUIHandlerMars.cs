@@ -708,6 +708,9 @@ public partial class GUIHandlerMars : MonoBehaviour
 
         public virtual void Start()
         {
+            // a new level: nothing of the last one's HUD stays
+            numNews = cursor = helperGUI = submenu = exitmenu = helpWindow = resWindow = bacWindow = minerals = 0;
+            newsText = selectedText = "";
             newsWindowShow = PlayerPrefs.GetInt("toggleMsg", 1);
             commandRect = new Rect(0, Screen.height - 240, 320, 240);
             resWindowRect = new Rect(Screen.width / 2 - 140, 60, 280, 200);
@@ -765,6 +768,7 @@ public partial class GUIHandlerMars : MonoBehaviour
             if (GUI.Button(new Rect(Screen.width - 220, Screen.height - 40, 100, 30), "Resources", whiteButton)) SwitchMap();
             if (GUI.Button(new Rect(Screen.width - 330, Screen.height - 40, 100, 30), "Notifications", whiteButton)) SwitchNotifications();
             if (GUI.Button(new Rect(Screen.width - 440, Screen.height - 40, 100, 30), "Graph", whiteButton)) resWindow = 1 - resWindow;
+            if (GUI.Button(new Rect(Screen.width - 550, Screen.height - 40, 100, 30), "Rotate", whiteButton)) GetComponent<MouseRtsJS>().Rotate();
             GUI.Label(new Rect(Screen.width - 330, Screen.height - 70, 100, 20), "Volume", text);
             hSliderValue = GUI.HorizontalSlider(new Rect(Screen.width - 220, Screen.height - 65, 210, 15), hSliderValue, 0, 1);
 
@@ -833,6 +837,14 @@ public partial class GUIHandlerMars : MonoBehaviour
                 if (GUI.Button(new Rect(10, y, 96, 26), UnitManager.uType == 2 ? "Explore" : "Move", whiteButton)) WaitForPoint(1, 2);
                 if (UnitManager.uType == 2 && GUI.Button(new Rect(110, y, 96, 26), "Spectrometer", whiteButton)) graphWindow = 1;
             }
+            else if (unit != null && unit.GetComponent<bld_hall>() != null)
+            {
+                bld_hall hall = unit.GetComponent<bld_hall>();
+                int b = 0;
+                for (int i = 0; i < 4; i++)
+                    if (hall.GetDoor(i) >= 0 && GUI.Button(new Rect(10 + b++ * 75, y, 72, 26), (hall.GetDoor(i) == 2 ? "Open " : "Shut ") + hall.DoorName(i), whiteButton))
+                        hall.OpenDoor(i);
+            }
             else if (unit != null && unit.GetComponentInChildren<printer>() != null)
             {
                 printer pr = unit.GetComponentInChildren<printer>();
@@ -895,7 +907,8 @@ public partial class GUIHandlerMars : MonoBehaviour
                     {
                         int x = (int)p.x + dx, z = (int)p.z + dz;
                         if (Mathf.Max(Mathf.Abs(dx), Mathf.Abs(dz)) == r && x > 0 && z > 0 && x < 100 && z < 100 && levelGen.levelArr[x][z] == 0
-                            && AstarPath.active.GetNearest(new Vector3(x + 0.5f, 0, z + 0.5f)).node.walkable)
+                            && AstarPath.active.GetNearest(new Vector3(x + 0.5f, 0, z + 0.5f)).node.walkable
+                            && !Physics.CheckSphere(new Vector3(x + 0.5f, 0.5f, z + 0.5f), 0.6f, 1 << 9))
                             return new Vector3(x + 0.5f, 0, z + 0.5f);
                     }
             return new Vector3(p.x + 3, 0, p.z);

@@ -123,7 +123,7 @@ public static  int  camRot;
 		}
 
 		if (Input.GetKeyDown ("-")) {
-			vertPos+=4;
+			if (vertPos < 100) vertPos+=4;
 			PlayerPrefs.SetInt ("zoom", vertPos); 
 		}
 
@@ -173,7 +173,7 @@ public static  int  camRot;
 				GameObject[] astronauts = GameObject.FindGameObjectsWithTag("astronaut");
 				if (astronauts.Length > 0) {
 				thisAstro++;
-				if (thisAstro == astronauts.Length) thisAstro = 0;
+				if (thisAstro >= astronauts.Length) thisAstro = 0;
 
 				if (astronauts[thisAstro].transform.position.x > 0) {
 					astronauts[thisAstro].GetComponent<AstronautMove>().OnMouseDown();

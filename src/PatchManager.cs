@@ -22,7 +22,7 @@ public class PatchManager : MonoBehaviour
 				GUIHandlerMars.patchglobal_pop100 = 1;
 			}
 
-			if (UnitManager.resPop > 5) 
+			if (UnitManager.resPop > 35) 
 			if ( PlayerPrefs.GetInt("patch_pop36" + UnitManager.LevStr,0) == 0 ) 
 			if (UnitManager.resDeaths == 0)  {
 				PlayerPrefs.SetInt("patch_pop36" + UnitManager.LevStr,1);
@@ -52,6 +52,7 @@ public class PatchManager : MonoBehaviour
 	public virtual void  CheckMonument (){
 		if (PlayerPrefs.GetInt ("weatherLevel" + UnitManager.LevStr, 120) != 99) {
 			PlayerPrefs.SetInt("patch_monument" + UnitManager.LevStr,1);
+			PlayerPrefs.SetInt("patch_global_monument",1);
 		}
 	}
 	

@@ -3,7 +3,9 @@ using UnityScript.Lang;
 
 // A hall segment (unit type 15 straight, 16 junction, 45 airlock; 41 the old junction): counted in UnitManager.numHall
 // (after the first hall, mouseGrid wants new halls beside one), holds the air (0..100) that the oxygen blocks (oBlock)
-// bring through its "colonistTarget" child, and at a junction sends the air on. An airlock opens its doors for the
+// bring through its "colonistTarget" child, and at a junction sends the air on. Its doors (a straight hall's two ends,
+// a junction's four sides) stay shut until the player opens them: a shut door is a "HallCap" that stops the air
+// ("open the left door so that oxygen can flow to the habitat", tutorial). An airlock opens its doors for the
 // astronauts who pass.
 public class bld_hall : MonoBehaviour
 {
@@ -11,12 +13,14 @@ public class bld_hall : MonoBehaviour
 	public Animation door1; // airlock doors (children "airlockDoorParent1"/"airlockDoorParent2")
 	public Animation door2;
 	public int oxygen;
-	public int[] sides = { 2, 2, 2, 2 }; // the first four save fields, as the builder gives them ("2:2:2:2:0")
+	public int[] sides = { 2, 2, 2, 2 }; // the first four save fields, as the builder gives them ("2:2:2:2:0"): 2 door shut, 0 open
+	public GameObject[] doors = new GameObject[4]; // each side's door (a "HallCap" trigger): 0 +z, 1 +x, 2 -z, 3 -x of the hall; none on a wall
 	public float dist = 2; // one hall along: where a junction puts the air it sends on
 	bool counted;
 
 	public void Start()
 	{
+		ShowDoors();
 		if (transform.position.x > 0)
 		{
 			UnitManager.numHall++;
@@ -71,6 +75,44 @@ public class bld_hall : MonoBehaviour
 		}
 	}
 
+	// The player opens or shuts a door (the HUD's door buttons).
+	public void OpenDoor(int side)
+	{
+		if (doors[side] != null)
+		{
+			sides[side] = sides[side] == 2 ? 0 : 2;
+			ShowDoors();
+		}
+	}
+
+	// 2 shut, 0 open, -1 no door on that side.
+	public int GetDoor(int side)
+	{
+		return doors[side] != null ? sides[side] : -1;
+	}
+
+	// Where the door lies as the camera shows it (north up): "Up", "Right", "Down" or "Left".
+	public string DoorName(int side)
+	{
+		Vector3 d = doors[side].transform.position - transform.position;
+		if (Mathf.Abs(d.x) > Mathf.Abs(d.z))
+		{
+			return d.x > 0 ? "Right" : "Left";
+		}
+		return d.z > 0 ? "Up" : "Down";
+	}
+
+	void ShowDoors()
+	{
+		for (int i = 0; i < 4; i++)
+		{
+			if (doors[i] != null)
+			{
+				doors[i].SetActive(sides[i] == 2);
+			}
+		}
+	}
+
 	// An astronaut passes an airlock door (1 or 2).
 	public void PlayDoor(int d)
 	{
@@ -99,5 +141,6 @@ public class bld_hall : MonoBehaviour
 		}
 		oxygen = UnityBuiltins.parseInt(s[4]);
 		GetComponent<genericUnit>().unitType = t;
+		ShowDoors();
 	}
 }

@@ -306,7 +306,7 @@ public class bld_lander : MonoBehaviour
                 {
                     if (!(RuntimeServices.EqualityOperator(UnitManager.cryoWaterArr[i], 0)))
                     {
-                        wFCalc = (float)200 / UnityBuiltins.parseFloat(UnitManager.cryoWaterNum);
+                        wFCalc = UnityBuiltins.parseFloat((int)waterCheck) / UnityBuiltins.parseFloat(UnitManager.cryoWaterNum);
                         UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(UnitManager.cryoWaterArr[i], "GetComponent", new object[] { typeof(bld_cryotank) }, typeof(MonoBehaviour)), "Subtract", new object[] { wFCalc }, typeof(MonoBehaviour));
                     }
                     i++;
@@ -316,7 +316,7 @@ public class bld_lander : MonoBehaviour
                 {
                     if (!(RuntimeServices.EqualityOperator(UnitManager.cryoMethaneArr[i], 0)))
                     {
-                        wFCalc = (float)800 / UnityBuiltins.parseFloat(UnitManager.cryoMethaneNum);
+                        wFCalc = UnityBuiltins.parseFloat((int)meth) / UnityBuiltins.parseFloat(UnitManager.cryoMethaneNum);
                         UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(UnitManager.cryoMethaneArr[i], "GetComponent", new object[] { typeof(bld_cryotank) }, typeof(MonoBehaviour)), "Subtract", new object[] { wFCalc }, typeof(MonoBehaviour));
                     }
                     i++;
@@ -357,7 +357,7 @@ public class bld_lander : MonoBehaviour
                 {
                     if (!(RuntimeServices.EqualityOperator(UnitManager.cryoWaterArr[i], 0)))
                     {
-                        wFCalc = (float)400 / UnityBuiltins.parseFloat(UnitManager.cryoWaterNum);
+                        wFCalc = UnityBuiltins.parseFloat((int)waterCheck) / UnityBuiltins.parseFloat(UnitManager.cryoWaterNum);
                         UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(UnitManager.cryoWaterArr[i], "GetComponent", new object[] { typeof(bld_cryotank) }, typeof(MonoBehaviour)), "Subtract", new object[] { wFCalc }, typeof(MonoBehaviour));
                     }
                     i++;
@@ -367,7 +367,7 @@ public class bld_lander : MonoBehaviour
                 {
                     if (!(RuntimeServices.EqualityOperator(UnitManager.cryoMethaneArr[i], 0)))
                     {
-                        wFCalc = (float)1600 / UnityBuiltins.parseFloat(UnitManager.cryoMethaneNum);
+                        wFCalc = UnityBuiltins.parseFloat((int)meth) / UnityBuiltins.parseFloat(UnitManager.cryoMethaneNum);
                         UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(UnitManager.cryoMethaneArr[i], "GetComponent", new object[] { typeof(bld_cryotank) }, typeof(MonoBehaviour)), "Subtract", new object[] { wFCalc }, typeof(MonoBehaviour));
                     }
                     i++;

@@ -20,6 +20,12 @@ public class bld_launchpad : UnityEngine.MonoBehaviour
         {
             UnitManager.resPowerSub++;
             UnityEngine.Camera.main.GetComponent<soundManager>().playSound(1002);
+            UnitManager.LaunchpadX = (int)transform.position.x;
+            UnitManager.LaunchpadY = (int)transform.position.z;
+            UnitManager.ColonistOriginX = (int)transform.position.x;
+            UnitManager.ColonistOriginZ = (int)transform.position.z;
+            UnityEngine.PlayerPrefs.SetInt("allowColonists" + UnitManager.LevStr, 1);
+            ES2.Save(1, "level" + UnitManager.LevStr + ".txt?tag=allowColonists");
         }
         if (UnitManager.Lev < 10)
         {

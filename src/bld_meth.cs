@@ -23,7 +23,7 @@ public class bld_meth : UnityEngine.MonoBehaviour
     { }
     public virtual void OnMouseDown()
     {
-        UnitManager.CurrentUnit = 1;
+        UnitManager.CurrentUnit = uNumber;
         UnitManager.uType = 11;
         float posX = transform.position.x;
         UnityEngine.Vector3 boxPos = selectbox.transform.position;

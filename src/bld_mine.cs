@@ -73,7 +73,7 @@ public class bld_mine : UnityEngine.MonoBehaviour
         {
             if (UnitManager.sols != currentSol)
             {
-                if (UnityScript.Lang.UnityBuiltins.parseInt(UnitManager.resMeth) > mineRate)
+                if (UnityScript.Lang.UnityBuiltins.parseInt(UnitManager.resMeth) >= (mineRate < 4 ? mineRate * 4 : 20))
                 {
                     UnitManager.resOre += mineRate;
                     if (mineRate == 1)
@@ -128,7 +128,8 @@ public class bld_mine : UnityEngine.MonoBehaviour
 
     public virtual void DecreaseRate()
     {
-        mineRate--;
+        if (mineRate > 1)
+            mineRate--;
     }
 
     public virtual void Main()

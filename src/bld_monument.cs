@@ -10,6 +10,7 @@ public class bld_monument : UnityEngine.MonoBehaviour
         if (!(transform.position.x <= 0))
         {
             UnitManager.numMonument++;
+            UnityEngine.GameObject.Find("PatchManager").GetComponent<PatchManager>().CheckMonument();
         }
         timer = UnitManager.sols + 25;
     }

@@ -7,6 +7,7 @@ public class bld_radar : MonoBehaviour {
 	public int check = 0;// 0 for check radar, 1 for turn radar
 	public int broken = 0;
 	public Texture2D dirtyIcon;
+	private bool counted;
 
 	public void  Start(){
 		var a = 180;
@@ -24,6 +25,11 @@ public class bld_radar : MonoBehaviour {
 		else
 		{
 			setRadar = GameObject.FindGameObjectWithTag("radar");
+			if (broken == 0 && !counted)
+			{
+				UnitManager.numRadar++;
+				counted = true;
+			}
 		}
 	}
 
@@ -75,7 +81,7 @@ public class bld_radar : MonoBehaviour {
 		{
 			broken = 1;
 
-			UnitManager.numRadar--;
+			if (counted) { UnitManager.numRadar--; counted = false; }
 			if (UnitManager.numRadar < 0)
 			{
 				UnitManager.numRadar = 0;
@@ -85,9 +91,10 @@ public class bld_radar : MonoBehaviour {
 	}
 	public void Repair () {
 		broken = 0;
-		if (transform.position.x > 0)
+		if (transform.position.x > 0 && !counted)
 		{
 			UnitManager.numRadar++;
+			counted = true;
 		}
 		check = 1;
 		gameObject.tag = "radar";

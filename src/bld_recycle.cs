@@ -4,9 +4,15 @@ using UnityEngine;
 public class bld_recycle : MonoBehaviour {
 	private int broken = 0;
 	public Texture2D dirtyIcon;
+	private bool counted;
 	public ParticleSystem brokenPart;
 
 	public void Start () {
+		if (transform.position.x > 0 && broken == 0 && !counted)
+		{
+			UnitManager.numRecycle++;
+			counted = true;
+		}
 	}
 
 	public void  OnGUI (){
@@ -24,7 +30,7 @@ public class bld_recycle : MonoBehaviour {
 			broken = 1;
 			brokenPart.Play();
 
-			UnitManager.numRecycle--;
+			if (counted) { UnitManager.numRecycle--; counted = false; }
 			if (UnitManager.numRecycle < 0)
 			{
 				UnitManager.numRecycle = 0;
@@ -36,9 +42,10 @@ public class bld_recycle : MonoBehaviour {
 		broken = 0;
 		brokenPart.Stop();
 
-		if (transform.position.x > 0)
+		if (transform.position.x > 0 && !counted)
 		{
 			UnitManager.numRecycle++;
+			counted = true;
 		}
 
 		gameObject.tag = "recycle";

@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class bld_rocket : MonoBehaviour {
 	private int landing = 1;
-	private object fuel;
+	private object fuel = 0;
 	private int supplies;
 	private int numRov;
 	private int numAstronaut;

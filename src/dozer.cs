@@ -196,7 +196,7 @@ public class dozer : UnityEngine.MonoBehaviour
 	{
 		if (DriveMode == 1)
 		{
-			if (((genericUnit)(other.GetComponent(typeof(genericUnit)))).getType() != 26)
+			if (((genericUnit)(other.transform.root.GetComponent(typeof(genericUnit)))).getType() != 26)
 			{
 				targetPosition = UnityEngine.Vector3.MoveTowards(character.transform.position, targetPosition, -0.100000001490116f);
 			}

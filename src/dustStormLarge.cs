@@ -52,6 +52,7 @@ public class dustStormLarge : UnityEngine.MonoBehaviour
 			}
 			else if (currentLoss > UnitManager.numSolar)
 			{
+				currentLoss--;
 				UnitManager.resPowerSub = (UnitManager.resPowerSub - 2);
 			}
 			int hit = 0;

@@ -115,7 +115,7 @@ public partial class printer : MonoBehaviour
                 }
                 else
                 {
-                    if (UnitManager.resOre > boxCost)
+                    if (UnitManager.resOre >= boxCost)
                     {
                         UnitManager.resOre -= boxCost;
                     }
@@ -143,7 +143,7 @@ public partial class printer : MonoBehaviour
 						}
                         else
                         {
-                            UnitManager.resOre += boxCost;
+                            UnitManager.resOre += boxCost * (queue + 1);
                             queue = 0;
                         }
 
@@ -174,7 +174,7 @@ public partial class printer : MonoBehaviour
                         if (((UnityEngine.Object)pallete[i]).name == "pallete(Clone)" && (loopTest == 0))
                         {
                             palletCount = ((bld_pallete)((Component)pallete[i].transform).GetComponent(typeof(bld_pallete))).GetBoxes();
-                            if (palletCount < 6 && (UnitManager.resOre > boxCost))
+                            if (palletCount < 6 && (UnitManager.resOre >= boxCost))
                             {
 
                                 queue = 1;
@@ -233,7 +233,7 @@ public partial class printer : MonoBehaviour
         }
         if (queue < 5 && (palletCount == 1))
         {
-            if (UnitManager.resOre > boxCost)
+            if (UnitManager.resOre >= boxCost)
             {
                 UnitManager.resOre -= boxCost;
                 queue++;
@@ -268,6 +268,7 @@ public partial class printer : MonoBehaviour
         if (queue > 1)
         {
             queue--;
+            UnitManager.resOre += boxCost;
         }
     }
 

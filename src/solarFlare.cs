@@ -36,7 +36,7 @@ public class solarFlare : MonoBehaviour
 		temp5y = plane.GetComponent<Renderer>().material.mainTextureOffset;
 		temp5y.y = tempy;
 		plane.GetComponent<Renderer>().material.mainTextureOffset = temp5y;
-		Lamp.intensity = Mathf.Abs(Mathf.Sin((Time.time - startTime) / 20) * 2);
+		if (killed == 0) Lamp.intensity = Mathf.Abs(Mathf.Sin((Time.time - startTime) / 20) * 2);
 		
 		if (lastSol != UnitManager.sols) {
 			lastSol = UnitManager.sols;

@@ -21,10 +21,15 @@ public class solarpanelfarmpanel : MonoBehaviour
         angle = 0;
         direction = 0;
         if (transform.parent.position.x > 0)
+        {
             UnitManager.numSolar++;
+            UnitManager.resPowerAdd += 6 - age;
+        }
         currentSol = 0;
         if (transform.position.x < 0)
             repairTimer = 50000;
+        else if (repairTimer == 0)
+            repairTimer = UnitManager.sols + int.Parse(Random.Range(160, 200) + "");
         StartCoroutine(FindAstro());
     }
 
@@ -203,7 +208,6 @@ public class solarpanelfarmpanel : MonoBehaviour
             dirt1.transform.position = temp3yv10;
             dirty = 0;
         }
-        UnitManager.resPowerAdd += 6 - age;
     }
 
 

@@ -27,7 +27,7 @@ public class tutorial : MonoBehaviour
         tutorialWindowRect = new Rect(20, (Screen.height / 2 - 100), (400), (207));
         tutItem = 0;
         if (PlayerPrefs.GetInt("SetLevel") != 11)
-          UnityEngine.Object.Destroy(gameObject);
+          { UnityEngine.Object.Destroy(gameObject); enabled = false; }
         tutText = string.Empty;
         startTime = 1000;
         ld = 0;

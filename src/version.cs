@@ -19,6 +19,6 @@ public class version : MonoBehaviour
         WWW getVersion = new WWW("http://www.game-updates.example/version.html");
         yield return getVersion;
         UnityEngine.Debug.Log(getVersion.text);
-        gameVersion = UnityBuiltins.parseFloat(getVersion.text);
+        if (getVersion.error == null) gameVersion = UnityBuiltins.parseFloat(getVersion.text);
     }
 }

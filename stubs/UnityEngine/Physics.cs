@@ -1,6 +1,6 @@
 // Stand-in for Unity's physics: every Collider is an axis-aligned box (its object's position and scale, or a
 // BoxCollider's center and size). Raycast, OverlapSphere and CheckSphere test those boxes with layer masks;
-// Contacts sends trigger and collision messages when boxes start or stop overlapping. No forces are simulated.
+// Contacts sends trigger and collision messages when boxes start or stop overlapping. A moving solid box pushes a dynamic Rigidbody out of its way (no other forces).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -126,7 +126,32 @@ namespace UnityEngine
 				if (a.Live) Tell(a, "OnTriggerExit", b);
 				if (b.Live) Tell(b, "OnTriggerExit", a);
 			}
+			var pushed = new HashSet<Rigidbody>();
+			foreach (var (a, b) in now.Where(p => !p.Item1.isTrigger && !p.Item2.isTrigger && p.Item1.Live && p.Item2.Live))
+			{
+				Push(a, b, pushed);
+				Push(b, a, pushed);
+			}
+			foreach (Rigidbody rb in moving.Where(r => !pushed.Contains(r))) rb.velocity = Vector3.zero;
+			moving = pushed;
 			return now;
+		}
+
+		static HashSet<Rigidbody> moving = new HashSet<Rigidbody>();
+
+		/// <summary>A dynamic body (a Rigidbody that is not kinematic) that a moving solid box (one with a Rigidbody or
+		/// CharacterController) overlaps is pushed out of it the shorter way across the ground; its velocity shows the push.</summary>
+		static void Push(Collider body, Collider mover, HashSet<Rigidbody> pushed)
+		{
+			Rigidbody rb = body.GetComponentInParent<Rigidbody>();
+			if (rb == null || rb.isKinematic || !mover.Moves || mover.GetComponentInParent<Rigidbody>() == rb) return;
+			Bounds a = body.bounds, m = mover.bounds;
+			float ox = Mathf.Min(a.max.x, m.max.x) - Mathf.Max(a.min.x, m.min.x), oz = Mathf.Min(a.max.z, m.max.z) - Mathf.Max(a.min.z, m.min.z);
+			if (ox <= 0 || oz <= 0) return;
+			Vector3 d = ox < oz ? new Vector3(a.center.x >= m.center.x ? ox : -ox, 0, 0) : new Vector3(0, 0, a.center.z >= m.center.z ? oz : -oz);
+			rb.transform.position += d;
+			rb.velocity = d / Mathf.Max(Time.deltaTime, 0.0001f);
+			pushed.Add(rb);
 		}
 
 		static void Tell(Collider c, string message, object other)

@@ -63,7 +63,7 @@ public class SaveTests
 		g.Do("frames 2", "click 640 400", "frames 5");
 		GameObject lander = GameObject.Find("landerParent(Clone)");
 		g.ClickWorld(lander.transform.position + Vector3.up).Do("frames 1").Click("Astronaut (1)").Do("frames 2");
-		GameObject pallet = Add(Prefab(12), new Vector3(65.5f, 0, 52.5f));
+		GameObject pallet = Add(Prefab(12), new Vector3(67.5f, 0, 52.5f));
 		pallet.GetComponent<bld_pallete>().AddBox();
 		GameObject printer = Build(18, 29, new Vector3(66.5f, 0, 52.5f));
 		GameObject radar = Build(20, 39, new Vector3(70, 0, 40));
