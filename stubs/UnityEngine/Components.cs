@@ -50,13 +50,11 @@ namespace UnityEngine
 		bool playing;
 		float started;
 		public AudioClip clip;
-		public float volume = 1, pitch = 1;
-		public bool loop, mute, playOnAwake = true;
+		public float volume = 1;
+		public bool loop;
 		public bool isPlaying => playing && (loop || clip == null || clip.length <= 0 || Time.time - started < clip.length);
 		public void Play() { playing = true; started = Time.time; }
 		public void Stop() => playing = false;
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
 	}
 
 	public class Animation : Behaviour
@@ -86,20 +84,16 @@ namespace UnityEngine
 		public virtual int height { get; set; }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-
 	public class Texture2D : Texture
 	{
 		Color[] pixels;
 		public Texture2D(int width, int height) { Resize(width, height); }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 		/// <summary>A blank placeholder (the player's art) with a name and a size.</summary>
 		public Texture2D(string name, int width = 64, int height = 64) : this(width, height) { this.name = name; }
 		public bool Resize(int w, int h) { base.width = w; base.height = h; pixels = new Color[w * h]; return true; }
 		int Index(int x, int y) => Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1);
 		public Color GetPixel(int x, int y) => pixels[Index(x, y)];
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
-		public Color[] GetPixels() => (Color[])pixels.Clone();
 		public Color[] GetPixels(int x, int y, int w, int h)
 		{
 			Color[] r = new Color[w * h];

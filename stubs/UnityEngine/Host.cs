@@ -34,7 +34,6 @@ namespace UnityEngine
 			public MonoBehaviour owner;
 			public Stack<IEnumerator> stack = new Stack<IEnumerator>();
 			public Coroutine handle;
-			public string key;
 			public float waitUntil;
 			public WWW www;
 			public Coroutine waitFor;
@@ -47,7 +46,7 @@ namespace UnityEngine
 		public static void LoadScene(string name)
 		{
 			pendingScene = null;
-			foreach (GameObject g in objects.ToList()) if (!g.keep) DestroyNow(g);
+			foreach (GameObject g in objects.ToList()) DestroyNow(g);
 			contacts.Clear();
 			destroys.RemoveAll(d => d.obj.destroyed);
 			SceneName = name;
@@ -67,7 +66,6 @@ namespace UnityEngine
 		/// <summary>Forgets every object, routine and pending load (a fresh player).</summary>
 		public static void Reset()
 		{
-			foreach (GameObject g in objects.ToList()) g.keep = false;
 			objects.Clear(); destroys.Clear(); routines.Clear(); awoken.Clear(); started.Clear(); contacts.Clear(); Errors.Clear();
 			pendingScene = null; SceneName = "";
 			Time.Reset(); Input.Reset(); GUI.Reset();
@@ -178,12 +176,6 @@ namespace UnityEngine
 		{
 			if (b is MonoBehaviour m && awoken.Contains(b) && b.gameObject.activeInHierarchy)
 				Message(m, enabled ? "OnEnable" : "OnDisable", null);
-		}
-
-		internal static void KeepOnLoad(Object o)
-		{
-			GameObject g = o is Component c ? c.gameObject : o as GameObject;
-			if (g != null) foreach (GameObject t in g.transform.root.gameObject.Tree(true)) t.keep = true;
 		}
 
 		internal static void Destroy(Object o, float t)
@@ -305,13 +297,6 @@ namespace UnityEngine
 			return methods[(t, name)] = m;
 		}
 
-		internal static object Call(Component c, string name, object arg)
-		{
-			MethodInfo m = Method(c.GetType(), name);
-			if (m == null) throw new MissingMethodException(c.GetType().Name, name);
-			return Invoke(c, m, arg);
-		}
-
 		static object Invoke(Component c, MethodInfo m, object arg)
 		{
 			try { return m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg }); }
@@ -337,29 +322,14 @@ namespace UnityEngine
 		}
 
 		// ---- coroutines ----
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator e, string key = null)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator e)
 		{
-			var r = new Routine { owner = owner, handle = new Coroutine { routine = e }, key = key ?? e?.GetType().Name };
+			var r = new Routine { owner = owner, handle = new Coroutine { routine = e } };
 			if (e == null) { r.handle.done = true; return r.handle; }
 			r.stack.Push(e);
 			routines.Add(r);
 			Step(r);
 			return r.handle;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner, object which)
-		{
-			foreach (Routine r in routines.Where(r => r.owner == owner && (which == null || r.handle.routine == which ||
-				which is string s && r.key != null && (s.EndsWith(":") ? r.key.StartsWith(s) : r.key == s || r.key.Contains("<" + s + ">")))).ToList())
-			{
-				r.handle.done = true; routines.Remove(r);
-			}
-		}
-
-		internal static IEnumerator Later(MonoBehaviour owner, string method, float time, float repeat)
-		{
-			yield return new WaitForSeconds(time);
-			do { Call(owner, method, null); if (repeat >= 0) yield return new WaitForSeconds(repeat); } while (repeat >= 0);
 		}
 
 		static void StepRoutines()

@@ -19,13 +19,10 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public override bool Equals(object o) => o is Object ob ? this == ob : o == null && IsNull(this);
 		public override int GetHashCode() => base.GetHashCode();
-		public int GetInstanceID() => base.GetHashCode();
 		public override string ToString() => name + " (" + GetType().Name + ")";
 
 		public static void Destroy(Object obj) => Host.Destroy(obj, 0);
 		public static void Destroy(Object obj, float t) => Host.Destroy(obj, t);
-		public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
-		public static void DontDestroyOnLoad(Object obj) => Host.KeepOnLoad(obj);
 		public static Object Instantiate(Object original) => Host.Clone(original, null, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Host.Clone(original, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Host.Clone(original, null, null);
@@ -37,12 +34,11 @@ namespace UnityEngine
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
 
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool activeSelfFlag = true, isPrefab, keep;
+		internal bool activeSelfFlag = true, isPrefab;
 		public string tag = "Untagged";
 		public int layer;
 
@@ -60,7 +56,6 @@ namespace UnityEngine
 		public bool activeSelf => activeSelfFlag;
 		public bool activeInHierarchy => activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public bool active { get => activeInHierarchy; set => SetActive(value); }
-		public bool isStatic { get; set; }
 		public void SetActive(bool value)
 		{
 			if (activeSelfFlag == value) return;
@@ -68,7 +63,6 @@ namespace UnityEngine
 			activeSelfFlag = value;
 			if (was != activeInHierarchy) Host.ActiveChanged(this, value);
 		}
-		public bool CompareTag(string t) => tag == t;
 
 		public Component AddComponent(Type t) => Host.AddComponent(this, t);
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -76,7 +70,6 @@ namespace UnityEngine
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && Host.IsNamed(c.GetType(), type));
 		public Component[] GetComponents(Type t) => components.Where(c => !c.destroyed && t.IsInstanceOfType(c)).ToArray();
-		public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
 		internal IEnumerable<GameObject> Tree(bool includeInactive)
 		{
 			if (!includeInactive && !activeInHierarchy) yield break;
@@ -108,13 +101,8 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in Tree(false).ToList()) Host.Send(g, method, value);
 		}
-		public void SendMessageUpwards(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			for (Transform p = transform; p != null; p = p.parent) Host.Send(p.gameObject, method, value);
-		}
 
 		public static GameObject Find(string name) => Host.Find(name);
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 		public static GameObject FindGameObjectWithTag(string tag) => Host.Live().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Host.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 	}
@@ -125,12 +113,9 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-		public bool CompareTag(string t) => gameObject.tag == t;
 		public Component GetComponent(Type t) => gameObject.GetComponent(t);
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public Component GetComponent(string type) => gameObject.GetComponent(type);
-		public Component[] GetComponents(Type t) => gameObject.GetComponents(t);
-		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public Component GetComponentInChildren(Type t) => gameObject.GetComponentInChildren(t);
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) => gameObject.GetComponentsInChildren(t, includeInactive);
@@ -152,7 +137,6 @@ namespace UnityEngine
 			get => enabledFlag;
 			set { if (enabledFlag == value) return; enabledFlag = value; Host.EnabledChanged(this, value); }
 		}
-		public bool isActiveAndEnabled => enabledFlag && gameObject.activeInHierarchy;
 		internal void SetEnabledQuietly(bool value) => enabledFlag = value;
 	}
 
@@ -164,21 +148,9 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
 		public static void print(object message) => Debug.Log(message);
 		public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
-		public Coroutine StartCoroutine(string method) => StartCoroutine(method, null);
-		public Coroutine StartCoroutine(string method, object value) =>
-			Host.StartCoroutine(this, (IEnumerator)Host.Call(this, method, value));
-		public void StopCoroutine(IEnumerator routine) => Host.StopCoroutines(this, routine);
-		public void StopCoroutine(Coroutine routine) => Host.StopCoroutines(this, routine?.routine);
-		public void StopCoroutine(string method) => Host.StopCoroutines(this, method);
-		public void StopAllCoroutines() => Host.StopCoroutines(this, null);
-		public void Invoke(string method, float time) => Host.StartCoroutine(this, Host.Later(this, method, time, -1));
-		public void InvokeRepeating(string method, float time, float repeat) => Host.StartCoroutine(this, Host.Later(this, method, time, repeat));
-		public void CancelInvoke() => Host.StopCoroutines(this, "invoke:");
-		public void CancelInvoke(string method) => Host.StopCoroutines(this, "invoke:" + method);
 	}
 
 	public sealed class Transform : Component, IEnumerable
@@ -223,11 +195,7 @@ namespace UnityEngine
 		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
-		public int childCount => children.Count;
-		public Transform GetChild(int i) => children[i];
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (Transform c in children.ToList()) c.parent = null; }
 		public Transform Find(string path)
 		{
 			Transform t = this;
@@ -238,7 +206,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) => Find(path);
 
 		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -246,36 +213,14 @@ namespace UnityEngine
 			Vector3 v = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
 			return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-		public void Translate(Vector3 v) => Translate(v, Space.Self);
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-		public void Translate(Vector3 v, Space space) => position += space == Space.Self ? rotation * v : v;
-		public void Translate(float x, float y, float z, Space space) => Translate(new Vector3(x, y, z), space);
-		public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-		public void Rotate(float x, float y, float z, Space space) => Rotate(new Vector3(x, y, z), space);
-		public void Rotate(Vector3 euler, Space space)
-		{
-			Quaternion q = Quaternion.Euler(euler);
-			if (space == Space.Self) localRotation = localRot * q; else rotation = q * rotation;
-		}
-		public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
-		public void Rotate(Vector3 axis, float angle, Space space)
-		{
-			if (space == Space.Self) localRotation = localRot * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
+		public void Rotate(float x, float y, float z) => localRotation = localRot * Quaternion.Euler(x, y, z);
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-		public void LookAt(Vector3 target) => LookAt(target, Vector3.up);
-		public void LookAt(Vector3 target, Vector3 up) { if (target != position) rotation = Quaternion.LookRotation(target - position, up); }
 	}
 
 }

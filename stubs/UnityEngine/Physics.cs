@@ -47,7 +47,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public bool isKinematic, useGravity = true;
+		public bool isKinematic;
 		public void MovePosition(Vector3 p) => transform.position = p;
 		public void MoveRotation(Quaternion q) => transform.rotation = q;
 		public void Sleep() => velocity = Vector3.zero;

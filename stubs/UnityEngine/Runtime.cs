@@ -16,10 +16,8 @@ namespace UnityEngine
 		public static float timeScale { get => scale; set => scale = Math.Max(0, value); }
 		public static float deltaTime => Step * scale;
 		public static float smoothDeltaTime => deltaTime;
-		public static float fixedDeltaTime => deltaTime;
-		public static int frameCount { get; private set; }
-		internal static void Advance() { time += deltaTime; frameCount++; }
-		internal static void Reset() { time = 0; frameCount = 0; scale = 1; }
+		internal static void Advance() { time += deltaTime; }
+		internal static void Reset() { time = 0; scale = 1; }
 	}
 
 	public static class Screen
@@ -48,11 +46,8 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(string name) => keys.Contains(name.ToLowerInvariant());
 		public static bool GetKeyDown(KeyCode key) => keys.Contains(Name(key));
-		public static bool GetKey(string name) => GetKeyDown(name);
-		public static bool GetKey(KeyCode key) => GetKeyDown(key);
 		public static bool GetMouseButton(int button) => held.Contains(button) || keys.Contains("mouse " + button);
 		public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0;
-		public static bool anyKeyDown => keys.Count > 0;
 
 		static string Name(KeyCode k)
 		{
@@ -98,7 +93,6 @@ namespace UnityEngine
 		}
 		public static string loadedLevelName => Host.SceneName;
 		public static void LoadLevel(string name) => Host.RequestScene(name);
-		public static void Quit() => Debug.Log("Application.Quit");
 	}
 
 	namespace SceneManagement
@@ -146,8 +140,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) => Set(key, value);
 		public static void SetFloat(string key, float value) => Set(key, value);
 		public static void SetString(string key, string value) => Set(key, value);
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		static void Set(string key, object value) { Values[key] = value; Save(); }
 		public static void Save() => File.WriteAllLines(FilePath, Values.Select(kv => Escape(kv.Key) + "\t" +
 			(kv.Value is int ? "int" : kv.Value is float ? "float" : "string") + "\t" + Escape(Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
@@ -158,7 +150,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Console.WriteLine(message);
-		public static void LogWarning(object message) => Console.WriteLine(message);
 		public static void LogError(object message) => Console.WriteLine("Error: " + message);
 		public static void LogException(Exception e)
 		{

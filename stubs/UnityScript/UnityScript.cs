@@ -164,8 +164,6 @@ namespace UnityScript.Lang
 		}
 		public void Add(object o) => InnerList.Add(o);
 		public int Push(object o) { InnerList.Add(o); return Count; }
-		public object Pop() { object o = InnerList[Count - 1]; InnerList.RemoveAt(Count - 1); return o; }
-		public void Remove(object o) => InnerList.Remove(o);
 	}
 
 	public static class UnityRuntimeServices
