@@ -16,7 +16,6 @@ public class ClickToMove : MonoBehaviour
 	// Where each mineral peaks on the 260 points of the spectrum, and how wide: gypsum, clay, ore, ice, methane.
 	static readonly int[] peak = { 67, 45, 22, 226, 209 };
 	static readonly float[] width = { 3, 5, 4, 12, 3 };
-	static float mapsLoadedAt = -1;
 
 	public virtual void Start()
 	{
@@ -130,7 +129,6 @@ public class ClickToMove : MonoBehaviour
 		float[] found = new float[5];
 		int x = (int)transform.root.position.x;
 		int z = (int)transform.root.position.z;
-		LoadMinerals();
 		if (x >= 0 && x < 100 && z >= 0 && z < 100)
 		{
 			found[0] = Mineral(ME_Minerals.minGyp, x, z);
@@ -154,12 +152,10 @@ public class ClickToMove : MonoBehaviour
 	}
 
 	// The level's mineral maps are ME_Minerals' 100 x 100 arrays ([x][z]). The game's scene has no map editor to lay
-	// them, so each new level lays them once: the random terrain (level 99) from the strings terraingen.Minerals
-	// saved (value x * 100 + z; clay above 1.05 is ice), any other level empty.
+	// them, so levelGen lays them as each level starts: the random terrain (level 99) from the strings
+	// terraingen.Minerals saved (value x * 100 + z; clay above 1.05 is ice), any other level empty.
 	public static void LoadMinerals()
 	{
-		if (mapsLoadedAt == UnitManager.startTimeSecond) return;
-		mapsLoadedAt = UnitManager.startTimeSecond;
 		string[] gyp = Saved("RandomMinerals_Gypsum"), clay = Saved("RandomMinerals_Clay");
 		string[] ore = Saved("RandomMinerals_Ore"), meth = Saved("RandomMinerals_Methane");
 		for (int x = 0; x < 100; x++)

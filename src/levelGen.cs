@@ -33,6 +33,7 @@ public class levelGen : MonoBehaviour
 			terraingen gen = FindObjectOfType<terraingen>();
 			if (PlayerPrefs.GetInt("RandomTerrain_v7") == 0) gen.BuildTerrain(); else gen.ReconstructTerrain();
 		}
+		ClickToMove.LoadMinerals();
 		LoadColony();
 		GameObject.Find("Loading").GetComponent<Loading>().KillMe();
 		if (PlayerPrefs.GetInt("Reload", 1) == 0)

@@ -35,7 +35,6 @@ public class miner : ClickToMove
 	// The ore left in the miner's cell and the eight around it.
 	float OreAround()
 	{
-		ClickToMove.LoadMinerals();
 		float ore = 0;
 		int cx = (int)transform.root.position.x, cz = (int)transform.root.position.z;
 		for (int x = cx - 1; x <= cx + 1; x++)

@@ -17,7 +17,6 @@ public class minimap : MonoBehaviour
 	{
 		if (--wait > 0) return;
 		wait = 50;
-		ClickToMove.LoadMinerals();
 		for (int x = 0; x < 100; x++)
 			for (int z = 0; z < 100; z++)
 			{
