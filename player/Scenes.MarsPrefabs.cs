@@ -84,11 +84,7 @@ namespace Player
 		// A hall runs along its local z: its doors are its two ends, a junction's its four sides.
 		static GameObject Hall(string name, int type)
 		{
-			GameObject hall = Make(name, default, typeof(bld_hall));
-			Unit(hall, type);
-			Box(hall, new Vector3(0, 1, 0), new Vector3(1.9f, 2, 1.9f));
-			bld_habitat2 sel = hall.AddComponent<bld_habitat2>();
-			sel.selectbox = selectorBox; sel.title = "HALL"; sel.selX = 0.2f; sel.selZ = 0.2f;
+			GameObject hall = Building(name, type, 1, 1, "HALL", false, false, typeof(bld_hall));
 			Box(Child(hall, "colonistTarget", new Vector3(0, 1, 0)), Vector3.zero, new Vector3(1.5f, 1, 1.5f), true);
 			bld_hall h = hall.GetComponent<bld_hall>();
 			h.air = air;
@@ -167,9 +163,14 @@ namespace Player
 			b[37].tag = "recycle";
 			Blanks(b[37].GetComponent<bld_recycle>()).brokenPart = Particles(b[37], "brokenPart");
 			b[38] = Host.Prefab(Building("monument", 38, 1, 1, "MONUMENT", false, false, typeof(bld_monument)));
-			b[39] = Host.Prefab(Building("radar", 39, 2, 2, "RADAR", false, false, typeof(bld_radar)));
-			b[39].tag = "radar";
-			Blanks(b[39].GetComponent<bld_radar>()).radar = Child(b[39], "dish", Vector3.up);
+			GameObject Radar(string name)
+			{
+				GameObject radar = Building(name, 39, 2, 2, "RADAR", false, false, typeof(bld_radar));
+				radar.tag = "radar";
+				Blanks(radar.GetComponent<bld_radar>()).radar = Child(radar, "dish", Vector3.up);
+				return radar;
+			}
+			b[39] = Host.Prefab(Radar("radar"));
 			b[42] = Host.Prefab(Building("mine", 42, 4, 4, "MINE", false, false, typeof(bld_mine)));
 			bld_mine mine = Blanks(b[42].GetComponent<bld_mine>());
 			mine.mineRate = 1;
@@ -236,15 +237,9 @@ namespace Player
 			stones.transform.localScale = new Vector3(6, 2, 6);
 			Box(stones, Vector3.zero, Vector3.one);
 			pile.GetComponent<rockpile>().sp = stones;
-			// the transport rocket that the old spawn toolbar puts down (mouseGrid placeObj 3)
-			GameObject rocket = Make("rocketParent", new Vector3(-100, 0, -100));
-			Box(Child(rocket, "rocket", Vector3.zero, typeof(bld_rocket)), new Vector3(0, 2, 0), new Vector3(2, 4, 2));
 			Physics.IgnoreLayerCollision(2, UnitLayer);
 			// a live radar that built radars turn with
-			GameObject radar = Building("radarTemplate", 39, 2, 2, "RADAR", false, false, typeof(bld_radar));
-			radar.tag = "radar";
-			radar.transform.position = new Vector3(-90, 0, -90);
-			Blanks(radar.GetComponent<bld_radar>()).radar = Child(radar, "dish", Vector3.up);
+			Radar("radarTemplate").transform.position = new Vector3(-90, 0, -90);
 		}
 	}
 }

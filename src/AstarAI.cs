@@ -8,7 +8,7 @@ public class AstarAI : MonoBehaviour
 	public Path path;
 	public float nextWaypointDistance = 0.3f;
 	public int currentWaypoint;
-	public int targetType, targetID, errorID;
+	public int targetID, errorID;
 	public bool error;
 
 	public void NewPath(Vector3 target) { NewPath(target, 0, 0); }
@@ -17,7 +17,6 @@ public class AstarAI : MonoBehaviour
 	// typ: the levelArr code at the target; id: the unit the path leads to.
 	public void NewPath(Vector3 target, int typ, int id)
 	{
-		targetType = typ;
 		targetID = id;
 		Seeker seeker = GetComponent<Seeker>();
 		if (seeker == null) seeker = gameObject.AddComponent<Seeker>();

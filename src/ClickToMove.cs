@@ -3,7 +3,7 @@ using UnityScript.Lang;
 
 // The rover (unit type 2, on a child of the rover's root): drives where it is sent along an A* path (the HUD's
 // "Explore" point, or a right click while selected) and reads the ground under it with its Raman spectrometer
-// (GetData, drawn by the HUD's graph window). It also keeps the level's mineral maps that the miner digs.
+// (GetData, drawn by the HUD's graph window). It reads the level's mineral maps (ME_Minerals) that levelGen lays and the miner digs.
 // The miner and the forklift derive from it for the driving (selection, move point, A* path); it moves
 // transform.root, so the script may sit on the unit's root or on a child.
 public class ClickToMove : MonoBehaviour
@@ -20,11 +20,6 @@ public class ClickToMove : MonoBehaviour
 	public virtual void Start()
 	{
 		targetPosition = transform.root.position;
-		if (transform.root.position.x > 0)
-		{
-			UnitManager.unitArr[UnitManager.unitArrCount] = transform.root.gameObject;
-			UnitManager.unitArrCount++;
-		}
 	}
 
 	public virtual void Update()
@@ -151,46 +146,23 @@ public class ClickToMove : MonoBehaviour
 		return data;
 	}
 
-	// The level's mineral maps are ME_Minerals' 100 x 100 arrays ([x][z]). The game's scene has no map editor to lay
-	// them, so levelGen lays them as each level starts: the random terrain (level 99) from the strings
-	// terraingen.Minerals saved (value x * 100 + z; clay above 1.05 is ice), any other level empty.
-	public static void LoadMinerals()
-	{
-		string[] gyp = Saved("RandomMinerals_Gypsum"), clay = Saved("RandomMinerals_Clay");
-		string[] ore = Saved("RandomMinerals_Ore"), meth = Saved("RandomMinerals_Methane");
-		for (int x = 0; x < 100; x++)
-		{
-			ME_Minerals.minGyp[x] = new Array(100);
-			ME_Minerals.minClay[x] = new Array(100);
-			ME_Minerals.minOre[x] = new Array(100);
-			ME_Minerals.minIce[x] = new Array(100);
-			ME_Minerals.minMeth[x] = new Array(100);
-			for (int z = 0; z < 100; z++)
-			{
-				int i = x * 100 + z;
-				float c = Value(clay, i);
-				((Array)ME_Minerals.minGyp[x])[z] = Value(gyp, i);
-				((Array)ME_Minerals.minClay[x])[z] = c > 1.05f ? 0 : c;
-				((Array)ME_Minerals.minOre[x])[z] = Value(ore, i);
-				((Array)ME_Minerals.minIce[x])[z] = c > 1.05f ? c : 0;
-				((Array)ME_Minerals.minMeth[x])[z] = Value(meth, i);
-			}
-		}
-	}
-
 	public static float Mineral(Array map, int x, int z)
 	{
 		return System.Convert.ToSingle(((Array)map[x])[z]);
 	}
 
-	static string[] Saved(string key)
+	// A vehicle's saved action, as the dozer's: its type and its target; its own fields follow ([7] on).
+	protected string SaveTarget(int ty)
 	{
-		if (UnitManager.Lev != 99) return new string[0];
-		return PlayerPrefs.GetString(key).Split(',');
+		return System.FormattableString.Invariant($"{ty}:{targetPosition.x}:{targetPosition.y}:{targetPosition.z}");
 	}
 
-	static float Value(string[] values, int i)
+	// Drives on to the saved target ([4..6]) and gives the fields back for the vehicle's own.
+	protected string[] LoadTarget(string pI)
 	{
-		return i < values.Length && values[i].Length > 0 ? UnityBuiltins.parseFloat(values[i]) : 0;
+		string[] saveD = pI.Split(':');
+		targetPosition = new Vector3(UnityBuiltins.parseFloat(saveD[4]), UnityBuiltins.parseFloat(saveD[5]), UnityBuiltins.parseFloat(saveD[6]));
+		transform.root.GetComponent<AstarAI>().NewPath(new Vector3(targetPosition.x, transform.root.position.y, targetPosition.z));
+		return saveD;
 	}
 }

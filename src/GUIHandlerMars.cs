@@ -725,12 +725,13 @@ public partial class GUIHandlerMars : MonoBehaviour
                 numNews = 0;
                 tickerText = newsText;
                 tickerTime = Time.time + 6;
-                if (GetNewsPriority(newsCode) > 0)
+                int priority = GetNewsPriority(newsCode);
+                if (priority > 0)
                 {
                     if (newsWindowText.length == 0) newsWindowText.Add(0);
                     newsWindowText.Add(newsCode);
                     newNotArrNum++;
-                    if (newsWindowShow == 1 || GetNewsPriority(newsCode) == 2)
+                    if (newsWindowShow == 1 || priority == 2)
                     {
                         newsWindow = newsWindowText.length - 1;
                         newsWindowItem = newsWindow;
@@ -800,9 +801,12 @@ public partial class GUIHandlerMars : MonoBehaviour
             }
             else if (UnitManager.uType == 1)
             {
+                // the build menu: each button's currentButton code, which AstronautMove.Update turns into its placeObj
                 int[] codes = { 9, 4, 6, 7, 23, 3, 5, 8, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 37, 21, 22, 24, 25, 26 };
+                string[] names = { "Pallet", "Solar Panel", "Hall", "Junction", "Airlock", "Habitat", "Greenhouse", "Launchpad", "Water Tank", "O2 Gen.",
+                    "Meth. Tank", "Printer", "Geothermal", "Biolab", "Geolab", "Farm", "Refinery", "Terraform", "Recycler", "Monument", "Radar", "Mine", "Habitat 2", "Nuclear" };
                 for (int i = 0; i < codes.Length; i++)
-                    if (GUI.Button(new Rect(10 + (i % 4) * 75, y - 40 + (i / 4) * 28, 72, 26), BuildName(codes[i]), whiteButton2))
+                    if (GUI.Button(new Rect(10 + (i % 4) * 75, y - 40 + (i / 4) * 28, 72, 26), names[i], whiteButton2))
                     {
                         UnitManager.currentButton = codes[i];
                         submenu = 0;
@@ -810,7 +814,8 @@ public partial class GUIHandlerMars : MonoBehaviour
                     }
                 if (GUI.Button(new Rect(10, y + 130, 72, 26), "Back", whiteButton)) submenu = 0;
             }
-            else if (unit != null && unit.GetComponentInChildren<bld_lander>() != null && UnitManager.uType == 10)
+            else if (unit == null) { }
+            else if (UnitManager.uType == 10 || UnitManager.uType == 17)
             {
                 bld_lander lander = unit.GetComponentInChildren<bld_lander>();
                 int[] inv = lander.GetInv();
@@ -826,18 +831,18 @@ public partial class GUIHandlerMars : MonoBehaviour
                 if (GUI.Button(new Rect(110, y + 60, 96, 26), "Refuel now", whiteButton)) lander.Refuel();
                 if (GUI.Button(new Rect(210, y + 60, 96, 26), "Launch", whiteButton)) lander.StartCoroutine(lander.Launch());
             }
-            else if (unit != null && UnitManager.uType == 27 && unit.GetComponentInChildren<dozer>() != null)
+            else if (UnitManager.uType == 27)
             {
                 dozer d = unit.GetComponentInChildren<dozer>();
                 if (GUI.Button(new Rect(10, y, 96, 26), "Move", whiteButton)) WaitForPoint(1, 2);
                 if (GUI.Button(new Rect(110, y, 96, 26), d.GetDriveMode() == 1 ? "Drive" : "Bulldoze", whiteButton)) d.ChangeDriveMode();
             }
-            else if (unit != null && (UnitManager.uType == 2 || UnitManager.uType == 23 || UnitManager.uType == 36))
+            else if (UnitManager.uType == 2 || UnitManager.uType == 23 || UnitManager.uType == 36)
             {
                 if (GUI.Button(new Rect(10, y, 96, 26), UnitManager.uType == 2 ? "Explore" : "Move", whiteButton)) WaitForPoint(1, 2);
                 if (UnitManager.uType == 2 && GUI.Button(new Rect(110, y, 96, 26), "Spectrometer", whiteButton)) graphWindow = 1;
             }
-            else if (unit != null && unit.GetComponent<bld_hall>() != null)
+            else if (UnitManager.uType == 15 || UnitManager.uType == 16 || UnitManager.uType == 41 || UnitManager.uType == 45)
             {
                 bld_hall hall = unit.GetComponent<bld_hall>();
                 int b = 0;
@@ -845,7 +850,7 @@ public partial class GUIHandlerMars : MonoBehaviour
                     if (hall.GetDoor(i) >= 0 && GUI.Button(new Rect(10 + b++ * 75, y, 72, 26), (hall.GetDoor(i) == 2 ? "Open " : "Shut ") + hall.DoorName(i), whiteButton))
                         hall.OpenDoor(i);
             }
-            else if (unit != null && unit.GetComponentInChildren<printer>() != null)
+            else if (UnitManager.uType == 29)
             {
                 printer pr = unit.GetComponentInChildren<printer>();
                 GUI.Label(new Rect(10, y - 40, 300, 36), "3D PRINTER  Queue: " + pr.GetQueue() + "  Progress: " + (int)pr.GetProgress() + "%", text);
@@ -853,14 +858,14 @@ public partial class GUIHandlerMars : MonoBehaviour
                 if (GUI.Button(new Rect(110, y, 96, 26), "Autofill " + (pr.GetAutofill() == 1 ? "on" : "off"), whiteButton)) pr.SetAutofill();
                 if (GUI.Button(new Rect(210, y, 96, 26), "Cancel", whiteButton)) pr.Kill();
             }
-            else if (unit != null && unit.GetComponentInChildren<bld_mine>() != null)
+            else if (UnitManager.uType == 42)
             {
                 bld_mine mine = unit.GetComponentInChildren<bld_mine>();
                 GUI.Label(new Rect(10, y - 40, 300, 36), "MINE  Rate: " + mine.GetRate(), text);
                 if (GUI.Button(new Rect(10, y, 96, 26), "Rate -", whiteButton)) mine.DecreaseRate();
                 if (GUI.Button(new Rect(110, y, 96, 26), "Rate +", whiteButton)) mine.IncreaseRate();
             }
-            else if (unit != null && UnitManager.uType == 33)
+            else if (UnitManager.uType == 33)
             {
                 if (GUI.Button(new Rect(10, y, 96, 26), "Microflora", whiteButton)) { bacWindow = 1; currentScreen = 0; }
             }
@@ -874,14 +879,6 @@ public partial class GUIHandlerMars : MonoBehaviour
             UnitManager.currentButtonLoc.point = new Vector3(0, UnitManager.currentButtonLoc.point.y, UnitManager.currentButtonLoc.point.z);
             cursor = cursorType;
             Camera.main.GetComponent<soundManager>().playSound(1001);
-        }
-
-        public virtual string BuildName(int button)
-        {
-            int[] codes = { 3, 4, 5, 6, 7, 8, 9, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 37, 21, 22, 23, 24, 25, 26 };
-            string[] names = { "Habitat", "Solar Panel", "Greenhouse", "Hall", "Junction", "Launchpad", "Pallet", "Water Tank", "O2 Gen.", "Meth. Tank", "Printer",
-                "Geothermal", "Biolab", "Geolab", "Farm", "Refinery", "Terraform", "Recycler", "Monument", "Radar", "Airlock", "Mine", "Habitat 2", "Nuclear" };
-            return names[System.Array.IndexOf(codes, button)];
         }
 
         // Unloads one unit of the lander's cargo beside it, as a new unit of the colony.

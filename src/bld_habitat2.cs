@@ -16,7 +16,7 @@ public class bld_habitat2 : MonoBehaviour
 		uNumber = id;
 	}
 
-	public void OnMouseDown()
+	public virtual void OnMouseDown()
 	{
 		Camera.main.GetComponent<soundManager>().playSound(1001);
 		if (UnitManager.currentButton == 0)

@@ -2,17 +2,16 @@ using UnityEngine;
 using UnityScript.Lang;
 
 // A hall segment (unit type 15 straight, 16 junction, 45 airlock; 41 the old junction): counted in UnitManager.numHall
-// (after the first hall, mouseGrid wants new halls beside one), holds the air (0..100) that the oxygen blocks (oBlock)
+// (after the first hall, mouseGrid wants new halls beside one), holds the air (a pressurised building) that the oxygen blocks
 // bring through its "colonistTarget" child, and at a junction sends the air on. Its doors (a straight hall's two ends,
 // a junction's four sides) stay shut until the player opens them: a shut door is a "HallCap" that stops the air
 // ("open the left door so that oxygen can flow to the habitat", tutorial). An airlock opens its doors for the
 // astronauts who pass.
-public class bld_hall : MonoBehaviour
+public class bld_hall : bld_pressurised
 {
 	public GameObject air; // the oxygen block (oBlock) prefab, as bld_ogen's
 	public Animation door1; // airlock doors (children "airlockDoorParent1"/"airlockDoorParent2")
 	public Animation door2;
-	public int oxygen;
 	public int[] sides = { 2, 2, 2, 2 }; // the first four save fields, as the builder gives them ("2:2:2:2:0"): 2 door shut, 0 open
 	public GameObject[] doors = new GameObject[4]; // each side's door (a "HallCap" trigger): 0 +z, 1 +x, 2 -z, 3 -x of the hall; none on a wall
 	public float dist = 2; // one hall along: where a junction puts the air it sends on
@@ -36,16 +35,6 @@ public class bld_hall : MonoBehaviour
 			UnitManager.numHall--;
 			counted = false;
 		}
-	}
-
-	public void AddOxygen(int o)
-	{
-		oxygen = Mathf.Clamp(oxygen + o, 0, 100);
-	}
-
-	public int GetOxygen()
-	{
-		return oxygen;
 	}
 
 	// A junction sends the air on: one block each way but back where it came from (dir is the block's way, as
@@ -126,7 +115,7 @@ public class bld_hall : MonoBehaviour
 		}
 	}
 
-	public string GetSave()
+	public new string GetSave()
 	{
 		return sides[0] + ":" + sides[1] + ":" + sides[2] + ":" + sides[3] + ":" + oxygen;
 	}

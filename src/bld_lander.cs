@@ -140,7 +140,7 @@ public class bld_lander : MonoBehaviour
         }
         else if (UnitManager.currentButton == 2 && UnitManager.uType == 1)
         {
-            UnitManager.placeObj = 4;
+            UnitManager.placeObj = 12;
             ((AstronautMove)levelGen.levelUnits[UnitManager.CurrentUnit].GetComponent(typeof(AstronautMove))).SetA(new Vector3(transform.position.x, 0, transform.position.z));
         }
     }

@@ -6,7 +6,6 @@ public class bld_terraform : MonoBehaviour {
 		if (transform.parent.position.x > 0)
 		{
 			UnitManager.numTerraform++;
-			GameObject.Find("PatchManager").GetComponent<PatchManager>().CheckTerraform();
 			PlayerPrefs.SetInt("patch_terraform"+UnitManager.LevStr, 1);
 			PlayerPrefs.SetInt("patch_global_terraform", 1);
 			GUIHandlerMars.patchglobal_terraform = 1;

@@ -72,28 +72,9 @@ public class construction : MonoBehaviour
 
 		// the cells marked with the site's own code (a solar panel's 18, a greenhouse's 19, a launchpad's 21) take the building's
 		int site = GetComponent<genericUnit>().getType();
-		int sx = 1;
-		int sz = 1;
-		if (site == 19)
-		{
-			sx = 2;
-		}
-		else if (site == 20)
-		{
-			sx = 2;
-			sz = 2;
-		}
-		else if (site == 21)
-		{
-			sx = 4;
-			sz = 4;
-		}
-		if (rotation == 1 || rotation == 3)
-		{
-			int t = sx;
-			sx = sz;
-			sz = t;
-		}
+		Bounds footprint = GetComponent<Collider>().bounds; // the site's box covers its cells, turned as it is
+		int sx = Mathf.RoundToInt(footprint.extents.x);
+		int sz = Mathf.RoundToInt(footprint.extents.z);
 		for (float x = transform.position.x - sx; x < transform.position.x + sx; x += 1)
 		{
 			for (float z = transform.position.z - sz; z < transform.position.z + sz; z += 1)

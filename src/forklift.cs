@@ -202,16 +202,11 @@ public class forklift : ClickToMove
 	// After the save's x:y:z: its type, the point it drives to and its boxes (read back from [4] on).
 	public virtual string GetSaveAction(int ty)
 	{
-		return ty + ":" + targetPosition.x + ":" + targetPosition.y + ":" + targetPosition.z + ":" + boxes;
+		return SaveTarget(ty) + ":" + boxes;
 	}
 
 	public virtual void SetSaveAction(string pI)
 	{
-		string[] saveD = pI.Split(':');
-		targetPosition.x = UnityScript.Lang.UnityBuiltins.parseFloat(saveD[4]);
-		targetPosition.y = UnityScript.Lang.UnityBuiltins.parseFloat(saveD[5]);
-		targetPosition.z = UnityScript.Lang.UnityBuiltins.parseFloat(saveD[6]);
-		boxes = UnityScript.Lang.UnityBuiltins.parseInt(saveD[7]);
-		GetComponent<AstarAI>().NewPath(new Vector3(targetPosition.x, transform.position.y, targetPosition.z));
+		boxes = UnityScript.Lang.UnityBuiltins.parseInt(LoadTarget(pI)[7]);
 	}
 }

@@ -33,7 +33,7 @@ public class levelGen : MonoBehaviour
 			terraingen gen = FindObjectOfType<terraingen>();
 			if (PlayerPrefs.GetInt("RandomTerrain_v7") == 0) gen.BuildTerrain(); else gen.ReconstructTerrain();
 		}
-		ClickToMove.LoadMinerals();
+		LoadMinerals();
 		LoadColony();
 		GameObject.Find("Loading").GetComponent<Loading>().KillMe();
 		if (PlayerPrefs.GetInt("Reload", 1) == 0)
@@ -172,5 +172,42 @@ public class levelGen : MonoBehaviour
 	static string F(float f)
 	{
 		return f.ToString(CultureInfo.InvariantCulture);
+	}
+
+	// The level's mineral maps: ME_Minerals' 100 x 100 arrays ([x][z]), laid as each level starts: the random terrain (level 99) from the strings
+	// terraingen.Minerals saved (value x * 100 + z; clay above 1.05 is ice), any other level empty.
+	public static void LoadMinerals()
+	{
+		string[] gyp = Saved("RandomMinerals_Gypsum"), clay = Saved("RandomMinerals_Clay");
+		string[] ore = Saved("RandomMinerals_Ore"), meth = Saved("RandomMinerals_Methane");
+		for (int x = 0; x < 100; x++)
+		{
+			ME_Minerals.minGyp[x] = new Array(100);
+			ME_Minerals.minClay[x] = new Array(100);
+			ME_Minerals.minOre[x] = new Array(100);
+			ME_Minerals.minIce[x] = new Array(100);
+			ME_Minerals.minMeth[x] = new Array(100);
+			for (int z = 0; z < 100; z++)
+			{
+				int i = x * 100 + z;
+				float c = Value(clay, i);
+				((Array)ME_Minerals.minGyp[x])[z] = Value(gyp, i);
+				((Array)ME_Minerals.minClay[x])[z] = c > 1.05f ? 0 : c;
+				((Array)ME_Minerals.minOre[x])[z] = Value(ore, i);
+				((Array)ME_Minerals.minIce[x])[z] = c > 1.05f ? c : 0;
+				((Array)ME_Minerals.minMeth[x])[z] = Value(meth, i);
+			}
+		}
+	}
+
+	static string[] Saved(string key)
+	{
+		if (UnitManager.Lev != 99) return new string[0];
+		return PlayerPrefs.GetString(key).Split(',');
+	}
+
+	static float Value(string[] values, int i)
+	{
+		return i < values.Length && values[i].Length > 0 ? UnityBuiltins.parseFloat(values[i]) : 0;
 	}
 }

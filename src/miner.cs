@@ -77,16 +77,8 @@ public class miner : ClickToMove
 	// Whether a refinery (a built unit of type 34) stands within reach.
 	bool NearRefinery()
 	{
-		foreach (GameObject unit in levelGen.levelUnits)
-		{
-			if (unit == null || unit.transform.position.x <= 0) continue;
-			genericUnit g = unit.GetComponent<genericUnit>();
-			if (g == null || g.getType() != 34) continue;
-			Bounds b = g.GetMesh();
-			Vector3 p = transform.root.position;
-			p.y = b.center.y;
-			if (b.SqrDistance(p) < reach * reach) return true;
-		}
+		foreach (Collider c in Physics.OverlapSphere(transform.root.position, reach))
+			if (c.transform.root.position.x > 0 && c.transform.root.GetComponent<genericUnit>() is genericUnit g && g.getType() == 34) return true;
 		return false;
 	}
 
@@ -112,17 +104,13 @@ public class miner : ClickToMove
 	// After the save's x:y:z: its type, the point it drives to, its mode and its load (read back from [4] on).
 	public virtual string GetSaveAction(int ty)
 	{
-		return ty + ":" + targetPosition.x + ":" + targetPosition.y + ":" + targetPosition.z + ":" + mode + ":" + load;
+		return SaveTarget(ty) + ":" + mode + ":" + load.ToString(System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	public virtual void SetSaveAction(string pI)
 	{
-		string[] saveD = pI.Split(':');
-		targetPosition.x = UnityBuiltins.parseFloat(saveD[4]);
-		targetPosition.y = UnityBuiltins.parseFloat(saveD[5]);
-		targetPosition.z = UnityBuiltins.parseFloat(saveD[6]);
+		string[] saveD = LoadTarget(pI);
 		mode = UnityBuiltins.parseInt(saveD[7]);
 		load = UnityBuiltins.parseFloat(saveD[8]);
-		transform.root.GetComponent<AstarAI>().NewPath(new Vector3(targetPosition.x, transform.root.position.y, targetPosition.z));
 	}
 }

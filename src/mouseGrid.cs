@@ -184,7 +184,7 @@ public class mouseGrid : MonoBehaviour
                     Instantiate(GameObject.Find("cryotank"), new Vector3(hit.point.x, 1.2F, hit.point.z), Quaternion.identity);
                 if (UnitManager.placeObj == 3)
                     Instantiate(GameObject.Find("rocketParent"), new Vector3(hit.point.x, 0, hit.point.z), Quaternion.identity);
-                if (UnitManager.placeObj == 12 || UnitManager.placeObj == 4)
+                if (UnitManager.placeObj == 12)
                 {
                     ((AstronautMove) levelGen.levelUnits[UnitManager.CurrentUnit].GetComponent(typeof(AstronautMove))).SetTask(12);
                     ((AstronautMove) levelGen.levelUnits[UnitManager.CurrentUnit].GetComponent(typeof(AstronautMove))).SetTargetPositionNext(new Vector3(hit.point.x, 0, hit.point.z));
@@ -410,7 +410,7 @@ public class mouseGrid : MonoBehaviour
                 scalez = 4;
                 arrow.transform.position = new Vector3(arrow.transform.position.x, .25F, arrow.transform.position.z);
             }
-            else if (UnitManager.placeObj == 12 || UnitManager.placeObj == 4)
+            else if (UnitManager.placeObj == 12)
             {
                 scalex = 1;
                 scalez = 1;

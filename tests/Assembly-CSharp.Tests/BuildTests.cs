@@ -65,7 +65,7 @@ public class BuildTests
 	{
 		using var g = Landed();
 		g.Click("\"Route\"").ClickWorld(new Vector3(56, 1, 46)).Do("frames 2");
-		Assert.Equal(4, UnitManager.placeObj);
+		Assert.Equal(12, UnitManager.placeObj);
 		g.ClickWorld(new Vector3(62, 0, 52)).Do("seconds 40");
 		bld_pallete pallet = Find("pallete(Clone)").GetComponent<bld_pallete>();
 		Assert.True(pallet.GetBoxes() >= 3, "pallet holds " + pallet.GetBoxes());

@@ -129,7 +129,7 @@ public class VehicleTests
 		Assert.Contains("MARS ROVER", g.Screen);
 		g.Click("\"Explore\"").ClickWorld(new Vector3(48, 0, 40)).Do("seconds 5");
 		Assert.True(Vector3.Distance(rover.transform.position, new Vector3(48, 0, 40)) < 0.6f, "rover at " + rover.transform.position);
-		ClickToMove.LoadMinerals();
+		levelGen.LoadMinerals();
 		((UnityScript.Lang.Array)ME_Minerals.minOre[48])[40] = 0.4f;
 		((UnityScript.Lang.Array)ME_Minerals.minIce[48])[40] = 0.25f;
 		g.Click("\"Spectrometer\"").Do("frames 1");
@@ -151,7 +151,7 @@ public class VehicleTests
 	{
 		using var g = Colony.Landed("Launch_MinExt0 1");
 		GameObject miner = Unloaded(g, "Mineral Ext. (1)", "minerParent(Clone)");
-		ClickToMove.LoadMinerals();
+		levelGen.LoadMinerals();
 		for (int x = 47; x <= 49; x++) for (int z = 39; z <= 41; z++) ((UnityScript.Lang.Array)ME_Minerals.minOre[x])[z] = 0.05f;
 		Select(g, miner).Click("\"Move\"").ClickWorld(new Vector3(48.5f, 0, 40.5f)).Do("seconds 2.2");
 		miner m = miner.GetComponentInChildren<miner>();
