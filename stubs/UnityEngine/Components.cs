@@ -10,20 +10,19 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60;
 		public int cullingMask = -1;
 		public Rect pixelRect = new Rect(0, 0, Screen.width, Screen.height);
 		public static Camera main
 		{
 			get
 			{
-				foreach (GameObject g in Host.Live())
+				foreach (GameObject g in Host.objects)
 					if (g.tag == "MainCamera" && g.activeInHierarchy && g.GetComponent<Camera>() is Camera c && c.enabled) return c;
 				return null;
 			}
 		}
-		float TanHalf => Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
-		float Aspect => (float)Screen.width / Screen.height;
+		static float TanHalf => Mathf.Tan(60 * Mathf.Deg2Rad / 2);
+		static float Aspect => (float)Screen.width / Screen.height;
 
 		/// <summary>The ray from the camera through a screen pixel (from the bottom left).</summary>
 		public Ray ScreenPointToRay(Vector3 p)
@@ -61,7 +60,6 @@ namespace UnityEngine
 	{
 		public AnimationClip clip;
 		string current;
-		public bool isPlaying => current != null;
 		public bool Play() => Play(clip?.name);
 		public bool Play(string name) { current = name; return true; }
 		public bool IsPlaying(string name) => current == name;
@@ -73,9 +71,8 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class Texture : Object
@@ -161,7 +158,6 @@ namespace UnityEngine
 		readonly Task<string> task;
 		public WWW(string url)
 		{
-			this.url = url;
 			task = Task.Run(async () =>
 			{
 				using HttpResponseMessage r = await client.GetAsync(url);
@@ -170,7 +166,6 @@ namespace UnityEngine
 				return body;
 			});
 		}
-		public string url { get; }
 		public bool isDone => task.IsCompleted;
 		public string error { get; private set; }
 		public string text

@@ -15,7 +15,6 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Color textColor = Color.black;
-		public Texture2D background;
 	}
 
 	[Serializable]
@@ -83,11 +82,7 @@ namespace UnityEngine
 
 		public static void Label(Rect r, string text) => Line("Label", Abs(r), Quote(text));
 		public static void Label(Rect r, string text, GUIStyle style) => Label(r, text);
-		public static void Label(Rect r, Texture image) => Line("Label", Abs(r), TexName(image));
-		public static void Label(Rect r, Texture image, GUIStyle style) => Label(r, image);
 		public static void Box(Rect r, string text) => Line("Box", Abs(r), Quote(text));
-		public static void Box(Rect r, string text, GUIStyle style) => Box(r, text);
-		public static void Box(Rect r, Texture image) => Line("Box", Abs(r), TexName(image));
 		public static void DrawTexture(Rect r, Texture image) => Line("Texture", Abs(r), TexName(image));
 
 		public static bool Button(Rect r, string text) => Button(r, text, (GUIStyle)null);
@@ -124,7 +119,6 @@ namespace UnityEngine
 			return r;
 		}
 		public static void DragWindow(Rect r) { }
-		public static void DragWindow() { }
 
 		public static Vector2 BeginScrollView(Rect r, Vector2 scroll, Rect view)
 		{

@@ -13,12 +13,13 @@ namespace UnityEngine
 {
 	public static class Host
 	{
-		static readonly List<GameObject> objects = new List<GameObject>();
+		/// <summary>The scene's objects, in the order they were made (read-only for the other stand-ins).</summary>
+		internal static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static readonly List<(Object obj, float due)> destroys = new List<(Object, float)>();
 		static readonly List<Routine> routines = new List<Routine>();
 		static readonly HashSet<Component> awoken = new HashSet<Component>(), started = new HashSet<Component>();
-		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<(Type, string), (MethodInfo method, bool takesArg)> methods = new Dictionary<(Type, string), (MethodInfo, bool)>();
 		static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 		static int building;
 		static string pendingScene;
@@ -37,6 +38,7 @@ namespace UnityEngine
 			public float waitUntil;
 			public WWW www;
 			public Coroutine waitFor;
+			public bool stopped;
 		}
 
 		// ---- the player's part ----
@@ -68,48 +70,65 @@ namespace UnityEngine
 		{
 			objects.Clear(); destroys.Clear(); routines.Clear(); awoken.Clear(); started.Clear(); contacts.Clear(); Errors.Clear();
 			pendingScene = null; SceneName = "";
-			Time.Reset(); Input.Reset(); GUI.Reset();
+			Time.Reset(); Input.Reset(); GUI.Reset(); Physics.Reset();
 			Screen = new List<string>();
 		}
 
-		public static IEnumerable<GameObject> Live() => objects.Where(g => !g.destroyed).ToList();
+		/// <summary>A copy of the scene's objects (the caller may make or destroy objects while it goes through them).</summary>
+		public static IEnumerable<GameObject> Live() => objects.ToList();
 
 		/// <summary>One frame of the game.</summary>
 		public static void Frame()
 		{
 			Time.Advance();
 			AwakePending();
-			foreach (MonoBehaviour b in Behaviours())
+			// The scripts of this frame, taken once: whether each runs is asked at its turn (an object that a script
+			// turns on runs its later messages this frame); scripts made during the frame start on the next one.
+			List<MonoBehaviour> all = Behaviours();
+			foreach (MonoBehaviour b in all.FindAll(b => !started.Contains(b) && b.gameObject.activeInHierarchy))
 				if (!started.Contains(b) && Runs(b)) { started.Add(b); Message(b, "Start", null); }
-			Each("FixedUpdate");
+			Each(all, "FixedUpdate");
 			contacts = Physics.Contacts(contacts);
 			if (Input.clickButton >= 0) MouseDown();
-			Each("Update");
+			Each(all, "Update");
 			StepRoutines();
-			Each("LateUpdate");
+			Each(all, "LateUpdate");
 			GUI.BeginFrame();
-			foreach (MonoBehaviour b in Behaviours()) if (Runs(b) && started.Contains(b)) Message(b, "OnGUI", null);
+			Each(all, "OnGUI");
 			Screen = GUI.EndFrame();
-			foreach (var d in destroys.Where(d => d.due <= Time.time).ToList()) { destroys.Remove(d); DestroyNow(d.obj); }
+			DestroyDue();
 			Input.EndFrame();
 			if (pendingScene != null) LoadScene(pendingScene);
 		}
 
-		static void Each(string message)
+		static void Each(List<MonoBehaviour> all, string message)
 		{
-			foreach (MonoBehaviour b in Behaviours()) if (Runs(b) && started.Contains(b)) Message(b, message, null);
+			foreach (MonoBehaviour b in all) if (started.Contains(b) && Runs(b)) Message(b, message, null);
 		}
 
-		static List<MonoBehaviour> Behaviours() => objects.Where(g => !g.destroyed && g.activeInHierarchy)
-			.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+		static List<MonoBehaviour> Behaviours()
+		{
+			var all = new List<MonoBehaviour>();
+			foreach (GameObject g in objects)
+				foreach (Component c in g.components) if (c is MonoBehaviour b) all.Add(b);
+			return all;
+		}
 
-		static bool Runs(Behaviour b) => !b.destroyed && b.enabled && !b.gameObject.destroyed && b.gameObject.activeInHierarchy;
+		/// <summary>Destroys whose time has come, in the order they were asked; those asked meanwhile wait for the next frame.</summary>
+		static void DestroyDue()
+		{
+			var due = new List<Object>();
+			destroys.RemoveAll(d => { if (d.due > Time.time) return false; due.Add(d.obj); return true; });
+			foreach (Object o in due) DestroyNow(o);
+		}
+
+		static bool Runs(Behaviour b) => !b.destroyed && b.enabled && !b.gameObject.isPrefab && b.gameObject.activeInHierarchy;
 
 		static void MouseDown()
 		{
 			Camera cam = Camera.main;
 			if (cam == null || Input.clickButton != 0 || GUI.Takes(new Vector2(Input.mousePosition.x, UnityEngine.Screen.height - Input.mousePosition.y))) return;
-			if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, float.PositiveInfinity, ~(1 << 2)))
+			if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, float.PositiveInfinity, Physics.DefaultRaycastLayers))
 				Send(hit.collider.gameObject, "OnMouseDown", null);
 		}
 
@@ -121,7 +140,7 @@ namespace UnityEngine
 			string[] parts = path.TrimStart('/').Split('/');
 			foreach (GameObject g in objects)
 			{
-				if (g.destroyed || g.name != parts[0] || !g.activeInHierarchy) continue;
+				if (g.name != parts[0] || !g.activeInHierarchy) continue;
 				if (path.StartsWith("/") && g.transform.parent != null) continue;
 				if (parts.Length == 1) return g;
 				Transform t = g.transform.Find(string.Join("/", parts.Skip(1)));
@@ -148,7 +167,7 @@ namespace UnityEngine
 		static void AwakePending()
 		{
 			foreach (GameObject g in objects.ToList())
-				if (!g.destroyed && g.activeInHierarchy)
+				if (g.activeInHierarchy)
 					foreach (Component c in g.components.ToList()) Awake(c);
 		}
 
@@ -167,7 +186,7 @@ namespace UnityEngine
 				foreach (MonoBehaviour b in t.components.OfType<MonoBehaviour>().ToList())
 				{
 					if (active && building == 0 && !awoken.Contains(b)) { Awake(b); continue; }
-					if (!active) { Message(b, "OnDisable", null); routines.RemoveAll(r => r.owner == b); }
+					if (!active) { Message(b, "OnDisable", null); StopRoutines(b); }
 					else if (b.enabled && awoken.Contains(b)) Message(b, "OnEnable", null);
 				}
 		}
@@ -204,7 +223,7 @@ namespace UnityEngine
 					if (b.enabled && b.gameObject.activeInHierarchy) Message(b, "OnDisable", null);
 					Message(b, "OnDestroy", null);
 				}
-				routines.RemoveAll(r => r.owner == c);
+				StopRoutines(c);
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
 				awoken.Remove(c); started.Remove(c);
@@ -213,7 +232,7 @@ namespace UnityEngine
 		}
 
 		// ---- Instantiate: the hierarchy cloned, fields copied, references inside it pointed at the copies ----
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original is Component oc ? oc.gameObject : (GameObject)original;
@@ -228,9 +247,8 @@ namespace UnityEngine
 			}
 			finally { building--; }
 			copy.name = src.name + "(Clone)";
-			copy.transform.localScale = src.transform.localScale;
-			copy.transform.position = position ?? src.transform.position;
-			copy.transform.rotation = rotation ?? src.transform.rotation;
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			if (building == 0) foreach (GameObject g in copy.Tree(false)) foreach (Component c in g.components.ToList()) Awake(c);
 			return map[original];
 		}
@@ -288,27 +306,29 @@ namespace UnityEngine
 		}
 
 		// ---- messages ----
-		static MethodInfo Method(Type t, string name)
+		/// <summary>The script's method for a message (none, or one parameter at most), and whether it takes the argument.</summary>
+		static (MethodInfo method, bool takesArg) Method(Type t, string name)
 		{
-			if (methods.TryGetValue((t, name), out MethodInfo m)) return m;
+			if (methods.TryGetValue((t, name), out var found)) return found;
+			MethodInfo m = null;
 			for (Type b = t; b != null && m == null; b = b.BaseType)
 				m = b.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
 					.Where(x => x.Name == name && x.GetParameters().Length <= 1).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
-			return methods[(t, name)] = m;
+			return methods[(t, name)] = (m, m != null && m.GetParameters().Length == 1);
 		}
 
-		static object Invoke(Component c, MethodInfo m, object arg)
+		static object Invoke(Component c, MethodInfo m, bool takesArg, object arg)
 		{
-			try { return m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg }); }
+			try { return m.Invoke(c, takesArg ? new[] { arg } : null); }
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
 		}
 
 		/// <summary>A Unity message: the method, if the script has one; a coroutine if it returns IEnumerator.</summary>
 		internal static bool Message(MonoBehaviour b, string name, object arg)
 		{
-			MethodInfo m = Method(b.GetType(), name);
+			var (m, takesArg) = Method(b.GetType(), name);
 			if (m == null) return false;
-			object r = Invoke(b, m, arg);
+			object r = Invoke(b, m, takesArg, arg);
 			if (r is IEnumerator e) StartCoroutine(b, e);
 			return true;
 		}
@@ -336,8 +356,8 @@ namespace UnityEngine
 		{
 			foreach (Routine r in routines.ToList())
 			{
-				if (!routines.Contains(r)) continue;
-				if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) { routines.Remove(r); continue; }
+				if (r.stopped) continue;
+				if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) { r.stopped = true; routines.Remove(r); continue; }
 				if (Time.time < r.waitUntil || r.www != null && !r.www.isDone || r.waitFor != null && !r.waitFor.done) continue;
 				Step(r);
 			}
@@ -363,7 +383,14 @@ namespace UnityEngine
 				}
 			}
 			r.handle.done = true;
+			r.stopped = true;
 			routines.Remove(r);
+		}
+
+		static void StopRoutines(Component owner)
+		{
+			foreach (Routine r in routines) if (r.owner == owner) r.stopped = true;
+			routines.RemoveAll(r => r.stopped);
 		}
 
 		// ---- scenes ----

@@ -23,14 +23,19 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) => Host.Destroy(obj, 0);
 		public static void Destroy(Object obj, float t) => Host.Destroy(obj, t);
-		public static Object Instantiate(Object original) => Host.Clone(original, null, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Host.Clone(original, position, rotation);
-		public static T Instantiate<T>(T original) where T : Object => (T)Host.Clone(original, null, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Host.Clone(original, position, rotation);
-		public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
+		public static Object FindObjectOfType(Type t)
+		{
+			foreach (GameObject g in Host.objects)
+			{
+				if (t.IsInstanceOfType(g)) return g;
+				foreach (Component c in g.components) if (t.IsInstanceOfType(c)) return c;
+			}
+			return null;
+		}
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static Object[] FindObjectsOfType(Type t) =>
-			Host.Live().SelectMany(g => g.components.Cast<Object>().Prepend(g)).Where(t.IsInstanceOfType).ToArray();
+			Host.objects.SelectMany(g => g.components.Cast<Object>().Prepend(g)).Where(t.IsInstanceOfType).ToArray();
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -42,7 +47,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;
@@ -55,7 +59,6 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public bool activeSelf => activeSelfFlag;
 		public bool activeInHierarchy => activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public bool active { get => activeInHierarchy; set => SetActive(value); }
 		public void SetActive(bool value)
 		{
 			if (activeSelfFlag == value) return;
@@ -89,22 +92,18 @@ namespace UnityEngine
 		}
 		public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
 
-		public void SendMessage(string method) => SendMessage(method, null, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string method, object value) => SendMessage(method, value, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string method, object value, SendMessageOptions options)
+		public void SendMessage(string method, object value)
 		{
-			if (!Host.Send(this, method, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + method + " has no receiver on " + name);
+			if (!Host.Send(this, method, value)) Debug.LogError("SendMessage " + method + " has no receiver on " + name);
 		}
-		public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);
 		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			foreach (GameObject g in Tree(false).ToList()) Host.Send(g, method, value);
 		}
 
 		public static GameObject Find(string name) => Host.Find(name);
-		public static GameObject FindGameObjectWithTag(string tag) => Host.Live().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Host.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+		public static GameObject FindGameObjectWithTag(string tag) => Host.objects.Find(g => g.tag == tag && g.activeInHierarchy);
+		public static GameObject[] FindGameObjectsWithTag(string tag) => Host.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 	}
 
 	public class Component : Object
@@ -118,15 +117,9 @@ namespace UnityEngine
 		public Component GetComponent(string type) => gameObject.GetComponent(type);
 		public Component GetComponentInChildren(Type t) => gameObject.GetComponentInChildren(t);
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) => gameObject.GetComponentsInChildren(t, includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-		public Component GetComponentInParent(Type t) => gameObject.GetComponentInParent(t);
 		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-		public void SendMessage(string method) => gameObject.SendMessage(method);
 		public void SendMessage(string method, object value) => gameObject.SendMessage(method, value);
-		public void SendMessage(string method, object value, SendMessageOptions o) => gameObject.SendMessage(method, value, o);
-		public void BroadcastMessage(string method, object value = null) => gameObject.BroadcastMessage(method, value);
-		public override string ToString() => name + " (" + GetType().Name + ")";
 	}
 
 	public class Behaviour : Component
@@ -143,8 +136,6 @@ namespace UnityEngine
 	public class YieldInstruction { }
 	public class Coroutine : YieldInstruction { internal IEnumerator routine; internal bool done; }
 	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public class MonoBehaviour : Behaviour
 	{
@@ -153,7 +144,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
 	}
 
-	public sealed class Transform : Component, IEnumerable
+	public sealed class Transform : Component
 	{
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform parentT;
@@ -163,7 +154,6 @@ namespace UnityEngine
 
 		public Quaternion localRotation { get => localRot; set => localRot = value.Normalized(); }
 		public Transform parent { get => parentT; set => SetParent(value, true); }
-		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
@@ -195,7 +185,6 @@ namespace UnityEngine
 		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
-		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 		public Transform Find(string path)
 		{
 			Transform t = this;

@@ -9,8 +9,9 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		bool enabledFlag = true;
-		public bool enabled { get => enabledFlag; set => enabledFlag = value; }
+		static int made;
+		/// <summary>The order colliders were made in: it orders each touching pair, so that messages go out the same way every run.</summary>
+		internal readonly int id = ++made;
 		public bool isTrigger;
 		protected virtual Bounds Local => new Bounds(Vector3.zero, Vector3.one);
 		/// <summary>The world box: the local box at its place, scaled, and turned by the object's nearest quarter turn
@@ -26,7 +27,7 @@ namespace UnityEngine
 				return new Bounds(transform.TransformPoint(l.center), size);
 			}
 		}
-		internal bool Live => enabledFlag && !destroyed && !gameObject.destroyed && !gameObject.isPrefab && gameObject.activeInHierarchy;
+		internal bool Live => !destroyed && !gameObject.destroyed && !gameObject.isPrefab && gameObject.activeInHierarchy;
 		internal bool Moves => GetComponentInParent<Rigidbody>() != null || this is CharacterController;
 	}
 
@@ -39,9 +40,7 @@ namespace UnityEngine
 
 	public class CharacterController : Collider
 	{
-		public Vector3 center;
-		public float radius = 0.5f, height = 2;
-		protected override Bounds Local => new Bounds(center, new Vector3(radius * 2, height, radius * 2));
+		protected override Bounds Local => new Bounds(Vector3.zero, new Vector3(1, 2, 1));
 	}
 
 	public class Rigidbody : Component
@@ -59,14 +58,11 @@ namespace UnityEngine
 		public Vector3 point;
 		public float distance;
 		public Collider collider { get; internal set; }
-		public Transform transform => collider?.transform;
 	}
 
 	public class Collision
 	{
 		public Collider collider { get; internal set; }
-		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
 	}
 
 	public static class Physics
@@ -75,7 +71,7 @@ namespace UnityEngine
 		static readonly bool[,] ignored = new bool[32, 32];
 		/// <summary>The project's layer collision matrix: layers that never touch.</summary>
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { ignored[layer1, layer2] = ignore; ignored[layer2, layer1] = ignore; }
-		static IEnumerable<Collider> All(int mask) => Host.Live().Where(g => (mask & (1 << g.layer)) != 0)
+		static IEnumerable<Collider> All(int mask) => Host.objects.Where(g => (mask & (1 << g.layer)) != 0)
 			.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live);
 
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
@@ -86,7 +82,6 @@ namespace UnityEngine
 					hit = new RaycastHit { distance = d, point = ray.GetPoint(d), collider = c };
 			return hit.collider != null;
 		}
-		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) => Raycast(ray, out hit, maxDistance, DefaultRaycastLayers);
 		public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray, out hit, float.PositiveInfinity, DefaultRaycastLayers);
 
 		public static Collider[] OverlapSphere(Vector3 p, float radius, int layerMask) =>
@@ -114,7 +109,7 @@ namespace UnityEngine
 					if (a.gameObject == b.gameObject || ignored[a.gameObject.layer, b.gameObject.layer] || !boxes[i].b.Intersects(boxes[j].b)) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && !a.Moves && !b.Moves) continue;
-					now.Add(a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a));
+					now.Add(a.id < b.id ? (a, b) : (b, a));
 				}
 			foreach (var (a, b) in now.Where(p => !previous.Contains(p)).ToList())
 			{
@@ -138,6 +133,7 @@ namespace UnityEngine
 		}
 
 		static HashSet<Rigidbody> moving = new HashSet<Rigidbody>();
+		internal static void Reset() => moving = new HashSet<Rigidbody>();
 
 		/// <summary>A dynamic body (a Rigidbody that is not kinematic) that a moving solid box (one with a Rigidbody or
 		/// CharacterController) overlaps is pushed out of it the shorter way across the ground; its velocity shows the push.</summary>

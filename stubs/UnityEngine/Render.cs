@@ -29,19 +29,17 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset;
 		public Texture mainTexture;
 		public Material(string contents) { }
-		public Material(Material source) { color = source.color; mainTextureOffset = source.mainTextureOffset; shader = source.shader; }
 		public Material() { }
 		public void SetColor(string name, Color c) => properties[name] = c;
 		public Color GetColor(string name) => properties.TryGetValue(name, out object v) ? (Color)v : Color.white;
 		public void SetTexture(string name, Texture t) => properties[name] = t;
-		public void SetTextureOffset(string name, Vector2 offset) { if (name == "_MainTex") mainTextureOffset = offset; else properties[name + "_ST"] = offset; }
+		public void SetTextureOffset(string name, Vector2 offset) => properties[name + "_ST"] = offset;
 		public bool SetPass(int pass) => true;
 	}
 
 	public class Renderer : Component
 	{
 		Material mat;
-		public bool enabled = true;
 		/// <summary>This renderer's own material (made on first use, as Unity does).</summary>
 		public Material material { get => mat ??= new Material(); set => mat = value; }
 		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
@@ -77,7 +75,6 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public float intensity = 1;
-		public Color color = Color.white;
 	}
 
 	/// <summary>Immediate drawing: nothing is drawn.</summary>

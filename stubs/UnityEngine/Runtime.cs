@@ -26,13 +26,7 @@ namespace UnityEngine
 		public static int height { get; set; } = 800;
 	}
 
-	public enum KeyCode
-	{
-		None, Backspace, Tab, Return, Escape, Space, Delete, UpArrow, DownArrow, RightArrow, LeftArrow,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		LeftShift, RightShift, LeftControl, RightControl, Mouse0, Mouse1, Mouse2
-	}
+	public enum KeyCode { Tab, Escape, Mouse0, Mouse1 }
 
 	/// <summary>What the player's script says for one frame: mouse position and buttons, keys, axes.</summary>
 	public static class Input
@@ -49,18 +43,7 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) => held.Contains(button) || keys.Contains("mouse " + button);
 		public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0;
 
-		static string Name(KeyCode k)
-		{
-			if (k >= KeyCode.Mouse0) return "mouse " + (k - KeyCode.Mouse0);
-			if (k >= KeyCode.Alpha0 && k <= KeyCode.Alpha9) return ((int)(k - KeyCode.Alpha0)).ToString();
-			if (k >= KeyCode.A && k <= KeyCode.Z) return k.ToString().ToLowerInvariant();
-			return k switch
-			{
-				KeyCode.UpArrow => "up", KeyCode.DownArrow => "down", KeyCode.LeftArrow => "left", KeyCode.RightArrow => "right",
-				KeyCode.LeftShift => "left shift", KeyCode.RightShift => "right shift", KeyCode.LeftControl => "left ctrl", KeyCode.RightControl => "right ctrl",
-				_ => k.ToString().ToLowerInvariant()
-			};
-		}
+		static string Name(KeyCode k) => k >= KeyCode.Mouse0 ? "mouse " + (k - KeyCode.Mouse0) : k.ToString().ToLowerInvariant();
 
 		// ---- the player's part (GUI coordinates: from the top left) ----
 		public static void MoveMouse(float x, float y) => mousePosition = new Vector3(x, Screen.height - y, 0);
@@ -97,12 +80,7 @@ namespace UnityEngine
 
 	namespace SceneManagement
 	{
-		public struct Scene { public string name { get; internal set; } }
-		public static class SceneManager
-		{
-			public static void LoadScene(string name) => Host.RequestScene(name);
-			public static Scene GetActiveScene() => new Scene { name = Host.SceneName };
-		}
+		public static class SceneManager { }
 	}
 
 	/// <summary>A dictionary kept as a text file (key, type, value per line) in Application.persistentDataPath.</summary>

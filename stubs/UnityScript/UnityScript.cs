@@ -64,7 +64,6 @@ namespace Boo.Lang.Runtime
 		}
 
 		public static string op_Addition(string a, string b) => a + b;
-		public static string op_Addition(string a, object b) => a + Convert.ToString(b, CultureInfo.InvariantCulture);
 
 		public static bool ToBool(object o) => o switch
 		{
@@ -203,11 +202,9 @@ namespace UnityScript.Lang
 	{
 		public static int parseInt(string s) => int.Parse(s, NumberStyles.Integer, CultureInfo.InvariantCulture);
 		public static int parseInt(float f) => (int)f;
-		public static int parseInt(double f) => (int)f;
 		public static int parseInt(int i) => i;
 		public static float parseFloat(string s) => float.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture);
 		public static float parseFloat(float f) => f;
-		public static float parseFloat(double f) => (float)f;
 		public static float parseFloat(int i) => i;
 	}
 }
