@@ -1,26 +1,16 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Colony;
 
 public class AchievementTests
 {
-	static PatchManager Patches() => GameObject.Find("PatchManager").GetComponent<PatchManager>();
-
-	// A lander with an astronaut placed and selected on level 1, the colony's population already at pop.
-	static Game LandedWith(int pop, params string[] prefs)
-	{
-		var g = new Game("Mars", new[] { "SetLevel 1", "Launch_Astronaut1 1", "Reload 0" }.Concat(prefs).ToArray());
-		Random.InitState(1);
-		GUIHandlerMars.exitmenu = 0; // no popup left from an earlier play
-		g.Do("frames 2", "click 640 400", "frames 5");
-		UnitManager.resPop = pop;
-		return g.ClickWorld(GameObject.Find("landerParent(Clone)").transform.position + Vector3.up).Do("frames 1");
-	}
+	static PatchManager Patches() => Find("PatchManager").GetComponent<PatchManager>();
 
 	[Fact]
 	public void TheHundredthColonistBringsThePopulationPatchWithItsPopup()
 	{
-		using var g = LandedWith(99, "patch_pop361 1"); // the colony had its population 36 patch at 36
+		using var g = Game.Landed("SetLevel 1", "Launch_Astronaut1 1", "patch_pop361 1"); // the colony had its population 36 patch at 36
+		UnitManager.resPop = 99;
 		g.Click("Astronaut (1)").Do("frames 2");
 		Assert.Equal(100, UnitManager.resPop);
 		Assert.Equal(5, GUIHandlerMars.exitmenu);
@@ -38,8 +28,9 @@ public class AchievementTests
 	[Fact]
 	public void ThePopulation36PatchNeeds36ColonistsAndNoDeaths()
 	{
-		using (var g = LandedWith(34))
+		using (var g = Game.Landed("SetLevel 1", "Launch_Astronaut1 1"))
 		{
+			UnitManager.resPop = 34;
 			g.Click("Astronaut (1)").Do("frames 2");
 			Assert.Equal(0, PlayerPrefs.GetInt("patch_pop361"));
 			Assert.Equal(0, GUIHandlerMars.exitmenu);
@@ -62,8 +53,7 @@ public class AchievementTests
 	[Fact]
 	public void ResearchTerraformAndMonumentPatches()
 	{
-		using var g = new Game("Mars", "SetLevel 2").Do("frames 2");
-		GUIHandlerMars.exitmenu = 0;
+		using var g = Game.Mars("SetLevel 2");
 		UnitManager.techRefinery = 1; UnitManager.techArmor = 1; UnitManager.techFarm = 3;
 		Patches().CheckResearch();
 		Assert.Equal(0, PlayerPrefs.GetInt("patch_research2")); // refinery and armor: more than 2 together
@@ -87,7 +77,8 @@ public class AchievementTests
 	[Fact]
 	public void NoPatchesWithTheWeatherOff()
 	{
-		using var g = LandedWith(99, "weatherLevel1 99");
+		using var g = Game.Landed("SetLevel 1", "weatherLevel1 99", "Launch_Astronaut1 1");
+		UnitManager.resPop = 99;
 		g.Click("Astronaut (1)").Do("frames 2");
 		Assert.Equal(0, GUIHandlerMars.exitmenu);
 		Assert.Equal(0, PlayerPrefs.GetInt("patch_pop1001"));

@@ -1,28 +1,20 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Colony;
 
 public class CameraTests
 {
 	static Transform Cam() => Camera.main.transform;
 
-	static Game Colony(params string[] prefs)
-	{
-		var g = new Game("Mars", new[] { "SetLevel 1", "weatherLevel1 99" }.Concat(prefs).ToArray());
-		Random.InitState(1);
-		GUIHandlerMars.minerals = 0;
-		return g.Do("frames 2");
-	}
-
 	[Fact]
 	public void TheCameraPansWithTheAxesAndAtTheScreensEdges()
 	{
-		using var g = Colony();
+		using var g = Game.Calm();
 		Assert.Equal(new Vector3(58, 23, 35), Cam().position);
 		g.Do("axis Horizontal 1", "axis Horizontal 1", "axis Vertical -1");
 		Assert.Equal(58 + 2 * 8 * 0.02f * 1.6f, Cam().position.x, 3); // scroll speed 8 a second, 1.6 times on the keys
 		Assert.Equal(35 - 8 * 0.02f * 1.6f, Cam().position.z, 3);
-		Vector3 backPlane = GameObject.Find("BackPlane").transform.position;
+		Vector3 backPlane = Find("BackPlane").transform.position;
 		Assert.Equal(58 + 2 * 8 * 0.02f * 1.6f, backPlane.x, 3); // the backdrop goes along
 		float x = Cam().position.x;
 		g.Do("click 5 400", "seconds 1"); // the mouse at the left edge
@@ -42,7 +34,7 @@ public class CameraTests
 	[Fact]
 	public void TheCameraStopsAtTheMapsBorderAndTheScrollSpeedKeySetsItsSpeed()
 	{
-		using var g = Colony("scrollSpeed 40");
+		using var g = Game.Calm("scrollSpeed 40");
 		g.Do("click 5 400", "seconds 3"); // 40 a second: it would pass x = -10
 		Assert.InRange(Cam().position.x, -10, -9.2f);
 		g.Do("click 1275 400", "seconds 4");
@@ -56,7 +48,7 @@ public class CameraTests
 	[Fact]
 	public void TheCameraZoomsWithTheKeysAndTheWheelAndKeepsItsZoom()
 	{
-		using var g = Colony("zoom 40");
+		using var g = Game.Calm("zoom 40");
 		Assert.Equal(40, Cam().position.y);
 		g.Do("key =", "seconds 3");
 		Assert.Equal(36, MouseRtsJS.vertPos);
@@ -80,7 +72,7 @@ public class CameraTests
 	[Fact]
 	public void RotatingTurnsTheCameraAboutItsViewInQuarterTurns()
 	{
-		using var g = Colony();
+		using var g = Game.Calm();
 		MouseRtsJS rts = Camera.main.GetComponent<MouseRtsJS>();
 		Vector3 start = Cam().position;
 		rts.Rotate();
@@ -102,12 +94,8 @@ public class CameraTests
 	[Fact]
 	public void CycleSelectsTheNextAstronautAndCentresTheCameraOnIt()
 	{
-		var g = new Game("Mars", "SetLevel 1", "weatherLevel1 99", "Launch_Astronaut1 3", "Reload 0");
-		using (g)
+		using (var g = Game.Landed("SetLevel 1", "weatherLevel1 99", "Launch_Astronaut1 3"))
 		{
-			Random.InitState(1);
-			g.Do("frames 2", "click 640 400", "frames 5");
-			g.ClickWorld(GameObject.Find("landerParent(Clone)").transform.position + Vector3.up).Do("frames 1");
 			g.Click("Astronaut (3)").Do("frames 1").Click("Astronaut (2)").Do("frames 1").Click("Astronaut (1)").Do("frames 2");
 			GameObject[] crew = GameObject.FindGameObjectsWithTag("astronaut");
 			Assert.Equal(3, crew.Length);
@@ -134,7 +122,7 @@ public class CameraTests
 	[Fact]
 	public void KeysAndAxesOpenTheResourceMapTheNotificationsAndTheMenu()
 	{
-		using (var g = Colony("Sols1 150"))
+		using (var g = Game.Calm("Sols1 150"))
 		{
 			g.Do("seconds 0.6", "axis Resource 1");
 			Assert.Equal(1, GUIHandlerMars.minerals);
@@ -149,7 +137,7 @@ public class CameraTests
 			g.Do("key m", "frames 1");
 			Assert.Equal("MainMenu", Application.loadedLevelName);
 		}
-		using (var g = Colony())
+		using (var g = Game.Calm())
 		{
 			g.Do("key escape", "frames 1");
 			Assert.Equal("MainMenu", Application.loadedLevelName);
@@ -160,7 +148,7 @@ public class CameraTests
 	[Fact]
 	public void TheFreeLookCameraTurnsAtTheEdgesAndHandsBackOnAClick()
 	{
-		using var g = Colony();
+		using var g = Game.Calm();
 		Camera.main.GetComponent<MouseRtsJS>().enabled = false;
 		Camera.main.GetComponent<MouseRtsJS2>().enabled = true;
 		Input.MoveMouse(100, 400);

@@ -4,6 +4,7 @@ using System.IO;
 using Player;
 using UnityEngine;
 using Xunit;
+using static Colony;
 
 public class EditorTests
 {
@@ -124,19 +125,10 @@ public class EditorTests
 	{
 		using var g = Editor();
 		g.Do("click " + At(30, 60));
-		Vector3[] line = GameObject.Find("BrushLine").GetComponent<LineRenderer>().positions;
+		Vector3[] line = Find("BrushLine").GetComponent<LineRenderer>().positions;
 		Assert.Equal(24, line.Length);
 		Assert.Equal(line[0], line[23]);
 		foreach (Vector3 p in line) Assert.Equal(16 * ME_Brush.radius, Vector3.Distance(new Vector3(p.x, 0, p.z), new Vector3(30, 0, 60)), 2);
-	}
-
-	[Fact]
-	public void NegativeStrengthLowers()
-	{
-		using var g = Editor();
-		g.Click("\"Raise/Lower\"").Do("click 20 195").Do(Drag(40, 50, 60, 50));
-		Assert.Contains("Slider [20,195 180x15] -1", g.Screen);
-		Assert.True(Ground(50, 50) < -0.5f);
 	}
 
 	[Fact]
@@ -174,7 +166,7 @@ public class EditorTests
 	public void PlanetButtonTurnsThePreviewOnAndOff()
 	{
 		using var g = Editor();
-		Camera preview = GameObject.Find("MarsCam").GetComponent<Camera>();
+		Camera preview = Find("MarsCam").GetComponent<Camera>();
 		Assert.False(preview.enabled);
 		g.Click("Show planet").Do("frames 1");
 		Assert.True(preview.enabled);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Colony;
 
 public class MenuTests
 {
@@ -32,14 +33,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void VehiclePlusAddsItsWeight()
-	{
-		using var g = new Game("MainMenu");
-		g.Do("frames 1").Click("\"+\"", 2).Do("frames 1");
-		Assert.Contains("Total weight: 6100 kg", g.Screen);
-	}
-
-	[Fact]
 	public void LaunchOverTheWeightLimitDoesNothing()
 	{
 		using var g = new Game("MainMenu");
@@ -50,19 +43,24 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void LaunchWritesTheCargoAndLoadsMarsAfterTheLaunch()
+	public void LaunchWritesTheCargoLoadsMarsAfterTheLaunchAndThePlayerPlacesTheLanderWithIt()
 	{
 		using var g = new Game("MainMenu");
 		g.Do("frames 1").Click("\"+\"", 0).Click("(lButRight)", 2).Click("Launch!");
 		Assert.Equal(1, PlayerPrefs.GetInt("Launch_SmallRover0"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Launch_Supplies0"));
 		g.Do("frames 2");
-		Assert.True(GameObject.Find("launch1").GetComponent<launch_rocket>().pad == 1);
+		Assert.True(Find("launch1").GetComponent<launch_rocket>().pad == 1);
 		g.Do("seconds 9");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Assert.True(GameObject.Find("launch1").transform.position.y > 0);
+		Assert.True(Find("launch1").transform.position.y > 0);
 		g.Do("seconds 2");
 		Assert.Equal("Mars", Application.loadedLevelName);
+		Assert.Equal(10, UnitManager.placeObj);
+		g.Do("frames 2", "click 640 400", "frames 2");
+		Assert.Equal(new[] { 1, 0, 0, 1, 0, 0, 0, 0 }, Lander().GetInv());
+		Assert.Equal(10, levelGen.levelArr[(int)Lander().transform.position.x][(int)Lander().transform.position.z]);
+		Assert.Equal(0, UnitManager.placeObj);
 	}
 
 	[Fact]

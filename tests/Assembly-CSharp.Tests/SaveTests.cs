@@ -2,33 +2,12 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Colony;
 
 // Job 15: leaving Mars saves the colony (levelGen.SaveColony from GUIHandlerMars.GoMenu), the rocket screen shows
 // its status, and the next landing restores it (levelGen.LoadColony, then SaveAction for the units' actions).
 public class SaveTests
 {
-	static GameObject Prefab(int type) => Object.FindObjectOfType<levelGen>().unitPrefabs[type];
-
-	// A unit of the colony with the next unit number, as the lander's unloading or the astronaut's building registers it.
-	static GameObject Add(GameObject prefab, Vector3 at)
-	{
-		GameObject u = Object.Instantiate(prefab, at, Quaternion.identity);
-		int n = ++UnitManager.numRovers;
-		levelGen.levelUnits[n] = u;
-		u.BroadcastMessage("SetID", n);
-		return u;
-	}
-
-	// A building as its construction site finishes it with the last box: the site's cell takes the building's code.
-	static GameObject Build(int site, int type, Vector3 at)
-	{
-		GameObject s = Add(Prefab(site), at);
-		levelGen.levelArr[(int)at.x][(int)at.z] = site;
-		s.GetComponent<construction>().SetSave(type + ":1:0:0");
-		s.GetComponent<construction>().Build();
-		return levelGen.levelUnits[s.GetComponent<genericUnit>().GetID()];
-	}
-
 	// The colony's units by number: type and place.
 	static Dictionary<int, (int, Vector3)> Units() => Enumerable.Range(1, 999).Where(i => levelGen.levelUnits[i] != null)
 		.ToDictionary(i => i, i => (levelGen.levelUnits[i].GetComponent<genericUnit>().getType(), levelGen.levelUnits[i].transform.position));
@@ -58,23 +37,19 @@ public class SaveTests
 	[Fact]
 	public void TheColonyLeftOnMarsShowsOnTheRocketScreenAndComesBackWithTheNextLanding()
 	{
-		using var g = new Game("Mars", "SetLevel 1", "Launch_Astronaut1 1", "Launch_Supplies1 3", "Launch_Dozer1 1", "Launch_Food1 24", "Reload 0");
-		Random.InitState(3);
-		g.Do("frames 2", "click 640 400", "frames 5");
-		GameObject lander = GameObject.Find("landerParent(Clone)");
-		g.ClickWorld(lander.transform.position + Vector3.up).Do("frames 1").Click("Astronaut (1)").Do("frames 2");
+		using var g = Game.Landed("SetLevel 1", "Launch_Astronaut1 1", "Launch_Supplies1 3", "Launch_Dozer1 1", "Launch_Food1 24").Click("Astronaut (1)").Do("frames 2");
 		GameObject pallet = Add(Prefab(12), new Vector3(67.5f, 0, 52.5f));
 		pallet.GetComponent<bld_pallete>().AddBox();
-		GameObject printer = Build(18, 29, new Vector3(66.5f, 0, 52.5f));
-		GameObject radar = Build(20, 39, new Vector3(70, 0, 40));
-		GameObject ogen = Build(18, 24, new Vector3(72.5f, 0, 52.5f));
+		GameObject printer = Place(29, new Vector3(66.5f, 0, 52.5f));
+		GameObject radar = Place(39, new Vector3(70, 0, 40), 2, 2);
+		GameObject ogen = Place(24, new Vector3(72.5f, 0, 52.5f));
 		Add(Prefab(15), new Vector3(62.5f, 0, 52.5f));
 		GameObject site = Add(Prefab(20), new Vector3(45, 0, 55));
 		site.GetComponent<construction>().SetSave("22:3:1:0");
 		UnitManager.resOre = 220;
 		UnitManager.resWaterTot = 55.5f;
 		UnitManager.resMeth = 12.5f;
-		g.Do("frames 2").ClickWorld(printer.transform.position + Vector3.up).Do("frames 1").Click("\"Print\"").Do("frames 1").Click("\"Print\"").Do("frames 1");
+		g.Do("frames 2").Select(printer).Click("\"Print\"").Do("frames 1").Click("\"Print\"").Do("frames 1");
 		Assert.Equal(2, printer.GetComponentInChildren<printer>().GetQueue());
 		radar.GetComponent<bld_radar>().Break();
 		ogen.GetComponent<bld_ogen>().Break();
@@ -127,37 +102,31 @@ public class SaveTests
 	[Fact]
 	public void AnAstronautsUnfinishedBuildOrderComesBackAndIsBuilt()
 	{
-		using var g = new Game("Mars", "Launch_Astronaut0 1", "Launch_Supplies0 3", "Reload 0");
-		Random.InitState(3);
-		g.Do("frames 2", "click 640 400", "frames 5");
-		g.ClickWorld(GameObject.Find("landerParent(Clone)").transform.position + Vector3.up).Do("frames 1").Click("Astronaut (1)").Do("frames 2");
-		g.ClickWorld(GameObject.Find("astronaut(Clone)").transform.position + Vector3.up * 0.5f).Do("frames 1");
-		g.Click("\"Build\"").Do("frames 1").Click("\"Pallet\"").Do("frames 2").ClickWorld(new Vector3(48.5f, 0, 52.5f)).Do("frames 2");
-		Assert.NotNull(GameObject.Find("autoTarget(Clone)"));
+		using var g = Game.Landed("Launch_Astronaut0 1", "Launch_Supplies0 3").Click("Astronaut (1)").Do("frames 2");
+		g.Select(Astronaut().gameObject).Build("Pallet", new Vector3(48.5f, 0, 52.5f)).Do("frames 1");
+		Assert.NotNull(Find("autoTarget(Clone)"));
 		Assert.Equal(999, levelGen.levelArr[48][52]);
 
 		LeaveAndReturn(g);
-		Assert.Null(GameObject.Find("autoTarget(Clone)"));
+		Assert.Null(Find("autoTarget(Clone)"));
 		g.Do("seconds 1");
-		Assert.Equal(new Vector3(48, 0.2f, 52), GameObject.Find("autoTarget(Clone)").transform.position);
+		Assert.Equal(new Vector3(48, 0.2f, 52), Find("autoTarget(Clone)").transform.position);
 		g.Do("seconds 5");
-		Assert.Null(GameObject.Find("autoTarget(Clone)"));
-		Assert.Equal(new Vector3(48, 0, 52), GameObject.Find("pallete(Clone)").transform.position);
+		Assert.Null(Find("autoTarget(Clone)"));
+		Assert.Equal(new Vector3(48, 0, 52), Find("pallete(Clone)").transform.position);
 		Assert.Equal(12, levelGen.levelArr[48][52]);
-		Assert.Equal(2, GameObject.Find("landerParent(Clone)").GetComponentInChildren<bld_lander>().GetBoxes());
+		Assert.Equal(2, Lander().GetBoxes());
 	}
 
 	[Fact]
 	public void EveryKindOfUnitAndBuildingComesBackCountedOnceByItsScripts()
 	{
-		using var g = new Game("Mars", "Reload 0");
-		Random.InitState(3);
-		g.Do("frames 2", "click 640 400", "frames 5");
+		using var g = Game.Landed();
 		int[] buildings = { 8, 13, 14, 17, 22, 24, 25, 29, 30, 31, 32, 34, 35, 37, 38, 39, 42, 43, 44 };
-		for (int i = 0; i < buildings.Length; i++) Build(i % 2 == 0 ? 18 : 20, buildings[i], new Vector3(10 + (i % 5) * 9, 0, 10 + (i / 5) * 9));
+		for (int i = 0; i < buildings.Length; i++) Place(buildings[i], new Vector3(10 + (i % 5) * 9, 0, 10 + (i / 5) * 9));
 		int[] units = { 1, 2, 11, 23, 36, 12, 15, 16, 45, 18, 19, 20, 21 };
 		for (int i = 0; i < units.Length; i++) Add(Prefab(units[i]), new Vector3(60 + (i % 4) * 8, 0, 60 + (i / 4) * 8));
-		Add(GameObject.Find("farmParent"), new Vector3(90, 0, 20)).GetComponentInChildren<bld_farm>().SetupFarm();
+		Add(Prefab(33), new Vector3(90, 0, 20)).GetComponentInChildren<bld_farm>().SetupFarm();
 		g.Do("frames 5");
 		var before = Units();
 		string counts = Counts();

@@ -1,19 +1,14 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Colony;
 
 public class TutorialTests
 {
-	static tutorial Tutorial() => GameObject.Find("tutorial")?.GetComponent<tutorial>();
+	static tutorial Tutorial() => Find("tutorial")?.GetComponent<tutorial>();
 
 	// Level 11 after the tutorial's rocket launch: an astronaut and six crates wait in the lander.
-	static Game Training()
-	{
-		var g = new Game("Mars", "SetLevel 11", "Launch_Astronaut11 1", "Launch_Supplies11 6", "Reload 0");
-		Random.InitState(1);
-		GUIHandlerMars.minerals = 0; // the resource map off, as a new play starts
-		return g.Do("frames 2");
-	}
+	static readonly string[] Training = { "SetLevel 11", "Launch_Astronaut11 1", "Launch_Supplies11 6", "Reload 0" };
 
 	// The checklist's row: what marks it (tutDot for the step at hand, tutCheck for a step done, nothing ahead).
 	static string Mark(Game g, string row)
@@ -29,15 +24,13 @@ public class TutorialTests
 	static void Land(Game g)
 	{
 		g.ClickWorld(new Vector3(66, 0, 51)).Do("frames 2");
-		Assert.Equal(new Vector3(64, 0, 49), GameObject.Find("landerParent(Clone)").transform.position);
+		Assert.Equal(new Vector3(64, 0, 49), Find("landerParent(Clone)").transform.position);
 	}
-
-	static GameObject Make(GameObject prefab, Vector3 at) => (GameObject)Object.Instantiate(prefab, at, Quaternion.identity);
 
 	[Fact]
 	public void TheChecklistAdvancesAsThePlayerLandsAndUnloads()
 	{
-		using var g = Training();
+		using var g = Game.Mars(Training);
 		Assert.Equal(1, Tutorial().tutItem);
 		Assert.Contains("Astronaut training checklist", g.Screen);
 		Assert.Equal("dot", Mark(g, "Complete landing"));
@@ -48,19 +41,18 @@ public class TutorialTests
 		Assert.Contains("Astronaut Training", g.Screen);
 		Assert.Contains("Land a rocket in the area designated by the blue arrow.", g.Screen);
 		Assert.Equal(new Vector3(64, 1, 49), Tutorial().arrow.transform.position, new Approx(0.001f));
-		Assert.NotNull(GameObject.Find("TutorialBlocker"));
+		Assert.NotNull(Find("TutorialBlocker"));
 
 		g.ClickWorld(new Vector3(60, 0, 45)).Do("frames 2"); // only where the arrow points
-		Assert.Null(GameObject.Find("landerParent(Clone)"));
+		Assert.Null(Find("landerParent(Clone)"));
 		Assert.Equal(1, Tutorial().tutItem);
 		Land(g);
-		Assert.Null(GameObject.Find("TutorialBlocker"));
+		Assert.Null(Find("TutorialBlocker"));
 		Assert.Equal(3, Tutorial().tutItem);
 		Assert.Equal("check", Mark(g, "Complete landing"));
 		Assert.Contains("Select the lander and deploy an astronaut.", g.Screen);
 
-		g.ClickWorld(GameObject.Find("landerParent(Clone)").transform.position + Vector3.up).Do("frames 1");
-		g.Click("Astronaut (1)").Do("frames 2");
+		g.Select(Lander().gameObject).Click("Astronaut (1)").Do("frames 2");
 		Assert.Equal(5, Tutorial().tutItem);
 		Assert.Equal("dot", Mark(g, "Unload supplies"));
 		Assert.Contains("Build a pallet in the area designated by the blue arrow.", g.Screen);
@@ -71,13 +63,11 @@ public class TutorialTests
 	[Fact]
 	public void EachStepWaitsForItsBuildingAndFinishLeadsToTheMainMenu()
 	{
-		using var g = Training().Do("seconds 4");
+		using var g = Game.Mars(Training).Do("seconds 4");
 		Land(g);
-		g.ClickWorld(GameObject.Find("landerParent(Clone)").transform.position + Vector3.up).Do("frames 1").Click("Astronaut (1)").Do("frames 2");
-		AstronautMove am = GameObject.Find("astronaut(Clone)").GetComponent<AstronautMove>();
-		GameObject[] b = am.Construction1x1.GetComponent<construction>().buildings;
+		g.Select(Lander().gameObject).Click("Astronaut (1)").Do("frames 2");
 
-		bld_pallete pallet = Make(am.bPallet, new Vector3(49, 0, 49)).GetComponent<bld_pallete>();
+		bld_pallete pallet = Add(Prefab(12), new Vector3(49, 0, 49)).GetComponent<bld_pallete>();
 		g.Do("frames 2");
 		Assert.Equal(7, Tutorial().tutItem); // the pallet stands: now fill it
 		for (int i = 0; i < 5; i++) pallet.AddBox();
@@ -89,13 +79,13 @@ public class TutorialTests
 		Assert.Equal("check", Mark(g, "Unload supplies"));
 		Assert.Equal("dot", Mark(g, "Basics: power"));
 
-		Make(b[8], new Vector3(49, 0, 53));
+		Add(Prefab(8), new Vector3(49, 0, 53));
 		g.Do("frames 2");
 		Assert.Equal(11, Tutorial().tutItem);
-		Make(am.bHall1, new Vector3(51, 0, 46));
+		Add(Prefab(15), new Vector3(51, 0, 46));
 		g.Do("frames 2");
 		Assert.Equal(11, Tutorial().tutItem); // a hall, and a greenhouse beside it
-		bld_greenhouse1 greenhouse = Make(b[14], new Vector3(54, 0, 46)).GetComponent<bld_greenhouse1>();
+		bld_greenhouse1 greenhouse = Add(Prefab(14), new Vector3(54, 0, 46)).GetComponent<bld_greenhouse1>();
 		g.Do("frames 2");
 		Assert.Equal(13, Tutorial().tutItem);
 		greenhouse.AddOxygen(39);
@@ -108,11 +98,11 @@ public class TutorialTests
 
 		g.Click("\"Resources\"").Do("frames 2");
 		Assert.Equal(17, Tutorial().tutItem);
-		Make(b[22], new Vector3(58, 0, 44));
+		Add(Prefab(22), new Vector3(58, 0, 44));
 		g.Do("frames 2");
 		Assert.Equal(19, Tutorial().tutItem);
 		Assert.Equal("dot", Mark(g, "Basics: shelter"));
-		bld_habitatHabitat habitat = Make(b[13], new Vector3(48, 0, 46)).GetComponentInChildren<bld_habitatHabitat>();
+		bld_habitatHabitat habitat = Add(Prefab(13), new Vector3(48, 0, 46)).GetComponentInChildren<bld_habitatHabitat>();
 		g.Do("frames 2");
 		Assert.Equal(19, Tutorial().tutItem);
 		habitat.AddOxygen(40);
@@ -129,7 +119,7 @@ public class TutorialTests
 	[Fact]
 	public void TheTutorialKeepsTheColonyBeforeSol100()
 	{
-		using var g = new Game("Mars", "SetLevel 11", "Sols11 150").Do("frames 2");
+		using var g = Game.Mars("SetLevel 11", "Sols11 150");
 		Assert.Equal(100, UnitManager.sols);
 	}
 

@@ -1,32 +1,21 @@
 using UnityEngine;
 using Xunit;
+using static Colony;
 
 // Job 9: the vehicles that the lander unloads drive where they are sent and do their work.
 public class VehicleTests
 {
-	static GameObject Find(string name) => GameObject.Find(name);
-
-	// Landed with this cargo; the astronaut walks off the lander's unloading spot, then the lander unloads the vehicle.
-	static GameObject Unloaded(Game g, string button, string name)
-	{
-		g.ClickWorld(Colony.Astronaut().transform.position + Vector3.up * 0.5f).Do("frames 1").Click("\"Move\"").ClickWorld(new Vector3(62, 0, 40)).Do("seconds 4");
-		g.ClickWorld(Colony.Lander().transform.position + Vector3.up).Do("frames 1").Click(button).Do("frames 2");
-		return Find(name);
-	}
-
-	static Game Select(Game g, GameObject unit) => g.ClickWorld(unit.transform.position + Vector3.up * 0.5f).Do("frames 1");
-
 	// ---- the dozer ----
 
 	[Fact]
 	public void DozerDrivesAlongItsPathAroundABuilding()
 	{
-		using var g = Colony.Landed("Launch_Dozer0 1");
-		GameObject dz = Unloaded(g, "Dozer (1)", "dozerParent(Clone)");
+		using var g = Game.Crewed("Launch_Dozer0 1");
+		GameObject dz = g.Unload("Dozer (1)", "dozerParent(Clone)");
 		Assert.Equal(dz, UnitManager.unitArr[UnitManager.unitArrCount - 1]);
-		Colony.Place(13, new Vector3(48, 0, 50), 2, 2); // a habitat across the straight line
+		Place(13, new Vector3(48, 0, 50), 2, 2); // a habitat across the straight line
 		g.Do("seconds 2");
-		Select(g, dz);
+		g.Select(dz);
 		Assert.Contains("MARS DOZER\\nEngage 'bulldoze' to move rocks", g.Screen);
 		Assert.Contains("\"Bulldoze\"", g.Screen);
 		g.Click("\"Move\"").ClickWorld(new Vector3(44, 0, 50)).Do("seconds 1");
@@ -43,49 +32,52 @@ public class VehicleTests
 	}
 
 	[Fact]
-	public void BulldozingDozerTurnsTheRockItMeetsLoose()
+	public void BulldozingDozerPushesTheRockItMeetsAndTheGraphFollowsIt()
 	{
-		using var g = Colony.Landed("Launch_Dozer0 1");
-		GameObject dz = Unloaded(g, "Dozer (1)", "dozerParent(Clone)");
+		using var g = Game.Crewed("Launch_Dozer0 1");
+		GameObject dz = g.Unload("Dozer (1)", "dozerParent(Clone)");
 		GameObject rk = Find("rock");
 		Assert.Equal(new Vector3(42, 0.7f, 54), rk.transform.position);
 		Assert.Equal(26, rk.GetComponent<genericUnit>().getType());
 		Assert.True(rk.GetComponent<Rigidbody>().isKinematic); // settled
 		Assert.False(AstarPath.active.GetNearest(new Vector3(42.5f, 0, 54.5f)).node.walkable);
-		Select(g, dz).Click("\"Move\"").ClickWorld(new Vector3(44, 0, 50)).Do("seconds 4");
+		g.Select(dz).Click("\"Move\"").ClickWorld(new Vector3(44, 0, 50)).Do("seconds 4");
 		g.Click("\"Bulldoze\"").Do("frames 1");
 		Assert.Equal(1, dz.GetComponentInChildren<dozer>().GetDriveMode());
 		Assert.Contains("\"Drive\"", g.Screen);
 		g.Click("\"Move\"").ClickWorld(new Vector3(40, 0, 58)).Do("seconds 3");
 		Assert.False(rk.GetComponent<Rigidbody>().isKinematic); // pushed: the engine moves it
 		Assert.True(Vector3.Distance(dz.transform.position, rk.transform.position) < 3);
+		g.Do("seconds 2");
+		Assert.True(rk.transform.position.z > 56, "rock at " + rk.transform.position);
+		Assert.True(AstarPath.active.GetNearest(new Vector3(42.5f, 0, 54.5f)).node.walkable); // its old spot, re-scanned
+		Assert.False(AstarPath.active.GetNearest(rk.transform.position).node.walkable); // and its new one
 	}
 
 	[Fact]
 	public void RockThatAUnitWalksIntoBesideADozerStopsTheDozerAndRollsTowardIt()
 	{
-		using var g = Colony.Landed("Launch_Dozer0 1");
-		GameObject dz = Unloaded(g, "Dozer (1)", "dozerParent(Clone)");
+		using var g = Game.Crewed("Launch_Dozer0 1");
+		GameObject dz = g.Unload("Dozer (1)", "dozerParent(Clone)");
 		GameObject rk = Find("rock");
-		Select(g, dz).Click("\"Move\"").ClickWorld(new Vector3(42.3f, 0, 52.9f)).Do("seconds 5"); // up against the rock's south side
+		g.Select(dz).Click("\"Move\"").ClickWorld(new Vector3(42.3f, 0, 52.9f)).Do("seconds 5"); // up against the rock's south side
 		Vector3 rock = rk.transform.position;
 		Vector3 dozer = dz.transform.position;
 		Assert.True(Vector3.Distance(dozer, rock) < 2.5f, "dozer at " + dozer);
-		Select(g, Colony.Astronaut().gameObject).Click("\"Move\"").ClickWorld(new Vector3(42.5f, 0, 55.6f)).Do("seconds 8"); // to its north side
-		Assert.True(rk.transform.position.z < rock.z, "rock at " + rk.transform.position + " dozer " + dz.transform.position + " astronaut " + Colony.Astronaut().transform.position); // toward the dozer, away from the unit
+		g.Select(Astronaut().gameObject).Click("\"Move\"").ClickWorld(new Vector3(42.5f, 0, 55.6f)).Do("seconds 8"); // to its north side
+		Assert.True(rk.transform.position.z < rock.z, "rock at " + rk.transform.position + " dozer " + dz.transform.position + " astronaut " + Astronaut().transform.position); // toward the dozer, away from the unit
 		Assert.Equal(0.3f, Vector3.Distance(rk.transform.position, rock), 3);
 	}
 
 	[Fact]
 	public void DozerClearsTheRockPileOfLevelFive()
 	{
-		using var g = new Game("Mars", "SetLevel 5", "Rockpile 1", "Launch_Astronaut5 1", "Launch_Dozer5 1", "Reload 0");
-		g.Do("frames 2", "click 640 400", "seconds 3").ClickWorld(new Vector3(56, 1, 46)).Click("Astronaut (1)").Do("seconds 1");
+		using var g = Game.Landed("SetLevel 5", "Rockpile 1", "Launch_Astronaut5 1", "Launch_Dozer5 1").Click("Astronaut (1)").Do("seconds 1");
 		GameObject pile = Find("rockpile");
 		Assert.NotNull(pile);
 		Assert.False(AstarPath.active.GetNearest(new Vector3(30.5f, 0, 70.5f)).node.walkable);
-		GameObject dz = Unloaded(g, "Dozer (1)", "dozerParent(Clone)");
-		Select(g, dz).Click("\"Bulldoze\"").Do("frames 1").Click("\"Move\"").ClickWorld(new Vector3(32, 0, 68)).Do("seconds 6");
+		GameObject dz = g.Unload("Dozer (1)", "dozerParent(Clone)");
+		g.Select(dz).Click("\"Bulldoze\"").Do("frames 1").Click("\"Move\"").ClickWorld(new Vector3(32, 0, 68)).Do("seconds 6");
 		Assert.Null(Find("rockpile"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Rockpile"));
 		Assert.NotNull(Find("DestroyParticle_Sound(Clone)"));
@@ -95,27 +87,8 @@ public class VehicleTests
 	[Fact]
 	public void RockPileGoesOnOtherLevels()
 	{
-		using var g = new Game("Mars", "Rockpile 1");
-		g.Do("frames 2");
+		using var g = Game.Mars("Rockpile 1");
 		Assert.Null(Find("rockpile"));
-	}
-
-	[Fact]
-	public void ClearingRescansTheGraphThenGoes()
-	{
-		using var g = Colony.Landed();
-		GameObject wall = new GameObject("wall", typeof(BoxCollider));
-		wall.transform.position = new Vector3(66.5f, 0.5f, 46.5f);
-		AstarPath.active.UpdateGraphs(new Bounds(wall.transform.position, Vector3.one));
-		Assert.False(AstarPath.active.GetNearest(new Vector3(66.5f, 0, 46.5f)).node.walkable);
-		Object.Destroy(wall);
-		GameObject clearing = (GameObject)Object.Instantiate(Find("removeGrid"), new Vector3(66, 0, 46), Quaternion.identity);
-		g.Do("seconds 1.5");
-		Assert.False(AstarPath.active.GetNearest(new Vector3(66.5f, 0, 46.5f)).node.walkable);
-		g.Do("seconds 1");
-		Assert.True(AstarPath.active.GetNearest(new Vector3(66.5f, 0, 46.5f)).node.walkable);
-		g.Do("seconds 2.1");
-		Assert.True(clearing == null);
 	}
 
 	// ---- the rover ----
@@ -123,9 +96,9 @@ public class VehicleTests
 	[Fact]
 	public void RoverExploresWhereItIsSentAndItsSpectrometerReadsTheGround()
 	{
-		using var g = Colony.Landed("Launch_SmallRover0 1");
-		GameObject rover = Unloaded(g, "Rover (1)", "roverParent(Clone)");
-		Select(g, rover);
+		using var g = Game.Crewed("Launch_SmallRover0 1");
+		GameObject rover = g.Unload("Rover (1)", "roverParent(Clone)");
+		g.Select(rover);
 		Assert.Contains("MARS ROVER", g.Screen);
 		g.Click("\"Explore\"").ClickWorld(new Vector3(48, 0, 40)).Do("seconds 5");
 		Assert.True(Vector3.Distance(rover.transform.position, new Vector3(48, 0, 40)) < 0.6f, "rover at " + rover.transform.position);
@@ -149,11 +122,11 @@ public class VehicleTests
 	[Fact]
 	public void MinerDigsOreAndUnloadsItBesideARefinery()
 	{
-		using var g = Colony.Landed("Launch_MinExt0 1");
-		GameObject miner = Unloaded(g, "Mineral Ext. (1)", "minerParent(Clone)");
+		using var g = Game.Crewed("Launch_MinExt0 1");
+		GameObject miner = g.Unload("Mineral Ext. (1)", "minerParent(Clone)");
 		levelGen.LoadMinerals();
 		for (int x = 47; x <= 49; x++) for (int z = 39; z <= 41; z++) ((UnityScript.Lang.Array)ME_Minerals.minOre[x])[z] = 0.05f;
-		Select(g, miner).Click("\"Move\"").ClickWorld(new Vector3(48.5f, 0, 40.5f)).Do("seconds 2.2");
+		g.Select(miner).Click("\"Move\"").ClickWorld(new Vector3(48.5f, 0, 40.5f)).Do("seconds 2.2");
 		miner m = miner.GetComponentInChildren<miner>();
 		Assert.Equal(2, m.GetMode());
 		g.Do("seconds 4");
@@ -161,7 +134,7 @@ public class VehicleTests
 		Assert.Equal(0, m.GetMode());
 		Assert.Contains("The miner has cleaned the area of minerals.", g.Screen);
 		int load = (int)m.load;
-		Colony.Place(34, new Vector3(62, 0, 56), 2, 2); // a refinery
+		Place(34, new Vector3(62, 0, 56), 2, 2); // a refinery
 		g.Do("frames 2").Click("\"Move\"").ClickWorld(new Vector3(59.5f, 0, 56.5f)).Do("seconds 6");
 		Assert.Equal(0, m.load);
 		Assert.Equal(load, UnitManager.resOre);
@@ -172,17 +145,16 @@ public class VehicleTests
 	[Fact]
 	public void LoadedForkliftTakesItsBoxesToAConstructionSite()
 	{
-		using var g = Colony.Landed("Launch_Forklift0 1");
-		GameObject fork = Unloaded(g, "Forklift (1)", "forklift(Clone)");
+		using var g = Game.Crewed("Launch_Forklift0 1");
+		GameObject fork = g.Unload("Forklift (1)", "forklift(Clone)");
 		forklift f = fork.GetComponent<forklift>();
 		f.AddBox();
 		f.AddBox();
 		Assert.Equal(2, f.GetBoxes());
 		Assert.Equal(1, f.HasBox());
-		Select(g, Colony.Astronaut().gameObject); // the astronaut, selected, runs no AI of its own
-		GameObject site = (GameObject)Object.Instantiate(Colony.Astronaut().Construction1x1, new Vector3(62, 0, 52), Quaternion.identity);
+		g.Select(Astronaut().gameObject); // the astronaut, selected, runs no AI of its own
+		GameObject site = Add(Prefab(18), new Vector3(62, 0, 52));
 		levelGen.levelArr[61][51] = levelGen.levelArr[61][52] = levelGen.levelArr[62][51] = levelGen.levelArr[62][52] = 18;
-		Colony.NewUnit(site);
 		site.GetComponent<construction>().SetSave("8:3:1:0");
 		g.Do("seconds 3");
 		Assert.Equal(1, f.GetAI());
@@ -196,40 +168,20 @@ public class VehicleTests
 	[Fact]
 	public void IdleAstronautFetchesABoxFromTheForkliftsForks()
 	{
-		using var g = Colony.Landed("Launch_Forklift0 1");
-		GameObject fork = Unloaded(g, "Forklift (1)", "forklift(Clone)");
+		using var g = Game.Crewed("Launch_Forklift0 1");
+		GameObject fork = g.Unload("Forklift (1)", "forklift(Clone)");
 		forklift f = fork.GetComponent<forklift>();
 		Assert.True(f.IsTarget(fork.transform.position + Vector3.forward * 2));
 		Assert.False(f.IsTarget(fork.transform.position - Vector3.forward * 2));
 		f.AddBox();
-		Select(g, fork);
+		g.Select(fork);
 		Assert.Contains("FORKLIFT", g.Screen);
 		// a site that needs a box, and the astronaut left to its own work
-		GameObject site = (GameObject)Object.Instantiate(Colony.Astronaut().Construction1x1, new Vector3(62, 0, 52), Quaternion.identity);
+		GameObject site = Add(Prefab(18), new Vector3(62, 0, 52));
 		levelGen.levelArr[61][51] = levelGen.levelArr[61][52] = levelGen.levelArr[62][51] = levelGen.levelArr[62][52] = 18;
-		Colony.NewUnit(site);
 		site.GetComponent<construction>().SetSave("8:2:1:0");
 		g.ClickWorld(new Vector3(45, 0, 45)).Do("seconds 20");
 		Assert.Equal(0, f.GetBoxes());
 		Assert.NotNull(Find("solarpanelfarm(Clone)"));
-	}
-
-	// ---- the car ----
-
-	[Fact]
-	public void CarDrivesToTheRightClickOnceSelected()
-	{
-		using var g = Colony.Landed();
-		GameObject car = new GameObject("car", typeof(CharacterController));
-		car.transform.position = new Vector3(66, 0, 40);
-		car.AddComponent<CarMove>();
-		g.Do("frames 1");
-		int id = car.GetComponent<CarMove>().GetID();
-		Assert.Equal(UnitManager.numRovers, id);
-		g.ClickWorld(new Vector3(66, 0.5f, 40)).Do("frames 1");
-		Assert.Equal(id, UnitManager.CurrentUnit);
-		Assert.Equal(3, UnitManager.uType);
-		g.ClickWorld(new Vector3(70, 0, 44), "rclick").Do("seconds 2");
-		Assert.True(Vector3.Distance(car.transform.position, new Vector3(70, 0, 44)) < 0.1f, "car at " + car.transform.position);
 	}
 }

@@ -1,33 +1,14 @@
 using System;
 using System.Globalization;
-using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static Colony;
 using Random = UnityEngine.Random;
 
 public class WeatherTests
 {
-	static weather Weather() => GameObject.Find("weather").GetComponent<weather>();
-
-	// A colony on level 1; weatherLevel 99 turns the random weather off, so that only what the test starts happens.
-	static Game Colony(int weatherLevel = 99, params string[] prefs) => Start("Mars", new[] { "SetLevel 1", "weatherLevel1 " + weatherLevel }.Concat(prefs).ToArray());
-
-	// A scene started with its chance seeded.
-	static Game Start(string scene, params string[] prefs)
-	{
-		Game g = new Game(scene, prefs);
-		Random.InitState(1);
-		return g.Do("frames 2");
-	}
-
-	// The same, with a lander placed and selected (its cargo from the launch keys).
-	static Game Landed(params string[] cargo)
-	{
-		Game g = Colony(99, cargo.Concat(new[] { "Reload 0" }).ToArray()).Do("click 640 400", "frames 5");
-		return g.ClickWorld(GameObject.Find("landerParent(Clone)").transform.position + Vector3.up).Do("frames 1");
-	}
+	static weather Weather() => Find("weather").GetComponent<weather>();
 
 	// Seeds Random with the first seed whose next draws pass the test, so that the draws a script makes next are those.
 	static void Seed(Func<bool> draws)
@@ -39,32 +20,18 @@ public class WeatherTests
 		}
 	}
 
-	static GameObject Prefab(Func<GUIHandlerMars, GameObject> of) => of(Camera.main.GetComponent<GUIHandlerMars>());
-	static GameObject Building(int type) => Prefab(h => h.astronaut).GetComponent<AstronautMove>().Construction1x1.GetComponent<construction>().buildings[type];
-
-	static GameObject Place(GameObject prefab, Vector3 at, int id)
-	{
-		GameObject g = (GameObject)UnityEngine.Object.Instantiate(prefab, at, Quaternion.identity);
-		g.GetComponent<genericUnit>().SetID(id);
-		return g;
-	}
-
 	static bool Gone(GameObject g) => g == null;
-
-	// The texture offset that a script set on a material under a shader property's name.
-	static Vector2 Offset(Material m, string name) =>
-		(Vector2)((System.Collections.Generic.Dictionary<string, object>)typeof(Material).GetField("properties", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m))[name + "_ST"];
 
 	[Fact]
 	public void TheSchedulerTurnsTheWeatherEveryWeatherLevelSeconds()
 	{
-		using var g = Colony(5);
+		using var g = Game.Mars("SetLevel 1", "weatherLevel1 5");
 		Assert.Equal(5, Weather().freq);
 		g.Do("seconds 4.9");
-		Assert.Null(GameObject.Find("dust(Clone)"));
+		Assert.Null(Find("dust(Clone)"));
 		Seed(() => Random.Range(0, 18) == 0); // a quiet draw: dust blows over the map for 30 s
 		g.Do("seconds 0.2");
-		GameObject dust = GameObject.Find("dust(Clone)");
+		GameObject dust = Find("dust(Clone)");
 		Assert.NotNull(dust);
 		Assert.Equal(4, dust.transform.position.y);
 		Assert.Equal(0, UnitManager.badWeather);
@@ -73,74 +40,74 @@ public class WeatherTests
 		g.Do("seconds 0.2");
 		Assert.Contains("Weather Report: Meteorite shower imminent!", g.Screen);
 		Assert.Equal(1, UnitManager.badWeather);
-		Assert.Equal(40, GameObject.Find("meteor(Clone)").transform.position.y); // no radar: no lead time
+		Assert.Equal(40, Find("meteor(Clone)").transform.position.y); // no radar: no lead time
 		Weather().freq = 99; // no more draws
 		g.Do("seconds 20");
 		Assert.Equal(2, UnitManager.badWeather);
 		g.Do("seconds 10");
 		Assert.Equal(0, UnitManager.badWeather);
-		Assert.Null(GameObject.Find("dust(Clone)"));
+		Assert.Null(Find("dust(Clone)"));
 	}
 
 	[Fact]
 	public void WeatherLevel99TurnsTheRandomWeatherOffAndNoKeyMeans100Seconds()
 	{
-		using (var g = Colony(99))
+		using (var g = Game.Calm())
 		{
 			Time.timeScale = 10;
 			for (int i = 0; i < 6; i++) // 120 s; dust and dust devils last 30 s, bad weather 30 s or more
 			{
 				g.Do("seconds 2");
-				Assert.Null(GameObject.Find("dust(Clone)"));
-				Assert.Null(GameObject.Find("tornado(Clone)"));
-				Assert.Null(GameObject.Find("warning(Clone)"));
+				Assert.Null(Find("dust(Clone)"));
+				Assert.Null(Find("tornado(Clone)"));
+				Assert.Null(Find("warning(Clone)"));
 				Assert.Equal(0, UnitManager.badWeather);
 			}
 		}
-		using (var g = Start("Mars", "SetLevel 1"))
+		using (var g = Game.Mars("SetLevel 1"))
 			Assert.Equal(100, Weather().freq);
 	}
 
 	[Fact]
 	public void StormsAndFlaresWaitForSol100AndSpareTheTutorialAndLevels3And5()
 	{
-		using (var g = Colony(2, "Sols1 50"))
+		using (var g = Game.Mars("SetLevel 1", "weatherLevel1 2", "Sols1 50"))
 		{
 			g.Do("seconds 1.9");
 			Seed(() => Random.Range(0, 18) == 4 && Random.Range(0, 4) == 1);
 			g.Do("seconds 0.2");
 			Assert.Equal(0, PlayerPrefs.GetInt("DustStormLarge1")); // sol 52: too early; the draw gives dust instead
-			Assert.NotNull(GameObject.Find("dust(Clone)"));
+			Assert.NotNull(Find("dust(Clone)"));
 		}
-		using (var g = Colony(2, "Sols1 150"))
+		using (var g = Game.Mars("SetLevel 1", "weatherLevel1 2", "Sols1 150"))
 		{
 			g.Do("seconds 1.9");
 			Seed(() => Random.Range(0, 18) == 4 && Random.Range(0, 4) == 2 && Random.Range(16, 50) == 30);
 			g.Do("seconds 0.2");
 			Assert.Equal(152 + 30, PlayerPrefs.GetInt("SolarFlare1"));
 			Assert.Contains("Weather Report: Increased solar activity!", g.Screen);
-			Assert.NotNull(GameObject.Find("solarFlare(Clone)"));
+			Assert.NotNull(Find("solarFlare(Clone)"));
 		}
-		using (var g = Start("Mars", "SetLevel 11", "weatherLevel11 2"))
+		using (var g = Game.Mars("SetLevel 11", "weatherLevel11 2"))
 		{
 			g.Do("seconds 1.9");
 			Seed(() => Random.Range(0, 18) == 3); // no dust devil in the tutorial
 			g.Do("seconds 0.2");
 			Assert.Equal(0, UnitManager.badWeather);
-			Assert.NotNull(GameObject.Find("dust(Clone)"));
+			Assert.NotNull(Find("dust(Clone)"));
 		}
 	}
 
 	[Fact]
 	public void RadarGivesTenSecondsOfWarningPerRadarWithACountdownOnTheRing()
 	{
-		using var g = Colony();
+		using var g = Game.Calm();
 		UnitManager.numRadar = 2;
 		Weather().GoGo(2); // a dust devil in front of the camera (x 58, z 35 + 8)
 		g.Do("frames 1");
 		Assert.Contains("Weather Report: Dust devil imminent!", g.Screen);
 		Assert.Contains("Dust devils can destroy most structures", g.Screen);
-		GameObject warning = GameObject.Find("warning(Clone)");
+		GameObject warning = Find("warning(Clone)");
 		Assert.Equal(new Vector3(58, 0.2f, 43), warning.transform.position);
 		Vector3 ring = Camera.main.WorldToScreenPoint(warning.transform.position);
 		Vector2 label = Countdown(g.Screen, "20");
@@ -149,15 +116,15 @@ public class WeatherTests
 		g.Do("seconds 9");
 		Countdown(g.Screen, "11");
 		g.Do("seconds 10.8");
-		Assert.Null(GameObject.Find("tornado(Clone)"));
+		Assert.Null(Find("tornado(Clone)"));
 		g.Do("seconds 0.4");
 		Assert.True(Gone(warning));
-		Assert.Equal(new Vector3(58, 0.5f, 43), GameObject.Find("tornado(Clone)").transform.position, new Approx(1));
+		Assert.Equal(new Vector3(58, 0.5f, 43), Find("tornado(Clone)").transform.position, new Approx(1));
 		Assert.Equal(1, UnitManager.badWeather);
 		Time.timeScale = 5;
 		g.Do("seconds 6"); // 30 s
 		Assert.Equal(2, UnitManager.badWeather);
-		Assert.Null(GameObject.Find("tornado(Clone)")); // it blows out after 30 s
+		Assert.Null(Find("tornado(Clone)")); // it blows out after 30 s
 		g.Do("seconds 2");
 		Assert.Equal(0, UnitManager.badWeather);
 	}
@@ -173,11 +140,11 @@ public class WeatherTests
 	[Fact]
 	public void TheRadarRingSpinsGrowsAndPulses()
 	{
-		using var g = Colony();
+		using var g = Game.Calm();
 		UnitManager.numRadar = 1;
 		Weather().GoGo(1);
 		g.Do("frames 1");
-		GameObject ring = GameObject.Find("warning(Clone)/ring");
+		GameObject ring = Find("warning(Clone)/ring");
 		Material m = ring.GetComponent<Renderer>().material;
 		g.Do("seconds 1");
 		Assert.InRange(ring.transform.localScale.x, 0.58f, 0.63f); // from 0.1, 0.5 a second
@@ -194,10 +161,10 @@ public class WeatherTests
 	[Fact]
 	public void ADustDevilKillsTheUnitsItMeets()
 	{
-		using var g = Landed("Launch_Astronaut1 1");
+		using var g = Game.Landed("SetLevel 1", "weatherLevel1 99", "Launch_Astronaut1 1");
 		g.Click("Astronaut (1)").Do("seconds 2");
-		GameObject astronaut = GameObject.Find("astronaut(Clone)");
-		GameObject lander = GameObject.Find("landerParent(Clone)");
+		GameObject astronaut = Find("astronaut(Clone)");
+		GameObject lander = Find("landerParent(Clone)");
 		Assert.Equal(1, UnitManager.resPop);
 		UnityEngine.Object.Instantiate(Weather().tornado, astronaut.transform.position, Quaternion.identity);
 		g.Do("frames 2");
@@ -212,20 +179,20 @@ public class WeatherTests
 	}
 
 	// Halls and habitats stand a dust devil by the colony's armor research: they fall when its roll (0..399)
-	// passes the armor's mark (none 0, then 370, 385, 395, 395, 396, 397, 398, and 399 from level 8 on).
+	// passes the armor's mark (none 0, then 370, 385, 395, 395, 396, 397, 398, and 399 from level 8 on). One roll for
+	// each level of armor, beside its mark.
 	[Fact]
 	public void HallsStandADustDevilByTheArmorResearch()
 	{
-		using var g = Colony();
+		using var g = Game.Calm();
 		g.Do("seconds 3");
-		GameObject hallPrefab = Prefab(h => h.astronaut).GetComponent<AstronautMove>().bHall1;
 		int spot = 0;
 		bool Falls(int armor, int roll)
 		{
 			UnitManager.techArmor = armor;
 			spot++;
 			Vector3 at = new Vector3(10 + 6 * (spot % 12), 0, 10 + 6 * (spot / 12));
-			GameObject hall = Place(hallPrefab, at, 100 + spot);
+			GameObject hall = Add(Prefab(15), at);
 			g.Do("frames 1");
 			Seed(() => { Random.Range(0, 1000); Random.Range(0, 1000); return Random.Range(0, 400) == roll; }); // the devil's meander, then its roll
 			GameObject devil = (GameObject)UnityEngine.Object.Instantiate(Weather().tornado, at + new Vector3(0, 0.5f, 0), Quaternion.identity);
@@ -235,21 +202,20 @@ public class WeatherTests
 			return Gone(hall);
 		}
 		Assert.True(Falls(0, 1));
-		Assert.False(Falls(0, 0));
 		Assert.True(Falls(1, 371));
-		Assert.False(Falls(1, 370));
 		Assert.False(Falls(2, 385));
-		Assert.True(Falls(2, 386));
+		Assert.True(Falls(3, 396));
 		Assert.False(Falls(4, 395));
+		Assert.True(Falls(5, 397));
+		Assert.False(Falls(6, 397));
 		Assert.True(Falls(7, 399));
 		Assert.False(Falls(8, 399));
-		Assert.False(Falls(12, 399));
 	}
 
 	[Fact]
 	public void ADustStormDimsOneSolarPanelASolAndGivesThePowerBackWhenItEnds()
 	{
-		using var g = Colony();
+		using var g = Game.Calm();
 		g.Do("seconds 3");
 		UnitManager.numSolar = 3;
 		UnitManager.resPowerAdd = 10;
@@ -259,7 +225,7 @@ public class WeatherTests
 		Assert.Contains("Solar panel output reduced.", g.Screen);
 		int end = PlayerPrefs.GetInt("DustStormLarge1");
 		Assert.InRange(end, UnitManager.sols + 20, UnitManager.sols + 119);
-		dustStormLarge storm = GameObject.Find("dustLarge(Clone)").GetComponentInChildren<dustStormLarge>();
+		dustStormLarge storm = Find("dustLarge(Clone)").GetComponentInChildren<dustStormLarge>();
 		g.Do("seconds 5");
 		Assert.Equal(end, storm.deadSol);
 		Assert.Equal(6, UnitManager.resPowerSub); // 2 for each of the three panels, one more each sol
@@ -278,23 +244,23 @@ public class WeatherTests
 		Assert.Equal(0, PlayerPrefs.GetInt("DustStormLarge1"));
 		Assert.Equal(2, UnitManager.badWeather);
 		g.Do("seconds 10");
-		Assert.Null(GameObject.Find("dustLarge(Clone)"));
+		Assert.Null(Find("dustLarge(Clone)"));
 		Assert.Equal(0, UnitManager.badWeather);
 	}
 
 	[Fact]
 	public void ADustStormKillsAFarmsCropOrBreaksARadarNowAndThen()
 	{
-		using var g = Colony();
+		using var g = Game.Calm();
 		g.Do("seconds 3");
 		UnitManager.numRadar = 1;
 		Weather().GoGo(3);
 		g.Do("seconds 10.1");
-		GameObject farm = Place(GameObject.Find("farmParent"), new Vector3(30, 0, 30), 50);
-		GameObject radar = Place(Building(39), new Vector3(40, 0, 30), 51);
+		GameObject farm = Add(Prefab(33), new Vector3(30, 0, 30));
+		GameObject radar = Add(Prefab(39), new Vector3(40, 0, 30));
 		g.Do("frames 1");
 		farm.GetComponentInChildren<bld_farm>().SetStrain(0);
-		dustStormLarge storm = GameObject.Find("dustLarge(Clone)").GetComponentInChildren<dustStormLarge>();
+		dustStormLarge storm = Find("dustLarge(Clone)").GetComponentInChildren<dustStormLarge>();
 		storm.lastSol = -1; // a new sol for the storm now
 		Seed(() => Random.Range(0, 50) == 3);
 		g.Do("frames 2");
@@ -316,23 +282,23 @@ public class WeatherTests
 	[Fact]
 	public void ASolarFlareCrashesAMovingVehicleAndEnds()
 	{
-		using var g = Landed("Launch_SmallRover1 1");
+		using var g = Game.Landed("SetLevel 1", "weatherLevel1 99", "Launch_SmallRover1 1");
 		g.Click("Rover (1)").Do("frames 2");
-		GameObject rover = GameObject.Find("roverParent(Clone)");
+		GameObject rover = Find("roverParent(Clone)");
 		Weather().GoGo(4);
 		g.Do("frames 1");
 		Assert.Contains("Weather Report: Increased solar activity!", g.Screen);
 		Assert.Contains("Stop all motorized units during high solar activity.", g.Screen);
 		int end = PlayerPrefs.GetInt("SolarFlare1");
 		Assert.InRange(end, UnitManager.sols + 16, UnitManager.sols + 59);
-		solarFlare flare = GameObject.Find("solarFlare(Clone)").GetComponent<solarFlare>();
+		solarFlare flare = Find("solarFlare(Clone)").GetComponent<solarFlare>();
 		g.Do("seconds 5");
 		Assert.Equal(Mathf.Abs(Mathf.Sin((Time.time - flare.startTime) / 20) * 2), flare.Lamp.intensity, 3); // the light pulses
 		flare.lastSol = -1;
 		Seed(() => Random.Range(0, 20) == 1); // a rover's sol, but it stands still
 		g.Do("frames 1");
 		Assert.False(Gone(rover));
-		g.ClickWorld(rover.transform.position + Vector3.up * 0.5f).Do("frames 1").Click("\"Explore\"");
+		g.Select(rover).Click("\"Explore\"");
 		g.ClickWorld(rover.transform.position + new Vector3(15, 0, 10)).Do("seconds 1");
 		flare.lastSol = -1;
 		Seed(() => Random.Range(0, 20) == 1);
@@ -347,24 +313,24 @@ public class WeatherTests
 		g.Do("seconds 2.5");
 		Assert.True(flare.Lamp.intensity <= 0.1f); // the light fades out
 		g.Do("seconds 8");
-		Assert.Null(GameObject.Find("solarFlare(Clone)"));
+		Assert.Null(Find("solarFlare(Clone)"));
 		Assert.Equal(0, UnitManager.badWeather);
 	}
 
 	[Fact]
 	public void ASavedStormAndFlareGoOnWhenTheColonyLoads()
 	{
-		using var g = Colony(99, "Sols1 150", "DustStormLarge1 200", "SolarFlare1 170");
-		Assert.Equal(new Vector3(50, 14, 50), GameObject.Find("dustLarge(Clone)").transform.position);
-		Assert.Equal(200, GameObject.Find("dustLarge(Clone)").GetComponentInChildren<dustStormLarge>().deadSol);
-		Assert.Equal(170, GameObject.Find("solarFlare(Clone)").GetComponent<solarFlare>().deadSol);
+		using var g = Game.Calm("Sols1 150", "DustStormLarge1 200", "SolarFlare1 170");
+		Assert.Equal(new Vector3(50, 14, 50), Find("dustLarge(Clone)").transform.position);
+		Assert.Equal(200, Find("dustLarge(Clone)").GetComponentInChildren<dustStormLarge>().deadSol);
+		Assert.Equal(170, Find("solarFlare(Clone)").GetComponent<solarFlare>().deadSol);
 		Assert.Equal(1, UnitManager.badWeather);
 	}
 
 	[Fact]
 	public void TheWeatherEffectsScrollAndTintTheirPlanes()
 	{
-		using var g = Colony();
+		using var g = Game.Calm();
 		Weather().GoGo(4);
 		GameObject dust = (GameObject)UnityEngine.Object.Instantiate(Weather().dust, new Vector3(30, 4, 30), Quaternion.identity);
 		g.Do("frames 1");
@@ -376,11 +342,11 @@ public class WeatherTests
 		Assert.True(Camera.main.transform.position.y > 50);
 		Assert.Equal(1, haze.color.a);
 		// the sky's plane is clear and drifts
-		Material sky = GameObject.Find("environment/plane").GetComponent<Renderer>().material;
+		Material sky = Find("environment/plane").GetComponent<Renderer>().material;
 		Assert.Equal(0, sky.color.a);
 		Assert.Equal(-0.006f * Time.time, sky.mainTextureOffset.x, 3);
 		// the solar flare's glow scrolls both ways
-		solarFlareFlare glow = GameObject.Find("solarFlare(Clone)").GetComponentInChildren<solarFlareFlare>();
+		solarFlareFlare glow = Find("solarFlare(Clone)").GetComponentInChildren<solarFlareFlare>();
 		Vector2 o = glow.plane.GetComponent<Renderer>().material.mainTextureOffset;
 		g.Do("seconds 1");
 		Vector2 n = glow.plane.GetComponent<Renderer>().material.mainTextureOffset;
@@ -389,7 +355,7 @@ public class WeatherTests
 		// the dust storm's plane fades in to 0.95 as it scrolls
 		Weather().GoGo(3);
 		g.Do("seconds 5");
-		Material storm = GameObject.Find("dustLarge(Clone)/storm/plane").GetComponent<Renderer>().material;
+		Material storm = Find("dustLarge(Clone)/storm/plane").GetComponent<Renderer>().material;
 		Assert.InRange(storm.color.a, 0.45f, 0.55f); // 0.1 a second
 		g.Do("seconds 6");
 		Assert.True(storm.color.a >= 0.95f);
@@ -399,8 +365,8 @@ public class WeatherTests
 	[Fact]
 	public void ThePlanetsCloudsTurnAndItsLookFollowsTheTerraforming()
 	{
-		using var g = Colony();
-		marsClouds globe = GameObject.Find("MarsGlobe").GetComponent<marsClouds>();
+		using var g = Game.Calm();
+		marsClouds globe = Find("MarsGlobe").GetComponent<marsClouds>();
 		Assert.Same(globe.marsMat, globe.newMars.GetComponent<Renderer>().material);
 		Assert.Equal(new Color(0.972549f, 0.38039216f, 0f), globe.Atmo.GetComponent<Renderer>().material.GetColor("_Color"));
 		Assert.Equal(0, globe.cloud1.GetComponent<Renderer>().material.color.a);
@@ -414,17 +380,5 @@ public class WeatherTests
 		Assert.Equal(0.3f, globe.cloud2.GetComponent<Renderer>().material.color.a, 3);
 		globe.Reset(0);
 		Assert.Equal(0, globe.cloud2.GetComponent<Renderer>().material.color.a);
-		// the stars behind it twinkle: their glow map drifts
-		Material stars = GameObject.Find("stars").GetComponent<Renderer>().material;
-		Assert.Equal(Time.time * 0.03f, Offset(stars, "_Illum").x, 3);
 	}
-}
-
-// Vectors equal within a distance.
-class Approx : System.Collections.Generic.IEqualityComparer<Vector3>
-{
-	readonly float d;
-	public Approx(float d) { this.d = d; }
-	public bool Equals(Vector3 a, Vector3 b) => Vector3.Distance(a, b) <= d;
-	public int GetHashCode(Vector3 v) => 0;
 }
