@@ -215,7 +215,8 @@ namespace Player
 			farm.transform.position = new Vector3(-60, 0, -60);
 			Child(farm, "farm", Vector3.zero, typeof(bld_farm));
 			GameObject clearing = Make("removeGrid", new Vector3(-70, 0, -70), typeof(removeGrid));
-			Box(clearing, Vector3.zero, new Vector3(8, 1, 8), true);
+			clearing.layer = 2; // a unit box that its user scales to the area; units do not touch it
+			Box(clearing, Vector3.zero, Vector3.one, true);
 			Make("DestroyParticle_NoSound", new Vector3(-80, 0, -80));
 			Make("DestroyParticle_Sound", new Vector3(-80, 0, -80));
 			// boulders that the dozer pushes (unit type 26): a solid box, which the units' triggers touch

@@ -35,6 +35,10 @@ public class genericUnit : MonoBehaviour
 			if (code >= 500) UnitManager.resDeaths++;
 		}
 		for (int i = 0; i < levelGen.levelUnits.Length; i++) if (levelGen.levelUnits[i] == transform.root.gameObject) levelGen.levelUnits[i] = null;
+		// its ground is free to walk and build on again
+		Bounds ground = GetTotalBounds();
+		transform.root.gameObject.SetActive(false);
+		AstarPath.active.UpdateGraphs(ground);
 		Destroy(transform.root.gameObject);
 	}
 

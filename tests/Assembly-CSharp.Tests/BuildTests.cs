@@ -98,6 +98,7 @@ public class BuildTests
 		g.Do("seconds 8").Click("\"Demolish\"").ClickWorld(new Vector3(61, 1, 53)).Do("seconds 12");
 		Assert.Null(Find("hall1(Clone)"));
 		Assert.Equal(0, levelGen.levelArr[60][52]);
+		Assert.True(AstarPath.active.GetNearest(new Vector3(60.5f, 0, 52.5f)).node.walkable);
 		Assert.Equal(1, (int)Astronaut().HasBox());
 	}
 }
