@@ -34,6 +34,7 @@ namespace UnityEngine
 		public Color GetColor(string name) => properties.TryGetValue(name, out object v) ? (Color)v : Color.white;
 		public void SetTexture(string name, Texture t) => properties[name] = t;
 		public void SetTextureOffset(string name, Vector2 offset) => properties[name + "_ST"] = offset;
+		public Vector2 GetTextureOffset(string name) => properties.TryGetValue(name + "_ST", out object v) ? (Vector2)v : Vector2.zero;
 		public bool SetPass(int pass) => true;
 	}
 

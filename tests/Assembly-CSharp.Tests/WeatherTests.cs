@@ -363,7 +363,7 @@ public class WeatherTests
 	}
 
 	[Fact]
-	public void ThePlanetsCloudsTurnAndItsLookFollowsTheTerraforming()
+	public void ThePlanetsCloudsTurnTheStarsTwinkleAndItsLookFollowsTheTerraforming()
 	{
 		using var g = Game.Calm();
 		marsClouds globe = Find("MarsGlobe").GetComponent<marsClouds>();
@@ -374,6 +374,7 @@ public class WeatherTests
 		Assert.Equal(10, globe.cloud1.transform.eulerAngles.y, 0);
 		Assert.Equal(350, globe.cloud2.transform.eulerAngles.y, 0);
 		Assert.Equal(20, globe.sat.transform.eulerAngles.y, 0);
+		Assert.Equal(0.15f, Find("stars").GetComponent<Renderer>().material.GetTextureOffset("_Illum").x, 2); // twinkle
 		globe.Reset(1);
 		Assert.Equal(1, globe.terraformed);
 		Assert.Equal(new Color(0.70980394f, 1f, 1f), globe.Atmo.GetComponent<Renderer>().material.GetColor("_Color"));
