@@ -705,6 +705,9 @@ public partial class GUIHandlerMars : MonoBehaviour
         public string tickerText = "";
         public float tickerTime;
         public Rect commandRect = new Rect(0, 0, 320, 240);
+        bool blueprintWaited;
+        int textUnit;
+        string textCopy;
 
         public virtual void Start()
         {
@@ -739,6 +742,11 @@ public partial class GUIHandlerMars : MonoBehaviour
                 }
             }
             if (UnitManager.currentButton == 0) cursor = 0;
+            // the HUD keeps its own copy of the selected unit's text: a newly selected unit whose script sets none does not keep the last one's
+            if (UnitManager.CurrentUnit != textUnit && ReferenceEquals(selectedText, textCopy))
+                selectedText = "";
+            textUnit = UnitManager.CurrentUnit;
+            textCopy = selectedText = new string(selectedText.ToCharArray());
             // a click on the ground while a command waits for its point
             if (UnitManager.currentButton > 0 && UnitManager.placeObj == 0 && Input.GetKeyDown(KeyCode.Mouse0)
                 && !commandRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
@@ -762,6 +770,17 @@ public partial class GUIHandlerMars : MonoBehaviour
             if (cursor > 0) GUI.Label(new Rect(Screen.width / 2 - 200, 48, 400, 20), cursor == 1 ? "Route: click the ground" : cursor == 2 ? "Move: click the ground" : "Demolish: click a building", text);
 
             GUI.Label(new Rect(10, Screen.height - 235, 300, 60), selectedText, text);
+            // while a blueprint waits (and in the frame whose click placed it), only the area that mouseGrid leaves to the HUD has controls
+            bool waiting = UnitManager.placeObj > 0 || blueprintWaited;
+            blueprintWaited = UnitManager.placeObj > 0;
+            if (waiting)
+            {
+                if (GUI.Button(new Rect(Screen.width / 2 + 250, Screen.height - 115, 90, 26), "Resources", whiteButton))
+                    SwitchMap();
+                if (blueprintWaited && UnitManager.placeObj != 10 && GUI.Button(new Rect(Screen.width / 2 + 250, Screen.height - 85, 90, 26), "Cancel", whiteButton))
+                    CancelBlueprint();
+                return;
+            }
             Commands(text);
             UnitList();
 
@@ -774,6 +793,9 @@ public partial class GUIHandlerMars : MonoBehaviour
             hSliderValue = GUI.HorizontalSlider(new Rect(Screen.width - 220, Screen.height - 65, 210, 15), hSliderValue, 0, 1);
 
             if (newsWindow > 0) GUI.Window(10, new Rect(Screen.width - 460, 60, 230, 205), MakeNewsWindow, "");
+            // the spectrometer reads the selected rover: its window closes when the selection changes, as the microflora window does
+            if (UnitManager.uType != 2)
+                graphWindow = 0;
             if (graphWindow == 1) GUI.Window(11, new Rect(Screen.width / 2 - 220, 60, 440, 200), MakeGraphWindow, "");
             if (bacWindow == 1) bacWindowRect = GUI.Window(12, bacWindowRect, MakeBacWindow, "");
             if (resWindow == 1) resWindowRect = GUI.Window(13, resWindowRect, MakeResWindow, "");
@@ -881,17 +903,29 @@ public partial class GUIHandlerMars : MonoBehaviour
             Camera.main.GetComponent<soundManager>().playSound(1001);
         }
 
+        // Drops the waiting blueprint, as mouseGrid does when the astronaut is no longer selected.
+        public virtual void CancelBlueprint()
+        {
+            WaitForPoint(0, 0);
+            helperGUI = 0;
+            submenu = 0;
+            blueprintWaited = false;
+            GetComponent<mouseGrid>().SetGrid();
+        }
+
         // Unloads one unit of the lander's cargo beside it, as a new unit of the colony.
         public virtual void Unload(bld_lander lander, int thing, GameObject prefab)
         {
             lander.SubInv(thing);
             Vector3 p = lander.transform.position;
-            Vector3 spot = FreeSpot(p);
+            // the methane extractor goes down at the lander's foot, within the reach (sqrt 3) that Launch takes back with the lander
+            Vector3 spot = thing == 4 ? new Vector3(p.x, 0, p.z - 1.7f) : FreeSpot(p);
             if (thing == 4) { levelGen.newUnitX = spot.x; levelGen.newUnitY = 0; }
             GameObject unit = (GameObject)Instantiate(prefab, spot, Quaternion.identity);
             UnitManager.numRovers += 1;
             levelGen.levelUnits[UnitManager.numRovers] = unit;
             unit.BroadcastMessage("SetID", UnitManager.numRovers, SendMessageOptions.DontRequireReceiver);
+            unit.BroadcastMessage("SetGender", null, SendMessageOptions.DontRequireReceiver);
             Camera.main.GetComponent<soundManager>().playSound(1001);
         }
 

@@ -32,7 +32,10 @@ public class BuildTests
 		Assert.Equal(1, UnitManager.uType);
 		Assert.Equal(am.GetID(), UnitManager.CurrentUnit);
 		Assert.Equal(am.transform.position.x, Camera.main.transform.position.x, 3);
-		g.Click("\"Build\"").Do("frames 1").Click("\"Hall\"").Do("frames 2", "key tab").ClickWorld(new Vector3(61, 0, 53)).Do("frames 1", "seconds 8");
+		g.Click("\"Build\"").Do("frames 1").Click("\"Hall\"").Do("frames 2", "key tab").Click("\"Resources\"").Do("frames 1");
+		Assert.Null(Find("autoTarget(Clone)")); // the HUD's button takes its click, not the waiting blueprint
+		Assert.Contains("Map: resources", g.Screen);
+		g.ClickWorld(new Vector3(61, 0, 53)).Do("frames 1", "seconds 8");
 		GameObject hall = Find("hall1(Clone)");
 		Assert.Equal(0, hall.transform.eulerAngles.y);
 		Assert.Equal(15, levelGen.levelArr[60][52]);
@@ -45,6 +48,10 @@ public class BuildTests
 		Assert.Equal(14, UnitManager.placeObj);
 		Assert.Null(Find("autoTarget(Clone)"));
 		Assert.Equal(0, levelGen.levelArr[44][45]);
+		g.Click("\"Cancel\"").Do("frames 1");
+		Assert.Equal(0, UnitManager.placeObj);
+		Assert.Equal(0, UnitManager.currentButton);
+		Assert.Contains("\"Build\"", g.Screen);
 	}
 
 	[Fact]

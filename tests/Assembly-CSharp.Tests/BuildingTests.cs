@@ -430,8 +430,9 @@ public class BuildingTests
 	[Fact]
 	public void LanderLaunchedBackFreesItsCellsAndItsBeds()
 	{
-		using var g = Game.Crewed();
+		using var g = Game.Crewed("Launch_MethaneExtractor0 1");
 		GameObject lander = Find("landerParent(Clone)");
+		GameObject ext = g.Unload("Methane Ext. (1)", "methaneExtractor(Clone)");
 		int x = (int)lander.transform.position.x, z = (int)lander.transform.position.z;
 		Assert.Equal(10, levelGen.levelArr[x][z]);
 		levelGen.levelArr[x + 3][z - 2] = 10;
@@ -446,6 +447,7 @@ public class BuildingTests
 		Assert.Equal(1, Lander().HasLaunched());
 		g.Do("seconds 8.1");
 		Assert.True(lander == null);
+		Assert.True(ext == null); // the extractor goes with the lander
 	}
 
 	// ---- the printer and its pallet ----

@@ -115,6 +115,9 @@ public class VehicleTests
 		Assert.True(data[22] > 40); // the ore's peak
 		g.Click("\"Close\"").Do("frames 1");
 		Assert.DoesNotContain("Spectrometer\"", g.Screen.Replace("\"Spectrometer\"", ""));
+		g.Click("\"Spectrometer\"").ClickWorld(new Vector3(40, 0, 40)).Do("frames 1");
+		Assert.Equal(0, UnitManager.uType);
+		Assert.DoesNotContain("Laser Raman Spectrometer", g.Screen);
 	}
 
 	// ---- the miner ----
