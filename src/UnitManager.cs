@@ -42,7 +42,9 @@ public class UnitManager : MonoBehaviour
 	public static Array bacteriaArr;
 
 	public float solSeconds = 1; // game seconds in a sol
+	public int noticeSols = 3; // sols before a short-supply notice is posted again
 	int startSol;
+	int[] lastShort = new int[4]; // the sol each short-supply notice (food, water, power, housing) was last posted
 
 	// A new level starts: the level chosen on the menu, its time, and nothing of the last level's colony.
 	void Awake()
@@ -73,6 +75,28 @@ public class UnitManager : MonoBehaviour
 	// Sols pass with game time.
 	void Update()
 	{
+		int last = sols;
 		sols = startSol + (int)((Time.time - startTimeSecond) / solSeconds);
+		if (sols > last) NewSol(sols - last);
+	}
+
+	// The colony eats and drinks its needs from its stores (never below 0); the first need that falls short posts its
+	// notice, each at most once every noticeSols sols (the others wait for the next sol).
+	void NewSol(int days)
+	{
+		bool[] isShort = { resFoodTot < resFoodSub * days, resWaterTot < resWaterSub * days, resPowerSub > resPowerAdd, resPop > resPopCapacity };
+		int[] codes = { 1, 10, 29, 30 };
+		resFoodTot = Mathf.Max(0, resFoodTot - resFoodSub * days);
+		resWaterTot = Mathf.Max(0, resWaterTot - resWaterSub * days);
+		for (int i = 0; i < 4; i++)
+			if (isShort[i] && lastShort[i] + noticeSols < sols)
+			{
+				lastShort[i] = sols;
+				GUIHandlerMars.numNews = 1;
+				GUIHandlerMars.newsPos = 0;
+				GUIHandlerMars.newsText = Camera.main.GetComponent<GUIHandlerMars>().GetNewsText(codes[i]);
+				GUIHandlerMars.newsCode = codes[i];
+				return;
+			}
 	}
 }

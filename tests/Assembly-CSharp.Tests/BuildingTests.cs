@@ -361,9 +361,11 @@ public class BuildingTests
 		bld_farm f = farm.GetComponentInChildren<bld_farm>();
 		Assert.Equal(0, f.strain);
 		Assert.Equal("9", ((UnityScript.Lang.Array)UnitManager.bacteriaArr[0])[7]);
+		float food = UnitManager.resFoodTot;
+		int sol = UnitManager.sols;
 		g.Do("seconds 3");
 		Assert.InRange(f.soilQ, 0.25f, 0.35f); // cyanobacteria improve the soil by 0.1 a sol
-		Assert.Equal(0, UnitManager.resFoodTot); // and grow no food
+		Assert.Equal(food - 2 * (UnitManager.sols - sol), UnitManager.resFoodTot); // and grow no food: the astronaut eats
 	}
 
 	[Fact]
@@ -403,14 +405,17 @@ public class BuildingTests
 		g.Do("frames 2");
 		Assert.Equal(2, UnitManager.cryoWaterNum);
 		Assert.Equal(1, UnitManager.cryoMethaneNum);
+		float water = UnitManager.resWaterTot;
+		int sol = UnitManager.sols;
 		g.Do("seconds 100");
-		Assert.Equal(2000, UnitManager.resWaterTot);
+		Assert.Equal(water + 2000 - (UnitManager.sols - sol), UnitManager.resWaterTot); // the astronaut drinks 1 L a sol
 		Assert.Equal(1000, UnitManager.resMeth);
+		water = UnitManager.resWaterTot;
 		g.Select(Lander().gameObject).Click("\"Refuel now\"").Do("frames 1");
 		// 14% in the tank: 86% of 800 kg methane and 200 L water
 		Assert.Equal(100, (int)Lander().GetFuel());
 		Assert.Equal(1000 - 688, UnitManager.resMeth);
-		Assert.Equal(2000 - 172, UnitManager.resWaterTot);
+		Assert.Equal(water - 172, UnitManager.resWaterTot);
 		Assert.Equal(1000 - 688, methane.GetComponent<bld_cryotank>().stored);
 		Assert.Equal(2000 - 172, water1.GetComponent<bld_cryotank>().stored + water2.GetComponent<bld_cryotank>().stored);
 	}

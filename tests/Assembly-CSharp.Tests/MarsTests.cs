@@ -55,6 +55,23 @@ public class MarsTests
 		Assert.DoesNotContain("Notification 1/1", g.Screen);
 	}
 
+	// Each sol the colony eats and drinks what its astronaut needs (2 kg, 1 L) from its stores, never below 0; the sol
+	// that its food falls short, the HUD says so.
+	[Fact]
+	public void TheColonyEatsAndDrinksEachSolAndTheHudSaysWhenItsFoodRunsShort()
+	{
+		using var g = Game.Crewed("Launch_Food0 1", "Launch_Water0 2");
+		float food = UnitManager.resFoodTot, water = UnitManager.resWaterTot;
+		int sol = UnitManager.sols;
+		g.Do("seconds 2");
+		Assert.Equal(food - 2 * (UnitManager.sols - sol), UnitManager.resFoodTot);
+		Assert.Equal(water - (UnitManager.sols - sol), UnitManager.resWaterTot);
+		Assert.DoesNotContain("insufficient food", g.Screen);
+		g.Do("seconds 5");
+		Assert.Equal(0, UnitManager.resFoodTot);
+		Assert.Contains("There is insufficient food to support the colony.", g.Screen);
+	}
+
 	// Every 3 s the graph logs water, population, power, methane and food; the HUD's Graph button opens its window,
 	// which draws the lines at its place.
 	[Fact]

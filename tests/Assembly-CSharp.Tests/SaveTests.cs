@@ -60,10 +60,11 @@ public class SaveTests
 		g.Click("\"Menu\"").Do("frames 1");
 		int sols = PlayerPrefs.GetInt("Sols1");
 		Assert.True(sols > 0);
+		float food = UnitManager.resFoodTot, water = UnitManager.resWaterTot; // what the astronaut left of 240 kg and 55.5 L
 		Assert.Contains("\"Gusev Crater  [0y " + sols + "d]\"", g.Screen);
 		Assert.Contains("\"1 / 2\"", g.Screen);
-		Assert.Contains("\"240 kg  (-2)\"", g.Screen);
-		Assert.Contains("\"55.5 L  (-1.0)\"", g.Screen);
+		Assert.Contains("\"" + food + " kg  (-2)\"", g.Screen);
+		Assert.Contains("\"" + water.ToString("F1") + " L  (-1.0)\"", g.Screen);
 		Assert.Contains("\"-2 kWh\"", g.Screen);
 		Assert.Contains("\"120 kg\"", g.Screen);
 		Assert.Contains("\"12.5 L\"", g.Screen);
@@ -86,8 +87,8 @@ public class SaveTests
 		Assert.Equal(1, UnitManager.numAstronaut);
 		Assert.Equal(1, UnitManager.numHall);
 		Assert.Equal(120, UnitManager.resOre);
-		Assert.Equal(240, UnitManager.resFoodTot);
-		Assert.Equal(55.5f, UnitManager.resWaterTot);
+		Assert.Equal(food, UnitManager.resFoodTot);
+		Assert.Equal(water, UnitManager.resWaterTot);
 		Assert.Equal(12.5f, UnitManager.resMeth);
 		Assert.Equal(2, UnitManager.resPopCapacity);
 		Assert.Equal(10, UnitManager.placeObj);
