@@ -830,7 +830,9 @@ public partial class GUIHandlerMars : MonoBehaviour
                 for (int i = 0; i < codes.Length; i++)
                     if (GUI.Button(new Rect(10 + (i % 4) * 75, y - 40 + (i / 4) * 28, 72, 26), names[i], whiteButton2))
                     {
-                        UnitManager.currentButton = codes[i];
+                        int rule = BuildRule(codes[i]);
+                        if (rule > 0) PostNotice(rule);
+                        else UnitManager.currentButton = codes[i];
                         submenu = 0;
                         Camera.main.GetComponent<soundManager>().playSound(1001);
                     }
@@ -892,6 +894,34 @@ public partial class GUIHandlerMars : MonoBehaviour
                 if (GUI.Button(new Rect(10, y, 96, 26), "Microflora", whiteButton)) { bacWindow = 1; currentScreen = 0; }
             }
             GUI.EndGroup();
+        }
+
+        // The notice of the rule that a build button breaks, or 0: one launchpad (33), a geology lab before a 3D printer or
+        // a geothermal plant (34), a biology lab before a farm (35), both labs and more than 36 people before a terraformer (38).
+        public virtual int BuildRule(int button)
+        {
+            if (button == 8 && UnitManager.LaunchpadX > 0) return 33;
+            if ((button == 14 || button == 15) && !Built(typeof(bld_geolab))) return 34;
+            if (button == 18 && !Built(typeof(bld_biolab))) return 35;
+            if (button == 20 && (!Built(typeof(bld_biolab)) || !Built(typeof(bld_geolab)) || UnitManager.resPop <= 36)) return 38;
+            return 0;
+        }
+
+        // Whether the colony has a building with this script (templates stand at x <= 0).
+        public virtual bool Built(System.Type script)
+        {
+            foreach (Component c in FindObjectsOfType(script))
+                if (c.transform.root.position.x > 0) return true;
+            return false;
+        }
+
+        // Posts one of GetNewsText's notices, as the scripts post news.
+        public virtual void PostNotice(int code)
+        {
+            numNews = 1;
+            newsPos = 0;
+            newsText = GetNewsText(code);
+            newsCode = code;
         }
 
         // A command that waits for a point on the ground, as the astronaut's keys m, r and t start it.

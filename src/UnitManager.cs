@@ -92,10 +92,7 @@ public class UnitManager : MonoBehaviour
 			if (isShort[i] && lastShort[i] + noticeSols < sols)
 			{
 				lastShort[i] = sols;
-				GUIHandlerMars.numNews = 1;
-				GUIHandlerMars.newsPos = 0;
-				GUIHandlerMars.newsText = Camera.main.GetComponent<GUIHandlerMars>().GetNewsText(codes[i]);
-				GUIHandlerMars.newsCode = codes[i];
+				Camera.main.GetComponent<GUIHandlerMars>().PostNotice(codes[i]);
 				return;
 			}
 	}

@@ -5,7 +5,8 @@ using System.Globalization;
 // A cryotank (unit type 22 water, 25 methane), built over ice or methane: each sol it extracts `rate` into its own
 // store and the colony's total (UnitManager.resWaterTot / resMeth). It takes a slot (0..19, 0 = free) of
 // UnitManager.cryoWaterArr / cryoMethaneArr and counts in cryoWaterNum / cryoMethaneNum, so that a lander refuelling
-// from the colony's stores draws on it (bld_lander.Refuel calls Subtract); what it holds goes with it when it goes.
+// from the colony's stores draws on it (bld_lander.Refuel calls Subtract); what it holds goes with it when it goes,
+// but no more than the colony still holds (the mine burns methane and the colony drinks water from the total only).
 public class bld_cryotank : MonoBehaviour
 {
 	public float rate = 10; // litres of water (kg of methane) extracted per sol
@@ -66,13 +67,13 @@ public class bld_cryotank : MonoBehaviour
 			{
 				UnitManager.cryoMethaneArr[slot] = 0;
 				UnitManager.cryoMethaneNum--;
-				UnitManager.resMeth -= stored;
+				UnitManager.resMeth -= Mathf.Min(stored, UnitManager.resMeth);
 			}
 			else
 			{
 				UnitManager.cryoWaterArr[slot] = 0;
 				UnitManager.cryoWaterNum--;
-				UnitManager.resWaterTot -= stored;
+				UnitManager.resWaterTot -= Mathf.Min(stored, UnitManager.resWaterTot);
 			}
 			slot = -1;
 		}

@@ -37,8 +37,8 @@ public class bld_hall : bld_pressurised
 		}
 	}
 
-	// A junction sends the air on: one block each way but back where it came from (dir is the block's way, as
-	// oBlock.SetDirectionFixed takes it: 1 -z, 2 -x, 3 +z, 4 +x), with what air it has left and its mode.
+	// A junction sends the air on: one block each way but back where it came from and through its shut doors (dir is
+	// the block's way, as oBlock.SetDirectionFixed takes it: 1 -z, 2 -x, 3 +z, 4 +x), with what air it has left and its mode.
 	public void CreateThree(int dir, int oxy, int mode)
 	{
 		int back = dir + 2;
@@ -48,7 +48,7 @@ public class bld_hall : bld_pressurised
 		}
 		for (int d = 1; d <= 4; d++)
 		{
-			if (d != back)
+			if (d != back && !Shut(d))
 			{
 				float x = transform.position.x;
 				float z = transform.position.z;
@@ -62,6 +62,20 @@ public class bld_hall : bld_pressurised
 				tmp.GetComponent<oBlock>().SetAir(oxy);
 			}
 		}
+	}
+
+	// Whether a shut door closes the side that the way d (as in CreateThree) leads out of.
+	bool Shut(int d)
+	{
+		Vector3 way = new Vector3(d == 4 ? 1 : d == 2 ? -1 : 0, 0, d == 3 ? 1 : d == 1 ? -1 : 0);
+		for (int i = 0; i < 4; i++)
+		{
+			if (doors[i] != null && sides[i] == 2 && Vector3.Dot(doors[i].transform.position - transform.position, way) > 0.1f)
+			{
+				return true;
+			}
+		}
+		return false;
 	}
 
 	// The player opens or shuts a door (the HUD's door buttons).

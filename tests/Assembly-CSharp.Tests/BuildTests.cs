@@ -42,9 +42,12 @@ public class BuildTests
 	}
 
 	[Fact]
-	public void GreenhouseAwayFromAHallIsRefused()
+	public void PrinterBeforeAGeologyLabAndGreenhouseAwayFromAHallAreRefused()
 	{
-		using var g = Game.Crewed("Launch_Supplies0 6").Select(Astronaut().gameObject).Build("Greenhouse", new Vector3(45, 0, 45));
+		using var g = Game.Crewed("Launch_Supplies0 6").Select(Astronaut().gameObject).Build("Printer", new Vector3(45, 0, 45));
+		Assert.Equal(0, UnitManager.placeObj); // no blueprint, but the notice
+		Assert.Contains("A geology lab is required to build geothermal power plants and 3D printers.", g.Screen);
+		g.Select(Astronaut().gameObject).Build("Greenhouse", new Vector3(45, 0, 45));
 		Assert.Equal(14, UnitManager.placeObj);
 		Assert.Null(Find("autoTarget(Clone)"));
 		Assert.Equal(0, levelGen.levelArr[44][45]);
@@ -52,6 +55,9 @@ public class BuildTests
 		Assert.Equal(0, UnitManager.placeObj);
 		Assert.Equal(0, UnitManager.currentButton);
 		Assert.Contains("\"Build\"", g.Screen);
+		Place(32, new Vector3(40, 0, 56), 2, 2); // with a geology lab, the printer's blueprint comes
+		g.Click("\"Build\"").Do("frames 1").Click("\"Printer\"").Do("frames 2");
+		Assert.Equal(29, UnitManager.placeObj);
 	}
 
 	[Fact]

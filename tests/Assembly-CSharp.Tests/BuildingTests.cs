@@ -152,9 +152,14 @@ public class BuildingTests
 		Assert.True(halls[0].GetOxygen() > 0, "first hall " + halls[0].GetOxygen());
 		Assert.Equal(0, halls[1].GetOxygen()); // the doors are shut
 		OpenBetween(halls);
+		halls[3].OpenDoor(0); // the junction's doors to the habitat and the lab; the greenhouse's stays shut
+		halls[3].OpenDoor(3);
 		g.Do("seconds 20");
 		foreach (bld_hall h in halls) Assert.True(h.GetOxygen() > 0, "hall " + h.transform.position + " " + h.GetOxygen());
 		Assert.True(habitat.GetComponentInChildren<bld_habitatHabitat>().GetOxygen() > 39, "habitat " + habitat.GetComponentInChildren<bld_habitatHabitat>().GetOxygen());
+		Assert.Equal(0, greenhouse.GetComponent<bld_greenhouse1>().GetOxygen());
+		halls[3].OpenDoor(1);
+		g.Do("seconds 20");
 		Assert.True(greenhouse.GetComponent<bld_greenhouse1>().GetOxygen() > 39, "greenhouse " + greenhouse.GetComponent<bld_greenhouse1>().GetOxygen());
 		Assert.True(biolab.GetComponentInChildren<bld_biolab>().GetOxygen() > 39, "biolab " + biolab.GetComponentInChildren<bld_biolab>().GetOxygen());
 		Assert.Equal(2 + 4, UnitManager.resPopCapacity); // the lander's crew and the habitat's beds
@@ -418,6 +423,10 @@ public class BuildingTests
 		Assert.Equal(water - 172, UnitManager.resWaterTot);
 		Assert.Equal(1000 - 688, methane.GetComponent<bld_cryotank>().stored);
 		Assert.Equal(2000 - 172, water1.GetComponent<bld_cryotank>().stored + water2.GetComponent<bld_cryotank>().stored);
+		UnitManager.resMeth = 100; // a mine burnt the rest: the tank that goes takes no more than the colony holds
+		Object.Destroy(methane);
+		g.Do("frames 1");
+		Assert.Equal(0, UnitManager.resMeth);
 	}
 
 	[Fact]
