@@ -23,7 +23,7 @@ public class UnitManager : MonoBehaviour
 	public static RaycastHit currentButtonLoc;
 
 	// Resources.
-	public static int resPop, resPopCapacity, resDeaths, resFoodSub, resWaterSub, resPowerAdd, resPowerSub, resOre;
+	public static int resPop, resPopCapacity, resDeaths, resFoodSub, resWaterSub, resPowerAdd, resPowerSub, resOre, resGypsum, resClay;
 	public static float resMeth, resWaterTot, resFoodTot, weightedNeed;
 
 	// Counts of units and buildings.
@@ -55,7 +55,7 @@ public class UnitManager : MonoBehaviour
 		startTimeSecond = Time.time;
 		hasLoaded = 0; killLoadingScreen = 0;
 		CurrentUnit = -1; uType = 0; placeObj = 0; currentButton = 0; currentButtonLoc = new RaycastHit();
-		resPop = resPopCapacity = resDeaths = resFoodSub = resWaterSub = resPowerAdd = resPowerSub = resOre = 0;
+		resPop = resPopCapacity = resDeaths = resFoodSub = resWaterSub = resPowerAdd = resPowerSub = resOre = resGypsum = resClay = 0;
 		resMeth = resWaterTot = resFoodTot = weightedNeed = 0;
 		numRovers = numAstronaut = numForklift = numHall = numMine = numMonument = numRadar = numRecycle = numSolar = numTerraform = 0;
 		unitArr = new GameObject[1000]; unitArrCount = 0;

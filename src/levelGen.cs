@@ -76,6 +76,8 @@ public class levelGen : MonoBehaviour
 		PlayerPrefs.SetInt("resPop" + lev, UnitManager.resPop);
 		PlayerPrefs.SetInt("resPopCapacity" + lev, UnitManager.resPopCapacity);
 		PlayerPrefs.SetInt("resOre" + lev, UnitManager.resOre);
+		PlayerPrefs.SetInt("resGypsum" + lev, UnitManager.resGypsum);
+		PlayerPrefs.SetInt("resClay" + lev, UnitManager.resClay);
 		PlayerPrefs.SetFloat("resWaterTot" + lev, UnitManager.resWaterTot);
 		PlayerPrefs.SetInt("resFoodTot" + lev, (int)UnitManager.resFoodTot);
 		PlayerPrefs.SetFloat("resMeth" + lev, UnitManager.resMeth);
@@ -124,6 +126,8 @@ public class levelGen : MonoBehaviour
 			}
 		}
 		UnitManager.resOre = PlayerPrefs.GetInt("resOre" + lev);
+		UnitManager.resGypsum = PlayerPrefs.GetInt("resGypsum" + lev);
+		UnitManager.resClay = PlayerPrefs.GetInt("resClay" + lev);
 		UnitManager.resWaterTot = PlayerPrefs.GetFloat("resWaterTot" + lev);
 		UnitManager.resFoodTot = PlayerPrefs.GetInt("resFoodTot" + lev);
 		UnitManager.resMeth = PlayerPrefs.GetFloat("resMeth" + lev);

@@ -2,17 +2,18 @@ using UnityEngine;
 using UnityScript.Lang;
 
 // The mineral extractor (unit type 23, tag "miner", on a child of the miner's root): drives as the rover does
-// (ClickToMove, its base) along an A* path; standing on ore it digs (mode 2) the ore of its cell and the eight
-// around it out of the mineral map until it is full (mode 1) or the area is clean (news 13); beside a refinery
-// (type 34) it unloads its ore into UnitManager.resOre, more with each refinery research level (techRefinery).
+// (ClickToMove, its base) along an A* path; standing on minerals it digs (mode 2) the ore, gypsum and clay of its cell
+// and the eight around it out of their maps until it is full (mode 1) or the area is clean (news 13); then, beside a
+// refinery (type 34), it unloads them into UnitManager.resOre, resGypsum and resClay, more with each refinery research
+// level (techRefinery).
 public class miner : ClickToMove
 {
-	public float digRate = 0.05f; // map units a second it digs from each cell
-	public float kgPerUnit = 100; // kg of ore in one unit of the ore map
-	public float capacity = 100; // kg of ore it carries
+	public float digRate = 0.05f; // map units a second it digs of each mineral from each cell
+	public float kgPerUnit = 100; // kg of a mineral in one unit of its map
+	public float capacity = 100; // kg of minerals it carries
 	public float reach = 1.5f; // how near a refinery's box it unloads
-	public float refineryBonus = 0.25f; // extra ore per refinery research level
-	public float load; // kg of ore on board
+	public float refineryBonus = 0.25f; // extra yield per refinery research level
+	public float[] load = new float[3]; // kg on board of ore, gypsum and clay
 	int mode; // 0 drives or waits, 1 full, 2 digging
 
 	public override void Update()
@@ -20,49 +21,61 @@ public class miner : ClickToMove
 		base.Update();
 		if (transform.root.position.x > 0 && GetSnap() < SnapTo)
 		{
-			if (load > 0 && NearRefinery()) Unload();
+			if (mode != 2 && (load[0] >= 1 || load[1] >= 1 || load[2] >= 1) && NearRefinery()) Unload();
 			else if (mode == 2) Dig();
-			else if (mode == 0 && load < capacity && OreAround() >= 0.01f) mode = 2;
+			else if (mode == 0 && Load() < capacity && MineralsAround() >= 0.01f) mode = 2;
 		}
 	}
 
 	public override void Move(Vector3 dest)
 	{
-		mode = load >= capacity ? 1 : 0;
+		mode = Load() >= capacity ? 1 : 0;
 		base.Move(dest);
 	}
 
-	// The ore left in the miner's cell and the eight around it.
-	float OreAround()
+	// kg of minerals on board.
+	public float Load()
 	{
-		float ore = 0;
+		return load[0] + load[1] + load[2];
+	}
+
+	// The maps of the minerals it digs, as load holds them.
+	static Array[] Maps()
+	{
+		return new Array[] { ME_Minerals.minOre, ME_Minerals.minGyp, ME_Minerals.minClay };
+	}
+
+	// The minerals left in the miner's cell and the eight around it.
+	float MineralsAround()
+	{
+		float left = 0;
 		int cx = (int)transform.root.position.x, cz = (int)transform.root.position.z;
-		for (int x = cx - 1; x <= cx + 1; x++)
-			for (int z = cz - 1; z <= cz + 1; z++)
-				if (x >= 0 && x < 100 && z >= 0 && z < 100) ore += ClickToMove.Mineral(ME_Minerals.minOre, x, z);
-		return ore;
+		foreach (Array map in Maps())
+			for (int x = cx - 1; x <= cx + 1; x++)
+				for (int z = cz - 1; z <= cz + 1; z++)
+					if (x >= 0 && x < 100 && z >= 0 && z < 100) left += ClickToMove.Mineral(map, x, z);
+		return left;
 	}
 
 	void Dig()
 	{
-		float taken = 0;
 		int cx = (int)transform.root.position.x, cz = (int)transform.root.position.z;
-		for (int x = cx - 1; x <= cx + 1; x++)
-			for (int z = cz - 1; z <= cz + 1; z++)
-				if (x >= 0 && x < 100 && z >= 0 && z < 100)
-				{
-					float ore = ClickToMove.Mineral(ME_Minerals.minOre, x, z);
-					float dug = Mathf.Min(ore, digRate * Time.deltaTime);
-					((Array)ME_Minerals.minOre[x])[z] = ore - dug;
-					taken += dug;
-				}
-		load += taken * kgPerUnit;
-		if (load >= capacity)
+		Array[] maps = Maps();
+		for (int m = 0; m < 3; m++)
+			for (int x = cx - 1; x <= cx + 1; x++)
+				for (int z = cz - 1; z <= cz + 1; z++)
+					if (x >= 0 && x < 100 && z >= 0 && z < 100)
+					{
+						float left = ClickToMove.Mineral(maps[m], x, z);
+						float dug = Mathf.Min(left, digRate * Time.deltaTime);
+						((Array)maps[m][x])[z] = left - dug;
+						load[m] += dug * kgPerUnit;
+					}
+		if (Load() >= capacity)
 		{
-			load = capacity;
 			mode = 1;
 		}
-		else if (OreAround() < 0.01f)
+		else if (MineralsAround() < 0.01f)
 		{
 			mode = 0;
 			GUIHandlerMars.numNews = 1;
@@ -82,17 +95,26 @@ public class miner : ClickToMove
 		return false;
 	}
 
+	// The whole kg of each mineral on board go to the colony's stores; what is left of a kg stays on board for the next load.
 	void Unload()
 	{
-		UnitManager.resOre += (int)(load * (1 + refineryBonus * UnitManager.techRefinery));
-		load = 0;
+		float yield = 1 + refineryBonus * UnitManager.techRefinery;
+		int[] kg = new int[3];
+		for (int m = 0; m < 3; m++)
+		{
+			kg[m] = (int)(load[m] * yield);
+			load[m] -= kg[m] / yield;
+		}
+		UnitManager.resOre += kg[0];
+		UnitManager.resGypsum += kg[1];
+		UnitManager.resClay += kg[2];
 		mode = 0;
 		Camera.main.GetComponent<soundManager>().playSound(1004);
 	}
 
 	public override void OnMouseDown()
 	{
-		Select(23, 0.3f, "MINERAL EXTRACTOR\nStop on ore to mine it, then unload\nthe ore beside a refinery");
+		Select(23, 0.3f, "MINERAL EXTRACTOR\nStop on ore, gypsum or clay to mine it, then\nunload the load beside a refinery");
 	}
 
 	// 0 drives or waits, 1 full, 2 digging.
@@ -101,16 +123,16 @@ public class miner : ClickToMove
 		return mode;
 	}
 
-	// After the save's x:y:z: its type, the point it drives to, its mode and its load (read back from [4] on).
+	// After the save's x:y:z: its type, the point it drives to, its mode and its load of each mineral (read back from [4] on).
 	public virtual string GetSaveAction(int ty)
 	{
-		return SaveTarget(ty) + ":" + mode + ":" + load.ToString(System.Globalization.CultureInfo.InvariantCulture);
+		return SaveTarget(ty) + ":" + mode + ":" + string.Join(":", System.Array.ConvertAll(load, l => l.ToString(System.Globalization.CultureInfo.InvariantCulture)));
 	}
 
 	public virtual void SetSaveAction(string pI)
 	{
 		string[] saveD = LoadTarget(pI);
 		mode = UnityBuiltins.parseInt(saveD[7]);
-		load = UnityBuiltins.parseFloat(saveD[8]);
+		for (int m = 0; m < 3; m++) load[m] = UnityBuiltins.parseFloat(saveD[8 + m]);
 	}
 }

@@ -47,6 +47,8 @@ public class SaveTests
 		GameObject site = Add(Prefab(20), new Vector3(45, 0, 55));
 		site.GetComponent<construction>().SetSave("22:3:1:0");
 		UnitManager.resOre = 220;
+		UnitManager.resGypsum = 30;
+		UnitManager.resClay = 40;
 		UnitManager.resWaterTot = 55.5f;
 		UnitManager.resMeth = 12.5f;
 		g.Do("frames 2").Select(printer).Click("\"Print\"").Do("frames 1").Click("\"Print\"").Do("frames 1");
@@ -67,6 +69,8 @@ public class SaveTests
 		Assert.Contains("\"" + water.ToString("F1") + " L  (-1.0)\"", g.Screen);
 		Assert.Contains("\"-2 kWh\"", g.Screen);
 		Assert.Contains("\"120 kg\"", g.Screen);
+		Assert.Contains("\"30 kg\"", g.Screen);
+		Assert.Contains("\"40 kg\"", g.Screen);
 		Assert.Contains("\"12.5 L\"", g.Screen);
 
 		g.Click("Launch!").Do("frames 2").Click("(skipButton)").Do("frames 5");
@@ -87,6 +91,8 @@ public class SaveTests
 		Assert.Equal(1, UnitManager.numAstronaut);
 		Assert.Equal(1, UnitManager.numHall);
 		Assert.Equal(120, UnitManager.resOre);
+		Assert.Equal(30, UnitManager.resGypsum);
+		Assert.Equal(40, UnitManager.resClay);
 		Assert.Equal(food, UnitManager.resFoodTot);
 		Assert.Equal(water, UnitManager.resWaterTot);
 		Assert.Equal(12.5f, UnitManager.resMeth);

@@ -123,24 +123,37 @@ public class VehicleTests
 	// ---- the miner ----
 
 	[Fact]
-	public void MinerDigsOreAndUnloadsItBesideARefinery()
+	public void MinerDigsOreAndClayAndUnloadsThemBesideARefinery()
 	{
 		using var g = Game.Crewed("Launch_MinExt0 1");
 		GameObject miner = g.Unload("Mineral Ext. (1)", "minerParent(Clone)");
 		levelGen.LoadMinerals();
-		for (int x = 47; x <= 49; x++) for (int z = 39; z <= 41; z++) ((UnityScript.Lang.Array)ME_Minerals.minOre[x])[z] = 0.05f;
+		for (int x = 47; x <= 49; x++)
+			for (int z = 39; z <= 41; z++)
+			{
+				((UnityScript.Lang.Array)ME_Minerals.minOre[x])[z] = 0.05f;
+				((UnityScript.Lang.Array)ME_Minerals.minClay[x])[z] = 0.03f;
+			}
 		g.Select(miner).Click("\"Move\"").ClickWorld(new Vector3(48.5f, 0, 40.5f)).Do("seconds 2.2");
 		miner m = miner.GetComponentInChildren<miner>();
 		Assert.Equal(2, m.GetMode());
 		g.Do("seconds 4");
-		Assert.InRange(m.load, 44, 45); // 9 cells of 0.05, 100 kg a unit, until less than 0.01 is left
+		Assert.InRange(m.load[0], 44, 45); // 9 cells of 0.05, 100 kg a unit, until less than 0.01 is left
+		Assert.InRange(m.load[2], 26.9f, 27.1f); // and all the clay
 		Assert.Equal(0, m.GetMode());
 		Assert.Contains("The miner has cleaned the area of minerals.", g.Screen);
-		int load = (int)m.load;
+		int ore = (int)m.load[0], clay = (int)m.load[2];
 		Place(34, new Vector3(62, 0, 56), 2, 2); // a refinery
 		g.Do("frames 2").Click("\"Move\"").ClickWorld(new Vector3(59.5f, 0, 56.5f)).Do("seconds 6");
-		Assert.Equal(0, m.load);
-		Assert.Equal(load, UnitManager.resOre);
+		Assert.True(m.Load() < 2, "load " + m.Load()); // less than a kg of each
+		Assert.Equal(ore, UnitManager.resOre);
+		Assert.Equal(clay, UnitManager.resClay);
+
+		// ore under the miner beside the refinery: what it digs there reaches the colony's Ore too
+		int cx = (int)miner.transform.position.x, cz = (int)miner.transform.position.z;
+		for (int x = cx - 1; x <= cx + 1; x++) for (int z = cz - 1; z <= cz + 1; z++) ((UnityScript.Lang.Array)ME_Minerals.minOre[x])[z] = 0.05f;
+		g.Do("seconds 4");
+		Assert.InRange(UnitManager.resOre, ore + 44, ore + 45);
 	}
 
 	// ---- the forklift ----
