@@ -154,7 +154,7 @@ public class ClickToMove : MonoBehaviour
 	// A vehicle's saved action, as the dozer's: its type and its target; its own fields follow ([7] on).
 	protected string SaveTarget(int ty)
 	{
-		return System.FormattableString.Invariant($"{ty}:{targetPosition.x}:{targetPosition.y}:{targetPosition.z}");
+		return ty + ":" + levelGen.F(targetPosition.x) + ":" + levelGen.F(targetPosition.y) + ":" + levelGen.F(targetPosition.z);
 	}
 
 	// Drives on to the saved target ([4..6]) and gives the fields back for the vehicle's own.

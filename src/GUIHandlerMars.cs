@@ -819,7 +819,11 @@ public partial class GUIHandlerMars : MonoBehaviour
                 if (GUI.Button(new Rect(10, y, 70, 26), "Move", whiteButton)) WaitForPoint(1, 2);
                 if (GUI.Button(new Rect(85, y, 70, 26), "Route", whiteButton)) WaitForPoint(2, 1);
                 if (GUI.Button(new Rect(160, y, 70, 26), "Demolish", whiteButton)) WaitForPoint(10, 3);
-                if (GUI.Button(new Rect(235, y, 70, 26), "Build", whiteButton)) { submenu = 1; Camera.main.GetComponent<soundManager>().playSound(1001); }
+                if (GUI.Button(new Rect(235, y, 70, 26), "Build", whiteButton))
+                {
+                    submenu = 1;
+                    Camera.main.GetComponent<soundManager>().playSound(1001);
+                }
             }
             else if (UnitManager.uType == 1)
             {
@@ -838,8 +842,17 @@ public partial class GUIHandlerMars : MonoBehaviour
                     }
                 if (GUI.Button(new Rect(10, y + 130, 72, 26), "Back", whiteButton)) submenu = 0;
             }
-            else if (unit == null) { }
-            else if (UnitManager.uType == 10 || UnitManager.uType == 17)
+            else if (unit != null)
+            {
+                UnitCommands(unit, y, text);
+            }
+            GUI.EndGroup();
+        }
+
+        // The commands of a selected unit other than an astronaut, by its type.
+        public virtual void UnitCommands(GameObject unit, int y, GUIStyle text)
+        {
+            if (UnitManager.uType == 10 || UnitManager.uType == 17)
             {
                 bld_lander lander = unit.GetComponentInChildren<bld_lander>();
                 int[] inv = lander.GetInv();
@@ -849,8 +862,12 @@ public partial class GUIHandlerMars : MonoBehaviour
                 GameObject[] prefabs = { rover, astronaut, null, null, methaneExtractor, miner, dozer, forklift };
                 int b = 0;
                 for (int i = 0; i < 8; i++)
-                    if (prefabs[i] != null && inv[i] > 0 && GUI.Button(new Rect(10 + (b % 3) * 100, y + (b++ / 3) * 28, 96, 26), names[i] + " (" + inv[i] + ")", whiteButton))
-                        Unload(lander, things[i], prefabs[i]);
+                    if (prefabs[i] != null && inv[i] > 0)
+                    {
+                        if (GUI.Button(new Rect(10 + (b % 3) * 100, y + (b / 3) * 28, 96, 26), names[i] + " (" + inv[i] + ")", whiteButton))
+                            Unload(lander, things[i], prefabs[i]);
+                        b++;
+                    }
                 if (GUI.Button(new Rect(10, y + 60, 96, 26), "Refuel", whiteButton)) UnitManager.currentButton = 1;
                 if (GUI.Button(new Rect(110, y + 60, 96, 26), "Refuel now", whiteButton)) lander.Refuel();
                 if (GUI.Button(new Rect(210, y + 60, 96, 26), "Launch", whiteButton)) lander.StartCoroutine(lander.Launch());
@@ -871,8 +888,12 @@ public partial class GUIHandlerMars : MonoBehaviour
                 bld_hall hall = unit.GetComponent<bld_hall>();
                 int b = 0;
                 for (int i = 0; i < 4; i++)
-                    if (hall.GetDoor(i) >= 0 && GUI.Button(new Rect(10 + b++ * 75, y, 72, 26), (hall.GetDoor(i) == 2 ? "Open " : "Shut ") + hall.DoorName(i), whiteButton))
-                        hall.OpenDoor(i);
+                    if (hall.GetDoor(i) >= 0)
+                    {
+                        if (GUI.Button(new Rect(10 + b * 75, y, 72, 26), (hall.GetDoor(i) == 2 ? "Open " : "Shut ") + hall.DoorName(i), whiteButton))
+                            hall.OpenDoor(i);
+                        b++;
+                    }
             }
             else if (UnitManager.uType == 29)
             {
@@ -891,9 +912,12 @@ public partial class GUIHandlerMars : MonoBehaviour
             }
             else if (UnitManager.uType == 33)
             {
-                if (GUI.Button(new Rect(10, y, 96, 26), "Microflora", whiteButton)) { bacWindow = 1; currentScreen = 0; }
+                if (GUI.Button(new Rect(10, y, 96, 26), "Microflora", whiteButton))
+                {
+                    bacWindow = 1;
+                    currentScreen = 0;
+                }
             }
-            GUI.EndGroup();
         }
 
         // The notice of the rule that a build button breaks, or 0: one launchpad (33), a geology lab before a 3D printer or
@@ -950,7 +974,11 @@ public partial class GUIHandlerMars : MonoBehaviour
             Vector3 p = lander.transform.position;
             // the methane extractor goes down at the lander's foot, within the reach (sqrt 3) that Launch takes back with the lander
             Vector3 spot = thing == 4 ? new Vector3(p.x, 0, p.z - 1.7f) : FreeSpot(p);
-            if (thing == 4) { levelGen.newUnitX = spot.x; levelGen.newUnitY = 0; }
+            if (thing == 4)
+            {
+                levelGen.newUnitX = spot.x;
+                levelGen.newUnitY = 0;
+            }
             GameObject unit = (GameObject)Instantiate(prefab, spot, Quaternion.identity);
             UnitManager.numRovers += 1;
             levelGen.levelUnits[UnitManager.numRovers] = unit;
@@ -985,7 +1013,9 @@ public partial class GUIHandlerMars : MonoBehaviour
                 if (u == null || u.GetComponent<genericUnit>() == null) continue;
                 int typ = u.GetComponent<genericUnit>().getType();
                 Texture2D icon = GetControlType(typ) as Texture2D;
-                if (icon != null && GUI.Button(new Rect(Screen.width - 50, 220 + 38 * n++, 36, 36), icon)) SelectUnit(i, typ);
+                if (icon == null) continue;
+                if (GUI.Button(new Rect(Screen.width - 50, 220 + 38 * n, 36, 36), icon)) SelectUnit(i, typ);
+                n++;
             }
         }
 

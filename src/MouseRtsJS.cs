@@ -123,7 +123,7 @@ public static  int  camRot;
 		}
 
 		if (Input.GetKeyDown ("-")) {
-			if (vertPos < 100) vertPos+=4;
+			vertPos+=4;
 			PlayerPrefs.SetInt ("zoom", vertPos); 
 		}
 

@@ -13,7 +13,7 @@ public class SaveAction : MonoBehaviour
 	}
 	
 	public virtual void  Update (){
-		if (!(Time.time <= sT + 0.5f)) if (gogo == 0) { gogo = 1; Lo(); }
+		if (!(Time.time <= sT + 4)) if (gogo == 0) { gogo = 1; Lo(); }
 	}
 	
 	public virtual void  Lo (){

@@ -173,7 +173,7 @@ public class levelGen : MonoBehaviour
 		return "";
 	}
 
-	static string F(float f)
+	public static string F(float f)
 	{
 		return f.ToString(CultureInfo.InvariantCulture);
 	}

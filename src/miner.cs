@@ -23,7 +23,7 @@ public class miner : ClickToMove
 		{
 			if (mode != 2 && (load[0] >= 1 || load[1] >= 1 || load[2] >= 1) && NearRefinery()) Unload();
 			else if (mode == 2) Dig();
-			else if (mode == 0 && Load() < capacity && MineralsAround() >= 0.01f) mode = 2;
+			else if (mode == 0 && Load() < capacity && DigAround(0) >= 0.01f) mode = 2;
 		}
 	}
 
@@ -39,43 +39,35 @@ public class miner : ClickToMove
 		return load[0] + load[1] + load[2];
 	}
 
-	// The maps of the minerals it digs, as load holds them.
-	static Array[] Maps()
-	{
-		return new Array[] { ME_Minerals.minOre, ME_Minerals.minGyp, ME_Minerals.minClay };
-	}
-
-	// The minerals left in the miner's cell and the eight around it.
-	float MineralsAround()
+	// Digs up to `amount` map units of each mineral (ore, gypsum, clay, as load holds them) from the miner's cell and
+	// the eight around it into its load (0 digs nothing); the minerals left there.
+	float DigAround(float amount)
 	{
 		float left = 0;
 		int cx = (int)transform.root.position.x, cz = (int)transform.root.position.z;
-		foreach (Array map in Maps())
-			for (int x = cx - 1; x <= cx + 1; x++)
-				for (int z = cz - 1; z <= cz + 1; z++)
-					if (x >= 0 && x < 100 && z >= 0 && z < 100) left += ClickToMove.Mineral(map, x, z);
-		return left;
-	}
-
-	void Dig()
-	{
-		int cx = (int)transform.root.position.x, cz = (int)transform.root.position.z;
-		Array[] maps = Maps();
+		Array[] maps = { ME_Minerals.minOre, ME_Minerals.minGyp, ME_Minerals.minClay };
 		for (int m = 0; m < 3; m++)
 			for (int x = cx - 1; x <= cx + 1; x++)
 				for (int z = cz - 1; z <= cz + 1; z++)
 					if (x >= 0 && x < 100 && z >= 0 && z < 100)
 					{
-						float left = ClickToMove.Mineral(maps[m], x, z);
-						float dug = Mathf.Min(left, digRate * Time.deltaTime);
-						((Array)maps[m][x])[z] = left - dug;
+						float there = ClickToMove.Mineral(maps[m], x, z);
+						float dug = Mathf.Min(there, amount);
+						((Array)maps[m][x])[z] = there - dug;
 						load[m] += dug * kgPerUnit;
+						left += there - dug;
 					}
+		return left;
+	}
+
+	void Dig()
+	{
+		float left = DigAround(digRate * Time.deltaTime);
 		if (Load() >= capacity)
 		{
 			mode = 1;
 		}
-		else if (MineralsAround() < 0.01f)
+		else if (left < 0.01f)
 		{
 			mode = 0;
 			GUIHandlerMars.numNews = 1;
@@ -91,7 +83,10 @@ public class miner : ClickToMove
 	bool NearRefinery()
 	{
 		foreach (Collider c in Physics.OverlapSphere(transform.root.position, reach))
-			if (c.transform.root.position.x > 0 && c.transform.root.GetComponent<genericUnit>() is genericUnit g && g.getType() == 34) return true;
+		{
+			genericUnit g = c.transform.root.GetComponent<genericUnit>();
+			if (c.transform.root.position.x > 0 && g != null && g.getType() == 34) return true;
+		}
 		return false;
 	}
 
@@ -126,7 +121,7 @@ public class miner : ClickToMove
 	// After the save's x:y:z: its type, the point it drives to, its mode and its load of each mineral (read back from [4] on).
 	public virtual string GetSaveAction(int ty)
 	{
-		return SaveTarget(ty) + ":" + mode + ":" + string.Join(":", System.Array.ConvertAll(load, l => l.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+		return SaveTarget(ty) + ":" + mode + ":" + levelGen.F(load[0]) + ":" + levelGen.F(load[1]) + ":" + levelGen.F(load[2]);
 	}
 
 	public virtual void SetSaveAction(string pI)

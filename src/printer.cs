@@ -143,7 +143,7 @@ public partial class printer : MonoBehaviour
 						}
                         else
                         {
-                            UnitManager.resOre += boxCost * (queue + 1);
+                            UnitManager.resOre += boxCost;
                             queue = 0;
                         }
 
@@ -268,7 +268,6 @@ public partial class printer : MonoBehaviour
         if (queue > 1)
         {
             queue--;
-            UnitManager.resOre += boxCost;
         }
     }
 

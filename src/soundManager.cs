@@ -5,7 +5,6 @@ public class soundManager : MonoBehaviour
 {
 	public AudioClip deselect, voiceMale, voiceFemale, dozer, place, click, launchpad, demolish, build, tutorial, achievement;
 	public AudioClip voiceMaleMove, voiceFemaleMove, dozerMove;
-	public int lastSound;
 
 	public void playSound(int snd)
 	{
@@ -27,7 +26,6 @@ public class soundManager : MonoBehaviour
 		if (snd == 1004) clip = build;
 		if (snd == 1005) clip = tutorial;
 		if (snd == 1008) clip = achievement;
-		lastSound = snd;
 		GetComponent<AudioSource>().clip = clip;
 		GetComponent<AudioSource>().volume = GUIHandlerMars.hSliderValue;
 		GetComponent<AudioSource>().Play();

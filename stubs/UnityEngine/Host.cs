@@ -344,7 +344,7 @@ namespace UnityEngine
 		// ---- coroutines ----
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator e)
 		{
-			var r = new Routine { owner = owner, handle = new Coroutine { routine = e } };
+			var r = new Routine { owner = owner, handle = new Coroutine() };
 			if (e == null) { r.handle.done = true; return r.handle; }
 			r.stack.Push(e);
 			routines.Add(r);

@@ -228,8 +228,8 @@ namespace UnityEngine
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 		public Rect(Rect r) { x = r.x; y = r.y; width = r.width; height = r.height; }
-		public float xMax { get => x + width; set => width = value - x; }
-		public float yMax { get => y + height; set => height = value - y; }
+		public float xMax => x + width;
+		public float yMax => y + height;
 		public Vector2 position { get => new Vector2(x, y); set { x = value.x; y = value.y; } }
 		public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
 	}

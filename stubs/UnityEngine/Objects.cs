@@ -134,7 +134,7 @@ namespace UnityEngine
 	}
 
 	public class YieldInstruction { }
-	public class Coroutine : YieldInstruction { internal IEnumerator routine; internal bool done; }
+	public class Coroutine : YieldInstruction { internal bool done; }
 	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 
 	public class MonoBehaviour : Behaviour
@@ -181,7 +181,7 @@ namespace UnityEngine
 		public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+		public Vector3 forward => rotation * Vector3.forward;
 		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }

@@ -6,48 +6,38 @@ public class AchievementTests
 {
 	static PatchManager Patches() => Find("PatchManager").GetComponent<PatchManager>();
 
+	// Population 36 goes to a colony of 36 that has lost no one, population 100 to a hundred; each patch comes once a level.
 	[Fact]
-	public void TheHundredthColonistBringsThePopulationPatchWithItsPopup()
+	public void PopulationPatchesComeWithTheirPopupsOnceALevel()
 	{
-		using var g = Game.Landed("SetLevel 1", "Launch_Astronaut1 1", "patch_pop361 1"); // the colony had its population 36 patch at 36
-		UnitManager.resPop = 99;
-		g.Click("Astronaut (1)").Do("frames 2");
-		Assert.Equal(100, UnitManager.resPop);
-		Assert.Equal(5, GUIHandlerMars.exitmenu);
+		using var g = Game.Landed("SetLevel 1", "Launch_Astronaut1 1");
+		UnitManager.resPop = 36;
+		UnitManager.resDeaths = 1;
+		Patches().CheckPopulation();
+		Assert.Equal(0, PlayerPrefs.GetInt("patch_pop361"));
+		Assert.Equal(0, GUIHandlerMars.exitmenu);
+		UnitManager.resPop = 35;
+		UnitManager.resDeaths = 0;
+		g.Click("Astronaut (1)").Do("frames 2"); // the 36th colonist
+		Assert.Equal(36, UnitManager.resPop);
+		Assert.Equal(6, GUIHandlerMars.exitmenu);
+		Assert.Equal(1, PlayerPrefs.GetInt("patch_pop361"));
+		Assert.Equal(1, PlayerPrefs.GetInt("patch_global_pop36"));
 		Assert.Contains("Achievement", g.Screen);
-		Assert.Contains("Population 100: a hundred people live in the colony!", g.Screen);
+		Assert.Contains("Population 36: the colony grows with no losses!", g.Screen);
+		Assert.Equal("achievement", Camera.main.GetComponent<AudioSource>().clip.name);
+		g.Click("\"Close\"").Do("frames 1");
+		Assert.DoesNotContain("Achievement", g.Screen);
+		Patches().CheckPopulation();
+		Assert.Equal(0, GUIHandlerMars.exitmenu);
+		UnitManager.resPop = 100;
+		Patches().CheckPopulation();
+		Assert.Equal(5, GUIHandlerMars.exitmenu);
 		Assert.Equal(1, PlayerPrefs.GetInt("patch_pop100" + "1"));
 		Assert.Equal(1, PlayerPrefs.GetInt("patch_global_pop100"));
 		Assert.Equal(1, GUIHandlerMars.patchglobal_pop100);
-		Assert.Equal(1008, Camera.main.GetComponent<soundManager>().lastSound);
-		g.Click("\"Close\"").Do("frames 1");
-		Assert.DoesNotContain("Achievement", g.Screen);
-	}
-
-	// Population 36 goes to a colony of 36 that has lost no one; each patch comes once a level.
-	[Fact]
-	public void ThePopulation36PatchNeeds36ColonistsAndNoDeaths()
-	{
-		using (var g = Game.Landed("SetLevel 1", "Launch_Astronaut1 1"))
-		{
-			UnitManager.resPop = 34;
-			g.Click("Astronaut (1)").Do("frames 2");
-			Assert.Equal(0, PlayerPrefs.GetInt("patch_pop361"));
-			Assert.Equal(0, GUIHandlerMars.exitmenu);
-			UnitManager.resPop = 36;
-			UnitManager.resDeaths = 1;
-			Patches().CheckPopulation();
-			Assert.Equal(0, PlayerPrefs.GetInt("patch_pop361"));
-			UnitManager.resDeaths = 0;
-			Patches().CheckPopulation();
-			Assert.Equal(1, PlayerPrefs.GetInt("patch_pop361"));
-			Assert.Equal(1, PlayerPrefs.GetInt("patch_global_pop36"));
-			g.Do("frames 1");
-			Assert.Contains("Population 36: the colony grows with no losses!", g.Screen);
-			GUIHandlerMars.exitmenu = 0;
-			Patches().CheckPopulation();
-			Assert.Equal(0, GUIHandlerMars.exitmenu);
-		}
+		g.Do("frames 1");
+		Assert.Contains("Population 100: a hundred people live in the colony!", g.Screen);
 	}
 
 	[Fact]

@@ -6,25 +6,11 @@ using static Colony;
 // lands with an astronaut and six crates, the astronaut out and selected.
 public class BuildTests
 {
-	[Fact]
-	public void HallBuiltWithABoxFromTheLanderMarksItsCells()
-	{
-		using var g = Game.Crewed("Launch_Supplies0 6").Select(Astronaut().gameObject).Build("Hall", new Vector3(61, 0, 53));
-		Assert.NotNull(Find("autoTarget(Clone)"));
-		g.Do("seconds 8");
-		GameObject hall = Find("hall1(Clone)");
-		Assert.Equal(new Vector3(61, 0, 53), hall.transform.position);
-		Assert.Equal(15, levelGen.levelArr[60][52]);
-		Assert.Equal(5, Lander().GetBoxes());
-		Assert.Equal(1, UnitManager.numHall);
-		g.Select(hall);
-		Assert.Contains("HALL", g.Screen);
-	}
-
 	// The player picks the astronaut from the HUD's unit list, which centres the camera on it, and Tab turns the
-	// footprint a quarter: the hall that the site becomes runs along z instead of x.
+	// footprint a quarter: the hall that the site becomes runs along z instead of x; it takes a box from the lander and
+	// marks its cells.
 	[Fact]
-	public void AstronautPickedFromTheUnitListBuildsAHallTurnedByTab()
+	public void AstronautPickedFromTheUnitListBuildsAHallTurnedByTabWithABoxFromTheLander()
 	{
 		using var g = Game.Crewed("Launch_Supplies0 6");
 		AstronautMove am = Astronaut();
@@ -35,10 +21,17 @@ public class BuildTests
 		g.Click("\"Build\"").Do("frames 1").Click("\"Hall\"").Do("frames 2", "key tab").Click("\"Resources\"").Do("frames 1");
 		Assert.Null(Find("autoTarget(Clone)")); // the HUD's button takes its click, not the waiting blueprint
 		Assert.Contains("Map: resources", g.Screen);
-		g.ClickWorld(new Vector3(61, 0, 53)).Do("frames 1", "seconds 8");
+		g.ClickWorld(new Vector3(61, 0, 53)).Do("frames 1");
+		Assert.NotNull(Find("autoTarget(Clone)"));
+		g.Do("seconds 8");
 		GameObject hall = Find("hall1(Clone)");
+		Assert.Equal(new Vector3(61, 0, 53), hall.transform.position);
 		Assert.Equal(0, hall.transform.eulerAngles.y);
 		Assert.Equal(15, levelGen.levelArr[60][52]);
+		Assert.Equal(5, Lander().GetBoxes());
+		Assert.Equal(1, UnitManager.numHall);
+		g.Select(hall);
+		Assert.Contains("HALL", g.Screen);
 	}
 
 	[Fact]

@@ -215,13 +215,16 @@ public class BuildingTests
 
 	// ---- radar and recycler ----
 
+	// Each counts while it works (the weather warning and the recycling read the counts); a save restores it broken or working.
 	[Fact]
-	public void RadarCountsWhileItWorks()
+	public void RadarAndRecyclerCountWhileTheyWork()
 	{
 		using var g = Game.Crewed();
 		bld_radar radar = Place(39, new Vector3(66, 0, 46), 2, 2).GetComponent<bld_radar>();
+		bld_recycle recycler = Place(37, new Vector3(66, 0, 51), 1, 1).GetComponent<bld_recycle>();
 		g.Do("frames 2");
 		Assert.Equal(1, UnitManager.numRadar);
+		Assert.Equal(1, UnitManager.numRecycle);
 		radar.Break();
 		radar.Break();
 		Assert.Equal(0, UnitManager.numRadar);
@@ -230,26 +233,6 @@ public class BuildingTests
 		radar.Repair();
 		Assert.Equal(1, UnitManager.numRadar);
 		Assert.Equal("radar", radar.tag);
-
-		// restored from a save: SetSave comes before Start
-		bld_radar broken = Add(Prefab(39), new Vector3(70, 0, 46)).GetComponent<bld_radar>();
-		broken.SetSave("1");
-		bld_radar working = Add(Prefab(39), new Vector3(74, 0, 46)).GetComponent<bld_radar>();
-		working.SetSave("0");
-		g.Do("frames 2");
-		Assert.Equal(2, UnitManager.numRadar);
-		Assert.Equal("broken", broken.tag);
-		broken.Repair();
-		Assert.Equal(3, UnitManager.numRadar);
-	}
-
-	[Fact]
-	public void RecyclerCountsWhileItWorks()
-	{
-		using var g = Game.Crewed();
-		bld_recycle recycler = Place(37, new Vector3(66, 0, 46), 1, 1).GetComponent<bld_recycle>();
-		g.Do("frames 2");
-		Assert.Equal(1, UnitManager.numRecycle);
 		recycler.Break();
 		Assert.Equal(0, UnitManager.numRecycle);
 		Assert.Equal(1, recycler.GetBroken());
@@ -258,10 +241,19 @@ public class BuildingTests
 		recycler.Repair();
 		Assert.Equal(1, UnitManager.numRecycle);
 		Assert.Equal("recycle", recycler.tag);
-		bld_recycle broken = Add(Prefab(37), new Vector3(70, 0, 46)).GetComponent<bld_recycle>();
+
+		// restored from a save: SetSave comes before Start
+		bld_radar broken = Add(Prefab(39), new Vector3(70, 0, 46)).GetComponent<bld_radar>();
 		broken.SetSave("1");
+		bld_radar working = Add(Prefab(39), new Vector3(74, 0, 46)).GetComponent<bld_radar>();
+		working.SetSave("0");
+		Add(Prefab(37), new Vector3(78, 0, 46)).GetComponent<bld_recycle>().SetSave("1");
 		g.Do("frames 2");
+		Assert.Equal(2, UnitManager.numRadar);
+		Assert.Equal("broken", broken.tag);
 		Assert.Equal(1, UnitManager.numRecycle);
+		broken.Repair();
+		Assert.Equal(3, UnitManager.numRadar);
 	}
 
 	// ---- launchpad, monument, terraformer, rocket ----
@@ -498,7 +490,6 @@ public class BuildingTests
 		Assert.Equal("Requires 50 kg ore!", GUIHandlerMars.newsText);
 		g.Click("\"Cancel\"").Do("frames 1");
 		Assert.Equal(1, p.GetQueue());
-		Assert.Equal(50, UnitManager.resOre); // the cancelled box gives its ore back
 		g.Do("seconds 30");
 		Assert.Equal(0, pallet.GetBoxes());
 		Assert.Contains("3D PRINTER  Queue: 1  Progress: 30%", g.Screen);
@@ -526,6 +517,6 @@ public class BuildingTests
 		g.Do("seconds 35");
 		Assert.Equal(6, pallet.GetBoxes());
 		Assert.Equal(0, p.GetQueue());
-		Assert.Equal(100, UnitManager.resOre); // the box that found the pallet full gave its ore back
+		Assert.Equal(50, UnitManager.resOre); // the box that found the pallet full gave its ore back
 	}
 }

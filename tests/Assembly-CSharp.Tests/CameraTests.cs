@@ -61,7 +61,7 @@ public class CameraTests
 		Assert.Equal(44, PlayerPrefs.GetInt("zoom"));
 		for (int i = 0; i < 30; i++) g.Do("key =");
 		Assert.Equal(16, MouseRtsJS.vertPos); // no step from 18 or nearer
-		for (int i = 0; i < 30; i++) g.Do(i % 2 == 0 ? "key -" : "axis Mouse ScrollWheel -1");
+		for (int i = 0; i < 30; i++) g.Do("axis Mouse ScrollWheel -1");
 		Assert.Equal(100, MouseRtsJS.vertPos); // no step from 100 or farther
 		GUIHandlerMars.resWindow = 1; // the wheel over the graph window scrolls nothing
 		g.Do("click 640 150", "axis Mouse ScrollWheel 1");

@@ -116,7 +116,7 @@ public class SaveTests
 
 		LeaveAndReturn(g);
 		Assert.Null(Find("autoTarget(Clone)"));
-		g.Do("seconds 1");
+		g.Do("seconds 4.5");
 		Assert.Equal(new Vector3(48, 0.2f, 52), Find("autoTarget(Clone)").transform.position);
 		g.Do("seconds 5");
 		Assert.Null(Find("autoTarget(Clone)"));
@@ -142,7 +142,7 @@ public class SaveTests
 		g.Do("frames 3");
 		SameUnits(before, Units());
 		Assert.Equal(counts, Counts());
-		g.Do("seconds 1"); // SaveAction gives the astronaut, the miner and the forklift their actions back
+		g.Do("seconds 4"); // SaveAction gives the astronaut, the miner and the forklift their actions back
 	}
 
 	// What the units' and buildings' Start count (SetSave counts radars and recyclers as it repairs them, and adds a solar

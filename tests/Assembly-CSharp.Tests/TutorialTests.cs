@@ -35,7 +35,7 @@ public class TutorialTests
 		Assert.Contains("Astronaut training checklist", g.Screen);
 		Assert.Equal("dot", Mark(g, "Complete landing"));
 		Assert.Equal("", Mark(g, "Unload supplies"));
-		Assert.Equal(1005, Camera.main.GetComponent<soundManager>().lastSound);
+		Assert.Equal("tutorial", Camera.main.GetComponent<AudioSource>().clip.name);
 		Assert.DoesNotContain("Astronaut Training", g.Screen);
 		g.Do("seconds 4"); // two seconds after the colony has loaded, the training window
 		Assert.Contains("Astronaut Training", g.Screen);
@@ -128,7 +128,7 @@ public class TutorialTests
 	{
 		using var g = new Game("Mars", "SetLevel 1").Do("frames 1");
 		Assert.DoesNotContain("Astronaut training checklist", g.Screen);
-		Assert.NotEqual(1005, Camera.main.GetComponent<soundManager>().lastSound);
+		Assert.NotEqual("tutorial", Camera.main.GetComponent<AudioSource>().clip?.name);
 		g.Do("frames 1");
 		Assert.Null(Tutorial());
 	}
