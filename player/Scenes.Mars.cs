@@ -101,16 +101,17 @@ namespace Player
 			GameObject lander = Child(landerParent, "lander", Vector3.zero, typeof(AudioSource));
 			lander.tag = "rocket";
 			lander.AddComponent<Animation>();
-			Box(lander, new Vector3(0, 1, 0), new Vector3(3, 2, 3));
+			Box(lander, new Vector3(0, 1, 0), new Vector3(4, 2, 4)); // the 4 x 4 cells it blocks: a unit beside them touches it
 			bld_lander bl = lander.AddComponent<bld_lander>();
 			bl.uType = 10; bl.selectbox = selector; bl.selX = 0.4f; bl.selZ = 0.4f;
 			bl.pE1 = Child(lander, "pE1", Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 			bl.pE2 = Child(lander, "pE2", Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 
-			// the astronaut prefab
+			// the astronaut prefab: a body well under a cell (half of it under the half-unit step back after building, the site
+			// at spawnDist), which still reaches a building or boulder from the next cell
 			GameObject astronaut = Prefab("astronaut", typeof(Rigidbody), typeof(AudioSource), typeof(Animation), typeof(AstarAI), typeof(Seeker));
 			astronaut.layer = UnitLayer;
-			Box(astronaut, new Vector3(0, 0.55f, 0), new Vector3(2.2f, 1, 2.2f), true);
+			Box(astronaut, new Vector3(0, 0.55f, 0), new Vector3(0.7f, 1, 0.7f), true);
 			Blanks(astronaut.AddComponent<soundManager>());
 			AstronautMove am = astronaut.AddComponent<AstronautMove>();
 			am.unitType = 1;

@@ -17,9 +17,16 @@ public class ClickToMove : MonoBehaviour
 	static readonly int[] peak = { 67, 45, 22, 226, 209 };
 	static readonly float[] width = { 3, 5, 4, 12, 3 };
 
+	// A vehicle that nothing numbered (the old toolbar's) numbers itself, as CarMove does.
 	public virtual void Start()
 	{
 		targetPosition = transform.root.position;
+		if (GetID() == 0)
+		{
+			UnitManager.numRovers++;
+			levelGen.levelUnits[UnitManager.numRovers] = transform.root.gameObject;
+			transform.root.GetComponent<genericUnit>().SetID(UnitManager.numRovers);
+		}
 	}
 
 	public virtual void Update()

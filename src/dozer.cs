@@ -322,7 +322,7 @@ public class dozer : UnityEngine.MonoBehaviour
 			targetPosition.x = UnityScript.Lang.UnityBuiltins.parseFloat(((string)(((string[])(saveD))[4])));
 			targetPosition.y = UnityScript.Lang.UnityBuiltins.parseFloat(((string)(((string[])(saveD))[5])));
 			targetPosition.z = UnityScript.Lang.UnityBuiltins.parseFloat(((string)(((string[])(saveD))[6])));
-			UnityScript.Lang.UnityRuntimeServices.Invoke(GetComponent("AstarAI"), "NewPath", new object[] {new UnityEngine.Vector3(targetPosition.x, transform.position.y, targetPosition.z)}, typeof(UnityEngine.MonoBehaviour));
+			UnityScript.Lang.UnityRuntimeServices.Invoke(transform.root.GetComponent("AstarAI"), "NewPath", new object[] {new UnityEngine.Vector3(targetPosition.x, transform.position.y, targetPosition.z)}, typeof(UnityEngine.MonoBehaviour));
 		}
 		else
 		{

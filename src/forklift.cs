@@ -14,8 +14,6 @@ public class forklift : ClickToMove
 	GameObject aiSite;
 	int forkIndex;
 	float aiTimer;
-	Vector3 rotTarget;
-	int turning;
 
 	public override void Start()
 	{
@@ -47,21 +45,12 @@ public class forklift : ClickToMove
 			else if (GetSnap() < SnapTo) StopAI(); // the path ended short of the site
 		}
 		Drive();
-		if (turning == 1)
-		{
-			Vector3 look = rotTarget - transform.position;
-			look.y = 0;
-			Quaternion want = Quaternion.LookRotation(look);
-			transform.rotation = Quaternion.RotateTowards(transform.rotation, want, Time.deltaTime * 180);
-			if (Quaternion.Angle(transform.rotation, want) < 1) turning = 0;
-		}
 	}
 
 	// The player's move stops its AI.
 	public override void Move(Vector3 dest)
 	{
 		StopAI();
-		turning = 0;
 		base.Move(dest);
 	}
 
@@ -90,7 +79,6 @@ public class forklift : ClickToMove
 		ai = 1;
 		UnitManager.forkliftTaskArr[forkIndex] = siteID;
 		targetPosition = new Vector3(aiSite.transform.position.x, transform.position.y, aiSite.transform.position.z);
-		turning = 0;
 		GetComponent<AstarAI>().NewPath(targetPosition, 0, siteID);
 		if (GetComponent<AstarAI>().GetError(siteID))
 		{
@@ -154,14 +142,16 @@ public class forklift : ClickToMove
 		Select(36, 0.2f, "FORKLIFT\nCarries up to six supply boxes\nDeselect to automate construction and repair");
 	}
 
-	// Stops and turns the forks toward an astronaut coming for a box, and waits for it a while.
+	// Stops and turns the forks toward an astronaut coming for a box (at once: one that stands near touches it in a
+	// moment, and IsTarget is asked then), and waits for it a while.
 	public virtual void SetRotTarget(Vector3 pos)
 	{
 		StopAI();
 		aiTimer = Time.time + waitForAstronaut;
 		targetPosition = transform.position;
-		rotTarget = pos;
-		turning = 1;
+		Vector3 look = pos - transform.position;
+		look.y = 0;
+		transform.rotation = Quaternion.LookRotation(look);
 	}
 
 	// Whether a point (an astronaut) stands in front of the forks.

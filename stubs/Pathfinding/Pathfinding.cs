@@ -106,7 +106,8 @@ public class AstarPath : MonoBehaviour
 		return null;
 	}
 
-	/// <summary>A* over the grid, 8 neighbours, no corner cutting; the goal moves to the nearest walkable cell.</summary>
+	/// <summary>A* over the grid, 8 neighbours, no corner cutting; the goal moves to the nearest walkable cell, and the path
+	/// ends at that cell's point nearest the target (as the asset's Seeker ends it).</summary>
 	internal Path FindPath(Vector3 start, Vector3 end)
 	{
 		var path = new Path();
@@ -141,8 +142,10 @@ public class AstarPath : MonoBehaviour
 		cells.Reverse();
 		path.vectorPath.Add(start);
 		foreach (GraphNode n in cells) path.vectorPath.Add(new Vector3(n.position.x, start.y, n.position.z));
-		if (Node(end) == to) path.vectorPath[path.vectorPath.Count - 1] = new Vector3(end.x, start.y, end.z);
-		else if (to == from) path.vectorPath.Add(new Vector3(to.position.x, start.y, to.position.z));
+		// it ends at the point of the last cell nearest the target (the target itself when that cell is walkable)
+		Vector3 last = Node(end) == to ? new Vector3(end.x, start.y, end.z)
+			: new Vector3(Mathf.Clamp(end.x, to.x + 0.01f, to.x + 0.99f), start.y, Mathf.Clamp(end.z, to.z + 0.01f, to.z + 0.99f));
+		if (cells.Count == 0) path.vectorPath.Add(last); else path.vectorPath[path.vectorPath.Count - 1] = last;
 		return path;
 	}
 

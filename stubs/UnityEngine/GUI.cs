@@ -1,6 +1,7 @@
 // Stand-in for Unity's immediate-mode GUI: no pixels. Each frame's OnGUI calls are kept as the screen, one line
 // per control with its rectangle in screen coordinates and its text or texture name; a click that falls inside a
-// button's rectangle makes it return true, and a click on a slider moves it to that point.
+// button's rectangle makes it return true, a click on a slider moves it to that point, and the mouse wheel scrolls
+// the scroll view under the mouse.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -120,9 +121,13 @@ namespace UnityEngine
 		}
 		public static void DragWindow(Rect r) { }
 
+		/// <summary>A scroll view: the mouse wheel over it (the "Mouse ScrollWheel" axis, one notch 1 or -1) moves its view
+		/// 40 pixels a notch, down for a negative turn, within the view's height.</summary>
 		public static Vector2 BeginScrollView(Rect r, Vector2 scroll, Rect view)
 		{
 			Rect a = Abs(r);
+			float wheel = Input.GetAxis("Mouse ScrollWheel");
+			if (wheel != 0 && Clip(a).Contains(Mouse)) scroll.y = Mathf.Clamp(scroll.y - 40 * wheel, 0, Math.Max(0, view.height - r.height));
 			Line("ScrollView", a, "scrolled " + Num(scroll.x) + "," + Num(scroll.y));
 			areas.Push(new Area { offset = a.position - view.position - scroll, clip = Clip(a) });
 			return scroll;

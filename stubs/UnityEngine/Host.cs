@@ -83,10 +83,10 @@ namespace UnityEngine
 			Time.Advance();
 			AwakePending();
 			// The scripts of this frame, taken once: whether each runs is asked at its turn (an object that a script
-			// turns on runs its later messages this frame); scripts made during the frame start on the next one.
+			// turns on runs its later messages this frame); scripts made during the frame start on the next one, or before a
+			// physics message that reaches them.
 			List<MonoBehaviour> all = Behaviours();
-			foreach (MonoBehaviour b in all.FindAll(b => !started.Contains(b) && b.gameObject.activeInHierarchy))
-				if (!started.Contains(b) && Runs(b)) { started.Add(b); Message(b, "Start", null); }
+			foreach (MonoBehaviour b in all.FindAll(b => !started.Contains(b) && b.gameObject.activeInHierarchy)) StartOnce(b);
 			Each(all, "FixedUpdate");
 			contacts = Physics.Contacts(contacts);
 			if (Input.clickButton >= 0) MouseDown();
@@ -99,6 +99,17 @@ namespace UnityEngine
 			DestroyDue();
 			Input.EndFrame();
 			if (pendingScene != null) LoadScene(pendingScene);
+		}
+
+		static void StartOnce(MonoBehaviour b)
+		{
+			if (!started.Contains(b) && Runs(b)) { started.Add(b); Message(b, "Start", null); }
+		}
+
+		/// <summary>As Unity: an object's scripts start before any physics message reaches them (one made this frame too).</summary>
+		internal static void StartScripts(GameObject g)
+		{
+			foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList()) StartOnce(b);
 		}
 
 		static void Each(List<MonoBehaviour> all, string message)

@@ -152,7 +152,9 @@ namespace UnityEngine
 
 		static void Tell(Collider c, string message, object other)
 		{
-			if (c.Live && (other is Collision || ((Collider)other).Live)) Host.Send(c.gameObject, message, other);
+			if (!c.Live || other is Collider o && !o.Live) return;
+			Host.StartScripts(c.gameObject);
+			Host.Send(c.gameObject, message, other);
 		}
 	}
 }

@@ -101,7 +101,7 @@ public class BuildTests
 	public void DemolishedHallFreesItsCellsAndGivesBackItsBox()
 	{
 		using var g = Game.Crewed("Launch_Supplies0 6").Select(Astronaut().gameObject).Build("Hall", new Vector3(61, 0, 53));
-		g.Do("seconds 8").Click("\"Demolish\"").ClickWorld(new Vector3(61, 1, 53)).Do("seconds 12");
+		g.Do("seconds 3.5").Click("\"Demolish\"").ClickWorld(new Vector3(61, 0, 53)).Do("seconds 6");
 		Assert.Null(Find("hall1(Clone)"));
 		Assert.Equal(0, levelGen.levelArr[60][52]);
 		Assert.True(AstarPath.active.GetNearest(new Vector3(60.5f, 0, 52.5f)).node.walkable);

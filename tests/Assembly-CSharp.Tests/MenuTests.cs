@@ -22,14 +22,22 @@ public class MenuTests
 		Assert.Equal("MapEditor", Application.loadedLevelName);
 	}
 
+	// The large rocket raises the weight limit; the weather rocket's satellites sit in the list's last row, which the
+	// mouse wheel over the list scrolls to.
 	[Fact]
-	public void LargeRocketButtonRaisesTheWeightLimit()
+	public void RocketButtonsSetTheWeightLimitAndTheWheelReachesTheLastRow()
 	{
-		using var g = new Game("MainMenu", "allowColonists0 1");
+		using var g = new Game("MainMenu", "allowColonists0 1", "numGeolab0 1");
 		g.Do("frames 1");
 		Assert.Contains("Max allowable weight: 7000 kg", g.Screen);
 		g.Click("(butR2)").Do("frames 1");
 		Assert.Contains("Max allowable weight: 22000 kg", g.Screen);
+		g.Click("(butR3)").Do("frames 1", "click 250 140");
+		Assert.Contains("Total weight: 6000 kg", g.Screen);
+		for (int i = 0; i < 5; i++) g.Do("axis Mouse ScrollWheel -1");
+		Assert.Contains("ScrollView [30,72 246x510] scrolled 0,170", g.Screen); // 40 a notch, down to the list's end
+		g.Click("\"+\"").Do("frames 1");
+		Assert.Contains("Total weight: 7000 kg", g.Screen);
 	}
 
 	[Fact]

@@ -34,8 +34,12 @@ public class MusicAndToolbarTests
 	{
 		using var g = Game.Calm();
 		GUIHandler bar = Find("Toolbar").GetComponent<GUIHandler>();
-		g.Click("\"Spawn New Rover\"").Click("\"Spawn Astronaut\"").Click("\"Spawn Car\"").Do("frames 2");
+		g.Click("\"Spawn New Rover\"").Click("\"Spawn New Rover\"").Click("\"Spawn Astronaut\"").Click("\"Spawn Car\"").Do("frames 2");
 		Assert.Equal(bar.spawnLocation, Find("roverParent(Clone)").transform.position);
+		GameObject[] rovers = GameObject.FindGameObjectsWithTag("rover"); // each numbers itself, as the car does
+		Assert.Equal(new[] { 1, 2 }, new[] { rovers[0].GetComponent<genericUnit>().GetID(), rovers[1].GetComponent<genericUnit>().GetID() });
+		g.Select(rovers[1]);
+		Assert.Contains("\"Explore\"", g.Screen);
 		Assert.Equal(bar.spawnLocation, Find("astronaut(Clone)").transform.position, new Approx(0.5f));
 		GameObject car = Find("car(Clone)");
 		Assert.Equal(bar.spawnLocationCar, car.transform.position);

@@ -131,8 +131,9 @@ public class SaveTests
 		using var g = Game.Landed();
 		int[] buildings = { 8, 13, 14, 17, 22, 24, 25, 29, 30, 31, 32, 34, 35, 37, 38, 39, 42, 43, 44 };
 		for (int i = 0; i < buildings.Length; i++) Place(buildings[i], new Vector3(10 + (i % 5) * 9, 0, 10 + (i / 5) * 9));
-		int[] units = { 1, 2, 11, 23, 36, 12, 15, 16, 45, 18, 19, 20, 21 };
+		int[] units = { 27, 2, 11, 23, 36, 12, 15, 16, 45, 18, 19, 20, 21 };
 		for (int i = 0; i < units.Length; i++) Add(Prefab(units[i]), new Vector3(60 + (i % 4) * 8, 0, 60 + (i / 4) * 8));
+		Add(Prefab(1), new Vector3(60.8f, 0, 68)); // an astronaut beside the forklift: restored, they touch before its Start
 		Add(Prefab(33), new Vector3(90, 0, 20)).GetComponentInChildren<bld_farm>().SetupFarm();
 		g.Do("frames 5");
 		var before = Units();

@@ -64,7 +64,7 @@ public class VehicleTests
 		Vector3 rock = rk.transform.position;
 		Vector3 dozer = dz.transform.position;
 		Assert.True(Vector3.Distance(dozer, rock) < 2.5f, "dozer at " + dozer);
-		g.Select(Astronaut().gameObject).Click("\"Move\"").ClickWorld(new Vector3(42.5f, 0, 55.6f)).Do("seconds 8"); // to its north side
+		g.Select(Astronaut().gameObject).Click("\"Move\"").ClickWorld(new Vector3(42.5f, 0, 54.5f)).Do("seconds 8"); // into its north side
 		Assert.True(rk.transform.position.z < rock.z, "rock at " + rk.transform.position + " dozer " + dz.transform.position + " astronaut " + Astronaut().transform.position); // toward the dozer, away from the unit
 		Assert.Equal(0.3f, Vector3.Distance(rk.transform.position, rock), 3);
 	}
@@ -190,13 +190,15 @@ public class VehicleTests
 		Assert.True(f.IsTarget(fork.transform.position + Vector3.forward * 2));
 		Assert.False(f.IsTarget(fork.transform.position - Vector3.forward * 2));
 		f.AddBox();
-		g.Select(fork);
+		// the astronaut three metres behind the forks: near enough to reach them before they would turn at 180 degrees a second
+		g.Select(Astronaut().gameObject).Click("\"Move\"").ClickWorld(fork.transform.position - Vector3.right * 3).Do("seconds 3");
+		g.Select(fork); // selected, the forklift runs no AI of its own: the astronaut, left to its own work, fetches the box
 		Assert.Contains("FORKLIFT", g.Screen);
-		// a site that needs a box, and the astronaut left to its own work
+		fork.transform.rotation = Quaternion.LookRotation(Vector3.right);
 		GameObject site = Add(Prefab(18), new Vector3(62, 0, 52));
 		levelGen.levelArr[61][51] = levelGen.levelArr[61][52] = levelGen.levelArr[62][51] = levelGen.levelArr[62][52] = 18;
 		site.GetComponent<construction>().SetSave("8:2:1:0");
-		g.ClickWorld(new Vector3(45, 0, 45)).Do("seconds 20");
+		g.Do("seconds 20");
 		Assert.Equal(0, f.GetBoxes());
 		Assert.NotNull(Find("solarpanelfarm(Clone)"));
 	}
