@@ -1,7 +1,7 @@
 // The "Mars" scene's weather and the scripts around it: the weather scheduler with its prefabs (dust devil, meteor,
 // ambient dust, dust storm, solar flare with its flare, the radar warning ring) and the sky; the tutorial (level 11)
 // with its arrow and the blocker it removes; the music and the version check; the planet globe with its clouds and
-// the twinkling stars; the free-look camera (MouseRtsJS2, off until something hands the camera to it); and the old
+// the twinkling stars; the free-look camera (MouseRtsJS2, which has the camera until the first click); and the old
 // spawn toolbar (GUIHandler) with the car it spawns and the templates that mouseGrid clones for it.
 using UnityEngine;
 
@@ -69,7 +69,8 @@ namespace Player
 		}
 
 		// The planet globe (off the map) with its atmosphere, two cloud layers and a satellite, the stars behind it,
-		// and the free-look camera beside MouseRtsJS on the main camera, off until it is given the camera.
+		// and the free-look camera on the main camera: the scene starts with it, MouseRtsJS off; its first left click
+		// hands the camera to MouseRtsJS at the colony view.
 		static void MarsGlobe(GameObject cam)
 		{
 			GameObject globe = Make("MarsGlobe", new Vector3(-300, 0, -300), typeof(MeshRenderer));
@@ -83,7 +84,8 @@ namespace Player
 			clouds.marsMat = new Material { name = "marsMat" };
 			clouds.marsMatTerr = new Material { name = "marsMatTerr" };
 			Make("stars", new Vector3(-300, 0, -200), typeof(MeshRenderer), typeof(twinkle));
-			cam.AddComponent<MouseRtsJS2>().enabled = false;
+			cam.AddComponent<MouseRtsJS2>();
+			cam.GetComponent<MouseRtsJS>().enabled = false;
 		}
 
 		// The old spawn toolbar: a rover and an astronaut in the middle of the map, the car beside them, and the

@@ -144,13 +144,16 @@ public class CameraTests
 		}
 	}
 
-	// The free-look camera turns the view at the screen's edges and gives the camera back to MouseRtsJS on a click.
+	// The scene starts with the free-look camera, which turns the view at the screen's edges and gives the camera to
+	// MouseRtsJS on the first click.
 	[Fact]
 	public void TheFreeLookCameraTurnsAtTheEdgesAndHandsBackOnAClick()
 	{
-		using var g = Game.Calm();
-		Camera.main.GetComponent<MouseRtsJS>().enabled = false;
-		Camera.main.GetComponent<MouseRtsJS2>().enabled = true;
+		using var g = Game.Mars("SetLevel 1", "weatherLevel1 99");
+		Assert.False(Camera.main.GetComponent<MouseRtsJS>().enabled);
+		Assert.True(Camera.main.GetComponent<MouseRtsJS2>().enabled);
+		g.Do("key m", "frames 1");
+		Assert.Equal("Mars", Application.loadedLevelName); // MouseRtsJS's keys wait for it
 		Input.MoveMouse(100, 400);
 		g.Do("frames 25");
 		Assert.Equal(360 - 40, Cam().eulerAngles.y, 1); // 80 degrees a second
