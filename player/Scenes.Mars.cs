@@ -101,7 +101,7 @@ namespace Player
 			GameObject lander = Child(landerParent, "lander", Vector3.zero, typeof(AudioSource));
 			lander.tag = "rocket";
 			lander.AddComponent<Animation>();
-			Box(lander, new Vector3(0, 1, 0), new Vector3(4, 2, 4)); // the 4 x 4 cells it blocks: a unit beside them touches it
+			Box(lander, new Vector3(0, 1, 0), new Vector3(3.6f, 2, 3.6f)); // its legs: a unit beside the 4 x 4 cells it blocks touches them
 			bld_lander bl = lander.AddComponent<bld_lander>();
 			bl.uType = 10; bl.selectbox = selector; bl.selX = 0.4f; bl.selZ = 0.4f;
 			bl.pE1 = Child(lander, "pE1", Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
