@@ -1,11 +1,13 @@
 using UnityEngine;
 using UnityScript.Lang;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 
 // Lays the level: the 100 x 100 map of cell codes (0 = free) and the units of the colony by unit number;
 // restores the colony saved when the player last left this level (SaveColony, called by GUIHandlerMars.GoMenu),
-// and after a launch from the rocket screen it lets the player place the lander.
+// and after a launch from the rocket screen it lets the player place the lander, or a large or colonist rocket lands
+// on the colony's launchpad.
 // The save, in PlayerPrefs (+LevStr): "SaveGame" the units ("number:type:x:y:z:rotation:GetSave", split by ","),
 // "SaveGameGrid" the map's cells in use ("x:z:code"), "SaveGameAction" the units' actions that SaveAction restores
 // ("x:y:z:type:action"), and the colony keys that the rocket screen shows (Sols, res*, numGeolab, RocketLanded).
@@ -15,6 +17,7 @@ public class levelGen : MonoBehaviour
 	public static GameObject[] levelUnits;
 	public static float newUnitX, newUnitY; // where the lander put its newest unit down
 	public GameObject[] unitPrefabs = new GameObject[46]; // what each unit type code is made from (index = type)
+	public GameObject[] colonistParents = new GameObject[2]; // the colonists (unit type 4), taken by turns by unit number
 
 	void Awake()
 	{
@@ -38,11 +41,47 @@ public class levelGen : MonoBehaviour
 		GameObject.Find("Loading").GetComponent<Loading>().KillMe();
 		if (PlayerPrefs.GetInt("Reload", 1) == 0)
 		{
-			// the rocket's food and water go to the colony's stores; its lander waits to be placed
+			// the rocket's food and water go to the colony's stores; its lander waits to be placed, a large (1) or
+			// colonist (3) rocket lands on the launchpad
 			UnitManager.resFoodTot += 10 * PlayerPrefs.GetInt("Launch_Food" + UnitManager.LevStr);
 			UnitManager.resWaterTot += 10 * PlayerPrefs.GetInt("Launch_Water" + UnitManager.LevStr);
-			UnitManager.placeObj = 10;
+			int rocketType = PlayerPrefs.GetInt("Launch_RocketType");
+			bld_launchpad pad = Launchpad();
+			if ((rocketType == 1 || rocketType == 3) && pad != null) StartCoroutine(LandOnPad(pad));
+			else UnitManager.placeObj = 10;
 			PlayerPrefs.SetInt("Reload", 1);
+		}
+	}
+
+	// The colony's launchpad, if it has one.
+	static bld_launchpad Launchpad()
+	{
+		for (int i = 1; i < levelUnits.Length; i++)
+			if (levelUnits[i] != null && levelUnits[i].GetComponent<bld_launchpad>() != null) return levelUnits[i].GetComponent<bld_launchpad>();
+		return null;
+	}
+
+	// The pad's rocket (a lander of type 17) lands once the loading screen goes and takes the launch's cargo as mouseGrid
+	// hands it to a small lander; the colonists step out where colonists come from (ColonistOriginX/Z, set by the pad).
+	IEnumerator LandOnPad(bld_launchpad pad)
+	{
+		yield return pad.StartCoroutine(pad.Launch());
+		string lev = UnitManager.LevStr;
+		string[] keys = { "Launch_SmallRover", "", "Launch_Astronaut", "Launch_Supplies", "Launch_MethaneExtractor", "Launch_MinExt", "Launch_Dozer", "Launch_Forklift" };
+		int[] cargo = new int[8];
+		for (int i = 0; i < 8; i++) cargo[i] = keys[i] == "" ? 0 : PlayerPrefs.GetInt(keys[i] + lev);
+		bld_lander rocket = pad.rocket.GetComponent<bld_lander>();
+		rocket.SetInv(cargo);
+		rocket.SetID(pad.GetComponent<genericUnit>().GetID());
+		rocket.SetFuel(14);
+		PlayerPrefs.SetInt("RocketLanded" + lev, 1);
+		Vector3 origin = new Vector3(UnitManager.ColonistOriginX, 0, UnitManager.ColonistOriginZ);
+		for (int i = 0; i < PlayerPrefs.GetInt("Launch_Colonist" + lev); i++)
+		{
+			UnitManager.numRovers++;
+			GameObject colonist = (GameObject)Instantiate(colonistParents[UnitManager.numRovers % 2], origin, Quaternion.identity);
+			levelUnits[UnitManager.numRovers] = colonist;
+			colonist.BroadcastMessage("SetID", UnitManager.numRovers, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -64,7 +103,7 @@ public class levelGen : MonoBehaviour
 			if (action != "") actions.Add(place + ":" + action);
 			if (u.GetComponentInChildren<bld_geolab>() != null) geolab = 1;
 			bld_launchpad pad = u.GetComponent<bld_launchpad>();
-			if (pad != null && pad.rocket.transform.position.y > p.y - 100 && pad.rocket.transform.position.x > 0) rocketLanded = 1;
+			if (pad != null && pad.rocket.transform.position.y > p.y - 100 && pad.rocket.GetComponent<bld_lander>().HasLaunched() == 0) rocketLanded = 1;
 		}
 		for (int x = 0; x < 100; x++)
 			for (int z = 0; z < 100; z++)
@@ -108,6 +147,7 @@ public class levelGen : MonoBehaviour
 				AstronautMove am = unitPrefabs[1].GetComponent<AstronautMove>();
 				prefab = t == 15 ? am.bHall1Road : am.bHall2Road;
 			}
+			if (t == 4) prefab = colonistParents[n % 2];
 			Vector3 p = new Vector3(UnityBuiltins.parseFloat(s[2]), UnityBuiltins.parseFloat(s[3]), UnityBuiltins.parseFloat(s[4]));
 			GameObject u = (GameObject)Instantiate(prefab, p, Quaternion.Euler(0, rot, 0));
 			u.GetComponent<genericUnit>().unitType = t;

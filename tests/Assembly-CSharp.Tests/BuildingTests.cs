@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Colony;
@@ -259,47 +260,50 @@ public class BuildingTests
 	// ---- launchpad, monument, terraformer, rocket ----
 
 	[Fact]
-	public void LaunchpadTakesPowerOpensTheColonyToColonistsAndItsRocketLandsAfterTheLoadingScreen()
+	public void AColonistRocketLandsOnTheLaunchpadWithItsCargoAndItsColonistsJoinThePopulation()
 	{
-		using var g = Game.Crewed();
-		GameObject pad = Place(17, new Vector3(70, 0, 60), 4, 4);
+		using var g = Game.ToPad("Launch_Supplies0 2", "Launch_Food0 3");
+		GameObject pad = levelGen.levelUnits[2];
 		bld_launchpad lp = pad.GetComponent<bld_launchpad>();
-		float rocketY = lp.rocket.transform.position.y;
-		g.Do("frames 2");
 		Assert.Equal(1, UnitManager.resPowerSub);
 		Assert.Equal(70, UnitManager.LaunchpadX);
 		Assert.Equal(60, UnitManager.LaunchpadY);
-		Assert.Equal(70, UnitManager.ColonistOriginX);
-		Assert.Equal(60, UnitManager.ColonistOriginZ);
 		Assert.Equal(1, PlayerPrefs.GetInt("allowColonists" + UnitManager.LevStr));
-		Assert.Equal(rocketY - 150, lp.rocket.transform.position.y);
+		Assert.Equal(-150, lp.rocket.transform.position.y); // the pad's rocket waits below until the loading screen goes
 		Assert.Null(pad.transform.Find("Door")); // not a level 10 pad
+		Assert.Equal(0, UnitManager.placeObj); // no lander to place
+		Assert.Equal(30, UnitManager.resFoodTot);
+		Assert.Equal(0, UnitManager.resPop);
 
-		UnitManager.killLoadingScreen = 0; // a rocket launched from the menu lands once the loading screen goes
-		lp.StartCoroutine(lp.Launch());
-		g.Do("seconds 1");
-		Assert.Equal(rocketY - 150, lp.rocket.transform.position.y);
-		UnitManager.killLoadingScreen = 1;
-		g.Do("seconds 1");
-		Assert.Equal(rocketY, lp.rocket.transform.position.y);
+		g.Do("seconds 3");
+		Assert.Equal(0, lp.rocket.transform.position.y);
 		Assert.True(lp.rocketRocket.GetComponent<Animation>().IsPlaying("rocketland"));
 		Assert.True(lp.elevator.GetComponent<Animation>().IsPlaying("launchelevator"));
 		Assert.True(pad.GetComponent<AudioSource>().isPlaying);
+		bld_lander rocket = lp.rocket.GetComponent<bld_lander>();
+		Assert.Equal(2, rocket.GetBoxes());
+		Assert.Equal(14, rocket.GetFuel());
+		Assert.Equal(1, PlayerPrefs.GetInt("RocketLanded" + UnitManager.LevStr));
+		GameObject[] colonists = GameObject.FindGameObjectsWithTag("Colonist");
+		Assert.Equal(4, colonists.Length);
+		Assert.All(colonists, c => Assert.Equal(new Vector3(70, 0, 60), c.transform.position));
+		Assert.Equal(new[] { "colonistParent(Clone)", "colonistParent2(Clone)" }, colonists.Select(c => c.name).Distinct().OrderBy(n => n));
+		Assert.Equal(4, UnitManager.resPop);
+		Assert.Equal(4, UnitManager.resFoodSub);
+		Assert.Equal(4, UnitManager.resWaterSub);
+		g.Select(pad).Click("\"Refuel\"").Do("frames 1"); // the selected pad's rocket refuels as a lander does
+		Assert.StartsWith("1014:", rocket.GetSave());
+		g.Click("\"Launch\"").Do("seconds 17");
+		Assert.True(lp.rocketRocket.GetComponent<Animation>().IsPlaying("rocketlaunch"));
+		Assert.Equal(-600, lp.rocketRocket.transform.position.x);
+		levelGen.SaveColony();
+		Assert.Equal(0, PlayerPrefs.GetInt("RocketLanded" + UnitManager.LevStr)); // the rocket screen offers the large and colonist rockets again
 	}
 
 	[Fact]
 	public void MonumentBringsAColonistEveryFiftySolsOnceTheColonyIsIndependent()
 	{
-		using var g = Game.Crewed();
-		foreach (string name in new[] { "colonistParent(Clone)", "colonistParent2(Clone)" })
-		{
-		// colonists as a colonist rocket brings them (levelGen): the monument clones one of them
-			GameObject colonist = new GameObject(name, typeof(genericUnit));
-			colonist.tag = "Colonist";
-			colonist.transform.position = new Vector3(60, 0, 50);
-			colonist.AddComponent<Colonist>().PatchCheck = Find("PatchManager");
-			NewUnit(colonist);
-		}
+		using var g = Game.ToPad().Do("seconds 3"); // the colonists that the monument clones
 		Place(38, new Vector3(66, 0, 46), 1, 1);
 		g.Do("frames 2");
 		Assert.Equal(1, UnitManager.numMonument);
