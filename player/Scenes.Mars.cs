@@ -115,6 +115,7 @@ namespace Player
 			Blanks(astronaut.AddComponent<soundManager>());
 			AstronautMove am = astronaut.AddComponent<AstronautMove>();
 			am.unitType = 1;
+			am.SnapTo = 0.1f; // arrived within a step: the steps back (0.2 to 0.5) that it takes after touching a building are walked
 			am.sBox = selector; am.gridsize = gridsize; am.PatchCheck = patches;
 			am.carrying = Child(astronaut, "carrying", new Vector3(0, -10, 0.3f));
 			am.hair = Child(astronaut, "hair", new Vector3(0, 1, 0));

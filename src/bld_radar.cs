@@ -116,4 +116,8 @@ public class bld_radar : MonoBehaviour {
 	public int GetBroken () {
 		return broken;
 	}
+	// Demolished, blown away or left with the scene: a working radar's count goes with it.
+	public void OnDestroy () {
+		if (counted) { UnitManager.numRadar--; counted = false; }
+	}
 }

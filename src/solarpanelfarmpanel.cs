@@ -14,6 +14,7 @@ public class solarpanelfarmpanel : MonoBehaviour
     public int dirty;
     public Texture2D dirtyIcon;
     public int AstroID;
+    bool counted;
 
     public virtual void Start()
     {
@@ -24,6 +25,7 @@ public class solarpanelfarmpanel : MonoBehaviour
         {
             UnitManager.numSolar++;
             UnitManager.resPowerAdd += 6 - age;
+            counted = true;
         }
         currentSol = 0;
         if (transform.position.x < 0)
@@ -213,5 +215,16 @@ public class solarpanelfarmpanel : MonoBehaviour
 
     public virtual void Kill()
     {
+    }
+
+    // Demolished, blown away or left with the scene: its count and its power (6 - age) go with it.
+    public virtual void OnDestroy()
+    {
+        if (counted)
+        {
+            UnitManager.numSolar--;
+            UnitManager.resPowerAdd -= 6 - age;
+            counted = false;
+        }
     }
 }

@@ -255,6 +255,11 @@ public class BuildingTests
 		Assert.Equal(1, UnitManager.numRecycle);
 		broken.Repair();
 		Assert.Equal(3, UnitManager.numRadar);
+		broken.Break(); // demolished, as the astronaut's demolish kills them: a broken radar was no longer counted
+		broken.GetComponent<genericUnit>().Kill(39);
+		working.GetComponent<genericUnit>().Kill(39);
+		g.Do("frames 1");
+		Assert.Equal(1, UnitManager.numRadar); // the warning's countdown: 10 s a radar
 	}
 
 	// ---- launchpad, monument, terraformer, rocket ----

@@ -7,8 +7,9 @@ public class TutorialTests
 {
 	static tutorial Tutorial() => Find("tutorial")?.GetComponent<tutorial>();
 
-	// Level 11 after the tutorial's rocket launch: an astronaut and six crates wait in the lander.
-	static readonly string[] Training = { "SetLevel 11", "Launch_Astronaut11 1", "Launch_Supplies11 6", "Reload 0" };
+	// Level 11 after the tutorial's rocket launch: an astronaut and fifteen crates (all that the rocket's 7000 kg
+	// takes beside it, and all that the training's buildings need) wait in the lander.
+	static readonly string[] Training = { "SetLevel 11", "Launch_Astronaut11 1", "Launch_Supplies11 15", "Reload 0" };
 
 	// The checklist's row: what marks it (tutDot for the step at hand, tutCheck for a step done, nothing ahead).
 	static string Mark(Game g, string row)
@@ -59,54 +60,59 @@ public class TutorialTests
 		Assert.Equal(new Vector3(57.4f, 0, 47.2f), Tutorial().arrow.transform.position, new Approx(0.001f));
 	}
 
-	// Each step waits for its building (the clone that the astronaut's site turns into) and the state it asks for.
+	// The arrow's point on the ground, where the text sends the player.
+	static Vector3 Arrow() => Vector3.Scale(Tutorial().arrow.transform.position, new Vector3(1, 0, 1));
+
+	// The player picks the astronaut from the HUD's unit list (it may stand behind a building).
+	static Game PickAstronaut(Game g) => g.Click("] mini_astronaut").Do("frames 1");
+
+	// The player deselects the astronaut (a click on open ground), which then fetches the site's boxes on its own.
+	static Game LeaveToIt(Game g, float seconds) => g.Do("seconds 3").ClickWorld(new Vector3(70, 0, 47)).Do("seconds " + seconds);
+
+	// The training played by its text, by clicks: each step waits for its building, built by the astronaut from the
+	// lander's fifteen crates, and the state the text asks for; Finish leads to the main menu.
 	[Fact]
 	public void EachStepWaitsForItsBuildingAndFinishLeadsToTheMainMenu()
 	{
 		using var g = Game.Mars(Training).Do("seconds 4");
 		Land(g);
 		g.Select(Lander().gameObject).Click("Astronaut (1)").Do("frames 2");
-
-		bld_pallete pallet = Add(Prefab(12), new Vector3(49, 0, 49)).GetComponent<bld_pallete>();
-		g.Do("frames 2");
-		Assert.Equal(7, Tutorial().tutItem); // the pallet stands: now fill it
-		for (int i = 0; i < 5; i++) pallet.AddBox();
-		g.Do("frames 2");
-		Assert.Equal(7, Tutorial().tutItem);
-		pallet.AddBox();
-		g.Do("frames 2");
+		PickAstronaut(g).Build("Pallet", Arrow()).Do("seconds 8");
+		Assert.Equal(7, Tutorial().tutItem); // the pallet stands: now fill it, a box at a time from the lander
+		GameObject pallet = Find("pallete(Clone)");
+		for (int i = 0; i < 5; i++)
+			g.ClickWorld(Lander().transform.position, "rclick").Do("seconds 4").ClickWorld(pallet.transform.position, "rclick").Do("seconds 4");
+		Assert.Equal(6, pallet.GetComponent<bld_pallete>().GetBoxes());
 		Assert.Equal(9, Tutorial().tutItem);
-		Assert.Equal("check", Mark(g, "Unload supplies"));
 		Assert.Equal("dot", Mark(g, "Basics: power"));
 
-		Add(Prefab(8), new Vector3(49, 0, 53));
-		g.Do("frames 2");
+		LeaveToIt(g.Build("Solar Panel", Arrow()), 12);
+		GameObject panel = Find("solarpanelfarm(Clone)");
+		Assert.NotNull(panel);
 		Assert.Equal(11, Tutorial().tutItem);
-		Add(Prefab(15), new Vector3(51, 0, 46));
-		g.Do("frames 2");
-		Assert.Equal(11, Tutorial().tutItem); // a hall, and a greenhouse beside it
-		bld_greenhouse1 greenhouse = Add(Prefab(14), new Vector3(54, 0, 46)).GetComponent<bld_greenhouse1>();
-		g.Do("frames 2");
+		PickAstronaut(g).Build("Hall", Arrow()).Do("seconds 8");
+		GameObject hall = Find("hall1(Clone)");
+		Assert.Equal(11, Tutorial().tutItem); // a hall, and a greenhouse to its right, its entrance turned (Tab) to the hall's door
+		LeaveToIt(PickAstronaut(g).Build("Greenhouse", hall.transform.position + new Vector3(4, 0, 0), 2), 20);
 		Assert.Equal(13, Tutorial().tutItem);
-		greenhouse.AddOxygen(39);
-		g.Do("frames 2");
-		Assert.Equal(13, Tutorial().tutItem); // its air must pass 39
-		greenhouse.AddOxygen(1);
-		g.Do("frames 2");
+		LeaveToIt(PickAstronaut(g).Build("O2 Gen.", hall.transform.position - new Vector3(0, 0, 2), 1), 15); // the arrow up
+		Assert.NotNull(Find("o2generator(Clone)"));
+		Assert.Equal(13, Tutorial().tutItem); // the greenhouse's air waits for the hall's right door
+		g.Select(hall).Click("\"Open Right\"").Do("seconds 30");
 		Assert.Equal(15, Tutorial().tutItem);
 		Assert.Contains("Press the button on the corner of the minimap to turn on resource mode.", g.Screen);
 
 		g.Click("\"Resources\"").Do("frames 2");
 		Assert.Equal(17, Tutorial().tutItem);
-		Add(Prefab(22), new Vector3(58, 0, 44));
-		g.Do("frames 2");
+		LeaveToIt(PickAstronaut(g).Build("Water Tank", Arrow() + new Vector3(0.7f, 0, -0.8f)), 15); // beside the greenhouse
 		Assert.Equal(19, Tutorial().tutItem);
 		Assert.Equal("dot", Mark(g, "Basics: shelter"));
-		bld_habitatHabitat habitat = Add(Prefab(13), new Vector3(48, 0, 46)).GetComponentInChildren<bld_habitatHabitat>();
-		g.Do("frames 2");
-		Assert.Equal(19, Tutorial().tutItem);
-		habitat.AddOxygen(40);
-		g.Do("frames 2");
+		LeaveToIt(PickAstronaut(g).Build("Solar Panel", panel.transform.position + new Vector3(2, 0, 0)), 15);
+		Assert.Equal(12, UnitManager.resPowerAdd);
+		LeaveToIt(PickAstronaut(g).Build("Habitat", hall.transform.position + new Vector3(-2, 0, 1), 1), 20);
+		Assert.NotNull(Find("habitat2(Clone)"));
+		Assert.Equal(19, Tutorial().tutItem); // its air waits for the hall's left door
+		g.Select(hall).Click("\"Open Left\"").Do("seconds 30");
 		Assert.Equal(21, Tutorial().tutItem);
 		Assert.Equal("check", Mark(g, "Training complete!"));
 		Assert.Contains("Astronaut training complete!", g.Screen);

@@ -176,6 +176,11 @@ public class WeatherTests
 		g.Do("frames 2");
 		Assert.True(Gone(lander)); // any other unit is wrecked (Kill 0)
 		Assert.Equal(1, UnitManager.resDeaths);
+		GameObject panel = Place(8, new Vector3(66, 0, 46));
+		g.Do("frames 2");
+		UnityEngine.Object.Instantiate(Weather().tornado, panel.transform.position, Quaternion.identity);
+		g.Do("frames 2");
+		Assert.Equal((0, 0), (UnitManager.numSolar, UnitManager.resPowerAdd)); // a wrecked panel takes its count and its power
 	}
 
 	// Halls and habitats stand a dust devil by the colony's armor research: they fall when its roll (0..399)
