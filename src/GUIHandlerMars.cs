@@ -746,7 +746,8 @@ public partial class GUIHandlerMars : MonoBehaviour
             if (UnitManager.CurrentUnit != textUnit && ReferenceEquals(selectedText, textCopy))
                 selectedText = "";
             textUnit = UnitManager.CurrentUnit;
-            textCopy = selectedText = new string(selectedText.ToCharArray());
+            if (!ReferenceEquals(selectedText, textCopy))
+                textCopy = selectedText = new string(selectedText.ToCharArray());
             // a click on the ground while a command waits for its point
             if (UnitManager.currentButton > 0 && UnitManager.placeObj == 0 && Input.GetKeyDown(KeyCode.Mouse0)
                 && !commandRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))

@@ -122,18 +122,20 @@ public class VehicleTests
 
 	// ---- the miner ----
 
+	// A mineral map's cell and the eight around it, as much as the miner digs there.
+	static void Lay(UnityScript.Lang.Array map, int cx, int cz, float amount)
+	{
+		for (int x = cx - 1; x <= cx + 1; x++) for (int z = cz - 1; z <= cz + 1; z++) ((UnityScript.Lang.Array)map[x])[z] = amount;
+	}
+
 	[Fact]
 	public void MinerDigsOreAndClayAndUnloadsThemBesideARefinery()
 	{
 		using var g = Game.Crewed("Launch_MinExt0 1");
 		GameObject miner = g.Unload("Mineral Ext. (1)", "minerParent(Clone)");
 		levelGen.LoadMinerals();
-		for (int x = 47; x <= 49; x++)
-			for (int z = 39; z <= 41; z++)
-			{
-				((UnityScript.Lang.Array)ME_Minerals.minOre[x])[z] = 0.05f;
-				((UnityScript.Lang.Array)ME_Minerals.minClay[x])[z] = 0.03f;
-			}
+		Lay(ME_Minerals.minOre, 48, 40, 0.05f);
+		Lay(ME_Minerals.minClay, 48, 40, 0.03f);
 		g.Select(miner).Click("\"Move\"").ClickWorld(new Vector3(48.5f, 0, 40.5f)).Do("seconds 2.2");
 		miner m = miner.GetComponentInChildren<miner>();
 		Assert.Equal(2, m.GetMode());
@@ -150,8 +152,7 @@ public class VehicleTests
 		Assert.Equal(clay, UnitManager.resClay);
 
 		// ore under the miner beside the refinery: what it digs there reaches the colony's Ore too
-		int cx = (int)miner.transform.position.x, cz = (int)miner.transform.position.z;
-		for (int x = cx - 1; x <= cx + 1; x++) for (int z = cz - 1; z <= cz + 1; z++) ((UnityScript.Lang.Array)ME_Minerals.minOre[x])[z] = 0.05f;
+		Lay(ME_Minerals.minOre, (int)miner.transform.position.x, (int)miner.transform.position.z, 0.05f);
 		g.Do("seconds 4");
 		Assert.InRange(UnitManager.resOre, ore + 44, ore + 45);
 	}
