@@ -858,9 +858,9 @@ public partial class GUIHandlerMars : MonoBehaviour
                 bld_lander lander = unit.GetComponentInChildren<bld_lander>();
                 int[] inv = lander.GetInv();
                 GUI.Label(new Rect(10, y - 40, 300, 36), "LANDER  Fuel: " + lander.GetFuel() + "%  Supplies: " + lander.GetBoxes(), text);
-                string[] names = { "Rover", "Astronaut", "", "", "Methane Ext.", "Mineral Ext.", "Dozer", "Forklift" };
-                int[] things = { 1, 2, 3, 0, 4, 5, 6, 7 };
-                GameObject[] prefabs = { rover, astronaut, null, null, methaneExtractor, miner, dozer, forklift };
+                string[] names = { "Rover", "", "Astronaut", "", "Methane Ext.", "Mineral Ext.", "Dozer", "Forklift" };
+                int[] things = { 1, 3, 2, 0, 4, 5, 6, 7 };
+                GameObject[] prefabs = { rover, null, astronaut, null, methaneExtractor, miner, dozer, forklift };
                 int b = 0;
                 for (int i = 0; i < 8; i++)
                     if (prefabs[i] != null && inv[i] > 0)

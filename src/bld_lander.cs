@@ -160,7 +160,7 @@ public class bld_lander : MonoBehaviour
 
     public virtual int[] GetInv()
     {
-        int[] inv = new int[] { numRov, numAstronaut, numFood, supplies, numMeth, numMinExt, numDozer, numForklift };
+        int[] inv = new int[] { numRov, numFood, numAstronaut, supplies, numMeth, numMinExt, numDozer, numForklift };
         return inv;
     }
 
@@ -247,7 +247,7 @@ public class bld_lander : MonoBehaviour
         numMinExt = UnityBuiltins.parseInt(loaded[6]);
         numDozer = UnityBuiltins.parseInt(loaded[7]);
         numForklift = UnityBuiltins.parseInt(loaded[8]);
-        if (dummy > 1000)
+        if (dummy >= 1000)
         {
             refuel = 1;
             fuel = dummy - 1000;

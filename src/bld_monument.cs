@@ -39,7 +39,7 @@ public class bld_monument : UnityEngine.MonoBehaviour
                                     {
                                         UnitManager.numRovers++;
                                         int rnd = UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.Random.Range(0, 10));
-                                        if (rnd > 4)
+                                        if (rnd > 4 && UnityEngine.GameObject.Find("colonistParent(Clone)") != null || UnityEngine.GameObject.Find("colonistParent2(Clone)") == null)
                                         {
                                             tmpObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.GameObject.Find("colonistParent(Clone)"), new UnityEngine.Vector3(Col[i].transform.position.x, Col[i].transform.position.y, Col[i].transform.position.z), UnityEngine.Quaternion.identity);
                                             tmpObj.name = "colonistParent(Clone)";

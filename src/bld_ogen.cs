@@ -37,7 +37,7 @@ public class bld_ogen : MonoBehaviour {
 			{
 				nextRate = Time.time + rate;
 				gogo = 1;
-				int a = (int)gameObject.transform.eulerAngles.y;
+				int a = Mathf.RoundToInt(gameObject.transform.eulerAngles.y) % 360;
 				if (a == 0)
 				{
 					direction = 1;

@@ -67,4 +67,8 @@ public class bld_recycle : MonoBehaviour {
 	public int GetBroken () {
 		return broken;
 	}
+	// Demolished, blown away or left with the scene: a working recycler's count goes with it.
+	public void OnDestroy () {
+		if (counted) { UnitManager.numRecycle--; counted = false; }
+	}
 }

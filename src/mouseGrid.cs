@@ -649,8 +649,8 @@ public class mouseGrid : MonoBehaviour
                     clear = 1;
                     for (var i = hit.point.x - scalex; i < hit.point.x + scalex; i++)
                         for (var j = hit.point.z - scalez; j < hit.point.z + scalez; j++)
-                            if (levelGen.levelArr[(int) i][(int) j] != 0 &&
-                                levelGen.levelArr[(int) i][(int) j] != 22)
+                            if (Cell((int) i, (int) j) != 0 &&
+                                Cell((int) i, (int) j) != 22)
                                 clear = 0;
                 }
 
@@ -804,6 +804,12 @@ public class mouseGrid : MonoBehaviour
         }
     }
 
+    // The code of a cell of levelArr; off the map, -1 (nothing stands there).
+    int Cell(int x, int z)
+    {
+        return x < 0 || x > 99 || z < 0 || z > 99 ? -1 : levelGen.levelArr[x][z];
+    }
+
     public virtual int checkSpace(int pX, int pZ, int pT, int pS)
     {
         int ret = 0;
@@ -814,7 +820,7 @@ public class mouseGrid : MonoBehaviour
         {
             checkTileX = (pX + 1.25f);
             checkTileZ = (pZ - 0.5f);
-            if (levelGen.levelArr[pX + 1][pZ] == pT && levelGen.levelArr[pX + 1][pZ - 1] == pT)
+            if (Cell(pX + 1, pZ) == pT && Cell(pX + 1, pZ - 1) == pT)
                 ret = 1;
 
         }
@@ -822,7 +828,7 @@ public class mouseGrid : MonoBehaviour
         {
             checkTileX = (pX - 0.5f);
             checkTileZ = (pZ - 2);
-            if (levelGen.levelArr[pX][pZ - 2] == pT && levelGen.levelArr[pX - 1][pZ - 2] == pT)
+            if (Cell(pX, pZ - 2) == pT && Cell(pX - 1, pZ - 2) == pT)
                 ret = 1;
 
 
@@ -831,7 +837,7 @@ public class mouseGrid : MonoBehaviour
         {
             checkTileX = (pX - 2);
             checkTileZ = (pZ - 0.5f);
-            if (levelGen.levelArr[pX - 2][pZ] == pT && levelGen.levelArr[pX - 2][pZ - 1] == pT)
+            if (Cell(pX - 2, pZ) == pT && Cell(pX - 2, pZ - 1) == pT)
                 ret = 1;
 
 
@@ -840,7 +846,7 @@ public class mouseGrid : MonoBehaviour
         {
             checkTileX = (pX);
             checkTileZ = (pZ + 1.5f);
-            if (levelGen.levelArr[pX][pZ + 1] == pT && levelGen.levelArr[pX - 1][pZ + 1] == pT)
+            if (Cell(pX, pZ + 1) == pT && Cell(pX - 1, pZ + 1) == pT)
                 ret = 1;
 
 
@@ -860,27 +866,27 @@ public class mouseGrid : MonoBehaviour
         int ret = 0;
         if (pS == 0)
         {
-            if (levelGen.levelArr[pX - 1][pZ] == 0 && levelGen.levelArr[pX - 1][pZ - 1] == 0 && levelGen.levelArr[pX][pZ] == pT && levelGen.levelArr[pX][pZ - 1] == pT && levelGen.levelArr[pX][pZ + 1] == pT && levelGen.levelArr[pX][pZ - 2] == pT)
+            if (Cell(pX - 1, pZ) == 0 && Cell(pX - 1, pZ - 1) == 0 && Cell(pX, pZ) == pT && Cell(pX, pZ - 1) == pT && Cell(pX, pZ + 1) == pT && Cell(pX, pZ - 2) == pT)
                 ret = 1;
 
         }
         else if (pS == 1)
         {
-            if (levelGen.levelArr[pX][pZ] == 0 && levelGen.levelArr[pX - 1][pZ] == 0 && levelGen.levelArr[pX][pZ - 1] == pT && levelGen.levelArr[pX - 1][pZ - 1] == pT && levelGen.levelArr[pX + 1][pZ - 1] == pT && levelGen.levelArr[pX - 2][pZ - 1] == pT)
+            if (Cell(pX, pZ) == 0 && Cell(pX - 1, pZ) == 0 && Cell(pX, pZ - 1) == pT && Cell(pX - 1, pZ - 1) == pT && Cell(pX + 1, pZ - 1) == pT && Cell(pX - 2, pZ - 1) == pT)
                 ret = 1;
 
 
         }
         else if (pS == 2)
         {
-            if (levelGen.levelArr[pX][pZ] == 0 && levelGen.levelArr[pX][pZ - 1] == 0 && levelGen.levelArr[pX - 1][pZ] == pT && levelGen.levelArr[pX - 1][pZ - 1] == pT && levelGen.levelArr[pX - 1][pZ + 1] == pT && levelGen.levelArr[pX - 1][pZ - 2] == pT)
+            if (Cell(pX, pZ) == 0 && Cell(pX, pZ - 1) == 0 && Cell(pX - 1, pZ) == pT && Cell(pX - 1, pZ - 1) == pT && Cell(pX - 1, pZ + 1) == pT && Cell(pX - 1, pZ - 2) == pT)
                 ret = 1;
 
 
         }
         else if (pS == 3)
         {
-            if (levelGen.levelArr[pX][pZ - 1] == 0 && levelGen.levelArr[pX - 1][pZ - 1] == 0 && levelGen.levelArr[pX - 2][pZ] == pT && levelGen.levelArr[pX + 1][pZ] == pT)
+            if (Cell(pX, pZ - 1) == 0 && Cell(pX - 1, pZ - 1) == 0 && Cell(pX, pZ) == pT && Cell(pX - 1, pZ) == pT && Cell(pX - 2, pZ) == pT && Cell(pX + 1, pZ) == pT)
                 ret = 1;
 
 
@@ -900,31 +906,31 @@ public class mouseGrid : MonoBehaviour
         {
             checkTileX = (pX + 2);
             checkTileZ = (pZ - 0.5f);
-            if (levelGen.levelArr[pX + 2][pZ] == pT &&
-                levelGen.levelArr[pX + 2][pZ - 1] == pT)
+            if (Cell(pX + 2, pZ) == pT &&
+                Cell(pX + 2, pZ - 1) == pT)
                 ret = 1;
         }
         else if (pS == 1)
         {
             checkTileX = (pX - 0.5f);
             checkTileZ = (pZ - 3);
-            if (levelGen.levelArr[pX][pZ - 3] == pT && levelGen.levelArr[pX - 1][pZ - 3] == pT)
+            if (Cell(pX, pZ - 3) == pT && Cell(pX - 1, pZ - 3) == pT)
                 ret = 1;
         }
         else if (pS == 2)
         {
             checkTileX = (pX - 3);
             checkTileZ = (pZ - 0.5f);
-            if (levelGen.levelArr[pX - 3][pZ] == pT &&
-                levelGen.levelArr[pX - 3][pZ - 1] == pT)
+            if (Cell(pX - 3, pZ) == pT &&
+                Cell(pX - 3, pZ - 1) == pT)
                 ret = 1;
         }
         else if (pS == 3)
         {
             checkTileX = (pX - 0.5f);
             checkTileZ = (pZ + 2);
-            if (levelGen.levelArr[pX][pZ + 2] == pT &&
-                levelGen.levelArr[pX - 1][pZ + 2] == pT)
+            if (Cell(pX, pZ + 2) == pT &&
+                Cell(pX - 1, pZ + 2) == pT)
                 ret = 1;
         }
         if (ret == 1)
@@ -944,31 +950,31 @@ public class mouseGrid : MonoBehaviour
         {
             checkTileX = (pX + 4);
             checkTileZ = (pZ - 0.5f);
-            if (levelGen.levelArr[pX + 4][pZ] == pT &&
-                levelGen.levelArr[pX + 4][pZ - 1] == pT)
+            if (Cell(pX + 4, pZ) == pT &&
+                Cell(pX + 4, pZ - 1) == pT)
                 ret = 1;
         }
         else if (pS == 1)
         {
             checkTileX = (pX - 0.5f);
             checkTileZ = (pZ - 5);
-            if (levelGen.levelArr[pX][pZ - 5] == pT && levelGen.levelArr[pX - 1][pZ - 5] == pT)
+            if (Cell(pX, pZ - 5) == pT && Cell(pX - 1, pZ - 5) == pT)
                 ret = 1;
         }
         else if (pS == 2)
         {
             checkTileX = (pX - 5);
             checkTileZ = (pZ - 0.5f);
-            if (levelGen.levelArr[pX - 5][pZ] == pT &&
-                levelGen.levelArr[pX - 5][pZ - 1] == pT)
+            if (Cell(pX - 5, pZ) == pT &&
+                Cell(pX - 5, pZ - 1) == pT)
                 ret = 1;
         }
         else if (pS == 3)
         {
             checkTileX = (pX - 0.5f);
             checkTileZ = (pZ + 4);
-            if (levelGen.levelArr[pX][pZ + 4] == pT &&
-                levelGen.levelArr[pX - 1][pZ + 4] == pT)
+            if (Cell(pX, pZ + 4) == pT &&
+                Cell(pX - 1, pZ + 4) == pT)
                 ret = 1;
         }
         if (ret == 1)
@@ -989,30 +995,30 @@ public class mouseGrid : MonoBehaviour
             checkTileX = (pX + 2);
             checkTileZ = (pZ - 0.5f);
 
-            if (levelGen.levelArr[pX + 2][pZ] == pT && levelGen.levelArr[pX + 2][pZ - 1] == pT)
+            if (Cell(pX + 2, pZ) == pT && Cell(pX + 2, pZ - 1) == pT)
                 ret = 1;
         }
         else if (pS == 1)
         {
             checkTileX = (pX - 0.5f);
             checkTileZ = (pZ - 3);
-            if (levelGen.levelArr[pX][pZ - 3] == pT && levelGen.levelArr[pX - 1][pZ - 3] == pT)
+            if (Cell(pX, pZ - 3) == pT && Cell(pX - 1, pZ - 3) == pT)
                 ret = 1;
         }
         else if (pS == 2)
         {
             checkTileX = (pX - 3);
             checkTileZ = (pZ - 0.5f);
-            if (levelGen.levelArr[pX - 3][pZ] == pT &&
-                levelGen.levelArr[pX - 3][pZ - 1] == pT)
+            if (Cell(pX - 3, pZ) == pT &&
+                Cell(pX - 3, pZ - 1) == pT)
                 ret = 1;
         }
         else if (pS == 3)
         {
             checkTileX = (pX - 0.5f);
             checkTileZ = (pZ + 2);
-            if (levelGen.levelArr[pX][pZ + 2] == pT &&
-                levelGen.levelArr[pX - 1][pZ + 2] == pT)
+            if (Cell(pX, pZ + 2) == pT &&
+                Cell(pX - 1, pZ + 2) == pT)
                 ret = 1;
         }
 
@@ -1046,7 +1052,7 @@ public class mouseGrid : MonoBehaviour
                             {
                                 if (groundColArr[centerX - 1, centerZ] != 1 || groundColArr[centerX - 1, centerZ - 1] != 1)
                                 {
-                                    clear = 1;
+                                    clear = 0;
                                     square.GetComponent<Renderer>().material.SetColor("_Color", Color.red);
                                     Color squareColor = square.GetComponent<Renderer>().material.color;
                                     squareColor.a = .4F;
@@ -1057,7 +1063,7 @@ public class mouseGrid : MonoBehaviour
                             {
                                 if (groundColArr[centerX, centerZ] != 1 || groundColArr[centerX - 1, centerZ] != 1)
                                 {
-                                    clear = 1;
+                                    clear = 0;
                                     square.GetComponent<Renderer>().material.SetColor("_Color", Color.red);
                                     Color squareColor = square.GetComponent<Renderer>().material.color;
                                     squareColor.a = .4F;
@@ -1068,7 +1074,7 @@ public class mouseGrid : MonoBehaviour
                             {
                                 if (groundColArr[centerX, centerZ] != 1 || groundColArr[centerX, centerZ - 1] != 1)
                                 {
-                                    clear = 1;
+                                    clear = 0;
                                     square.GetComponent<Renderer>().material.SetColor("_Color", Color.red);
                                     Color squareColor = square.GetComponent<Renderer>().material.color;
                                     squareColor.a = .4F;
@@ -1079,7 +1085,7 @@ public class mouseGrid : MonoBehaviour
                             {
                                 if (groundColArr[centerX, centerZ - 1] != 1 || groundColArr[centerX - 1, centerZ - 1] != 1)
                                 {
-                                    clear = 1;
+                                    clear = 0;
                                     square.GetComponent<Renderer>().material.SetColor("_Color", Color.red);
                                     Color squareColor = square.GetComponent<Renderer>().material.color;
                                     squareColor.a = .4F;

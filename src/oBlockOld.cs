@@ -249,13 +249,13 @@ public class oBlockOld : MonoBehaviour{
 					if(killed==0){
 						killed=1;
 						if(transform.root.position.x>0){
-							if(targetPosition.z>=1.0){
+							if(targetPosition.z<1.0){
 								((bld_hall)other.transform.root.GetComponent(typeof(bld_hall))).CreateThree(1,oxy,mode);
-							}else if(targetPosition.x>=1.0){
+							}else if(targetPosition.x<1.0){
 								((bld_hall)other.transform.root.GetComponent(typeof(bld_hall))).CreateThree(2,oxy,mode);
-							}else if(targetPosition.z<=99.0){
+							}else if(targetPosition.z>99.0){
 								((bld_hall)other.transform.root.GetComponent(typeof(bld_hall))).CreateThree(3,oxy,mode);
-							}else if(targetPosition.x<=99.0){
+							}else if(targetPosition.x>99.0){
 								((bld_hall)other.transform.root.GetComponent(typeof(bld_hall))).CreateThree(4,oxy,mode);
 							}
 						}
@@ -273,10 +273,10 @@ public class oBlockOld : MonoBehaviour{
 		}else if(other.tag =="HallCap"){
 			Destroy(gameObject);
 		}else{
-			if(targetPosition.x >=2.0){targetPosition.x=100;}
-			else if(targetPosition.x <=98.0){targetPosition.x=0;}
-			else if(targetPosition.z >=2.0){targetPosition.z=100;}
-			else if(targetPosition.z <=98.0){targetPosition.z=0;}
+			if(targetPosition.x <2.0){targetPosition.x=100;}
+			else if(targetPosition.x >98.0){targetPosition.x=0;}
+			else if(targetPosition.z <2.0){targetPosition.z=100;}
+			else if(targetPosition.z >98.0){targetPosition.z=0;}
 		}
 	}
 

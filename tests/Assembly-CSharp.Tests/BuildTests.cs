@@ -53,6 +53,30 @@ public class BuildTests
 		Assert.Equal(29, UnitManager.placeObj);
 	}
 
+	// The recycler goes on a pipe (cells coded 22, here turned by three Tabs: the pipe along x, open ground on its
+	// south side). Refused: ground blocked behind it, a pipe that does not run under it; a blueprint at the map's edge is
+	// refused with no error.
+	[Fact]
+	public void RecyclerGoesOnAPipeWithOpenGroundBehindItAndBlueprintsAtTheMapEdgeAreRefused()
+	{
+		using var g = Game.Crewed("Launch_Supplies0 6").Select(Astronaut().gameObject);
+		for (int x = 63; x < 69; x++) levelGen.levelArr[x][52] = 22;
+		levelGen.levelArr[64][56] = levelGen.levelArr[67][56] = 22;
+		GameObject rock = new GameObject("rock");
+		rock.AddComponent<BoxCollider>();
+		rock.transform.position = new Vector3(66.5f, 0.5f, 51.5f);
+		AstarPath.active.UpdateGraphs(new Bounds(rock.transform.position, Vector3.one));
+		g.Build("Recycler", new Vector3(66, 0, 52), 3);
+		g.ClickWorld(new Vector3(66, 0, 56)).Do("frames 1").ClickWorld(new Vector3(0.2f, 0, 50)).Do("frames 2");
+		Assert.Equal(37, UnitManager.placeObj);
+		Assert.Null(Find("autoTarget(Clone)"));
+		levelGen.levelArr[65][56] = levelGen.levelArr[66][56] = 22;
+		g.ClickWorld(new Vector3(66, 0, 56)).Do("frames 1");
+		Assert.NotNull(Find("autoTarget(Clone)"));
+		g.Build("Greenhouse", new Vector3(99.9f, 0, 50)).Do("frames 2");
+		Assert.Equal(14, UnitManager.placeObj);
+	}
+
 	[Fact]
 	public void IdleAstronautFetchesTheBoxesThatAGreenhouseBesideTheHallNeeds()
 	{

@@ -149,6 +149,7 @@ public class BuildingTests
 	{
 		using var g = Game.Crewed();
 		var (ogen, halls, habitat, greenhouse, biolab) = Oxygen();
+		ogen.transform.eulerAngles = new Vector3(0, 359.999f, 0); // its right angle read back a hair short of 360
 		g.Do("seconds 4");
 		Assert.True(halls[0].GetOxygen() > 0, "first hall " + halls[0].GetOxygen());
 		Assert.Equal(0, halls[1].GetOxygen()); // the doors are shut
@@ -258,8 +259,10 @@ public class BuildingTests
 		broken.Break(); // demolished, as the astronaut's demolish kills them: a broken radar was no longer counted
 		broken.GetComponent<genericUnit>().Kill(39);
 		working.GetComponent<genericUnit>().Kill(39);
+		recycler.GetComponent<genericUnit>().Kill(37);
 		g.Do("frames 1");
 		Assert.Equal(1, UnitManager.numRadar); // the warning's countdown: 10 s a radar
+		Assert.Equal(0, UnitManager.numRecycle);
 	}
 
 	// ---- launchpad, monument, terraformer, rocket ----
@@ -309,6 +312,8 @@ public class BuildingTests
 	public void MonumentBringsAColonistEveryFiftySolsOnceTheColonyIsIndependent()
 	{
 		using var g = Game.ToPad().Do("seconds 3"); // the colonists that the monument clones
+		foreach (GameObject c in GameObject.FindGameObjectsWithTag("Colonist"))
+			if (c.name == "colonistParent2(Clone)") Object.Destroy(c); // only one of the two kinds is left
 		Place(38, new Vector3(66, 0, 46), 1, 1);
 		g.Do("frames 2");
 		Assert.Equal(1, UnitManager.numMonument);

@@ -19,13 +19,15 @@ public class MarsTests
 	[Fact]
 	public void UnloadingTheLanderPutsAnAstronautOnMars()
 	{
-		using var g = Game.Landed("Launch_Astronaut0 1");
+		using var g = Game.Landed("Launch_Astronaut0 2");
 		Assert.Contains("LANDER", g.Screen);
-		g.Click("Astronaut (1)").Do("frames 2");
+		g.Click("Astronaut (2)").Do("frames 2");
 		GameObject astronaut = Find("astronaut(Clone)");
 		Assert.NotNull(astronaut);
 		Assert.Equal(1, UnitManager.resPop);
-		Assert.Equal(0, Lander().GetInv()[1]);
+		Assert.Equal(1, Lander().GetInv()[2]);
+		Lander().SetInv(Lander().GetInv()); // the inventory handed back keeps its astronaut and its food apart
+		Assert.Equal(new[] { 0, 0, 1 }, Lander().GetInv()[..3]);
 	}
 
 	[Fact]
