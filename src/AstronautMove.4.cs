@@ -120,7 +120,6 @@ public partial class AstronautMove : genericUnit {
                     if( autoTargetTask == 12){
                         if(other.GetComponent<bld_pallete>().GetBoxes() > 0){ // Collect from a pallete automatically during the AutoPlace task
                             other.GetComponent<bld_pallete>().SubBox();
-                            other.GetComponent<bld_pallete>().SubBox();
                             SetCarryingHeight(0.73f);
                             
                             holdingBox = 1;

@@ -559,7 +559,7 @@ public partial class AstronautMove : genericUnit {
 				dx = -dy;
 				dy = t;
 			}
-			if(RuntimeServices.EqualityOperator((object)((dynamic)levelGen.levelArr[_x+x])[_z+y], 0)){
+			if(_x+x >= 0 && _x+x < 100 && _z+y >= 0 && _z+y < 100 && RuntimeServices.EqualityOperator((object)((dynamic)levelGen.levelArr[_x+x])[_z+y], 0)){
 				AIGoTo(new Vector3(_x+x,0,_z+y),0,0);
 				break;
 			}

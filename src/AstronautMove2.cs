@@ -31,7 +31,7 @@ public partial class AstronautMove : genericUnit {
         task = 0;
         loop = 0;
         targetPosition.y = myTransform.position.y;
-        targetPosition = Vector3.MoveTowards(myTransform.position, myTransform.forward, -.5f); //Find target to walk to move back a little
+        targetPosition = Vector3.MoveTowards(myTransform.position, myTransform.position + myTransform.forward, -.5f); //Find target to walk to move back a little
     }
 
     public override void SetID(int id) {

@@ -1672,7 +1672,7 @@ public class AstronautMove_OLD : MonoBehaviour
     	task = 0;
     	loop = 0;
     	targetPosition.y = character.transform.position.y;
-    	targetPosition = Vector3.MoveTowards(character.transform.position, character.transform.forward, -0.5f);
+    	targetPosition = Vector3.MoveTowards(character.transform.position, character.transform.position + character.transform.forward, -0.5f);
     }
     
     //SetID
@@ -2330,7 +2330,7 @@ public class AstronautMove_OLD : MonoBehaviour
 	   		if(powerOut<6)//If solar panel is not in its top 2 squares. If it is off
 	   		{
 
-				if(solarArr[c].transform.position.x > 0)
+				if(solarArr[c].transform.position.x > 0 && Vector3.Distance(solarArr[c].transform.position,transform.position) < distance)
 				{
 					aBox = c;
 					distance = Vector3.Distance(solarArr[c].transform.position,transform.position);

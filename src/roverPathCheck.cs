@@ -27,7 +27,7 @@ public partial class roverPathCheck : MonoBehaviour
     {
         if (other.transform.root.name != "roverParent(Clone)")
         {
-            colliding = 0;
+            colliding = numColliding > 1 ? 1 : 0;
             numColliding--;
             if ((numColliding < 0))
             {

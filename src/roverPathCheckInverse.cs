@@ -21,7 +21,7 @@ public class roverPathCheckInverse : MonoBehaviour
 
 	public virtual void  OnTriggerExit ( Collider  other  ){	
 		if (other.gameObject.layer == 8) { // pathCheck
-			colliding = 0;
+			colliding = numColliding > 1 ? 1 : 0;
 			numColliding --;
 			if (numColliding < 0) {
 				numColliding = 0;
