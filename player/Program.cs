@@ -11,10 +11,10 @@ namespace Player
 		public static int Main(string[] args)
 		{
 			string scene = "Splash", script = null;
-			for (int i = 0; i + 1 < args.Length; i += 2)
+			for (int i = 0; i < args.Length; i += 2)
 			{
-				if (args[i] == "--scene") scene = args[i + 1];
-				else if (args[i] == "--script") script = args[i + 1];
+				if (args[i] == "--scene" && i + 1 < args.Length) scene = args[i + 1];
+				else if (args[i] == "--script" && i + 1 < args.Length) script = args[i + 1];
 				else { Console.Error.WriteLine("usage: Player [--scene NAME] [--script FILE]"); return 2; }
 			}
 			Scenes.Register();

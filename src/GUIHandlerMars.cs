@@ -705,6 +705,7 @@ public partial class GUIHandlerMars : MonoBehaviour
         public string tickerText = "";
         public float tickerTime;
         public Rect commandRect = new Rect(0, 0, 320, 240);
+        public Rect newsWindowRect, graphWindowRect;
         bool blueprintWaited;
         int textUnit;
         string textCopy;
@@ -718,6 +719,8 @@ public partial class GUIHandlerMars : MonoBehaviour
             commandRect = new Rect(0, Screen.height - 240, 320, 240);
             resWindowRect = new Rect(Screen.width / 2 - 140, 60, 280, 200);
             bacWindowRect = new Rect(Screen.width / 2 - 200, 100, 400, 207);
+            newsWindowRect = new Rect(Screen.width - 460, 60, 230, 205);
+            graphWindowRect = new Rect(Screen.width / 2 - 220, 60, 440, 200);
         }
 
         public virtual void Update()
@@ -793,11 +796,11 @@ public partial class GUIHandlerMars : MonoBehaviour
             GUI.Label(new Rect(Screen.width - 330, Screen.height - 70, 100, 20), "Volume", text);
             hSliderValue = GUI.HorizontalSlider(new Rect(Screen.width - 220, Screen.height - 65, 210, 15), hSliderValue, 0, 1);
 
-            if (newsWindow > 0) GUI.Window(10, new Rect(Screen.width - 460, 60, 230, 205), MakeNewsWindow, "");
+            if (newsWindow > 0) newsWindowRect = GUI.Window(10, newsWindowRect, MakeNewsWindow, "");
             // the spectrometer reads the selected rover: its window closes when the selection changes, as the microflora window does
             if (UnitManager.uType != 2)
                 graphWindow = 0;
-            if (graphWindow == 1) GUI.Window(11, new Rect(Screen.width / 2 - 220, 60, 440, 200), MakeGraphWindow, "");
+            if (graphWindow == 1) graphWindowRect = GUI.Window(11, graphWindowRect, MakeGraphWindow, "");
             if (bacWindow == 1) bacWindowRect = GUI.Window(12, bacWindowRect, MakeBacWindow, "");
             if (resWindow == 1) resWindowRect = GUI.Window(13, resWindowRect, MakeResWindow, "");
             if (exitmenu > 0)

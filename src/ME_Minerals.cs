@@ -283,7 +283,7 @@ public class ME_Minerals : MonoBehaviour
                 int tz = dz - zz;
                 double xyNorm = 0.2f * ME_Brush.strength *
                                 Mathf.Exp(-(float)(xx * xx + zz * zz) / doubleRadiusInt);
-                if (tx > 0 && tx < 100 && tz > 0 && tz < 100) {
+                if (tx >= 0 && tx < 100 && tz >= 0 && tz < 100) {
                     if (MapEditorGUI.minType == 1) {
                         RuntimeServices.SetSlice(
                             ME_Minerals.minOre[tx] as Array,

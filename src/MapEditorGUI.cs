@@ -4,7 +4,7 @@ using System.IO;
 // The map editor's tools and their state: the panel on the left chooses the tool (bType), the brush, its radius
 // and strength, the texture to paint (texType) and its tiling, the mineral to place (minType), the height to
 // flatten to, resets the map and shows the planet preview; the mouse over the terrain shows the brush outline
-// and, while the button is held, applies the tool there.
+// and, while the button is held outside the panel, applies the tool there.
 public class MapEditorGUI : MonoBehaviour
 {
 	public static int bType, texType, minType, flatHeightInt;
@@ -18,6 +18,7 @@ public class MapEditorGUI : MonoBehaviour
 	public string brushFolder; // the brush images, PNG files
 	public Texture2D[] brushes;
 	public float[] tiling = new float[16]; // the 8 textures' tile sizes, then their offsets (SetTexs)
+	Rect panel = new Rect(10, 10, 200, 580);
 
 	string[] tools = {"Raise/Lower", "Flatten", "Smooth", "Noise", "Paint", "Minerals"};
 	string[] minNames = {"", "Ore", "Clay", "Gypsum", "Ice", "Methane"};
@@ -49,7 +50,7 @@ public class MapEditorGUI : MonoBehaviour
 		RaycastHit hit;
 		if (!Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit)) return;
 		brush.DrawBrush(hit.point);
-		if (!Input.GetMouseButton(0)) return;
+		if (!Input.GetMouseButton(0) || panel.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y))) return; // a click on the panel is the panel's
 
 		if (bType == 0) terrain.Draw(hit.point);
 		else if (bType <= 3) terrain.Draw_Old(hit.point);
@@ -58,7 +59,7 @@ public class MapEditorGUI : MonoBehaviour
 	}
 
 	public void OnGUI () {
-		GUI.Box(new Rect(10, 10, 200, 580), "Map Editor");
+		GUI.Box(panel, "Map Editor");
 
 		for (int i = 0; i < tools.Length; i++)
 			if (GUI.Button(new Rect(20 + (i % 2) * 95, 35 + (i / 2) * 25, 85, 20), tools[i])) bType = i;

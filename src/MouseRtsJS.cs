@@ -123,7 +123,8 @@ public static  int  camRot;
 		}
 
 		if (Input.GetKeyDown ("-")) {
-			vertPos+=4;
+			if (vertPos < 100)
+				vertPos+=4;
 			PlayerPrefs.SetInt ("zoom", vertPos); 
 		}
 

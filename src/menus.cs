@@ -290,7 +290,7 @@ public class menus : MonoBehaviour
 		yield return new WaitForSeconds(Random.Range(5,20)); 
 		if (Random.Range(0,4) == 2) {
 			if ((launchAnim == 0) && (rocketType != 1) && (rocketType != 3)) {
-				gas.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("volSound");
+				gas.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("volSound", 0.2F);
 
 				gas.GetComponent<AudioSource>().Play();
 				gas.GetComponent<ParticleSystem>().Play(); 
@@ -518,6 +518,8 @@ public class menus : MonoBehaviour
 					PlayerPrefs.SetInt("CurrentRocketSkin", 2); 
 
 					totalWeight = totalWeight - (600 * (numForklift)) - (1000 * (numMinExt)) - (1000 * (numDozer)) - (1000 * (numSatellite)) - (200 * (numRovers)) - (160 * (numMeth)) - (100 * (numAstronaut));
+					totalWeight = totalWeight - (hSliderValue * 10) - (hSliderValue3 * 10) - (hSliderValue2 * 60); // the food, water and supplies sliders hide
+					hSliderValue = 0; hSliderValue2 = 0; hSliderValue3 = 0;
 					
 					// reset possibly restricted buildings!
 					numSatellite = 0; 
@@ -947,6 +949,7 @@ public class menus : MonoBehaviour
 						PlayerPrefs.SetInt("Launch_MinExt"+LevStr, numMinExt);
 						PlayerPrefs.SetInt("Launch_Dozer"+LevStr, numDozer); 
 						PlayerPrefs.SetInt("Launch_Forklift"+LevStr, numForklift);
+						PlayerPrefs.SetInt("Launch_Satellite"+LevStr, numSatellite);
 						PlayerPrefs.SetInt("Launch_RocketType", rocketType);
 			
 						launchAnim = 1; 
@@ -1073,6 +1076,7 @@ public class menus : MonoBehaviour
 				PlayerPrefs.SetInt("Launch_MinExt"+LevStr, numMinExt);
 				PlayerPrefs.SetInt("Launch_Dozer"+LevStr, numDozer); 
 				PlayerPrefs.SetInt("Launch_Forklift"+LevStr, numForklift);
+				PlayerPrefs.SetInt("Launch_Satellite"+LevStr, numSatellite);
 				PlayerPrefs.SetInt("Launch_RocketType", rocketType);
 			
 				launchAnim = 1; 

@@ -17,7 +17,7 @@ public class tutorial : MonoBehaviour
     public GUIStyle whiteButton;
     public int waity;
     public string tutText;
-    public Rect tutorialWindowRect = new Rect(20, (Screen.height / 2 - 100), (400), (207));
+    public Rect tutorialWindowRect;
     public GUIStyle tutorialWindowStyle;
     public float startTime;
     public int ld;

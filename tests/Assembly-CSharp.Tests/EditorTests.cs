@@ -162,16 +162,24 @@ public class EditorTests
 		Assert.Equal(new Vector2(15, 15), Terrain.activeTerrain.terrainData.splatPrototypes[1].tileSize);
 	}
 
+	// In a window 800 wide the map lies behind the panel's lower buttons: a click on one leaves the ground as it is.
 	[Fact]
 	public void PlanetButtonTurnsThePreviewOnAndOff()
 	{
 		using var g = Editor();
-		Camera preview = Find("MarsCam").GetComponent<Camera>();
-		Assert.False(preview.enabled);
-		g.Click("Show planet").Do("frames 1");
-		Assert.True(preview.enabled);
-		Assert.Contains("Hide planet", g.Screen);
-		g.Click("Hide planet");
-		Assert.False(preview.enabled);
+		Screen.width = 800;
+		try
+		{
+			Camera preview = Find("MarsCam").GetComponent<Camera>();
+			Assert.False(preview.enabled);
+			float ground = Ground(15, 30);
+			g.Click("Show planet").Do("frames 1");
+			Assert.True(preview.enabled);
+			Assert.Contains("Hide planet", g.Screen);
+			Assert.Equal(ground, Ground(15, 30));
+			g.Click("Hide planet");
+			Assert.False(preview.enabled);
+		}
+		finally { Screen.width = 1280; }
 	}
 }

@@ -38,6 +38,8 @@ public class MenuTests
 		Assert.Contains("ScrollView [30,72 246x510] scrolled 0,170", g.Screen); // 40 a notch, down to the list's end
 		g.Click("\"+\"").Do("frames 1");
 		Assert.Contains("Total weight: 7000 kg", g.Screen);
+		g.Click("Launch!");
+		Assert.Equal(1, PlayerPrefs.GetInt("Launch_Satellite0"));
 	}
 
 	[Fact]
