@@ -804,7 +804,7 @@ public class mouseGrid : MonoBehaviour
         }
     }
 
-    // The code of a cell of levelArr; off the map, -1 (nothing stands there).
+    // The code of a cell of levelArr; off the map, -1: neither free ground (0) nor any building.
     int Cell(int x, int z)
     {
         return x < 0 || x > 99 || z < 0 || z > 99 ? -1 : levelGen.levelArr[x][z];
