@@ -54,10 +54,9 @@ public partial class AstronautMove : genericUnit {
 		targetPosition = vec;
 		buildPosition = vec;
 		Vector3 localTarget;
-		int xlack =  0;
-		Vector3 Point =  UnitManager.currentButtonLoc.point;
-		Point.x = xlack;
-		UnitManager.currentButtonLoc.point = Point;
+		Vector3 buttonPoint =  UnitManager.currentButtonLoc.point;
+		buttonPoint.x = 0;
+		UnitManager.currentButtonLoc.point = buttonPoint;
 		UnitManager.currentButton = 0;
 		localTarget = targetPosition - this.transform.position;
 		localTarget.y = 0;
@@ -89,9 +88,8 @@ public partial class AstronautMove : genericUnit {
 	
 	public virtual void addBox () {
 		
-		float EndY = 0.73f;
 		Vector3 position = carrying.transform.position;
-		position.y = EndY;
+		position.y = 0.73f;
 		carrying.transform.position = position;
 		holdingBox = 1;
 	}

@@ -57,8 +57,7 @@ public partial class AstronautMove : genericUnit
             if (UnitManager.CurrentUnit == uNumber)
             {
                 sBox.transform.position = transform.position;
-                float height = 0.1f;
-                sBox.transform.position = new Vector3(sBox.transform.position.x, height, sBox.transform.position.z);
+                sBox.transform.position = new Vector3(sBox.transform.position.x, 0.1f, sBox.transform.position.z);
             }
             if (targetPositionNext.x > 0)
             {

@@ -4,7 +4,6 @@ using System.Collections;
 public partial class AstronautMove : genericUnit {
 	CharacterState state;
 	float astroTouchRange = 2f;
-	int CheckingRange(int cell) { return cell; }
 
 	IEnumerator CheckAstroTask()
 	{
@@ -160,7 +159,7 @@ public partial class AstronautMove : genericUnit {
 		{
 			if(Vector3.Distance(myTransform.position, targetPosition) >= SnapTo)
 			{
-				if(CheckingRange(levelGen.levelArr[(int)Mathf.Round(transform.root.position.x)][(int)Mathf.Round(transform.root.position.z)]) != 0)
+				if(levelGen.levelArr[(int)Mathf.Round(transform.root.position.x)][(int)Mathf.Round(transform.root.position.z)] != 0)
 				{
 					destinationPosForAI = FindEmptySpot();
 					GetComponent("AstarAI").SendMessage("NewPath",new Vector3(destinationPosForAI.x, transform.position.y, destinationPosForAI.y));
@@ -188,9 +187,8 @@ public partial class AstronautMove : genericUnit {
 						targetPosition = autoTarget;
 						buildPosition = autoTarget;
 						//and code for placing astronaut
-						int buttonPress = 0;
 						Vector3 buttonPoint = UnitManager.currentButtonLoc.point;
-						buttonPoint.x = buttonPress;
+						buttonPoint.x = 0;
 						UnitManager.currentButtonLoc.point = buttonPoint;	
 						UnitManager.currentButton = 0;
 						Vector3 vecTarg = targetPosition - transform.position;
@@ -212,9 +210,8 @@ public partial class AstronautMove : genericUnit {
 							targetPosition = newVect;
 							buildPosition = newVect;
 							//and code for placing astronaut
-							int buttonPressBox = 0;
 							Vector3 buttonPointBox = UnitManager.currentButtonLoc.point;
-							buttonPointBox.x = buttonPressBox;
+							buttonPointBox.x = 0;
 							UnitManager.currentButtonLoc.point = buttonPointBox;	
 							UnitManager.currentButton = 0;
 							Vector3 vecTargBox = targetPosition - transform.position;

@@ -198,12 +198,10 @@ public partial class AstronautMove : genericUnit {
         return arr;
     }
     public override void GetNewPath(Vector3 target) {
-        bool z = true;
-        bool zz = false;
         var tempV = levelGen.levelArr[(int)target.x][(int)target.z];
         Vector3 tempVec = new Vector3();
 
-        if (Physics.CheckSphere(new Vector3(target.x, .2f, target.z), .1f, groundLayer) == z && Physics.CheckSphere(new Vector3(target.x, 0f, target.z), .1f, groundLayer) == zz) return;
+        if (Physics.CheckSphere(new Vector3(target.x, .2f, target.z), .1f, groundLayer) && !Physics.CheckSphere(new Vector3(target.x, 0f, target.z), .1f, groundLayer)) return;
         if (tempV != 0) {
             if (Vector3.Distance(target, new Vector3(UnitManager.LaunchpadX, 0, UnitManager.LaunchpadY)) < 3) {
                 if (UnitManager.LaunchpadX >= myTransform.position.x) target.x = UnitManager.LaunchpadX + 1f; else target.x = UnitManager.LaunchpadX - 1;
@@ -272,7 +270,6 @@ public partial class AstronautMove : genericUnit {
             yield return new WaitForSeconds(2);
             if (Equals(loop, 1) && targetPositionNext.x == 0 && !Equals(ptA, Vector3.zero)) Haul();
             if (autoTarget.x != 0 || autoTarget.z != 0) {//auto delievery to - outsider function
-                CharacterState _characterState;
                 if (Equals(holdingBox, 1)) {
                     if (Vector3.Distance(targetPosition, autoTarget) > .5f) {
                         targetPositionNext = autoTarget;
@@ -281,7 +278,6 @@ public partial class AstronautMove : genericUnit {
                         Vector3 tempButtonPoint = UnitManager.currentButtonLoc.point; tempButtonPoint.x = 0; UnitManager.currentButtonLoc.point = tempButtonPoint;
                         UnitManager.currentButton = 0;
                         var dir = targetPosition - transform.position; dir.y = 0; rotationDir = Quaternion.LookRotation(dir);
-                        _characterState = CharacterState.Walking;
                         AstroAni.Play("astronautWalk");
                         GetComponent("AstarAI").SendMessage("NewPath", new Vector3(targetPosition.x, this.transform.position.y, targetPosition.z));
                     }
@@ -297,7 +293,6 @@ public partial class AstronautMove : genericUnit {
                         Vector3 tempButtonPoint = UnitManager.currentButtonLoc.point; tempButtonPoint.x = 0; UnitManager.currentButtonLoc.point = tempButtonPoint;
                         UnitManager.currentButton = 0;
                         var dir = targetPosition - transform.position; dir.y = 0; rotationDir = Quaternion.LookRotation(dir);
-                        _characterState = CharacterState.Walking;
                         AstroAni.Play("astronautWalk");
                         GetComponent<AstarAI>().NewPath(new Vector3(targetPosition.x, this.transform.position.y, targetPosition.z), typ);
                     } else {

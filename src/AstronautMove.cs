@@ -81,7 +81,6 @@ public partial class AstronautMove : genericUnit
 	public float myDistLim = 10f;
 	public int myDistOK = 1;
 
-	#region Awake
 	public void Awake()
 	{
 		myDistLim = 10f;
@@ -100,9 +99,7 @@ public partial class AstronautMove : genericUnit
 		Aobj = GetComponent ("AstarAI");
 		isAIrunning = Time.time;
 	}
-	#endregion
 
-	#region Start
 	public void Start()
 	{
 		myTransform = transform;
@@ -146,18 +143,14 @@ public partial class AstronautMove : genericUnit
 
 
 	}
-	#endregion
 
-	#region SetTerrain
 	public IEnumerator SetTerrain()
 	 {
 			  yield return new WaitForSeconds(2);
 			  tData = Terrain.activeTerrain;
 			  WalkMax = Mathf.Abs(tData.transform.position.y);
 	}
-	#endregion
 
-	#region AIClearPathErr
 	public IEnumerator AIClearPathErr() {
 		for (;;) {
 			yield return new WaitForSeconds (59);
@@ -165,9 +158,7 @@ public partial class AstronautMove : genericUnit
 
 		}
 	}
-	#endregion
 
-	#region AIRestart
 	public IEnumerator AIRestart() {
 		for (;;) {
 			yield return new WaitForSeconds (10);
@@ -176,9 +167,7 @@ public partial class AstronautMove : genericUnit
 			}
 		}
 	}
-	#endregion
 
-	#region ClearAutoBox
 	public void ClearAutoBox () {
 		if (autoTargetObjCurrent != null) {
 
@@ -202,9 +191,7 @@ public partial class AstronautMove : genericUnit
 			UnitManager.astroTaskArr [thisAstronaut] = 0;
 		}
 	}
-	#endregion
 
-	#region UpdateAstarPath
 	public void Update()
 	{
 		int x;
@@ -557,5 +544,4 @@ public partial class AstronautMove : genericUnit
 			}
 		}
 	}
-	#endregion
 }

@@ -1,2 +1,2 @@
-// How a walking unit moves: the astronaut sets Walking or Running when it sets off, the car walk.
+// How a walking unit moves: the astronaut's task loops set Running when it sets off, the car walk.
 public enum CharacterState { Walking, Running, walk }
