@@ -15,7 +15,7 @@ public partial class AstronautMove : genericUnit {
 		for(i=(autoTargetObjCurrent.transform.position.x - autoTargetX); i<(autoTargetObjCurrent.transform.position.x + autoTargetX); ++i){
 			for(j=(autoTargetObjCurrent.transform.position.z - autoTargetY); j<(autoTargetObjCurrent.transform.position.z + autoTargetY); ++j){
 				if ((i > 0) && (i < 100) && (j > 0) && (j < 100)){
-					((dynamic)levelGen.levelArr[(int)(i)])[(int)(j)] = 0;
+					levelGen.levelArr[(int)i][(int)j] = 0;
 				}
 			}
 		}
@@ -24,8 +24,8 @@ public partial class AstronautMove : genericUnit {
 		autoTarget = vec;
 		Vector3 p;
 		autoTargetTask = task;
-		autoTargetObjCurrent = (UnityEngine.GameObject)Instantiate(autoTargetObj, new Vector3(finalBuildPosition.x, 0.2f, finalBuildPosition.z), Quaternion.identity);
-		((autoTargetClick)autoTargetObjCurrent.transform.GetComponentInChildren(typeof(autoTargetClick))).SetID(RuntimeServices.UnboxInt32(uNumber));
+		autoTargetObjCurrent = Instantiate(autoTargetObj, new Vector3(finalBuildPosition.x, 0.2f, finalBuildPosition.z), Quaternion.identity);
+		((autoTargetClick)autoTargetObjCurrent.transform.GetComponentInChildren(typeof(autoTargetClick))).SetID(uNumber);
 		((autoTargetClick)autoTargetObjCurrent.transform.GetComponentInChildren(typeof(autoTargetClick))).SetTask(task);
 		autoTargetObjCurrent.transform.rotation = gridsize.transform.rotation;
 		autoTargetObjCurrent.transform.localScale = (gridsize.transform.localScale * 0.1f);
@@ -35,7 +35,7 @@ public partial class AstronautMove : genericUnit {
 		for(i=(gridsize.transform.position.x - finalBuildScaleX); i<(gridsize.transform.position.x + finalBuildScaleX); ++i){
 			for(j=(gridsize.transform.position.z - finalBuildScaleZ); j<(gridsize.transform.position.z + finalBuildScaleZ); ++j){
 				if ((i > 0) && (i < 100) && (j > 0) && (j < 100)){
-					((dynamic)levelGen.levelArr[(int)(i)])[(int)(j)] = 999;
+					levelGen.levelArr[(int)i][(int)j] = 999;
 				}
 			}
 		}
@@ -52,7 +52,7 @@ public partial class AstronautMove : genericUnit {
 			p.y = 0;
 			rotationDir = Quaternion.LookRotation(p);
 			AstroAni.Play("astronautWalk");
-			((dynamic)GetComponent("AstarAI")).NewPath(new Vector3(targetPosition.x,transform.position.y,targetPosition.z), task);
+			((AstarAI)GetComponent("AstarAI")).NewPath(new Vector3(targetPosition.x,transform.position.y,targetPosition.z), task);
 		} else {
 			var holder = FindBox();
 			if ((holder.x != 0) || (holder.z != 0))
@@ -71,7 +71,7 @@ public partial class AstronautMove : genericUnit {
 				p.y = 0;
 				rotationDir = Quaternion.LookRotation(p);
 				AstroAni.Play("astronautWalk");
-				((dynamic)GetComponent("AstarAI")).NewPath(
+				((AstarAI)GetComponent("AstarAI")).NewPath(
 					new Vector3(targetPosition.x,transform.position.y,targetPosition.z),
 					fT
 				);
@@ -80,7 +80,7 @@ public partial class AstronautMove : genericUnit {
 				for(i=(autoTargetObjCurrent.transform.position.x - autoTargetX); i<(autoTargetObjCurrent.transform.position.x + autoTargetX); ++i){
 					for(j=(autoTargetObjCurrent.transform.position.z - autoTargetY); j<(autoTargetObjCurrent.transform.position.z + autoTargetY); ++j){
 						if ((i > 0) && (i < 100) && (j > 0) && (j < 100)){
-							((dynamic)levelGen.levelArr[(int)(i)])[(int)(j)] = 0;
+							levelGen.levelArr[(int)i][(int)j] = 0;
 						}
 					}
 				}
@@ -530,23 +530,23 @@ public partial class AstronautMove : genericUnit {
 		task = tsk;
 		targetPosition = tar;
 		targetPosition.y = transform.position.y;
-		((dynamic)Aobj).NewPath(targetPosition,typ,(int)tar.y);
+		Aobj.NewPath(targetPosition,typ,(int)tar.y);
 		var p = (targetPosition-transform.position);
 		p.y = 0;
 		rotationDir = Quaternion.LookRotation(p);
 		AstroAni.Play("astronautWalk");
 		targetPositionNext.x = 0;
 		loop = 0;
-		if(RuntimeServices.ToBool((object)((dynamic)Aobj).GetError((int)tar.y))){
+		if(Aobj.GetError((int)tar.y)){
 			foundPathError = 1;
-			pathErrArr.Push((object)((dynamic)Aobj).GetErrorID());
+			pathErrArr.Push(Aobj.GetErrorID());
 			AstroAni.Stop();
 		}
 	}
 	
 	public virtual void MoveToEmpty(Vector3 rt){
 		int _x = (int)rt.x;int _z = (int)rt.z;
-		if(!RuntimeServices.EqualityOperator((object)((dynamic)levelGen.levelArr[_x])[_z], 0)){
+		if(!RuntimeServices.EqualityOperator(levelGen.levelArr[_x][_z], 0)){
 		var x = 0;
 		var y = 0;
 		var dx = 0;
@@ -559,7 +559,7 @@ public partial class AstronautMove : genericUnit {
 				dx = -dy;
 				dy = t;
 			}
-			if(_x+x >= 0 && _x+x < 100 && _z+y >= 0 && _z+y < 100 && RuntimeServices.EqualityOperator((object)((dynamic)levelGen.levelArr[_x+x])[_z+y], 0)){
+			if(_x+x >= 0 && _x+x < 100 && _z+y >= 0 && _z+y < 100 && RuntimeServices.EqualityOperator(levelGen.levelArr[_x+x][_z+y], 0)){
 				AIGoTo(new Vector3(_x+x,0,_z+y),0,0);
 				break;
 			}

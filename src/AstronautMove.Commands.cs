@@ -15,10 +15,10 @@ public partial class AstronautMove : genericUnit {
 	// until A is empty or B is full.
 	public virtual void Haul () {
 		task = 12;
-		Vector3 next = (Vector3) (Equals (holdingBox, 1) ? ptB : ptA);
+		Vector3 next = Equals (holdingBox, 1) ? ptB : ptA;
 		if ( Vector2.Distance (new Vector2 (next.x, next.z), new Vector2 (targetPosition.x, targetPosition.z)) > 0.5f ) {
 			targetPosition = new Vector3 (next.x, this.transform.position.y, next.z);
-			((AstarAI) (((Component) this).GetComponent ("AstarAI"))).NewPath (targetPosition, 12);
+			((AstarAI) GetComponent ("AstarAI")).NewPath (targetPosition, 12);
 			AstroAni.Play ("astronautWalk");
 		}
 	}
@@ -62,7 +62,7 @@ public partial class AstronautMove : genericUnit {
 		localTarget.y = 0;
 		rotationDir = Quaternion.LookRotation ( localTarget );
 		AstroAni.Play ("astronautWalk");
-		((AstarAI) (((Component) this).GetComponent ("AstarAI"))).NewPath (new Vector3 (targetPosition.x, this.transform.position.y, targetPosition.z));
+		((AstarAI) GetComponent ("AstarAI")).NewPath (new Vector3 (targetPosition.x, this.transform.position.y, targetPosition.z));
 	}
 	[DuckTyped]
 	public override int GetID () {
@@ -150,7 +150,7 @@ public partial class AstronautMove : genericUnit {
 			if( Vector3.Distance(myTransform.position, targetPosition) < this.SnapTo ) {
 				if ( levelGen.levelArr [ (int)Mathf.Round(this.transform.root.position.x) ][ (int)Mathf.Round(this.transform.root.position.z) ] != 0 ) {
 					path = FindEmptySpot();
-					((AstarAI) (((Component) this).GetComponent ("AstarAI"))).NewPath (new Vector3 (path.x, this.transform.position.y, path.y), 12 );
+					((AstarAI) GetComponent ("AstarAI")).NewPath (new Vector3 (path.x, this.transform.position.y, path.y), 12 );
 					targetPosition = new Vector3 (path.x, this.transform.position.y, path.y);
 				}
 			}
@@ -161,7 +161,7 @@ public partial class AstronautMove : genericUnit {
 	public virtual void StuckCheckNoLoop () {
 		Vector2 path;
 		path = FindEmptySpot();
-		((AstarAI) (((Component) this).GetComponent ("AstarAI"))).NewPath (new Vector3 (path.x, this.transform.position.y, path.y), 12 );
+		((AstarAI) GetComponent ("AstarAI")).NewPath (new Vector3 (path.x, this.transform.position.y, path.y), 12 );
 		targetPosition = new Vector3 (path.x, this.transform.position.y, path.y);
 	}
 }

@@ -339,7 +339,7 @@ public partial class AstronautMove : genericUnit {
                 }
                 
                 GameObject grid;
-                grid = (GameObject)Instantiate(GameObject.Find("removeGrid"), other.transform.root.position, Quaternion.identity);
+                grid = Instantiate(GameObject.Find("removeGrid"), other.transform.root.position, Quaternion.identity);
                 Vector3 gridScale = grid.transform.localScale;
                 gridScale.x = 11;
                 gridScale.z = 11;

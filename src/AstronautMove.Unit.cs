@@ -4,7 +4,7 @@ using System.Collections;
 public partial class AstronautMove : genericUnit {
 
     public override void OnMouseDown() {
-        UnitManager.CurrentUnit = (int)uNumber;
+        UnitManager.CurrentUnit = uNumber;
         UnitManager.uType = UnitManager.UtilType.Astronaut;
         cooldown = 6;
         GetComponent<soundManager>().playSound(gender);
@@ -39,7 +39,7 @@ public partial class AstronautMove : genericUnit {
     }
 
     public override void SetGender() {
-        int tempGender = (int)Random.Range(0, 2);
+        int tempGender = Random.Range(0, 2);
         if (tempGender == 0) gender = 100; else gender = 1;
 
         if (UnitManager.Lev == 10 && gender == 1) Destroy(hair.gameObject);

@@ -39,18 +39,18 @@ public partial class AstronautMove : genericUnit
 	Transform myTransform;
 	Rigidbody myRigid;
 	public float SnapTo = 0.5f;
-	dynamic uNumber = 0;
+	int uNumber;
 	public GameObject sBox;
 	public string opDate;
 	Vector3 targetPositionNext;
 	public GameObject carrying;
 	int buildRotation;
 	int buildTask;
-	object ptA;
-	object ptB;
-	object loop;
+	Vector3 ptA;
+	Vector3 ptB;
+	int loop;
 	public float spawnDist = 1.0f;
-	dynamic holdingBox;
+	int holdingBox;
 	int setRoute;
 	public GameObject hair;
 	public RaycastHit hit;
@@ -72,7 +72,7 @@ public partial class AstronautMove : genericUnit
 	public int thisAstronaut;
 	public Animation AstroAni;
 	public int cooldown;
-	public dynamic Aobj;
+	public AstarAI Aobj;
 	public Terrain tData;
 	public float WalkMax;
 	public float isAIrunning;
@@ -96,7 +96,7 @@ public partial class AstronautMove : genericUnit
 		AstroAni = GetComponent<Animation> ();
 		cooldown = 0;
 		task = 0;
-		Aobj = GetComponent ("AstarAI");
+		Aobj = GetComponent<AstarAI> ();
 		isAIrunning = Time.time;
 	}
 
