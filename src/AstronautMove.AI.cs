@@ -54,15 +54,15 @@ public partial class AstronautMove : genericUnit {
 			AstroAni.Play("astronautWalk");
 			((AstarAI)GetComponent("AstarAI")).NewPath(new Vector3(targetPosition.x,transform.position.y,targetPosition.z), task);
 		} else {
-			var holder = FindBox();
-			if ((holder.x != 0) || (holder.z != 0))
+			var boxTarget = FindBox();
+			if ((boxTarget.x != 0) || (boxTarget.z != 0))
 			{
-				int fT = (int)holder.y;
-				holder.y = transform.position.y; 
+				int boxType = (int)boxTarget.y;
+				boxTarget.y = transform.position.y; 
 				autoTargetBox = 1;
-				targetPositionNext = holder;
-				targetPosition = holder;
-				buildPosition = holder;
+				targetPositionNext = boxTarget;
+				targetPosition = boxTarget;
+				buildPosition = boxTarget;
 				Vector3 buttonPoint = UnitManager.currentButtonLoc.point;
 				buttonPoint.x = 0;
 				UnitManager.currentButtonLoc.point = buttonPoint;
@@ -73,7 +73,7 @@ public partial class AstronautMove : genericUnit {
 				AstroAni.Play("astronautWalk");
 				((AstarAI)GetComponent("AstarAI")).NewPath(
 					new Vector3(targetPosition.x,transform.position.y,targetPosition.z),
-					fT
+					boxType
 				);
 			} else {
 				if ((autoTargetObjCurrent != null) && (autoTargetTask != 0)){
@@ -104,8 +104,8 @@ public partial class AstronautMove : genericUnit {
 		var tPos = new Vector3(0,0,0);
 		GameObject[] pallete = null;
 		var palleteDist=100.0f;
-		var palleteInd=100;
-		var lanDistInd=100;
+		var rocketInd=100;
+		var palletInd=100;
 		var forkDistInd=100;
 		var prioLow=100;
 		var prioType = 0;
@@ -119,7 +119,7 @@ public partial class AstronautMove : genericUnit {
 			if(boxCount > 0){
 				if(Vector3.Distance(pallete[i].transform.position,transform.position) < palleteDist){
 					if((pallete[i].transform.position.x > 0) && (! CheckIfPathError(thisID))){
-						lanDistInd = i;
+						palletInd = i;
 						palleteDist = Vector3.Distance(pallete[i].transform.position,transform.position);
 					}
 				}
@@ -127,12 +127,12 @@ public partial class AstronautMove : genericUnit {
 		}
 		if(prioLow > palleteDist){
 			prioLow=(int)palleteDist;
-			tPos = pallete[lanDistInd].transform.position;
+			tPos = pallete[palletInd].transform.position;
 			prioType=12;
 		}
 		
 		palleteDist=100.0f;
-		palleteInd=100;
+		rocketInd=100;
 		pallete = GameObject.FindGameObjectsWithTag("rocket");
 		for (i=0;i<pallete.Length;++i){
 			boxCount = ((bld_lander)pallete[i].GetComponent(typeof(bld_lander))).GetBoxes();
@@ -140,7 +140,7 @@ public partial class AstronautMove : genericUnit {
 			if(boxCount > 0){
 				if(Vector3.Distance(pallete[i].transform.root.position,transform.position) < palleteDist){
 					if((pallete[i].transform.root.position.x > 0) && (! CheckIfPathError(thisID))){
-						palleteInd = i;
+						rocketInd = i;
 						palleteDist = Vector3.Distance(pallete[i].transform.root.position,transform.position);
 					}
 				}
@@ -148,12 +148,12 @@ public partial class AstronautMove : genericUnit {
 		}
 		if(prioLow > palleteDist){
 			prioLow=(int)palleteDist;
-			tPos = pallete[palleteInd].transform.root.position;
+			tPos = pallete[rocketInd].transform.root.position;
 			prioType=17;
 		}
 		
 		palleteDist=100.0f;
-		palleteInd=100;
+		rocketInd=100;
 		pallete = GameObject.FindGameObjectsWithTag("forklift");
 		for (i=0;i<pallete.Length;++i){
 			var loaded = ((forklift)pallete[i].GetComponent(typeof(forklift))).HasBox();
@@ -181,7 +181,7 @@ public partial class AstronautMove : genericUnit {
 		var tmpPos = new Vector3();
 		yield return new WaitForSeconds(1f);
 		for (;;){
-			isAIrunning = Time.time;
+			lastAITick = Time.time;
 			if(!RuntimeServices.EqualityOperator(UnitManager.CurrentUnit, uNumber)){	
 				if(cooldown > 0){
 					cooldown = 0;
@@ -300,14 +300,14 @@ public partial class AstronautMove : genericUnit {
 	public virtual Vector3 FindSolarPanel(){
 		var tPos = new Vector3(0,0,0);
 		GameObject[] pallete = null;
-		var forkDist = 100.0f;
-		var forkDistInd=100;
+		var dist = 100.0f;
+		var panelInd=100;
 		var thisID=0;
 		int i;
 		int j;
 		int power;
 		int owner;
-		int p;
+		int myID;
 		pallete = GameObject.FindGameObjectsWithTag("solar");
 		var closeArr = new UnityScript.Lang.Array();
 		var farArr = new UnityScript.Lang.Array();
@@ -316,14 +316,14 @@ public partial class AstronautMove : genericUnit {
 			power = ((solarpanelfarmpanel)pallete[i].GetComponent(typeof(solarpanelfarmpanel))).GetPower();
 			owner = ((solarpanelfarmpanel)pallete[i].GetComponent(typeof(solarpanelfarmpanel))).GetAstroID();
 			thisID = ((genericUnit)pallete[i].transform.root.GetComponent(typeof(genericUnit))).GetID();
-			p = ((genericUnit)transform.root.GetComponent(typeof(genericUnit))).GetID();
+			myID = ((genericUnit)transform.root.GetComponent(typeof(genericUnit))).GetID();
 			if(power < 6){
-				if(owner == p){
+				if(owner == myID){
 					if(! CheckIfPathError(thisID)){
-						var possibleDist = pallete[i].transform.position;
-						if(possibleDist.x > 0){
-							forkDist = Vector3.Distance(pallete[i].transform.position,transform.position);
-							if(forkDist < 10){
+						var panelPos = pallete[i].transform.position;
+						if(panelPos.x > 0){
+							dist = Vector3.Distance(pallete[i].transform.position,transform.position);
+							if(dist < 10){
 								closeArr.Push(i);
 							} else {
 								farArr.Push(i);
@@ -337,16 +337,16 @@ public partial class AstronautMove : genericUnit {
 		if(count > 0){
 			if(closeArr.length > 0){
 				j = Random.Range(0,closeArr.length);
-				forkDistInd = (int)closeArr[j];
-				forkDist = Vector3.Distance(pallete[forkDistInd].transform.position,transform.position);
+				panelInd = (int)closeArr[j];
+				dist = Vector3.Distance(pallete[panelInd].transform.position,transform.position);
 			} else if (farArr.length > 0){
 				j = Random.Range(0,farArr.length);
-				forkDistInd = (int)farArr[j];
-				forkDist = Vector3.Distance(pallete[forkDistInd].transform.position,transform.position);
+				panelInd = (int)farArr[j];
+				dist = Vector3.Distance(pallete[panelInd].transform.position,transform.position);
 			}
-			if(forkDistInd != 100){
-				tPos = pallete[forkDistInd].transform.root.position;
-				tPos.y = ((genericUnit)pallete[forkDistInd].transform.root.GetComponent(typeof(genericUnit))).GetID();
+			if(panelInd != 100){
+				tPos = pallete[panelInd].transform.root.position;
+				tPos.y = ((genericUnit)pallete[panelInd].transform.root.GetComponent(typeof(genericUnit))).GetID();
 			}
 		}
 		return tPos;
@@ -530,16 +530,16 @@ public partial class AstronautMove : genericUnit {
 		task = tsk;
 		targetPosition = tar;
 		targetPosition.y = transform.position.y;
-		Aobj.NewPath(targetPosition,typ,(int)tar.y);
+		astarAI.NewPath(targetPosition,typ,(int)tar.y);
 		var p = (targetPosition-transform.position);
 		p.y = 0;
 		rotationDir = Quaternion.LookRotation(p);
 		AstroAni.Play("astronautWalk");
 		targetPositionNext.x = 0;
 		loop = 0;
-		if(Aobj.GetError((int)tar.y)){
+		if(astarAI.GetError((int)tar.y)){
 			foundPathError = 1;
-			pathErrArr.Push(Aobj.GetErrorID());
+			pathErrArr.Push(astarAI.GetErrorID());
 			AstroAni.Stop();
 		}
 	}

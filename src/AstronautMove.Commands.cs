@@ -100,44 +100,44 @@ public partial class AstronautMove : genericUnit {
 		Vector2 path = new Vector2(0,0);
 		newx = (int)Mathf.Round(this.transform.root.position.x);
 		newy = (int)Mathf.Round(this.transform.root.position.z);
-		Vector3 MoveTowards;
+		Vector3 stepBack;
 		float check = 0.01f;
-		if ( levelGen.levelArr [ newx + 3 ][ newy + 2 ] == 0 && !(Mathf.Abs(tData.SampleHeight(new Vector3(newx + 3, 0, newy + 2)) - WalkMax) >= check) ) {
+		if ( levelGen.levelArr [ newx + 3 ][ newy + 2 ] == 0 && !(Mathf.Abs(terrain.SampleHeight(new Vector3(newx + 3, 0, newy + 2)) - WalkMax) >= check) ) {
 			path = new Vector2(newx + 3,newy + 2);
 		}
-		else if ( levelGen.levelArr [ newx + 3][ newy + 3 ] == 0 && !(Mathf.Abs(tData.SampleHeight(new Vector3(newx + 3, 0, newy + 3)) - WalkMax) >= check) ) {
+		else if ( levelGen.levelArr [ newx + 3][ newy + 3 ] == 0 && !(Mathf.Abs(terrain.SampleHeight(new Vector3(newx + 3, 0, newy + 3)) - WalkMax) >= check) ) {
 			
 			path = new Vector2(newx + 3,newy + 3);
 		}
-		else if ( levelGen.levelArr [ newx + 2][ newy + 3 ] == 0 && !(Mathf.Abs(tData.SampleHeight(new Vector3(newx + 2, 0, newy + 3)) - WalkMax) >= check) ) {
+		else if ( levelGen.levelArr [ newx + 2][ newy + 3 ] == 0 && !(Mathf.Abs(terrain.SampleHeight(new Vector3(newx + 2, 0, newy + 3)) - WalkMax) >= check) ) {
 			
 			path = new Vector2(newx + 2,newy + 3);
 		}
 		
 		
-		else if ( levelGen.levelArr [ newx - 3 ][ newy + 3] == 0 && !(Mathf.Abs(tData.SampleHeight(new Vector3(newx - 3, 0, newy + 3)) - WalkMax) >= check) ) {
+		else if ( levelGen.levelArr [ newx - 3 ][ newy + 3] == 0 && !(Mathf.Abs(terrain.SampleHeight(new Vector3(newx - 3, 0, newy + 3)) - WalkMax) >= check) ) {
 			
 			path = new Vector2(newx - 3,newy + 3);
 		}
-		else if ( levelGen.levelArr [ newx - 3 ][ newy + 2 ] == 0 && !(Mathf.Abs(tData.SampleHeight(new Vector3(newx - 3, 0, newy + 2)) - WalkMax) >= check) ) {
+		else if ( levelGen.levelArr [ newx - 3 ][ newy + 2 ] == 0 && !(Mathf.Abs(terrain.SampleHeight(new Vector3(newx - 3, 0, newy + 2)) - WalkMax) >= check) ) {
 			
 			path = new Vector2(newx - 3,newy + 2);
 		}
-		else if ( levelGen.levelArr [ newx - 3][ newy - 3 ] == 0 && !(Mathf.Abs(tData.SampleHeight(new Vector3(newx - 3, 0, newy - 3)) - WalkMax) >= check) ) {
+		else if ( levelGen.levelArr [ newx - 3][ newy - 3 ] == 0 && !(Mathf.Abs(terrain.SampleHeight(new Vector3(newx - 3, 0, newy - 3)) - WalkMax) >= check) ) {
 			
 			path = new Vector2(newx - 3,newy - 3);
 		}
-		else if ( levelGen.levelArr [ newx + 2][ newy - 3 ] == 0 && !(Mathf.Abs(tData.SampleHeight(new Vector3(newx + 2, 0, newy - 3)) - WalkMax) >= check) ) {
+		else if ( levelGen.levelArr [ newx + 2][ newy - 3 ] == 0 && !(Mathf.Abs(terrain.SampleHeight(new Vector3(newx + 2, 0, newy - 3)) - WalkMax) >= check) ) {
 			
 			path = new Vector2(newx + 2,newy - 3);
 		}
-		else if ( levelGen.levelArr [ newx + 3][ newy - 3 ] == 0 && !(Mathf.Abs(tData.SampleHeight(new Vector3(newx + 3, 0, newy - 3)) - WalkMax) >= check) ) {
+		else if ( levelGen.levelArr [ newx + 3][ newy - 3 ] == 0 && !(Mathf.Abs(terrain.SampleHeight(new Vector3(newx + 3, 0, newy - 3)) - WalkMax) >= check) ) {
 			
 			path = new Vector2(newx + 3,newy - 3);
 		}
 		else {
-			MoveTowards = Vector3.MoveTowards(myTransform.position, targetPosition, -0.3f );
-			path = new Vector2(MoveTowards.x,MoveTowards.z);
+			stepBack = Vector3.MoveTowards(myTransform.position, targetPosition, -0.3f );
+			path = new Vector2(stepBack.x,stepBack.z);
 		}
 		return path;
 	}

@@ -13,7 +13,7 @@ public partial class AstronautMove : genericUnit {
         
         int stop = 0;
         if(t == 17 && task == 99 && Vector3.Distance(targetPosition, new Vector3(UnitManager.LaunchpadX, 0, UnitManager.LaunchpadY)) < 4) stop = 1;
-        if(t == 28 && Mathf.Abs(tData.SampleHeight(targetPosition)-WalkMax) > .01f){ // if standing on a solar panel
+        if(t == 28 && Mathf.Abs(terrain.SampleHeight(targetPosition)-WalkMax) > .01f){ // if standing on a solar panel
             targetPosition = Vector3.MoveTowards (myTransform.position,targetPosition,-0.2f);
             targetPosition.y = this.transform.position.y;
             GetComponent<AstarAI>().NewPath(targetPosition);
@@ -232,7 +232,7 @@ public partial class AstronautMove : genericUnit {
             int x = 0;
             int z = 0;
             
-            int okay = 0;
+            int clearCells = 0;
             autoTargetTask = 0;
             
             if(tempType == 12){
@@ -241,7 +241,7 @@ public partial class AstronautMove : genericUnit {
                     z = 1;
                     other.GetComponent<genericUnit>().Kill(tempType);
                 }
-                okay = 1;
+                clearCells = 1;
             }
           else if(t == 18 || t == 19 || t == 20 || t == 21){
           
@@ -251,7 +251,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.GetComponent<genericUnit>().Kill(t);
-            okay = 1;
+            clearCells = 1;
             
           }else if(tempType == 13 || tempType == 43){
           
@@ -261,7 +261,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.transform.parent.GetComponent<genericUnit>().Kill(tempType);
-            okay = 1;
+            clearCells = 1;
           
           }else if(t == 8){
             x = 1;
@@ -270,12 +270,12 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.transform.root.GetComponent<genericUnit>().Kill(t);
-            okay = 1;
+            clearCells = 1;
           } else if(t == 14){
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.transform.root.GetComponent<genericUnit>().Kill(t);
-            okay = 0;
+            clearCells = 0;
           }else if(tempType == 24 || tempType == 37){
             x = 1;
             z = 1;
@@ -283,7 +283,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.GetComponent<genericUnit>().Kill(tempType);
-            okay = 1;
+            clearCells = 1;
           }
           else if(tempType == 15 || tempType == 45){
             x = 1;
@@ -292,7 +292,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.transform.root.GetComponent<genericUnit>().Kill(tempType);
-            okay = 1;
+            clearCells = 1;
           }
           else if(tempType == 22 || tempType == 25){
             x = 2;
@@ -301,7 +301,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.GetComponent<bld_cryotank>().Kill();
-            okay = 1;
+            clearCells = 1;
           
           }
             else if(tempType == 39){ // RADAR
@@ -311,7 +311,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.GetComponent<genericUnit>().Kill(tempType);
-            okay = 1;
+            clearCells = 1;
           }
           else if(tempType == 16 || tempType == 41){ // FARM
             x = 1;
@@ -320,7 +320,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.transform.root.GetComponent<genericUnit>().Kill(tempType);
-            okay = 1;
+            clearCells = 1;
           }
           else if(t == 17){
             if(PlayerPrefs.GetInt("RocketLanded" + UnitManager.LevStr ) == 0){ // if rocket isnt landed. Destroy it here
@@ -369,7 +369,7 @@ public partial class AstronautMove : genericUnit {
             }
             
             
-            okay = 0;
+            clearCells = 0;
           }
           else if(tempType == 18){
             x = 1;
@@ -378,7 +378,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.GetComponent<genericUnit>().Kill(tempType);
-            okay = 1;
+            clearCells = 1;
           }else if(tempType == 19){
             x = 1;
             z = 2;
@@ -386,7 +386,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.GetComponent<genericUnit>().Kill(tempType);
-            okay = 1;
+            clearCells = 1;
           }else if(tempType == 20){
             x = 2;
             z = 2;
@@ -394,7 +394,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.GetComponent<genericUnit>().Kill(tempType);
-            okay = 1;
+            clearCells = 1;
           }else if(tempType == 21){
             x = 4;
             z = 4;
@@ -402,7 +402,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.GetComponent<genericUnit>().Kill(tempType);
-            okay = 1;
+            clearCells = 1;
           }else if(tempType == 24){
             x = 1;
             z = 1;
@@ -410,7 +410,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.GetComponent<genericUnit>().Kill(tempType);
-            okay = 1;
+            clearCells = 1;
           }else if(tempType == 29){
             x = 1;
             z = 1;
@@ -418,7 +418,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.GetComponent<genericUnit>().Kill(tempType);
-            okay = 1;
+            clearCells = 1;
           }else if(tempType == 30){
             x = 1;
             z = 1;
@@ -426,7 +426,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.GetComponent<genericUnit>().Kill(tempType);
-            okay = 1;
+            clearCells = 1;
           }else if(tempType == 31 || t == 31){
             x = 2;
             z = 2;
@@ -434,7 +434,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.transform.root.GetComponent<genericUnit>().Kill(t);
-            okay = 1;
+            clearCells = 1;
           }else if(tempType == 32 || tempType == 44){
             x = 2;
             z = 2;
@@ -442,7 +442,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.transform.root.GetComponent<genericUnit>().Kill(tempType);
-            okay = 1;
+            clearCells = 1;
           }else if(tempType == 33){
             x = 1;
             z = 2;
@@ -450,7 +450,7 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.GetComponent<genericUnit>().Kill(tempType);
-            okay = 1;
+            clearCells = 1;
           }else if(tempType == 34){
             x = 2;
             z = 2;
@@ -458,11 +458,11 @@ public partial class AstronautMove : genericUnit {
             holdingBox = 1;
             SetCarryingHeight(0.73f);
             other.transform.root.GetComponent<genericUnit>().Kill(t);
-            okay = 1;
+            clearCells = 1;
           }
           
           
-          if(okay == 1 && t != 37){ // allow new building of recyclers when in top position and testing remove position
+          if(clearCells == 1 && t != 37){ // allow new building of recyclers when in top position and testing remove position
             for (int i = xRound-x; i < xRound+x; i++) {
                 for (int j = zRound-z; j < zRound+z; j++) {
                     if(i > 0 && i < 100 && j > 0 && j < 100){

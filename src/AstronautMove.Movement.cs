@@ -25,7 +25,7 @@ public partial class AstronautMove : genericUnit
         else
         {
             Vector3 finalTargetPos = new Vector3();
-            finalTargetPos = Aobj.GetNextPt();
+            finalTargetPos = astarAI.GetNextPt();
             if (Vector2.Distance(new Vector2(myTransform.position.x, myTransform.position.z), new Vector2(targetPosition.x, targetPosition.z)) <
                 0.5f)
             {
@@ -702,10 +702,10 @@ public partial class AstronautMove : genericUnit
                     }
                     if (cost != 0)
                     {
-                        var hit = Physics.OverlapSphere(new Vector3(targetPosition.x, 1.2f, targetPosition.z), 2, gndLayer);
-                        for (var i = 0; i < hit.Length; i++)
+                        var nearColliders = Physics.OverlapSphere(new Vector3(targetPosition.x, 1.2f, targetPosition.z), 2, gndLayer);
+                        for (var i = 0; i < nearColliders.Length; i++)
                         {
-                            AstarPath.active.UpdateGraphs(hit[i].bounds);
+                            AstarPath.active.UpdateGraphs(nearColliders[i].bounds);
                         }
                     }
                 }

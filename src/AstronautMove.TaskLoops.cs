@@ -9,7 +9,7 @@ public partial class AstronautMove : genericUnit {
 	{
 		yield return new WaitForSeconds (Random.Range (1,4));
 		while (true) {
-			isAIrunning = Time.time;
+			lastAITick = Time.time;
 			if(UnitManager.CurrentUnit == uNumber){
 				cooldown = 2;
 			} else {

@@ -5,7 +5,7 @@ public partial class AstronautMove : genericUnit {
 
     public override void OnMouseDown() {
         UnitManager.CurrentUnit = uNumber;
-        UnitManager.uType = UnitManager.UtilType.Astronaut;
+        UnitManager.uType = UnitManager.UnitType.Astronaut;
         cooldown = 6;
         GetComponent<soundManager>().playSound(gender);
         GUIHandlerMars.helperGUI = 0;
@@ -95,7 +95,7 @@ public partial class AstronautMove : genericUnit {
     }
 
     public override void SetSaveAction(string pI) {
-        Vector3 tempGridPosition; Quaternion tempGridRotation; Vector3 tempGridRRotation; Vector3 tempGridScale;
+        Vector3 tempGridPosition; Quaternion tempGridRotation; Vector3 tempGridAngles; Vector3 tempGridScale;
         Debug.Log(this.transform.root.position.x + " " + pI);
         if (pI.Length > 5) {
             var temp = pI.Split(":"[0]);
@@ -128,20 +128,20 @@ public partial class AstronautMove : genericUnit {
                 tempGridPosition.z = float.Parse(temp[15]);
                 gridsize.transform.position = tempGridPosition;
                 tempGridRotation = gridsize.transform.rotation;
-                tempGridRRotation = tempGridRotation.eulerAngles;
-                tempGridRRotation.x = float.Parse(temp[16]);
-                tempGridRotation.eulerAngles = tempGridRRotation;
+                tempGridAngles = tempGridRotation.eulerAngles;
+                tempGridAngles.x = float.Parse(temp[16]);
+                tempGridRotation.eulerAngles = tempGridAngles;
                 gridsize.transform.rotation = tempGridRotation;
                 tempGridRotation = gridsize.transform.rotation;
-                tempGridRRotation = tempGridRotation.eulerAngles;
-                tempGridRRotation.y = float.Parse(temp[17]);
-                tempGridRotation.eulerAngles = tempGridRRotation;
+                tempGridAngles = tempGridRotation.eulerAngles;
+                tempGridAngles.y = float.Parse(temp[17]);
+                tempGridRotation.eulerAngles = tempGridAngles;
                 gridsize.transform.rotation = tempGridRotation;
 
                 tempGridRotation = gridsize.transform.rotation;
-                tempGridRRotation = tempGridRotation.eulerAngles;
-                tempGridRRotation.z = float.Parse(temp[18]);
-                tempGridRotation.eulerAngles = tempGridRRotation;
+                tempGridAngles = tempGridRotation.eulerAngles;
+                tempGridAngles.z = float.Parse(temp[18]);
+                tempGridRotation.eulerAngles = tempGridAngles;
                 gridsize.transform.rotation = tempGridRotation;
 
                 tempGridScale = gridsize.transform.localScale;
@@ -163,7 +163,7 @@ public partial class AstronautMove : genericUnit {
                 if (autoTargetTask > 0) SetTargetPositionNext(finalBuildPosition);
 
                 gridsize.transform.localScale = new Vector3(1, 1, .1f); gridsize.transform.position = new Vector3(-33, 1, 1);
-                tempGridRRotation = new Vector3(0, 0, 0); tempGridRotation = gridsize.transform.rotation; tempGridRotation.eulerAngles = tempGridRRotation;
+                tempGridAngles = new Vector3(0, 0, 0); tempGridRotation = gridsize.transform.rotation; tempGridRotation.eulerAngles = tempGridAngles;
                 gridsize.transform.rotation = tempGridRotation;
 
 
@@ -198,22 +198,22 @@ public partial class AstronautMove : genericUnit {
         return arr;
     }
     public override void GetNewPath(Vector3 target) {
-        var tempV = levelGen.levelArr[(int)target.x][(int)target.z];
-        Vector3 tempVec = new Vector3();
+        var cell = levelGen.levelArr[(int)target.x][(int)target.z];
+        Vector3 center = new Vector3();
 
         if (Physics.CheckSphere(new Vector3(target.x, .2f, target.z), .1f, groundLayer) && !Physics.CheckSphere(new Vector3(target.x, 0f, target.z), .1f, groundLayer)) return;
-        if (tempV != 0) {
+        if (cell != 0) {
             if (Vector3.Distance(target, new Vector3(UnitManager.LaunchpadX, 0, UnitManager.LaunchpadY)) < 3) {
                 if (UnitManager.LaunchpadX >= myTransform.position.x) target.x = UnitManager.LaunchpadX + 1f; else target.x = UnitManager.LaunchpadX - 1;
                 if (UnitManager.LaunchpadY >= myTransform.position.z) target.z = UnitManager.LaunchpadY + 1f; else target.z = UnitManager.LaunchpadY - 1;
                 GetComponent("AstarAI").SendMessage("NewPath", target);
                 return;
             }
-            if (tempV == 10 || tempV == 17 || tempV == 21) {
-                if (tempV != 17) GetComponent("AstarAI").SendMessage("NewPath", target);
+            if (cell == 10 || cell == 17 || cell == 21) {
+                if (cell != 17) GetComponent("AstarAI").SendMessage("NewPath", target);
                 return;
             }
-            if (tempV == 14) {
+            if (cell == 14) {
                 var contacts = Physics.OverlapSphere(new Vector3(target.x, .5f, target.z), .3f);
                 if (contacts[0].transform.root.name == "greenhouse_small(Clone)") {
                     var moveVector = (contacts[0].transform.root.position - contacts[0].transform.root.Find("door").transform.position) * .5f;
@@ -224,10 +224,10 @@ public partial class AstronautMove : genericUnit {
 
             var contacts2 = Physics.OverlapSphere(new Vector3(target.x, .5f, target.z), .3f);
             if (contacts2.Length > 0) {
-                tempVec = contacts2[0].transform.root.GetComponent<genericUnit>().GetBounds();
-                target.x = tempVec.x;
-                target.z = tempVec.z;
-                GetComponent<AstarAI>().NewPath(target, tempV);
+                center = contacts2[0].transform.root.GetComponent<genericUnit>().GetBounds();
+                target.x = center.x;
+                target.z = center.z;
+                GetComponent<AstarAI>().NewPath(target, cell);
                 return;
             }
         } else { GetComponent("AstarAI").SendMessage("NewPath", target);}

@@ -72,10 +72,10 @@ public partial class AstronautMove : genericUnit
 	public int thisAstronaut;
 	public Animation AstroAni;
 	public int cooldown;
-	public AstarAI Aobj;
-	public Terrain tData;
+	public AstarAI astarAI;
+	public Terrain terrain;
 	public float WalkMax;
-	public float isAIrunning;
+	public float lastAITick;
 	public UnityScript.Lang.Array pathErrArr = new UnityScript.Lang.Array();
 	public float myDist;
 	public float myDistLim = 10f;
@@ -96,8 +96,8 @@ public partial class AstronautMove : genericUnit
 		AstroAni = GetComponent<Animation> ();
 		cooldown = 0;
 		task = 0;
-		Aobj = GetComponent<AstarAI> ();
-		isAIrunning = Time.time;
+		astarAI = GetComponent<AstarAI> ();
+		lastAITick = Time.time;
 	}
 
 	public void Start()
@@ -137,7 +137,7 @@ public partial class AstronautMove : genericUnit
 			gameObject.tag = "Untagged";
 		}
 
-		tData = Terrain.activeTerrain;
+		terrain = Terrain.activeTerrain;
 		StartCoroutine (StuckCheck ());
 		StartCoroutine (SetTerrain ());
 
@@ -147,8 +147,8 @@ public partial class AstronautMove : genericUnit
 	public IEnumerator SetTerrain()
 	 {
 			  yield return new WaitForSeconds(2);
-			  tData = Terrain.activeTerrain;
-			  WalkMax = Mathf.Abs(tData.transform.position.y);
+			  terrain = Terrain.activeTerrain;
+			  WalkMax = Mathf.Abs(terrain.transform.position.y);
 	}
 
 	public IEnumerator AIClearPathErr() {
@@ -162,7 +162,7 @@ public partial class AstronautMove : genericUnit
 	public IEnumerator AIRestart() {
 		for (;;) {
 			yield return new WaitForSeconds (10);
-			if ((Time.time - isAIrunning) > 8f) {
+			if ((Time.time - lastAITick) > 8f) {
 				StartCoroutine(AstroAI());
 			}
 		}
@@ -525,17 +525,17 @@ public partial class AstronautMove : genericUnit
 				
 				autoTargetTask = 10001;
 				
-				GameObject[] myArray2;
-				float dist2;
+				GameObject[] forklifts;
+				float dist;
                 forklift forkliftScript;
 
 
-                myArray2 = GameObject.FindGameObjectsWithTag ("forklift");
-				if (myArray2.Length > 0) {
-					for (x = 0; x < myArray2.Length; x++) {
-						dist2 = Vector3.Distance (myArray2 [x].transform.position, targetPosition);
-						if (dist2 < 0.7f) {
-                            forkliftScript = (forklift)myArray2[x].GetComponent(typeof(forklift));
+                forklifts = GameObject.FindGameObjectsWithTag ("forklift");
+				if (forklifts.Length > 0) {
+					for (x = 0; x < forklifts.Length; x++) {
+						dist = Vector3.Distance (forklifts [x].transform.position, targetPosition);
+						if (dist < 0.7f) {
+                            forkliftScript = (forklift)forklifts[x].GetComponent(typeof(forklift));
                             forkliftScript.SetRotTarget(transform.position);
 						}
 					}

@@ -6,7 +6,7 @@ using UnityScript.Lang;
 public class UnitManager : MonoBehaviour
 {
 	// The selected unit's kind, as uType holds it.
-	public static class UtilType
+	public static class UnitType
 	{
 		public const int Astronaut = 1;
 	}
