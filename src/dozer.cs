@@ -71,7 +71,7 @@ public class dozer : UnityEngine.MonoBehaviour
 				Move(UnitManager.currentButtonLoc);
 				if (DriveMode == 0)
 				{
-					UnityScript.Lang.UnityRuntimeServices.Invoke(transform.root.GetComponent("AstarAI"), "NewPath", new object[] {new UnityEngine.Vector3(targetPosition.x, transform.position.y, targetPosition.z), (int)500}, typeof(UnityEngine.MonoBehaviour));
+					UnityScript.Lang.UnityRuntimeServices.Invoke(transform.root.GetComponent("AstarAI"), "NewPath", new object[] {new UnityEngine.Vector3(targetPosition.x, transform.position.y, targetPosition.z), 500}, typeof(UnityEngine.MonoBehaviour));
 				}
 			}
 		}
@@ -82,13 +82,13 @@ public class dozer : UnityEngine.MonoBehaviour
 			if (groundPlane.Raycast(clickRay, out hitdist))
 			{
 				targetPosition = clickRay.GetPoint(hitdist);
-				((soundManager)(UnityEngine.Camera.main.GetComponent(typeof(soundManager)))).playSound((int)27, (int)1);
+				((soundManager)(UnityEngine.Camera.main.GetComponent(typeof(soundManager)))).playSound(27, 1);
 				direction = (targetPosition - transform.position);
 				direction.y = 0;
 				UnityEngine.Object.Instantiate(gndClick, new UnityEngine.Vector3(targetPosition.x, 0.300000011920929f, targetPosition.z), UnityEngine.Quaternion.identity);
 				if (DriveMode == 0)
 				{
-					UnityScript.Lang.UnityRuntimeServices.Invoke(transform.root.GetComponent("AstarAI"), "NewPath", new object[] {new UnityEngine.Vector3(targetPosition.x, transform.position.y, targetPosition.z), (int)500}, typeof(UnityEngine.MonoBehaviour));
+					UnityScript.Lang.UnityRuntimeServices.Invoke(transform.root.GetComponent("AstarAI"), "NewPath", new object[] {new UnityEngine.Vector3(targetPosition.x, transform.position.y, targetPosition.z), 500}, typeof(UnityEngine.MonoBehaviour));
 				}
 				rotationDir = UnityEngine.Quaternion.LookRotation(direction);
 				float turnedYaw = (rotationDir.eulerAngles.y + 90);
@@ -202,14 +202,14 @@ public class dozer : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				((rock2)(((UnityEngine.Component)(other.transform.root)).GetComponent(typeof(rock2)))).TurnOn();
+				((rock2)(other.transform.root.GetComponent(typeof(rock2)))).TurnOn();
 			}
 		}
 		else
 		{
 			int type = 0;
-			type = ((genericUnit)(((UnityEngine.Component)(other.transform.root)).GetComponent(typeof(genericUnit)))).getType();
-			if (((genericUnit)(((UnityEngine.Component)(other.transform.root)).GetComponent(typeof(genericUnit)))).GetMesh().Contains(new UnityEngine.Vector3(targetPosition.x, 0.5f, targetPosition.z)))
+			type = ((genericUnit)(other.transform.root.GetComponent(typeof(genericUnit)))).getType();
+			if (((genericUnit)(other.transform.root.GetComponent(typeof(genericUnit)))).GetMesh().Contains(new UnityEngine.Vector3(targetPosition.x, 0.5f, targetPosition.z)))
 			{
 				UnityScript.Lang.UnityRuntimeServices.Invoke(transform.root.GetComponent("AstarAI"), "NewPath", new object[] {UnityEngine.Vector3.MoveTowards(character.transform.position, targetPosition, -0.5f)}, typeof(UnityEngine.MonoBehaviour));
 				targetPosition = UnityEngine.Vector3.MoveTowards(character.transform.position, targetPosition, -0.5f);
@@ -223,7 +223,7 @@ public class dozer : UnityEngine.MonoBehaviour
 		UnitManager.CurrentUnit = uNumber;
 		UnitManager.uType = 27;
 		GUIHandlerMars.helperGUI = 0;
-		((soundManager)(UnityEngine.Camera.main.GetComponent(typeof(soundManager)))).playSound((int)27);
+		((soundManager)(UnityEngine.Camera.main.GetComponent(typeof(soundManager)))).playSound(27);
 		float boxX = transform.position.x;
 		UnityEngine.Vector3 boxPosition = sBox.transform.position;
 		boxPosition.x = boxX;
@@ -316,19 +316,19 @@ public class dozer : UnityEngine.MonoBehaviour
 	public virtual new void SetSaveAction(string pI)
 	{
 		char[] separator = (new char[] {':'});
-		string[] saveD = ((string[])(((string)(pI)).Split(separator)));
-		if (UnityScript.Lang.UnityBuiltins.parseInt(((string)(((string[])(saveD))[7]))) == 0)
+		string[] saveD = pI.Split(separator);
+		if (UnityScript.Lang.UnityBuiltins.parseInt(saveD[7]) == 0)
 		{
-			targetPosition.x = UnityScript.Lang.UnityBuiltins.parseFloat(((string)(((string[])(saveD))[4])));
-			targetPosition.y = UnityScript.Lang.UnityBuiltins.parseFloat(((string)(((string[])(saveD))[5])));
-			targetPosition.z = UnityScript.Lang.UnityBuiltins.parseFloat(((string)(((string[])(saveD))[6])));
+			targetPosition.x = UnityScript.Lang.UnityBuiltins.parseFloat(saveD[4]);
+			targetPosition.y = UnityScript.Lang.UnityBuiltins.parseFloat(saveD[5]);
+			targetPosition.z = UnityScript.Lang.UnityBuiltins.parseFloat(saveD[6]);
 			UnityScript.Lang.UnityRuntimeServices.Invoke(transform.root.GetComponent("AstarAI"), "NewPath", new object[] {new UnityEngine.Vector3(targetPosition.x, transform.position.y, targetPosition.z)}, typeof(UnityEngine.MonoBehaviour));
 		}
 		else
 		{
-			targetPosition.x = UnityScript.Lang.UnityBuiltins.parseFloat(((string)(((string[])(saveD))[4])));
-			targetPosition.y = UnityScript.Lang.UnityBuiltins.parseFloat(((string)(((string[])(saveD))[5])));
-			targetPosition.z = UnityScript.Lang.UnityBuiltins.parseFloat(((string)(((string[])(saveD))[6])));
+			targetPosition.x = UnityScript.Lang.UnityBuiltins.parseFloat(saveD[4]);
+			targetPosition.y = UnityScript.Lang.UnityBuiltins.parseFloat(saveD[5]);
+			targetPosition.z = UnityScript.Lang.UnityBuiltins.parseFloat(saveD[6]);
 		}
 	}
 	
