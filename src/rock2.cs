@@ -16,7 +16,7 @@ public partial class rock2 : MonoBehaviour
     {
         moving = 1;
         RBody = ((Rigidbody)GetComponent(typeof(Rigidbody)));
-        if (!Physics.CheckSphere(new Vector3(((Component)this).transform.position.x, 0.4f, ((Component)this).transform.position.z), 0.9f, (int)groundLayer))
+        if (!Physics.CheckSphere(new Vector3(transform.position.x, 0.4f, transform.position.z), 0.9f, (int)groundLayer))
         {
             {
                 UnityEngine.Vector3 a;
@@ -98,14 +98,14 @@ public partial class rock2 : MonoBehaviour
 
 
                 var i = 0;
-                if (((genericUnit)((Component)thing).GetComponent(typeof(genericUnit))) != null && ((genericUnit)((Component)thing).GetComponent(typeof(genericUnit))).getType() != 28 && ((genericUnit)((Component)thing).GetComponent(typeof(genericUnit))).getType() != 27 && ((genericUnit)((Component)thing).GetComponent(typeof(genericUnit))).getType() != 26)
+                if (((genericUnit)thing.GetComponent(typeof(genericUnit))) != null && ((genericUnit)thing.GetComponent(typeof(genericUnit))).getType() != 28 && ((genericUnit)thing.GetComponent(typeof(genericUnit))).getType() != 27 && ((genericUnit)thing.GetComponent(typeof(genericUnit))).getType() != 26)
                 {
                     var others = Physics.OverlapSphere(new Vector3(transform.root.position.x, 1.2f, transform.root.position.z), 1);
                     for (i = 0; i < others.Length; i++)
                     {
-                        if (((genericUnit)((Component)others[i].transform.root).GetComponent(typeof(genericUnit))) != null && ((genericUnit)((Component)others[i].transform.root).GetComponent(typeof(genericUnit))).getType() == 27 && colLoop == 0)
+                        if (((genericUnit)others[i].transform.root.GetComponent(typeof(genericUnit))) != null && ((genericUnit)others[i].transform.root.GetComponent(typeof(genericUnit))).getType() == 27 && colLoop == 0)
                         {
-							((dozer)((Component)others[i].transform.root).GetComponentInChildren(typeof(dozer))).Stop();
+							((dozer)others[i].transform.root.GetComponentInChildren(typeof(dozer))).Stop();
 
 							yield return new WaitForSeconds(0.5f);
                             transform.position = Vector3.MoveTowards(transform.position, others[i].transform.root.position, 0.3f);

@@ -13,7 +13,7 @@ public partial class rockpile : MonoBehaviour
 
         if (PlayerPrefs.GetInt("Rockpile", 0) == 0 || PlayerPrefs.GetInt("SetLevel") != 5)
         {
-            Destroy((UnityEngine.Object)this.gameObject);
+            Destroy(this.gameObject);
         }
         thB = ((Renderer)sp.GetComponent(typeof(Renderer))).bounds;
 
@@ -22,7 +22,7 @@ public partial class rockpile : MonoBehaviour
     {
 
         var num = 0;
-        num = ((genericUnit)((Component)other.transform.root).GetComponent(typeof(genericUnit))).getType();
+        num = ((genericUnit)other.transform.root.GetComponent(typeof(genericUnit))).getType();
         if (num == 27)
         {
             PlayerPrefs.SetInt("Rockpile", 0);
@@ -32,7 +32,7 @@ public partial class rockpile : MonoBehaviour
             tempV.y = tempY;
             this.transform.position = tempV;
             AstarPath.active.UpdateGraphs(thB);
-            Destroy((UnityEngine.Object)this.gameObject);
+            Destroy(this.gameObject);
         }
 
 
