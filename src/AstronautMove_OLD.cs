@@ -1722,9 +1722,7 @@ public class AstronautMove_OLD : MonoBehaviour
 	//Save node
 	public virtual string GetSaveAction(int ty)
 	{
-		string tmp = "";
-		tmp = ty + ":" + targetPosition.x + ":" + targetPosition.y + ":" + targetPosition.z + ":" + task + ":" + loop;
-		return tmp;
+		return ty + ":" + targetPosition.x + ":" + targetPosition.y + ":" + targetPosition.z + ":" + task + ":" + loop;
 	}
 	
 	//Set Astronaut action

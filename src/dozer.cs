@@ -91,9 +91,8 @@ public class dozer : UnityEngine.MonoBehaviour
 					UnityScript.Lang.UnityRuntimeServices.Invoke(transform.root.GetComponent("AstarAI"), "NewPath", new object[] {new UnityEngine.Vector3(targetPosition.x, transform.position.y, targetPosition.z), 500}, typeof(UnityEngine.MonoBehaviour));
 				}
 				rotationDir = UnityEngine.Quaternion.LookRotation(direction);
-				float turnedYaw = (rotationDir.eulerAngles.y + 90);
 				UnityEngine.Vector3 turnedEuler = rotationDir.eulerAngles;
-				turnedEuler.y = turnedYaw;
+				turnedEuler.y = rotationDir.eulerAngles.y + 90;
 				rotationDir.eulerAngles = turnedEuler;
 				GetComponent<UnityEngine.Animation>().Play("dozer");
 			}
@@ -123,9 +122,8 @@ public class dozer : UnityEngine.MonoBehaviour
 					rotationDir = UnityEngine.Quaternion.LookRotation((new UnityEngine.Vector3(targetPosition.x, 0, targetPosition.z) - transform.position));
 					rotationDir.x = 0;
 					rotationDir.z = 0;
-					float turnedYaw = (rotationDir.eulerAngles.y + 90);
 					UnityEngine.Vector3 turnedEuler = rotationDir.eulerAngles;
-					turnedEuler.y = turnedYaw;
+					turnedEuler.y = rotationDir.eulerAngles.y + 90;
 					rotationDir.eulerAngles = turnedEuler;
 					transform.parent.position = UnityEngine.Vector3.MoveTowards(character.transform.position, targetPosition, (UnityEngine.Time.deltaTime * speed));
 					transform.rotation = UnityEngine.Quaternion.Slerp(character.transform.rotation, rotationDir, (((UnityEngine.Time.deltaTime * speed) 
@@ -134,9 +132,8 @@ public class dozer : UnityEngine.MonoBehaviour
 				}
 				else if (NextPt.x != 0)
 				{
-					float turnedYaw = (rotationDir.eulerAngles.y + 90);
 					UnityEngine.Vector3 turnedEuler = rotationDir.eulerAngles;
-					turnedEuler.y = turnedYaw;
+					turnedEuler.y = rotationDir.eulerAngles.y + 90;
 					rotationDir.eulerAngles = turnedEuler;
 					transform.parent.position = UnityEngine.Vector3.MoveTowards(transform.parent.position, NextPt, (UnityEngine.Time.deltaTime * speed));
 					transform.rotation = UnityEngine.Quaternion.Slerp(character.transform.rotation, rotationDir, (((UnityEngine.Time.deltaTime * speed) 
@@ -155,13 +152,11 @@ public class dozer : UnityEngine.MonoBehaviour
 			}
 			if (UnitManager.CurrentUnit == uNumber)
 			{
-				float boxX = transform.position.x;
 				UnityEngine.Vector3 boxPosition = sBox.transform.position;
-				boxPosition.x = boxX;
+				boxPosition.x = transform.position.x;
 				sBox.transform.position = boxPosition;
-				float boxZ = transform.position.z;
 				boxPosition = sBox.transform.position;
-				boxPosition.z = boxZ;
+				boxPosition.z = transform.position.z;
 				sBox.transform.position = boxPosition;
 			}
 			float groundHeight = 0.495f;
@@ -179,15 +174,13 @@ public class dozer : UnityEngine.MonoBehaviour
 		UnityEngine.Vector3 direction = (targetPosition - transform.position);
 		direction.y = 0;
 		rotationDir = UnityEngine.Quaternion.LookRotation(direction);
-		float turnedYaw = (rotationDir.eulerAngles.y + 90);
 		UnityEngine.Vector3 turnedEuler = rotationDir.eulerAngles;
-		turnedEuler.y = turnedYaw;
+		turnedEuler.y = rotationDir.eulerAngles.y + 90;
 		rotationDir.eulerAngles = turnedEuler;
 		GetComponent<UnityEngine.Animation>().Play("dozer");
 		UnitManager.currentButton = 0;
-		int clearedX = 0;
 		UnityEngine.Vector3 buttonPoint = UnitManager.currentButtonLoc.point;
-		buttonPoint.x = clearedX;
+		buttonPoint.x = 0;
 		UnitManager.currentButtonLoc.point = buttonPoint;
 	}
 	
@@ -224,21 +217,17 @@ public class dozer : UnityEngine.MonoBehaviour
 		UnitManager.uType = 27;
 		GUIHandlerMars.helperGUI = 0;
 		((soundManager)(UnityEngine.Camera.main.GetComponent(typeof(soundManager)))).playSound(27);
-		float boxX = transform.position.x;
 		UnityEngine.Vector3 boxPosition = sBox.transform.position;
-		boxPosition.x = boxX;
+		boxPosition.x = transform.position.x;
 		sBox.transform.position = boxPosition;
-		float boxZ = transform.position.z;
 		boxPosition = sBox.transform.position;
-		boxPosition.z = boxZ;
+		boxPosition.z = transform.position.z;
 		sBox.transform.position = boxPosition;
-		float boxScaleX = 0.25f;
 		UnityEngine.Vector3 boxScale = sBox.transform.localScale;
-		boxScale.x = boxScaleX;
+		boxScale.x = 0.25f;
 		sBox.transform.localScale = boxScale;
-		float boxScaleZ = 0.25f;
 		boxScale = sBox.transform.localScale;
-		boxScale.z = boxScaleZ;
+		boxScale.z = 0.25f;
 		sBox.transform.localScale = boxScale;
 		GUIHandlerMars.selectedText = "MARS DOZER\nEngage \'bulldoze\' to move rocks";
 	}
@@ -304,12 +293,10 @@ public class dozer : UnityEngine.MonoBehaviour
 	
 	public virtual new string GetSaveAction(int ty)
 	{
-		string saveD = default(string);
-		saveD = (ty + ":" 
+		return (ty + ":" 
 					+ (targetPosition.x + ":" 
 					+ (targetPosition.y + (":" 
 						+ (targetPosition.z + (":" + DriveMode))))));
-		return saveD;
 	}
 	
 	

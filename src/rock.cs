@@ -20,9 +20,7 @@ public partial class rock : MonoBehaviour
     public virtual string GetSave()
     {
 
-        string s = default(string);
-        s = string.Empty;
-        return s;
+        return string.Empty;
     }
 
     //Set save string, needed for load function

@@ -20,11 +20,9 @@ public partial class rock2 : MonoBehaviour
         {
             {
                 UnityEngine.Vector3 a;
-                int y;
-                y = -100;
 
                 a = this.transform.position;
-                a.y = y;
+                a.y = -100;
                 this.transform.position = a;
 
             }
@@ -39,11 +37,9 @@ public partial class rock2 : MonoBehaviour
         {
             {
                 UnityEngine.Vector3 a;
-                int y;
-                y = -100;
 
                 a = this.transform.position;
-                a.y = y;
+                a.y = -100;
                 this.transform.position = a;
 
             }

@@ -21,15 +21,12 @@ public partial class rockpile : MonoBehaviour
     public virtual void OnTriggerEnter(Collider other)
     {
 
-        var num = 0;
-        num = ((genericUnit)other.transform.root.GetComponent(typeof(genericUnit))).getType();
-        if (num == 27)
+        if (((genericUnit)other.transform.root.GetComponent(typeof(genericUnit))).getType() == 27)
         {
             PlayerPrefs.SetInt("Rockpile", 0);
             UnityEngine.Object.Instantiate(GameObject.Find("DestroyParticle_Sound"), new Vector3(transform.position.x, 1.5f, transform.position.z), Quaternion.identity);
-            var tempY = -100;
             var tempV = this.transform.position;
-            tempV.y = tempY;
+            tempV.y = -100;
             this.transform.position = tempV;
             AstarPath.active.UpdateGraphs(thB);
             Destroy(this.gameObject);
