@@ -85,7 +85,7 @@ public class dozer : UnityEngine.MonoBehaviour
 				((soundManager)(UnityEngine.Camera.main.GetComponent(typeof(soundManager)))).playSound(27, 1);
 				direction = (targetPosition - transform.position);
 				direction.y = 0;
-				UnityEngine.Object.Instantiate(gndClick, new UnityEngine.Vector3(targetPosition.x, 0.300000011920929f, targetPosition.z), UnityEngine.Quaternion.identity);
+				UnityEngine.Object.Instantiate(gndClick, new UnityEngine.Vector3(targetPosition.x, 0.3f, targetPosition.z), UnityEngine.Quaternion.identity);
 				if (DriveMode == 0)
 				{
 					UnityScript.Lang.UnityRuntimeServices.Invoke(transform.root.GetComponent("AstarAI"), "NewPath", new object[] {new UnityEngine.Vector3(targetPosition.x, transform.position.y, targetPosition.z), 500}, typeof(UnityEngine.MonoBehaviour));
@@ -145,8 +145,8 @@ public class dozer : UnityEngine.MonoBehaviour
 					GetComponent<UnityEngine.Animation>().Stop("dozer");
 				}
 			}
-			if ((UnityEngine.Physics.CheckSphere(new UnityEngine.Vector3(character.transform.position.x, 0.2f, character.transform.position.z), 0.100000001490116f, (int)groundLayer) == rf) 
-						|| (!UnityEngine.Physics.CheckSphere(new UnityEngine.Vector3(character.transform.position.x, 0, character.transform.position.z), 0.100000001490116f, (int)groundLayer)))
+			if ((UnityEngine.Physics.CheckSphere(new UnityEngine.Vector3(character.transform.position.x, 0.2f, character.transform.position.z), 0.1f, (int)groundLayer) == rf) 
+						|| (!UnityEngine.Physics.CheckSphere(new UnityEngine.Vector3(character.transform.position.x, 0, character.transform.position.z), 0.1f, (int)groundLayer)))
 			{
 				targetPosition = UnityEngine.Vector3.MoveTowards(character.transform.position, targetPosition, -0.1f);
 			}
@@ -191,7 +191,7 @@ public class dozer : UnityEngine.MonoBehaviour
 		{
 			if (((genericUnit)(other.transform.root.GetComponent(typeof(genericUnit)))).getType() != 26)
 			{
-				targetPosition = UnityEngine.Vector3.MoveTowards(character.transform.position, targetPosition, -0.100000001490116f);
+				targetPosition = UnityEngine.Vector3.MoveTowards(character.transform.position, targetPosition, -0.1f);
 			}
 			else
 			{
@@ -278,7 +278,7 @@ public class dozer : UnityEngine.MonoBehaviour
 	
 	public virtual new void Stop()
 	{
-		targetPosition = UnityEngine.Vector3.MoveTowards(character.transform.position, targetPosition, -0.300000011920929f);
+		targetPosition = UnityEngine.Vector3.MoveTowards(character.transform.position, targetPosition, -0.3f);
 	}
 	
 	
