@@ -204,7 +204,7 @@ public class AstronautMove_OLD : MonoBehaviour
 			         	{
 			         		if((collider1[count1].transform.root.GetComponent(typeof(genericUnit)) as genericUnit).GetTotalBounds().Contains(new Vector3(targetPosition.x, 0.6f, targetPosition.z)))
 			         		{
-								GameObject temp = (GameObject)Instantiate(destbox, collider1[count1].transform.root.position, Quaternion.identity);
+								GameObject temp = Instantiate(destbox, collider1[count1].transform.root.position, Quaternion.identity);
 								(temp.GetComponent(typeof(destCube)) as destCube).Setup((collider1[count1].transform.root.GetComponent(typeof(genericUnit)) as genericUnit).getType(),collider1[count1].transform.root.rotation.eulerAngles.y);
 								autoTargetTask = 99;
 								
@@ -511,7 +511,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					if(task == 12)
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpPallet = (GameObject)Instantiate(bPallet, finalBuildPosition, Quaternion.identity);
+						GameObject tmpPallet = Instantiate(bPallet, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpPallet;
 						(tmpPallet.GetComponent(typeof(bld_pallete)) as bld_pallete).SetID(UnitManager.numRovers);
 						(tmpPallet.GetComponent(typeof(genericUnit)) as genericUnit).SetID(UnitManager.numRovers);
@@ -536,7 +536,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 13)//Road
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpRoad = (GameObject)Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
+						GameObject tmpRoad = Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpRoad;
 						(tmpRoad.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpRoad.GetComponent(typeof(construction)) as construction).SetSave(13+":3"+":0"+":0");	//full health!!
@@ -553,7 +553,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 8)//Hall level 1
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpConstHall = (GameObject)Instantiate(Construction1x1, finalBuildPosition, Quaternion.identity);
+						GameObject tmpConstHall = Instantiate(Construction1x1, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpConstHall;
 						(tmpConstHall.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpConstHall.GetComponent(typeof(construction)) as construction).SetSave(8+":2"+":0"+":0");	//full health!!
@@ -570,7 +570,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 14)//Farm
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpConstFarm = (GameObject)Instantiate(Construction1x2, finalBuildPosition, Quaternion.identity);
+						GameObject tmpConstFarm = Instantiate(Construction1x2, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpConstFarm;
 						(tmpConstFarm.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpConstFarm.GetComponent(typeof(construction)) as construction).SetSave(14+":3"+":0"+":0");	//full health!!
@@ -590,10 +590,10 @@ public class AstronautMove_OLD : MonoBehaviour
 						GameObject tmpConstMine;
 						if(UnitManager.Lev != 10)
 						{
-							tmpConstMine = (GameObject)Instantiate(bHall1, finalBuildPosition, Quaternion.identity);
+							tmpConstMine = Instantiate(bHall1, finalBuildPosition, Quaternion.identity);
 						}else
 						{
-							tmpConstMine = (GameObject)Instantiate(bHall1Road, finalBuildPosition, Quaternion.identity);
+							tmpConstMine = Instantiate(bHall1Road, finalBuildPosition, Quaternion.identity);
 							
 							//For AstarAI grid update
 							
@@ -640,10 +640,10 @@ public class AstronautMove_OLD : MonoBehaviour
 						GameObject tmpConstFac;
 						if(UnitManager.Lev != 10)
 						{
-							tmpConstFac = (GameObject)Instantiate(bHall2, finalBuildPosition, Quaternion.identity);
+							tmpConstFac = Instantiate(bHall2, finalBuildPosition, Quaternion.identity);
 						}else
 						{
-							tmpConstFac = (GameObject)Instantiate(bHall2Road, finalBuildPosition, Quaternion.identity);
+							tmpConstFac = Instantiate(bHall2Road, finalBuildPosition, Quaternion.identity);
 							
 							//For AstarAI grid update
 							
@@ -673,7 +673,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 17)//Greenhouse
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpConstGhouse = (GameObject)Instantiate(Construction4x4, finalBuildPosition, Quaternion.identity);
+						GameObject tmpConstGhouse = Instantiate(Construction4x4, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpConstGhouse;
 						(tmpConstGhouse.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpConstGhouse.GetComponent(typeof(construction)) as construction).SetSave(17+":6"+":0"+":0");	//full health!!
@@ -690,7 +690,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					else if(task == 22)//House
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpConstHouse = (GameObject)Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
+						GameObject tmpConstHouse = Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpConstHouse;
 						(tmpConstHouse.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpConstHouse.GetComponent(typeof(construction)) as construction).SetSave(22+":2"+":0"+":0");	//full health!!
@@ -706,7 +706,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 24)//Solar Panel
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpConstSol = (GameObject)Instantiate(Construction1x1, finalBuildPosition, Quaternion.identity);
+						GameObject tmpConstSol = Instantiate(Construction1x1, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpConstSol;
 						(tmpConstSol.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpConstSol.GetComponent(typeof(construction)) as construction).SetSave(24+":2"+":0"+":0");	//full health!!
@@ -722,7 +722,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 25)//Cryotanks
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpConstCryo = (GameObject)Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
+						GameObject tmpConstCryo = Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpConstCryo;
 						(tmpConstCryo.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpConstCryo.GetComponent(typeof(construction)) as construction).SetSave(25+":2"+":0"+":0");	//full health!!
@@ -739,7 +739,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					else if(task == 29)//Factory 2
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpConstFac2 = (GameObject)Instantiate(Construction1x1, finalBuildPosition, Quaternion.identity);
+						GameObject tmpConstFac2 = Instantiate(Construction1x1, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpConstFac2;
 						(tmpConstFac2.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpConstFac2.GetComponent(typeof(construction)) as construction).SetSave(29+":5"+":0"+":0");	//full health!!
@@ -755,7 +755,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 30)//o2 generator
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpConst = (GameObject)Instantiate(Construction1x1, finalBuildPosition, Quaternion.identity);
+						GameObject tmpConst = Instantiate(Construction1x1, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpConst;
 						(tmpConst.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpConst.GetComponent(typeof(construction)) as construction).SetSave(30+":6"+":0"+":0");	//full health!!
@@ -771,7 +771,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 31)//Cargo
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpConst2 = (GameObject)Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
+						GameObject tmpConst2 = Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpConst2;
 						(tmpConst2.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpConst2.GetComponent(typeof(construction)) as construction).SetSave(31+":5"+":0"+":0");	//full health!!
@@ -787,7 +787,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 32)//Supply
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpConst32 = (GameObject)Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
+						GameObject tmpConst32 = Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpConst32;
 						(tmpConst32.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpConst32.GetComponent(typeof(construction)) as construction).SetSave(32+":5"+":0"+":0");	//full health!!
@@ -804,7 +804,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					{
 						UnitManager.numRovers += 1;
 						targetPosition.y = 0;
-						GameObject tmpGhouse = (GameObject)Instantiate(GameObject.Find("farmParent"), finalBuildPosition, Quaternion.identity);
+						GameObject tmpGhouse = Instantiate(GameObject.Find("farmParent"), finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpGhouse;
 						(tmpGhouse.GetComponent(typeof(bld_habitat2)) as bld_habitat2).SetID(UnitManager.numRovers);
 						(tmpGhouse.GetComponent(typeof(genericUnit)) as genericUnit).SetID(UnitManager.numRovers);
@@ -842,7 +842,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 34)//Research
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpGhouse34 = (GameObject)Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
+						GameObject tmpGhouse34 = Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpGhouse34;
 						(tmpGhouse34.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpGhouse34.GetComponent(typeof(genericUnit)) as genericUnit).SetID(UnitManager.numRovers);
@@ -858,7 +858,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 35)//Spaceport
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpGhouse35 = (GameObject)Instantiate(Construction4x4, finalBuildPosition, Quaternion.identity);
+						GameObject tmpGhouse35 = Instantiate(Construction4x4, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpGhouse35;
 						(tmpGhouse35.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpGhouse35.GetComponent(typeof(genericUnit)) as genericUnit).SetID(UnitManager.numRovers);
@@ -874,7 +874,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 37)//Wall
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpWall37 = (GameObject)Instantiate(Construction1x1, finalBuildPosition, Quaternion.identity);
+						GameObject tmpWall37 = Instantiate(Construction1x1, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpWall37;
 						(tmpWall37.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpWall37.GetComponent(typeof(construction)) as construction).SetSave(37+":2"+":0"+":0");	//full health!!
@@ -890,7 +890,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 38)//Gate
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpWall38 = (GameObject)Instantiate(Construction1x1, finalBuildPosition, Quaternion.identity);
+						GameObject tmpWall38 = Instantiate(Construction1x1, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpWall38;
 						(tmpWall38.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpWall38.GetComponent(typeof(construction)) as construction).SetSave(38+":3"+":0"+":0");	//full health!!
@@ -906,7 +906,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 39)//Turret
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpWall39 = (GameObject)Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
+						GameObject tmpWall39 = Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpWall39;
 						(tmpWall39.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpWall39.GetComponent(typeof(construction)) as construction).SetSave(39+":3"+":0"+":0");	//full health!!
@@ -927,10 +927,10 @@ public class AstronautMove_OLD : MonoBehaviour
 						GameObject tmpConstMine41;
 						if(UnitManager.Lev != 10)
 						{
-							tmpConstMine41 = (GameObject)Instantiate(bHall3, finalBuildPosition, Quaternion.identity);
+							tmpConstMine41 = Instantiate(bHall3, finalBuildPosition, Quaternion.identity);
 						}else
 						{
-							tmpConstMine41 = (GameObject)Instantiate(bHall2Road, finalBuildPosition, Quaternion.identity);
+							tmpConstMine41 = Instantiate(bHall2Road, finalBuildPosition, Quaternion.identity);
 						}
 						
 						buildComplete = 1;
@@ -950,7 +950,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 42)//Mining 2
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpConstMine42 = (GameObject)Instantiate(Construction4x4, finalBuildPosition, Quaternion.identity);
+						GameObject tmpConstMine42 = Instantiate(Construction4x4, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpConstMine42;
 						(tmpConstMine42.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpConstMine42.GetComponent(typeof(genericUnit)) as genericUnit).SetID(UnitManager.numRovers);
@@ -966,7 +966,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 43)//Factory 2
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpConstFac43 = (GameObject)Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
+						GameObject tmpConstFac43 = Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpConstFac43;
 						(tmpConstFac43.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpConstFac43.GetComponent(typeof(construction)) as construction).SetSave(43+":4"+":0"+":0");	//full health!!
@@ -982,7 +982,7 @@ public class AstronautMove_OLD : MonoBehaviour
 					}else if(task == 44)//Research 2
 					{
 						UnitManager.numRovers += 1;
-						GameObject tmpConst44 = (GameObject)Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
+						GameObject tmpConst44 = Instantiate(Construction2x2, finalBuildPosition, Quaternion.identity);
 						levelGen.levelUnits[UnitManager.numRovers] = tmpConst44;
 						(tmpConst44.GetComponent(typeof(construction)) as construction).SetID(UnitManager.numRovers);
 						(tmpConst44.GetComponent(typeof(construction)) as construction).SetSave(44+":6"+":0"+":0");	//full health!!
@@ -2055,7 +2055,7 @@ public class AstronautMove_OLD : MonoBehaviour
 		Vector3 tmpTarget = new Vector3(0, 0, 0);
 		
 		autoTargetTask = UnitManager.placeObj;
-		autoTargetObjCurrent = (GameObject)Instantiate(autoTargetObj, gridsize.transform.position, Quaternion.identity);
+		autoTargetObjCurrent = Instantiate(autoTargetObj, gridsize.transform.position, Quaternion.identity);
 		autoTargetObjCurrent.transform.rotation = gridsize.transform.rotation;
 		autoTargetObjCurrent.transform.localScale = gridsize.transform.localScale*0.1f;
 		autoTargetX = mouseGrid.scalex;
