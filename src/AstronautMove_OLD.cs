@@ -599,8 +599,8 @@ public class AstronautMove_OLD : MonoBehaviour
 							
 							Bounds bounds = ((Collider)tmpConstMine.GetComponentInChildren(typeof(Collider))).bounds;
 							Component[] colliders = tmpConstMine.GetComponentsInChildren(typeof(Collider));
-							foreach(Collider collisionVar579 in colliders){
-								bounds.Encapsulate(collisionVar579.bounds);
+							foreach(Collider childCollider in colliders){
+								bounds.Encapsulate(childCollider.bounds);
 							}
 							AstarPath.active.UpdateGraphs (bounds);
 							
@@ -649,8 +649,8 @@ public class AstronautMove_OLD : MonoBehaviour
 							
 							Bounds bounds2 = ((Collider)tmpConstFac.GetComponentInChildren(typeof(Collider))).bounds;
 							Component[] colliders2 = tmpConstFac.GetComponentsInChildren(typeof(Collider));
-							foreach(Collider collisionVar580 in colliders2){
-								bounds2.Encapsulate(collisionVar580.bounds);
+							foreach(Collider childCollider in colliders2){
+								bounds2.Encapsulate(childCollider.bounds);
 							}
 							AstarPath.active.UpdateGraphs (bounds2);
 						}
@@ -1019,10 +1019,10 @@ public class AstronautMove_OLD : MonoBehaviour
 					
 					if(buildComplete == 1)
 					{
-					   Collider[] diffBuild1 = Physics.OverlapSphere (new Vector3(targetPosition.x,1.2f,targetPosition.z),2,gndLayer);
+					   Collider[] groundColliders = Physics.OverlapSphere (new Vector3(targetPosition.x,1.2f,targetPosition.z),2,gndLayer);
    
-				        for(int countBuild1 = 0; countBuild1 < diffBuild1.Length; countBuild1++){
-				         	AstarPath.active.UpdateGraphs (diffBuild1[countBuild1].bounds);
+				        for(int countBuild1 = 0; countBuild1 < groundColliders.Length; countBuild1++){
+				         	AstarPath.active.UpdateGraphs (groundColliders[countBuild1].bounds);
 				   		}
 				   	}
 				}
@@ -1870,7 +1870,7 @@ public class AstronautMove_OLD : MonoBehaviour
 	public virtual void GetNewPath(Vector3 target)
 	{
 		bool foundPath = true;
-		int tmp = levelGen.levelArr[(int)target.x][(int)target.z];
+		int cellType = levelGen.levelArr[(int)target.x][(int)target.z];
 		Vector3 temp = new Vector3(0, 0, 0);
 		
 		//On ground check
@@ -1878,7 +1878,7 @@ public class AstronautMove_OLD : MonoBehaviour
      	{
      		
      	//To Lander check
-     	if(tmp != 0)
+     	if(cellType != 0)
 		{		
      	
      	//Check if near airlock
@@ -1894,10 +1894,10 @@ public class AstronautMove_OLD : MonoBehaviour
 			target.z = UnitManager.LaunchpadY+1;
 			
 			(GetComponent("AstarAI") as AstarAI).NewPath(target);
-		}else if(tmp == 10 || tmp == 17 || tmp == 21)
+		}else if(cellType == 10 || cellType == 17 || cellType == 21)
 		{
 			(GetComponent("AstarAI") as AstarAI).NewPath(target);
-		}else if(tmp == 14)
+		}else if(cellType == 14)
 		{
 			Collider[] collider = Physics.OverlapSphere (new Vector3(target.x, 0.5f, target.z), 0.3f);         
 			if(collider[0].transform.root.name == "greenhouse_small(Clone)")//great for habitats too
