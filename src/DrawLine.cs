@@ -49,16 +49,16 @@ public class DrawLine : MonoBehaviour
 		}
 	}
 
-	public float FindMax(int fa)
+	public float FindMax(int typ)
 	{
 		float max;
 		max  = 1;
 
 		for (int i=0;i<60;i++)
 		{ 
-			if (graphResArr[fa,i] > max) {
+			if (graphResArr[typ,i] > max) {
 			
-				max = graphResArr[fa,i];
+				max = graphResArr[typ,i];
 			}
 		}
 		return max;
