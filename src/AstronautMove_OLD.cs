@@ -1649,7 +1649,7 @@ public class AstronautMove_OLD : MonoBehaviour
     public virtual void OnMouseDown()
     {
     	UnitManager.CurrentUnit = (int)uNumber;
-		UnitManager.uType = 1;
+		UnitManager.uType = UnitManager.UnitType.Astronaut;
 		
 		cooldown = 6;
 			
