@@ -10,13 +10,11 @@ public class bld_radar : MonoBehaviour {
 	private bool counted;
 
 	public void  Start(){
-		var a = 180;
-		var _obj1 = radar.transform.rotation;
-		var _obj1_euler = _obj1.eulerAngles;
-		var _obj1_euler_y = _obj1_euler.y = a;
-		var _x = _obj1_euler;
-		_obj1.eulerAngles = _x;
-		radar.transform.rotation = _obj1;
+		var dishRotation = radar.transform.rotation;
+		var dishEuler = dishRotation.eulerAngles;
+		dishEuler.y = 180;
+		dishRotation.eulerAngles = dishEuler;
+		radar.transform.rotation = dishRotation;
         
 		if(transform.position.x<=0)
 		{
