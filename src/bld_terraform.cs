@@ -9,10 +9,10 @@ public class bld_terraform : MonoBehaviour {
 			PlayerPrefs.SetInt("patch_terraform"+UnitManager.LevStr, 1);
 			PlayerPrefs.SetInt("patch_global_terraform", 1);
 			GUIHandlerMars.patchglobal_terraform = 1;
-			var a = GameObject.FindGameObjectsWithTag("farm");
-			foreach (var b in a)
+			var farms = GameObject.FindGameObjectsWithTag("farm");
+			foreach (var farm in farms)
 			{
-				(b.GetComponentInChildren(typeof(bld_farm)) as bld_farm).SetSoilQ(1f);
+				(farm.GetComponentInChildren(typeof(bld_farm)) as bld_farm).SetSoilQ(1f);
 			}
 		}
 	}
