@@ -106,9 +106,7 @@ public class bld_mine : UnityEngine.MonoBehaviour
 
     public virtual string GetSave()
     {
-        string BldPos = null;
-        BldPos = mineRate.ToString();
-        return BldPos;
+        return mineRate.ToString();
     }
 
     public virtual void SetSave(string pI)
