@@ -41,7 +41,7 @@ public class bld_monument : UnityEngine.MonoBehaviour
                                         int rnd = UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.Random.Range(0, 10));
                                         if (rnd > 4 && UnityEngine.GameObject.Find("colonistParent(Clone)") != null || UnityEngine.GameObject.Find("colonistParent2(Clone)") == null)
                                         {
-                                            tmpObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.GameObject.Find("colonistParent(Clone)"), new UnityEngine.Vector3(Col[i].transform.position.x, Col[i].transform.position.y, Col[i].transform.position.z), UnityEngine.Quaternion.identity);
+                                            tmpObj = UnityEngine.Object.Instantiate(UnityEngine.GameObject.Find("colonistParent(Clone)"), new UnityEngine.Vector3(Col[i].transform.position.x, Col[i].transform.position.y, Col[i].transform.position.z), UnityEngine.Quaternion.identity);
                                             tmpObj.name = "colonistParent(Clone)";
                                             float colonistY = Col[i].transform.eulerAngles.y;
                                             UnityEngine.Vector3 euler = tmpObj.transform.eulerAngles;
@@ -54,7 +54,7 @@ public class bld_monument : UnityEngine.MonoBehaviour
                                         }
                                         else
                                         {
-                                            tmpObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.GameObject.Find("colonistParent2(Clone)"), new UnityEngine.Vector3(Col[i].transform.position.x, Col[i].transform.position.y, Col[i].transform.position.z), UnityEngine.Quaternion.identity);
+                                            tmpObj = UnityEngine.Object.Instantiate(UnityEngine.GameObject.Find("colonistParent2(Clone)"), new UnityEngine.Vector3(Col[i].transform.position.x, Col[i].transform.position.y, Col[i].transform.position.z), UnityEngine.Quaternion.identity);
                                             tmpObj.name = "colonistParent2(Clone)";
                                             float colonistY = Col[i].transform.eulerAngles.y;
                                             UnityEngine.Vector3 euler = tmpObj.transform.eulerAngles;
