@@ -37,34 +37,34 @@ public class bld_ogen : MonoBehaviour {
 			{
 				nextRate = Time.time + rate;
 				gogo = 1;
-				int a = Mathf.RoundToInt(gameObject.transform.eulerAngles.y) % 360;
-				if (a == 0)
+				int yaw = Mathf.RoundToInt(gameObject.transform.eulerAngles.y) % 360;
+				if (yaw == 0)
 				{
 					direction = 1;
 				}
 				else
-				if (a == 270)
+				if (yaw == 270)
 				{
 					direction = 2;
 				}
 				else
-				if (a == 180)
+				if (yaw == 180)
 				{
 					direction = 3; 
 				}
 				else
-				if (a == 90)
+				if (yaw == 90)
 				{
 					direction = 4; 
 				}
 				
 				if (direction == 1)
 				{
-					tmp = Instantiate(air, new Vector3((int)(gameObject.transform.position.x+dist), 1, (int)gameObject.transform.position.z), Quaternion.identity) as GameObject;
+					tmp = Instantiate(air, new Vector3((int)(gameObject.transform.position.x+dist), 1, (int)gameObject.transform.position.z), Quaternion.identity);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetDirection(1);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetMode(0);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetAir(30);
-					tmp = Instantiate(air, new Vector3((int)(gameObject.transform.position.x+dist), 1, (int)gameObject.transform.position.z), Quaternion.identity) as GameObject;
+					tmp = Instantiate(air, new Vector3((int)(gameObject.transform.position.x+dist), 1, (int)gameObject.transform.position.z), Quaternion.identity);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetDirection(3);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetMode(0);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetAir(30);
@@ -72,11 +72,11 @@ public class bld_ogen : MonoBehaviour {
 				else
 				if (direction == 4)
 				{
-					tmp = Instantiate(air, new Vector3((int)gameObject.transform.position.x, 1, (int)(gameObject.transform.position.z-dist)), Quaternion.identity) as GameObject;
+					tmp = Instantiate(air, new Vector3((int)gameObject.transform.position.x, 1, (int)(gameObject.transform.position.z-dist)), Quaternion.identity);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetDirection(4);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetMode(0);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetAir(30);
-					tmp = Instantiate(air, new Vector3((int)gameObject.transform.position.x, 1, (int)(gameObject.transform.position.z-dist)), Quaternion.identity) as GameObject;
+					tmp = Instantiate(air, new Vector3((int)gameObject.transform.position.x, 1, (int)(gameObject.transform.position.z-dist)), Quaternion.identity);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetDirection(2);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetMode(0);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetAir(30);
@@ -84,11 +84,11 @@ public class bld_ogen : MonoBehaviour {
 				else
 				if (direction == 3)
 				{
-					tmp = Instantiate(air, new Vector3((int)(gameObject.transform.position.x-dist), 1, (int)gameObject.transform.position.z), Quaternion.identity) as GameObject;
+					tmp = Instantiate(air, new Vector3((int)(gameObject.transform.position.x-dist), 1, (int)gameObject.transform.position.z), Quaternion.identity);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetDirection(3);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetMode(0);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetAir(30);
-					tmp = Instantiate(air, new Vector3((int)(gameObject.transform.position.x-dist), 1, (int)gameObject.transform.position.z), Quaternion.identity) as GameObject;
+					tmp = Instantiate(air, new Vector3((int)(gameObject.transform.position.x-dist), 1, (int)gameObject.transform.position.z), Quaternion.identity);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetDirection(1);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetMode(0);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetAir(30);
@@ -96,11 +96,11 @@ public class bld_ogen : MonoBehaviour {
 				else
 				if (direction == 2)
 				{
-					tmp = Instantiate(air, new Vector3((int)gameObject.transform.position.x, 1, (int)(gameObject.transform.position.z+dist)), Quaternion.identity) as GameObject;
+					tmp = Instantiate(air, new Vector3((int)gameObject.transform.position.x, 1, (int)(gameObject.transform.position.z+dist)), Quaternion.identity);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetDirection(2);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetMode(0);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetAir(30);
-					tmp = Instantiate(air, new Vector3((int)gameObject.transform.position.x, 1, (int)(gameObject.transform.position.z+dist)), Quaternion.identity) as GameObject;
+					tmp = Instantiate(air, new Vector3((int)gameObject.transform.position.x, 1, (int)(gameObject.transform.position.z+dist)), Quaternion.identity);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetDirection(4);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetMode(0);
 					(tmp.GetComponent (typeof(oBlock)) as oBlock).SetAir(30);
