@@ -216,17 +216,17 @@ public class bld_lander : MonoBehaviour
 
     public virtual string GetSave()
     {
-        string a = null;
+        string save = null;
         if (RuntimeServices.EqualityOperator(refuel, 1))
         {
-            a = ((object)RuntimeServices.InvokeBinaryOperator("op_Addition", 1000, fuel)).ToString();
+            save = ((object)RuntimeServices.InvokeBinaryOperator("op_Addition", 1000, fuel)).ToString();
         }
         else
         {
-            a = ((object)fuel).ToString();
+            save = ((object)fuel).ToString();
         }
-        a = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(a, ":"), ((object)numRov).ToString()), ":"), ((object)numAstronaut).ToString()), ":"), ((object)numFood).ToString()), ":"), ((object)numMeth).ToString()), ":"), ((object)supplies).ToString()), ":"), ((object)numMinExt).ToString()), ":"), ((object)numDozer).ToString()), ":"), ((object)numForklift).ToString());
-        return a;
+        save = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(save, ":"), ((object)numRov).ToString()), ":"), ((object)numAstronaut).ToString()), ":"), ((object)numFood).ToString()), ":"), ((object)numMeth).ToString()), ":"), ((object)supplies).ToString()), ":"), ((object)numMinExt).ToString()), ":"), ((object)numDozer).ToString()), ":"), ((object)numForklift).ToString());
+        return save;
     }
 
     public virtual void SetFuel(int fu)
@@ -238,7 +238,7 @@ public class bld_lander : MonoBehaviour
     {
         char[] separators = new char[] { ':' };
         string[] loaded = pI.Split(separators);
-        int dummy = UnityBuiltins.parseInt(loaded[0]);
+        int savedFuel = UnityBuiltins.parseInt(loaded[0]);
         numRov = UnityBuiltins.parseInt(loaded[1]);
         numAstronaut = UnityBuiltins.parseInt(loaded[2]);
         numFood = UnityBuiltins.parseInt(loaded[3]);
@@ -247,15 +247,15 @@ public class bld_lander : MonoBehaviour
         numMinExt = UnityBuiltins.parseInt(loaded[6]);
         numDozer = UnityBuiltins.parseInt(loaded[7]);
         numForklift = UnityBuiltins.parseInt(loaded[8]);
-        if (dummy >= 1000)
+        if (savedFuel >= 1000)
         {
             refuel = 1;
-            fuel = dummy - 1000;
+            fuel = savedFuel - 1000;
         }
         else
         {
             refuel = 0;
-            fuel = dummy;
+            fuel = savedFuel;
         }
     }
 
