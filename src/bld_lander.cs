@@ -68,10 +68,10 @@ public class bld_lander : MonoBehaviour
             {
                 if (mouseGrid.newLanderY == transform.parent.position.y)
                 {
-                    ((Animation)GetComponent<Animation>()).Play("lander_land");
-                    RuntimeServices.SetSlice((object)levelGen.levelArr[(int)transform.parent.position.x], string.Empty, new object[] { (object)transform.parent.position.z, (object)10 });
-                    ((AudioSource)GetComponent<AudioSource>()).volume = GUIHandlerMars.hSliderValue;
-                    ((AudioSource)GetComponent<AudioSource>()).Play();
+                    GetComponent<Animation>().Play("lander_land");
+                    RuntimeServices.SetSlice(levelGen.levelArr[(int)transform.parent.position.x], string.Empty, new object[] { transform.parent.position.z, 10 });
+                    GetComponent<AudioSource>().volume = GUIHandlerMars.hSliderValue;
+                    GetComponent<AudioSource>().Play();
                 }
             }
         }
@@ -219,13 +219,13 @@ public class bld_lander : MonoBehaviour
         string save = null;
         if (RuntimeServices.EqualityOperator(refuel, 1))
         {
-            save = ((object)RuntimeServices.InvokeBinaryOperator("op_Addition", 1000, fuel)).ToString();
+            save = RuntimeServices.InvokeBinaryOperator("op_Addition", 1000, fuel).ToString();
         }
         else
         {
-            save = ((object)fuel).ToString();
+            save = fuel.ToString();
         }
-        save = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(save, ":"), ((object)numRov).ToString()), ":"), ((object)numAstronaut).ToString()), ":"), ((object)numFood).ToString()), ":"), ((object)numMeth).ToString()), ":"), ((object)supplies).ToString()), ":"), ((object)numMinExt).ToString()), ":"), ((object)numDozer).ToString()), ":"), ((object)numForklift).ToString());
+        save = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(save, ":"), numRov.ToString()), ":"), numAstronaut.ToString()), ":"), numFood.ToString()), ":"), numMeth.ToString()), ":"), supplies.ToString()), ":"), numMinExt.ToString()), ":"), numDozer.ToString()), ":"), numForklift.ToString());
         return save;
     }
 
@@ -299,8 +299,8 @@ public class bld_lander : MonoBehaviour
             if (refCheck == 1)
             {
                 fuel = 100;
-                UnitManager.resMeth = (float)RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnitManager.resMeth, meth));
-                UnitManager.resWaterTot = (float)RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnitManager.resWaterTot, waterCheck));
+                UnitManager.resMeth = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnitManager.resMeth, meth));
+                UnitManager.resWaterTot = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnitManager.resWaterTot, waterCheck));
                 i = 0;
                 while (i < 20)
                 {
@@ -350,8 +350,8 @@ public class bld_lander : MonoBehaviour
             if (refCheck == 1)
             {
                 fuel = 100;
-                UnitManager.resMeth = (float)RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnitManager.resMeth, meth));
-                UnitManager.resWaterTot = (float)RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnitManager.resWaterTot, waterCheck));
+                UnitManager.resMeth = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnitManager.resMeth, meth));
+                UnitManager.resWaterTot = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnitManager.resWaterTot, waterCheck));
                 i = 0;
                 while (i < 20)
                 {
@@ -399,23 +399,23 @@ public class bld_lander : MonoBehaviour
         if (uType == 10)
         {
             UnitManager.resPopCapacity -= 2;
-            ((Animation)GetComponent<Animation>()).Play("lander_launch");
-            ((AudioSource)GetComponent<AudioSource>()).volume = (float)GUIHandlerMars.hSliderValue;
-            ((AudioSource)GetComponent<AudioSource>()).Play();
-            ((ParticleSystem)pE1.GetComponent<ParticleSystem>()).Play();
-            ((ParticleSystem)pE2.GetComponent<ParticleSystem>()).Play();
-            RuntimeServices.SetSlice((object)levelGen.levelArr[(int)transform.position.x], string.Empty, new object[] { (object)transform.position.z, (object)0 });
+            GetComponent<Animation>().Play("lander_launch");
+            GetComponent<AudioSource>().volume = GUIHandlerMars.hSliderValue;
+            GetComponent<AudioSource>().Play();
+            pE1.GetComponent<ParticleSystem>().Play();
+            pE2.GetComponent<ParticleSystem>().Play();
+            RuntimeServices.SetSlice(levelGen.levelArr[(int)transform.position.x], string.Empty, new object[] { transform.position.z, 0 });
             {
-                float i = (float)(transform.position.x - 4);
+                float i = transform.position.x - 4;
                 while (i < transform.position.x + 4)
                 {
                     {
-                        float j = (float)(transform.position.z - 4);
+                        float j = transform.position.z - 4;
                         for (; j < transform.position.z + 4; j += 1)
                         {
                             if (!(i <= 0 || i >= 100 || j <= 0 || j >= 100))
                             {
-                                RuntimeServices.SetSlice((object)levelGen.levelArr[(int)i], string.Empty, new object[] { j, (object)0 });
+                                RuntimeServices.SetSlice(levelGen.levelArr[(int)i], string.Empty, new object[] { j, 0 });
                             }
                         }
                     }
@@ -442,20 +442,20 @@ public class bld_lander : MonoBehaviour
         }
         else
         {
-            ((AudioSource)GetComponent<AudioSource>()).volume = GUIHandlerMars.hSliderValue;
-            ((AudioSource)GetComponent<AudioSource>()).Play();
-            ((Animation)Rocket.GetComponent<Animation>()).Play("rocketlaunch");
-            ((ParticleSystem)pE1.GetComponent<ParticleSystem>()).Play();
-            ((ParticleSystem)pE2.GetComponent<ParticleSystem>()).Play();
-            ((ParticleSystem)pE3.GetComponent<ParticleSystem>()).Play();
-            ((ParticleSystem)pE4.GetComponent<ParticleSystem>()).Play();
-            ((ParticleSystem)pE5.GetComponent<ParticleSystem>()).Play();
-            ((ParticleSystem)pE6.GetComponent<ParticleSystem>()).Play();
-            ((ParticleSystem)pE7.GetComponent<ParticleSystem>()).Play();
-            ((ParticleSystem)pE8.GetComponent<ParticleSystem>()).Play();
-            ((ParticleSystem)pE9.GetComponent<ParticleSystem>()).Play();
-            ((ParticleSystem)pE10.GetComponent<ParticleSystem>()).Play();
-            yield return new WaitForSeconds((float)16);
+            GetComponent<AudioSource>().volume = GUIHandlerMars.hSliderValue;
+            GetComponent<AudioSource>().Play();
+            Rocket.GetComponent<Animation>().Play("rocketlaunch");
+            pE1.GetComponent<ParticleSystem>().Play();
+            pE2.GetComponent<ParticleSystem>().Play();
+            pE3.GetComponent<ParticleSystem>().Play();
+            pE4.GetComponent<ParticleSystem>().Play();
+            pE5.GetComponent<ParticleSystem>().Play();
+            pE6.GetComponent<ParticleSystem>().Play();
+            pE7.GetComponent<ParticleSystem>().Play();
+            pE8.GetComponent<ParticleSystem>().Play();
+            pE9.GetComponent<ParticleSystem>().Play();
+            pE10.GetComponent<ParticleSystem>().Play();
+            yield return new WaitForSeconds(16);
             {
                 Vector3 rocketPos = Rocket.transform.position;
                 rocketPos.x = -600;
@@ -494,12 +494,12 @@ public class bld_lander : MonoBehaviour
         {
             for (int zz = 0; zz < 9; zz++)
             {
-                if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(UnitManager.controlGroups[zz], string.Empty, new object[] { (object)4 }), ((genericUnit)transform.root.GetComponent(typeof(genericUnit))).GetID()))
+                if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(UnitManager.controlGroups[zz], string.Empty, new object[] { 4 }), ((genericUnit)transform.root.GetComponent(typeof(genericUnit))).GetID()))
                 {
                     UnitManager.controlGroups[zz] = new int[] { 0, 0, 0, 0, 0 };
                 }
             }
-            yield return new WaitForSeconds((float)8);
+            yield return new WaitForSeconds(8);
             Bounds bounds = new Bounds(launchPos, new Vector3(4, 3, 4));
             AstarPath.active.UpdateGraphs(bounds);
             UnityEngine.Object.Destroy(transform.parent.gameObject);
