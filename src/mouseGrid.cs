@@ -696,12 +696,12 @@ public class mouseGrid : MonoBehaviour
             }
             else if(UnitManager.placeObj == 17)
             {
-                int checkPump = checkSpace4x4((int)hit.point.x, (int)hit.point.z, 15, swap);
-                int checkCryo = checkSpace4x4((int)hit.point.x, (int)hit.point.z, 16, swap);
-                int checkOh2 = checkSpace4x4((int)hit.point.x, (int)hit.point.z, 41, swap);
-                int checkHeat = checkSpace4x4((int)hit.point.x, (int)hit.point.z, 45, swap);
+                int byHall = checkSpace4x4((int)hit.point.x, (int)hit.point.z, 15, swap);
+                int byJunction = checkSpace4x4((int)hit.point.x, (int)hit.point.z, 16, swap);
+                int byOldJunction = checkSpace4x4((int)hit.point.x, (int)hit.point.z, 41, swap);
+                int byAirlock = checkSpace4x4((int)hit.point.x, (int)hit.point.z, 45, swap);
 
-                if ((checkPump == 0 && checkCryo == 0 && checkOh2 == 0 && checkHeat == 0))
+                if ((byHall == 0 && byJunction == 0 && byOldJunction == 0 && byAirlock == 0))
                 {
                     square.GetComponent<Renderer>().material.SetColor("_Color", Color.red);
                     Color squareColor = square.GetComponent<Renderer>().material.color;
@@ -737,12 +737,12 @@ public class mouseGrid : MonoBehaviour
             }
             else if (UnitManager.placeObj == 14)
             {
-                int checkPump = checkSpace1x2((int)hit.point.x, (int)hit.point.z, 15, swap);
-                int checkCryo = checkSpace1x2((int)hit.point.x, (int)hit.point.z, 16, swap);
-                int checkOh2 = checkSpace1x2((int)hit.point.x, (int)hit.point.z, 41, swap);
-                int checkHeat = checkSpace1x2((int)hit.point.x, (int)hit.point.z, 45, swap);
+                int byHall = checkSpace1x2((int)hit.point.x, (int)hit.point.z, 15, swap);
+                int byJunction = checkSpace1x2((int)hit.point.x, (int)hit.point.z, 16, swap);
+                int byOldJunction = checkSpace1x2((int)hit.point.x, (int)hit.point.z, 41, swap);
+                int byAirlock = checkSpace1x2((int)hit.point.x, (int)hit.point.z, 45, swap);
 
-                if ((checkPump == 0 && checkCryo == 0 && checkOh2 == 0 && checkHeat == 0))
+                if ((byHall == 0 && byJunction == 0 && byOldJunction == 0 && byAirlock == 0))
                 {
                     square.GetComponent<Renderer>().material.SetColor("_Color", Color.red);
                     Color squareColor = square.GetComponent<Renderer>().material.color;
@@ -755,12 +755,12 @@ public class mouseGrid : MonoBehaviour
             {
                 if (UnitManager.numHall > 0)
                 {
-                    int checkPump = checkSpace((int)hit.point.x, (int)hit.point.z, 15, swap);
-                    int checkCryo = checkSpace((int)hit.point.x, (int)hit.point.z, 16, swap);
-                    int checkOh2 = checkSpace((int)hit.point.x, (int)hit.point.z, 41, swap);
-                    int checkHeat = checkSpace((int)hit.point.x, (int)hit.point.z, 45, swap);
+                    int byHall = checkSpace((int)hit.point.x, (int)hit.point.z, 15, swap);
+                    int byJunction = checkSpace((int)hit.point.x, (int)hit.point.z, 16, swap);
+                    int byOldJunction = checkSpace((int)hit.point.x, (int)hit.point.z, 41, swap);
+                    int byAirlock = checkSpace((int)hit.point.x, (int)hit.point.z, 45, swap);
                     
-                    if ((checkPump == 0 && checkCryo == 0 && checkOh2 == 0 && checkHeat == 0))
+                    if ((byHall == 0 && byJunction == 0 && byOldJunction == 0 && byAirlock == 0))
                     {
                         square.GetComponent<Renderer>().material.SetColor("_Color", Color.red);
                         Color squareColor = square.GetComponent<Renderer>().material.color;
@@ -772,12 +772,12 @@ public class mouseGrid : MonoBehaviour
             }
             else if (UnitManager.placeObj == 2 || UnitManager.placeObj == 13 || UnitManager.placeObj == 31 || UnitManager.placeObj == 32 || UnitManager.placeObj == 43 || UnitManager.placeObj == 44)
             {
-                int checkPump = checkSpace2x2((int)hit.point.x, (int)hit.point.z, 15, swap);
-                int checkCryo = checkSpace2x2((int)hit.point.x, (int)hit.point.z, 16, swap);
-                int checkOh2 = checkSpace2x2((int)hit.point.x, (int)hit.point.z, 41, swap);
-                int checkHeat = checkSpace2x2((int)hit.point.x, (int)hit.point.z, 45, swap);
+                int byHall = checkSpace2x2((int)hit.point.x, (int)hit.point.z, 15, swap);
+                int byJunction = checkSpace2x2((int)hit.point.x, (int)hit.point.z, 16, swap);
+                int byOldJunction = checkSpace2x2((int)hit.point.x, (int)hit.point.z, 41, swap);
+                int byAirlock = checkSpace2x2((int)hit.point.x, (int)hit.point.z, 45, swap);
 
-                if ((checkPump == 0 && checkCryo == 0 && checkOh2 == 0 && checkHeat == 0))
+                if ((byHall == 0 && byJunction == 0 && byOldJunction == 0 && byAirlock == 0))
                 {
                     square.GetComponent<Renderer>().material.SetColor("_Color", Color.red);
                     Color squareColor = square.GetComponent<Renderer>().material.color;
