@@ -230,7 +230,7 @@ public class mouseGrid : MonoBehaviour
                     newLanderX = (int) hit.point.x;
                     newLanderY = (int) hit.point.y;
                     UnitManager.numRovers += 1;
-                    tmpObj = (GameObject) Instantiate(GameObject.Find("landerParent"),
+                    tmpObj = Instantiate(GameObject.Find("landerParent"),
                         new Vector3(hit.point.x, 0, hit.point.z), Quaternion.identity);
                     levelGen.levelUnits[UnitManager.numRovers] = tmpObj;
                     var information = new int[]{
@@ -625,7 +625,7 @@ public class mouseGrid : MonoBehaviour
                 //swap is set via the tab key
                 if (swap == 1 || swap == 3)
                 {
-                    tmp = (int)scalex;
+                    tmp = scalex;
                     scalex = scalez;
                     scalez = tmp;
                 }
