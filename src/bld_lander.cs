@@ -138,7 +138,7 @@ public class bld_lander : MonoBehaviour
             }
             GUIHandlerMars.helperGUI = 0;
         }
-        else if (UnitManager.currentButton == 2 && UnitManager.uType == 1)
+        else if (UnitManager.currentButton == 2 && UnitManager.uType == UnitManager.UnitType.Astronaut)
         {
             UnitManager.placeObj = 12;
             ((AstronautMove)levelGen.levelUnits[UnitManager.CurrentUnit].GetComponent(typeof(AstronautMove))).SetA(new Vector3(transform.position.x, 0, transform.position.z));

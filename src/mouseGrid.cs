@@ -149,7 +149,7 @@ public class mouseGrid : MonoBehaviour
                 }
             }
            
-            if (UnitManager.uType != 1 && UnitManager.placeObj != 10)
+            if (UnitManager.uType != UnitManager.UnitType.Astronaut && UnitManager.placeObj != 10)
             {
                 GUIHandlerMars.helperGUI = 0;
                 GUIHandlerMars.submenu = 0;
