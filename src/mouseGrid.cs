@@ -1039,12 +1039,12 @@ public class mouseGrid : MonoBehaviour
             {
                 if (groundColArr[i, j] == 0)
                 {
-                    float xx = hit.point.x - i + 5;
-                    float xz = hit.point.z - j + 5;
+                    float cellX = hit.point.x - i + 5;
+                    float cellZ = hit.point.z - j + 5;
                     int centerX = 5;
                     int centerZ = 5;
 
-                    if (xx > 0 && xx < 100 && xz > 0 && xz < 100) //x and z are greater than 0 and less than 100
+                    if (cellX > 0 && cellX < 100 && cellZ > 0 && cellZ < 100) //x and z are greater than 0 and less than 100
                     {
                         if (UnitManager.placeObj == 37)
                         {
