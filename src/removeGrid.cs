@@ -19,9 +19,9 @@ public partial class removeGrid : MonoBehaviour
     public virtual IEnumerator GoGo()
     {
         yield return new WaitForSeconds(2);
-        AstarPath.active.UpdateGraphs(((Collider)((Component)this.transform).GetComponent(typeof(Collider))).bounds);
+        AstarPath.active.UpdateGraphs(((Collider)this.transform.GetComponent(typeof(Collider))).bounds);
         yield return new WaitForSeconds(2);
-        Destroy((UnityEngine.Object)this.gameObject);
+        Destroy(this.gameObject);
         yield break;
     }
 }
