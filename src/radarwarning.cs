@@ -20,7 +20,7 @@ public partial class radarwarning : MonoBehaviour
         speed = 300;
         speedFade = 3;
         speedScale = 0.5f;
-        Destroy(((Component)this.transform.parent).gameObject, UnitManager.numRadar * 10);
+        Destroy(this.transform.parent.gameObject, UnitManager.numRadar * 10);
     }
 
 
@@ -63,7 +63,7 @@ public partial class radarwarning : MonoBehaviour
                 d = 0.01f);
             this.transform.localScale = c;
         }
-        if (((Component)this).transform.position.x == 99)
+        if (transform.position.x == 99)
         {
             UnityEngine.Color f;
             byte g;
