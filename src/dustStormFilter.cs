@@ -18,9 +18,8 @@ public class dustStormFilter : UnityEngine.MonoBehaviour
 		{
 			newAlpha = 0;
 		}
-		float oAlpha = newAlpha;
 		UnityEngine.Color planeColor = plane.GetComponent<UnityEngine.Renderer>().material.color;
-		planeColor.a = oAlpha;
+		planeColor.a = newAlpha;
 		plane.GetComponent<UnityEngine.Renderer>().material.color = planeColor;
 	}
 }
