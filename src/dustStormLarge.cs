@@ -57,76 +57,76 @@ public class dustStormLarge : UnityEngine.MonoBehaviour
 			}
 			int hit = 0;
 			hit = UnityEngine.Random.Range(0, 50);
-			UnityEngine.GameObject[] foayg = null;
-			int foayrand = 0;
+			UnityEngine.GameObject[] buildings = null;
+			int pick = 0;
 			if (hit == 1)
 			{
-				foayg = UnityEngine.GameObject.FindGameObjectsWithTag("ogen");
-				foayrand = UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.Random.Range(0, foayg.Length));
-				if ((foayg != null) && (foayg.Length > 0))
+				buildings = UnityEngine.GameObject.FindGameObjectsWithTag("ogen");
+				pick = UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.Random.Range(0, buildings.Length));
+				if ((buildings != null) && (buildings.Length > 0))
 				{
-					if (!(foayg[foayrand].transform.root.position.x <= 0))
+					if (!(buildings[pick].transform.root.position.x <= 0))
 					{
 						GUIHandlerMars.numNews = 1;
 						GUIHandlerMars.newsPos = 0;
 						GUIHandlerMars.newsText = "Dust has contaminated an oxygen generator!";
-						GUIHandlerMars.newsX = ((int)(foayg[foayrand].transform.position.x));
-						GUIHandlerMars.newsZ = ((int)(foayg[foayrand].transform.position.z));
-						((bld_ogen)(((UnityEngine.Component)(foayg[foayrand].transform.root)).GetComponent(typeof(bld_ogen)))).Break();
+						GUIHandlerMars.newsX = ((int)(buildings[pick].transform.position.x));
+						GUIHandlerMars.newsZ = ((int)(buildings[pick].transform.position.z));
+						((bld_ogen)(buildings[pick].transform.root.GetComponent(typeof(bld_ogen)))).Break();
 						GUIHandlerMars.newsCode = 56;
 					}
 				}
 			}
 			else if (hit == 2)
 			{
-				foayg = UnityEngine.GameObject.FindGameObjectsWithTag("recycle");
-				foayrand = UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.Random.Range(0, foayg.Length));
-				if ((foayg != null) && (foayg.Length > 0))
+				buildings = UnityEngine.GameObject.FindGameObjectsWithTag("recycle");
+				pick = UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.Random.Range(0, buildings.Length));
+				if ((buildings != null) && (buildings.Length > 0))
 				{
-					if (!(foayg[foayrand].transform.root.position.x <= 0))
+					if (!(buildings[pick].transform.root.position.x <= 0))
 					{
 						GUIHandlerMars.numNews = 1;
 						GUIHandlerMars.newsPos = 0;
 						GUIHandlerMars.newsText = "A recycling center has ruptured!";
-						GUIHandlerMars.newsX = ((int)(foayg[foayrand].transform.position.x));
-						GUIHandlerMars.newsZ = ((int)(foayg[foayrand].transform.position.z));
-						((bld_recycle)(((UnityEngine.Component)(foayg[foayrand].transform.root)).GetComponent(typeof(bld_recycle)))).Break();
+						GUIHandlerMars.newsX = ((int)(buildings[pick].transform.position.x));
+						GUIHandlerMars.newsZ = ((int)(buildings[pick].transform.position.z));
+						((bld_recycle)(buildings[pick].transform.root.GetComponent(typeof(bld_recycle)))).Break();
 						GUIHandlerMars.newsCode = 56;
 					}
 				}
 			}
 			else if (hit == 3)
 			{
-				foayg = UnityEngine.GameObject.FindGameObjectsWithTag("farm");
-				foayrand = UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.Random.Range(0, foayg.Length));
-				if ((foayg != null) && (foayg.Length > 0))
+				buildings = UnityEngine.GameObject.FindGameObjectsWithTag("farm");
+				pick = UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.Random.Range(0, buildings.Length));
+				if ((buildings != null) && (buildings.Length > 0))
 				{
-					if (!(foayg[foayrand].transform.root.position.x <= 0))
+					if (!(buildings[pick].transform.root.position.x <= 0))
 					{
 						GUIHandlerMars.numNews = 1;
 						GUIHandlerMars.newsPos = 0;
 						GUIHandlerMars.newsText = "Dust has contaminated our crops!";
-						GUIHandlerMars.newsX = ((int)(foayg[foayrand].transform.position.x));
-						GUIHandlerMars.newsZ = ((int)(foayg[foayrand].transform.position.z));
-						((bld_farm)(((UnityEngine.Component)(foayg[foayrand].transform.root)).GetComponentInChildren(typeof(bld_farm)))).LoseStrain();
+						GUIHandlerMars.newsX = ((int)(buildings[pick].transform.position.x));
+						GUIHandlerMars.newsZ = ((int)(buildings[pick].transform.position.z));
+						((bld_farm)(buildings[pick].transform.root.GetComponentInChildren(typeof(bld_farm)))).LoseStrain();
 						GUIHandlerMars.newsCode = 56;
 					}
 				}
 			}
 			else if (hit == 4)
 			{
-				foayg = UnityEngine.GameObject.FindGameObjectsWithTag("radar");
-				foayrand = UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.Random.Range(0, foayg.Length));
-				if ((foayg != null) && (foayg.Length > 0))
+				buildings = UnityEngine.GameObject.FindGameObjectsWithTag("radar");
+				pick = UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.Random.Range(0, buildings.Length));
+				if ((buildings != null) && (buildings.Length > 0))
 				{
-					if (!(foayg[foayrand].transform.root.position.x <= 0))
+					if (!(buildings[pick].transform.root.position.x <= 0))
 					{
 						GUIHandlerMars.numNews = 1;
 						GUIHandlerMars.newsPos = 0;
 						GUIHandlerMars.newsText = "Radar offline due to dust damage!";
-						GUIHandlerMars.newsX = ((int)(foayg[foayrand].transform.position.x));
-						GUIHandlerMars.newsZ = ((int)(foayg[foayrand].transform.position.z));
-						((bld_radar)(((UnityEngine.Component)(foayg[foayrand].transform.root)).GetComponent(typeof(bld_radar)))).Break();
+						GUIHandlerMars.newsX = ((int)(buildings[pick].transform.position.x));
+						GUIHandlerMars.newsZ = ((int)(buildings[pick].transform.position.z));
+						((bld_radar)(buildings[pick].transform.root.GetComponent(typeof(bld_radar)))).Break();
 						GUIHandlerMars.newsCode = 56;
 					}
 				}
@@ -171,7 +171,7 @@ public class dustStormLarge : UnityEngine.MonoBehaviour
 	public virtual new System.Collections.IEnumerator GoKill()
 	{
 		UnitManager.badWeather = 2;
-		yield return new UnityEngine.WaitForSeconds(((float)(10)));
+		yield return new UnityEngine.WaitForSeconds(10);
 		UnitManager.badWeather = 0;
 		UnityEngine.Object.Destroy(transform.parent.gameObject);
 	}
