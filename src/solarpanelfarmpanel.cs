@@ -160,27 +160,27 @@ public class solarpanelfarmpanel : MonoBehaviour
             if (power < 6)
             {
                 int distance = 100;
-                int nearestrocket = 0;
+                int nearestAstronaut = 0;
                 AstroID = -1;
-                GameObject[] findRockets = GameObject.FindGameObjectsWithTag("astronaut");
-                for (int i = 0; i < findRockets.Length; i++)
+                GameObject[] astronauts = GameObject.FindGameObjectsWithTag("astronaut");
+                for (int i = 0; i < astronauts.Length; i++)
                 {
-                    if (Vector3.Distance(findRockets[i].transform.position, transform.position) < distance)
+                    if (Vector3.Distance(astronauts[i].transform.position, transform.position) < distance)
                     {
-                        if (findRockets[i].transform.position.x > 0)
+                        if (astronauts[i].transform.position.x > 0)
                         {
-                            if (UnitManager.CurrentUnit != findRockets[i].transform.root.GetComponent<genericUnit>().GetID())
-                                if ((int)findRockets[i].transform.root.GetComponent<AstronautMove>().HasBox() == 0)
+                            if (UnitManager.CurrentUnit != astronauts[i].transform.root.GetComponent<genericUnit>().GetID())
+                                if ((int)astronauts[i].transform.root.GetComponent<AstronautMove>().HasBox() == 0)
                                 {
-                                    nearestrocket = i;
-                                    distance = ((int)Vector3.Distance(findRockets[i].transform.position, transform.position));
+                                    nearestAstronaut = i;
+                                    distance = ((int)Vector3.Distance(astronauts[i].transform.position, transform.position));
                                 }
                         }
 
                     }
                 }
                 if (distance != 100)
-                    AstroID = findRockets[nearestrocket].transform.root.GetComponent<genericUnit>().GetID();
+                    AstroID = astronauts[nearestAstronaut].transform.root.GetComponent<genericUnit>().GetID();
 
             }
         }
