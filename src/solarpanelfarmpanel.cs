@@ -57,10 +57,9 @@ public class solarpanelfarmpanel : MonoBehaviour
                 }
                 power -= tempage;
                 UnitManager.resPowerAdd -= tempage;
-                var yv = 0.75f;
-                var temp31yv = dirt1.transform.position;
-                temp31yv.y = yv;
-                dirt1.transform.position = temp31yv;
+                var dirtPos = dirt1.transform.position;
+                dirtPos.y = 0.75f;
+                dirt1.transform.position = dirtPos;
 		
             }
             if ((power < 4) && (GUIHandlerMars.toggleSolarPanel))
@@ -80,18 +79,16 @@ public class solarpanelfarmpanel : MonoBehaviour
         power = pW;
         if (power < 6)
         {
-            var yv4 = 0.75f;
-            var temp3yv4 = dirt1.transform.position;
-            temp3yv4.y = yv4;
-            dirt1.transform.position = temp3yv4;
+            var dirtPos = dirt1.transform.position;
+            dirtPos.y = 0.75f;
+            dirt1.transform.position = dirtPos;
             dirty = 1;
         }
         else
         {
-            var yv5 = -10000.558f;
-            var temp3yv5 = dirt1.transform.position;
-            temp3yv5.y = yv5;
-            dirt1.transform.position = temp3yv5;
+            var dirtPos = dirt1.transform.position;
+            dirtPos.y = -10000.558f;
+            dirt1.transform.position = dirtPos;
             dirty = 0;
         }
     }
@@ -102,18 +99,16 @@ public class solarpanelfarmpanel : MonoBehaviour
         age = ag;
         if (power < 6)
         {
-            var yv6 = 0.75f;
-            var temp3yv6 = dirt1.transform.position;
-            temp3yv6.y = yv6;
-            dirt1.transform.position = temp3yv6;
+            var dirtPos = dirt1.transform.position;
+            dirtPos.y = 0.75f;
+            dirt1.transform.position = dirtPos;
             dirty = 1;
         }
         else
         {
-            var yv7 = -10000.558f;
-            var temp3yv7 = dirt1.transform.position;
-            temp3yv7.y = yv7;
-            dirt1.transform.position = temp3yv7;
+            var dirtPos = dirt1.transform.position;
+            dirtPos.y = -10000.558f;
+            dirt1.transform.position = dirtPos;
             dirty = 0;
         }
     }
@@ -132,10 +127,9 @@ public class solarpanelfarmpanel : MonoBehaviour
         power = 6;
         repairTimer = UnitManager.sols + int.Parse(Random.Range(160, 200) + "");
         ((soundManager)Camera.main.GetComponent(typeof(soundManager))).playSound(1004);
-        var yv8 = -10000.558f;
-        var temp3yv8 = dirt1.transform.position;
-        temp3yv8.y = yv8;
-        dirt1.transform.position = temp3yv8;
+        var dirtPos = dirt1.transform.position;
+        dirtPos.y = -10000.558f;
+        dirt1.transform.position = dirtPos;
 		dirty = 0;
     }
 
@@ -196,18 +190,16 @@ public class solarpanelfarmpanel : MonoBehaviour
         repairTimer = int.Parse(splitpoint[3]);
         if (power < 6)
         {
-            var yv9 = 0.75f;
-            var temp3yv9 = dirt1.transform.position;
-            temp3yv9.y = yv9;
-            dirt1.transform.position = temp3yv9;
+            var dirtPos = dirt1.transform.position;
+            dirtPos.y = 0.75f;
+            dirt1.transform.position = dirtPos;
             dirty = 1;
         }
         else
         {
-            var yv10 = -10000.558f;
-            var temp3yv10 = dirt1.transform.position;
-            temp3yv10.y = yv10;
-            dirt1.transform.position = temp3yv10;
+            var dirtPos = dirt1.transform.position;
+            dirtPos.y = -10000.558f;
+            dirt1.transform.position = dirtPos;
             dirty = 0;
         }
     }
