@@ -40,7 +40,7 @@ public virtual void  Update (){
 	if (Time.time > newFreq) {
 		newFreq =  (int)Time.time + freq;
 		if (freq!=99){
-			int tmp = (int)(Random.Range(0,18));
+			int tmp = Random.Range(0,18);
 			
 			if (tmp==2 && UnitManager.Lev!=11){
 				rX = Random.Range(10, 90);
@@ -67,10 +67,10 @@ public virtual void  Update (){
 				GUIHandlerMars.newsCode = 27; 
 				StartCoroutine(GoDust(rX,rY));
 			}else if (tmp==4 && UnitManager.Lev!=11  && UnitManager.Lev!=3  && UnitManager.Lev!=5 && UnitManager.sols >100){
-				int ty= (int)(Random.Range(0,4));
+				int ty= Random.Range(0,4);
 				int sols;
 				if (ty==1 && PlayerPrefs.GetInt("DustStormLarge"+UnitManager.LevStr, 0)==0){
-					sols = UnitManager.sols+((int)(Random.Range(20,120)));
+					sols = UnitManager.sols+Random.Range(20,120);
 					
 					PlayerPrefs.SetInt("DustStormLarge"+UnitManager.LevStr, sols);
 					UnitManager.badWeather=1;
@@ -83,7 +83,7 @@ public virtual void  Update (){
 					GUIHandlerMars.newsCode = 54; 
 					StartCoroutine( GoDustLarge() );
 				}else if (ty==2 && PlayerPrefs.GetInt("SolarFlare"+UnitManager.LevStr, 0)==0){
-					sols = UnitManager.sols+((int)(Random.Range(16,50)));
+					sols = UnitManager.sols+Random.Range(16,50);
 					
 					PlayerPrefs.SetInt("SolarFlare"+UnitManager.LevStr, sols);
 					UnitManager.badWeather=1;
@@ -163,7 +163,7 @@ public virtual IEnumerator  GoSolarFlare (  ){
 public virtual IEnumerator  GoDusty (  ){
 		GameObject tmpy = null;
 		
-		tmpy =(GameObject) Instantiate(dust, new Vector3(rX,4, rY),Quaternion.identity);
+		tmpy = Instantiate(dust, new Vector3(rX,4, rY),Quaternion.identity);
 		
 
 		
@@ -204,7 +204,7 @@ public virtual void  GoGo ( int ty  ){
 		
 	}else if (ty==3){
 		int sols;
-			sols = UnitManager.sols+((int)(Random.Range(20,120)));
+			sols = UnitManager.sols+Random.Range(20,120);
 			
 			PlayerPrefs.SetInt("DustStormLarge"+UnitManager.LevStr, sols);
 			UnitManager.badWeather=1;
@@ -217,7 +217,7 @@ public virtual void  GoGo ( int ty  ){
 			GUIHandlerMars.newsCode = 54; 
 			StartCoroutine( GoDustLarge() );
 	}else{
-		int sols = UnitManager.sols+((int)(Random.Range(16,60)));
+		int sols = UnitManager.sols+Random.Range(16,60);
 			
 		PlayerPrefs.SetInt("SolarFlare"+UnitManager.LevStr, sols);
 		UnitManager.badWeather=1;
