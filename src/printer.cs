@@ -133,13 +133,13 @@ public partial class printer : MonoBehaviour
                 loopTest = 0;
                 while (i < pallete.Length)
                 {
-                    if (((UnityEngine.Object)pallete[i]).name == "pallete(Clone)" && (loopTest == 0))
+                    if (pallete[i].name == "pallete(Clone)" && (loopTest == 0))
                     {
-                        palletCount = ((bld_pallete)((Component)pallete[i].transform).GetComponent(typeof(bld_pallete))).GetBoxes();
+                        palletCount = ((bld_pallete)pallete[i].transform.GetComponent(typeof(bld_pallete))).GetBoxes();
 						loopTest = 1;
 						if (palletCount < 6)
                         {
-							((bld_pallete)((Component)pallete[i].transform).GetComponent(typeof(bld_pallete))).AddBox();
+							((bld_pallete)pallete[i].transform.GetComponent(typeof(bld_pallete))).AddBox();
 						}
                         else
                         {
@@ -171,9 +171,9 @@ public partial class printer : MonoBehaviour
                     loopTest = 0;
                     for (var i = 0; i < pallete.Length; i++)
                     {
-                        if (((UnityEngine.Object)pallete[i]).name == "pallete(Clone)" && (loopTest == 0))
+                        if (pallete[i].name == "pallete(Clone)" && (loopTest == 0))
                         {
-                            palletCount = ((bld_pallete)((Component)pallete[i].transform).GetComponent(typeof(bld_pallete))).GetBoxes();
+                            palletCount = ((bld_pallete)pallete[i].transform.GetComponent(typeof(bld_pallete))).GetBoxes();
                             if (palletCount < 6 && (UnitManager.resOre >= boxCost))
                             {
 
@@ -221,9 +221,9 @@ public partial class printer : MonoBehaviour
         loopTest = 0;
         for (i = 0; i < pallete.Length; i++)
         {
-            if (((UnityEngine.Object)pallete[i]).name == "pallete(Clone)" && (loopTest == 0))
+            if (pallete[i].name == "pallete(Clone)" && (loopTest == 0))
             {
-                int boxes = ((bld_pallete)((Component)pallete[i].transform).GetComponent(typeof(bld_pallete))).GetBoxes();
+                int boxes = ((bld_pallete)pallete[i].transform.GetComponent(typeof(bld_pallete))).GetBoxes();
                 
                 if (boxes < 6)
                 {
