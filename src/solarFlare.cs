@@ -121,8 +121,8 @@ public class solarFlare : MonoBehaviour
 			GUIHandlerMars.numNews = 1;
 			GUIHandlerMars.newsPos = 0;
             GUIHandlerMars.newsText = "Weather report: Exiting solar event";
-			GUIHandlerMars.newsX = ((int)0);
-			GUIHandlerMars.newsZ = ((int)0);
+			GUIHandlerMars.newsX = 0;
+			GUIHandlerMars.newsZ = 0;
 			GUIHandlerMars.newsCode = 58;
 			StartCoroutine(GoKill());
 		}
