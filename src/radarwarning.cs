@@ -49,10 +49,9 @@ public partial class radarwarning : MonoBehaviour
         if (((this.GetComponent<Renderer>().material.color.a) < 0.01f))
         {
             UnityEngine.Color a;
-            byte b;
             Vector3 c;
             a = this.GetComponent<Renderer>().material.color;
-            a.a = (b = 1);
+            a.a = 1;
             this.GetComponent<Renderer>().material.color = a;
             c = this.transform.localScale;
             c.x = (
@@ -66,10 +65,9 @@ public partial class radarwarning : MonoBehaviour
         if (transform.position.x == 99)
         {
             UnityEngine.Color f;
-            byte g;
 
             f = this.GetComponent<Renderer>().material.color;
-            f.a = (g = 1);
+            f.a = 1;
             this.GetComponent<Renderer>().material.color = f;
         }
     }
