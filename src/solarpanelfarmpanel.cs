@@ -136,9 +136,7 @@ public class solarpanelfarmpanel : MonoBehaviour
 
     public virtual string GetSave()
     {
-        string returnVar = null;
-        returnVar = System.Convert.ToString(power) + ":" + System.Convert.ToString(age) + ":" + System.Convert.ToString(angle) + ":" + System.Convert.ToString(repairTimer);
-        return returnVar;
+        return System.Convert.ToString(power) + ":" + System.Convert.ToString(age) + ":" + System.Convert.ToString(angle) + ":" + System.Convert.ToString(repairTimer);
     }
 
     public virtual int GetAstroID()
