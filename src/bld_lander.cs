@@ -164,16 +164,16 @@ public class bld_lander : MonoBehaviour
         return inv;
     }
 
-    public virtual void SetInv(int[] inv2)
+    public virtual void SetInv(int[] inv)
     {
-        numRov = inv2[0];
-        numAstronaut = inv2[2];
-        numFood = inv2[1];
-        numMeth = inv2[4];
-        supplies = inv2[3];
-        numMinExt = inv2[5];
-        numDozer = inv2[6];
-        numForklift = inv2[7];
+        numRov = inv[0];
+        numAstronaut = inv[2];
+        numFood = inv[1];
+        numMeth = inv[4];
+        supplies = inv[3];
+        numMinExt = inv[5];
+        numDozer = inv[6];
+        numForklift = inv[7];
     }
 
     public virtual void SetID(int nId)
