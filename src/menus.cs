@@ -603,9 +603,9 @@ public class menus : MonoBehaviour
 				}
 			}
 
-			int oldOre = hSliderValue2 * 60; 
+			int oldSupplies = hSliderValue2 * 60; 
 			hSliderValue2 = (int)GUI.HorizontalSlider(new Rect(30, Screen.height - 130, 240 - btw, 15), hSliderValue2,  0f, 20f);
-			totalWeight = totalWeight + (hSliderValue2 * 60) - oldOre; 
+			totalWeight = totalWeight + (hSliderValue2 * 60) - oldSupplies; 
 			
 			GUI.Label(new Rect(30, Screen.height - 145, 100, 30), "Supplies", blackText);
 			GUI.Label(new Rect(30, Screen.height - 145, 240 - btw, 30), hSliderValue2 + " crates", textStyle);
@@ -613,7 +613,7 @@ public class menus : MonoBehaviour
 			if (GUI.Button(new Rect(240 - 4, Screen.height - 145, 23, 31), "" , lButLeft)) {
 				if (hSliderValue2 > 0) {
 					hSliderValue2 = hSliderValue2 - 1; 
-					totalWeight = totalWeight + (hSliderValue2 * 60) - oldOre; 
+					totalWeight = totalWeight + (hSliderValue2 * 60) - oldSupplies; 
 						
 					GameObject.Find("Main Camera").GetComponent<AudioSource>().Play();				
 				}
@@ -623,7 +623,7 @@ public class menus : MonoBehaviour
 			if (GUI.Button(new Rect(262 - 3, Screen.height - 145, 24, 31), "" , lButRight)) {
 				if (hSliderValue2 < 20) {
 					hSliderValue2 = hSliderValue2 + 1; 
-					totalWeight = totalWeight + (hSliderValue2 * 60) - oldOre; 
+					totalWeight = totalWeight + (hSliderValue2 * 60) - oldSupplies; 
 						
 					GameObject.Find("Main Camera").GetComponent<AudioSource>().Play();				
 				}
