@@ -1190,18 +1190,18 @@ public class menus : MonoBehaviour
 		textStyle2.fontSize = 12;
 		textStyle2.fontStyle = FontStyle.Bold; 
 		textStyle2.alignment = TextAnchor.LowerCenter;
-		float Dates = Mathf.Floor(PlayerPrefs.GetInt("Sols" + LevStr) / 669);
-		int Dates2 = PlayerPrefs.GetInt("Sols" + LevStr) % 669;
+		float years = Mathf.Floor(PlayerPrefs.GetInt("Sols" + LevStr) / 669);
+		int days = PlayerPrefs.GetInt("Sols" + LevStr) % 669;
 		string myStr = string.Empty; 
-		if (Lev == 1) myStr = "Gusev Crater  [" + Dates + "y " + Dates2 + "d]"; 
-		if (Lev == 2) myStr = "Meridiani Planum  [" + Dates + "y " + Dates2 + "d]"; 
-		if (Lev == 3) myStr = "Planum Boreum  [" + Dates + "y " + Dates2 + "d]"; 
-		if (Lev == 4) myStr = "Arsia Mons  [" + Dates + "y " + Dates2 + "d]"; 
-		if (Lev == 5) myStr = "Hellas Planitia  [" + Dates + "y " + Dates2 + "d]"; 
-		if (Lev == 6) myStr = "Solis Lacus  [" + Dates + "y " + Dates2 + "d]"; 
-		if (Lev == 7) myStr = "Cydonia  [" + Dates + "y " + Dates2 + "d]"; 
-		if (Lev == 10) myStr = "Memnonia  [" + Dates + "y " + Dates2 + "d]"; 
-		if (Lev == 99) myStr = "Current Date  [" + Dates + "y " + Dates2 + "d]"; 
+		if (Lev == 1) myStr = "Gusev Crater  [" + years + "y " + days + "d]"; 
+		if (Lev == 2) myStr = "Meridiani Planum  [" + years + "y " + days + "d]"; 
+		if (Lev == 3) myStr = "Planum Boreum  [" + years + "y " + days + "d]"; 
+		if (Lev == 4) myStr = "Arsia Mons  [" + years + "y " + days + "d]"; 
+		if (Lev == 5) myStr = "Hellas Planitia  [" + years + "y " + days + "d]"; 
+		if (Lev == 6) myStr = "Solis Lacus  [" + years + "y " + days + "d]"; 
+		if (Lev == 7) myStr = "Cydonia  [" + years + "y " + days + "d]"; 
+		if (Lev == 10) myStr = "Memnonia  [" + years + "y " + days + "d]"; 
+		if (Lev == 99) myStr = "Current Date  [" + years + "y " + days + "d]"; 
 		
 
 
