@@ -161,9 +161,8 @@ public class menus : MonoBehaviour
 		Soundtrack2.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("volSound", 0.2F);
 
 		// move farring out of the way until needed
-		int oob = -1000000;
 		Vector3 myPos = farring.transform.position;
-		myPos.y = oob;
+		myPos.y = -1000000;
 		farring.transform.position = myPos;
 
 		graphWindow2 = 0;
@@ -386,14 +385,12 @@ public class menus : MonoBehaviour
 				showRocketNew = 0; 
 				GameObject.Find("Main Camera").GetComponent<AudioSource>().Play();
 				
-				float curr = -5.730698f; 
 				Vector3 myPos = GameObject.Find("launch1").transform.position; 
-				myPos.y = curr; 
+				myPos.y = -5.730698f; 
 				GameObject.Find("launch1").transform.position = myPos; 	
 			
-				int curr2 = -200; 
 				Vector3 myPos2 = GameObject.Find("launch3").transform.position; 
-				myPos2.y = curr2; 
+				myPos2.y = -200; 
 				GameObject.Find("launch3").transform.position = myPos2; 					
 			
 			
@@ -406,9 +403,8 @@ public class menus : MonoBehaviour
 				maxWeight = 7000; 
 				
 				// move farring out of the way until needed
-				int oob = -1000000; 
 				Vector3 myPos3 = farring.transform.position; 
-				myPos3.y = oob; 
+				myPos3.y = -1000000; 
 				farring.transform.position = myPos3; 				
 
 				
@@ -422,14 +418,12 @@ public class menus : MonoBehaviour
 				GameObject.Find("Main Camera").GetComponent<AudioSource>().Play();
 				
 				rocketType = 1; 
-				int curr = -100; 
 				Vector3 myPos = GameObject.Find("launch1").transform.position; 
-				myPos.y = curr; 
+				myPos.y = -100; 
 				GameObject.Find("launch1").transform.position = myPos; 	
 			
-				int curr2 = -3; 
 				Vector3 myPos2 = GameObject.Find("launch3").transform.position; 
-				myPos2.y = curr2; 
+				myPos2.y = -3; 
 				GameObject.Find("launch3").transform.position = myPos2; 						
 				
 				if (maxWeight == 7000) totalWeight = totalWeight + 14000; 
@@ -437,9 +431,8 @@ public class menus : MonoBehaviour
 				maxWeight = 22000; 	
 			
 				
-				float currY = 4.165f; 
 				Vector3 myPos3 = farring2.transform.localPosition; 
-				myPos3.y = currY; 
+				myPos3.y = 4.165f; 
 				farring2.transform.localPosition = myPos3; 				
 			
 				PlayerPrefs.SetInt("CurrentRocketSkin", 1); 
@@ -458,14 +451,12 @@ public class menus : MonoBehaviour
 				showRocketNew = 0; 
 				GameObject.Find("Main Camera").GetComponent<AudioSource>().Play();
 				
-				float curr = -5.730698f; 
 				Vector3 myPos = GameObject.Find("launch1").transform.position; 
-				myPos.y = curr; 
+				myPos.y = -5.730698f; 
 				GameObject.Find("launch1").transform.position = myPos; 	
 			
-				int curr2 = -200; 
 				Vector3 myPos2 = GameObject.Find("launch3").transform.position; 
-				myPos2.y = curr2; 
+				myPos2.y = -200; 
 				GameObject.Find("launch3").transform.position = myPos2; 						
 
 				
@@ -475,9 +466,8 @@ public class menus : MonoBehaviour
 				
 				maxWeight = 7000; 
 				
-				float currY = 7.109619f; 
 				Vector3 myPos3 = farring.transform.localPosition; 
-				myPos3.y = currY; 
+				myPos3.y = 7.109619f; 
 				farring.transform.localPosition = myPos3; 				
 							
 				totalWeight = totalWeight - (600 * (numForklift)) - (1000 * (numMinExt)) - (1000 * (numDozer)) - (70 * (numColonist)) - (200 * (numRovers)) - (160 * (numMeth)) - (100 * (numAstronaut));
@@ -493,14 +483,12 @@ public class menus : MonoBehaviour
 					
 					rocketType = 3; 
 					
-					int curr = -100; 
 					Vector3 myPos = GameObject.Find("launch1").transform.position; 
-					myPos.y = curr; 
+					myPos.y = -100; 
 					GameObject.Find("launch1").transform.position = myPos; 	
 				
-					int curr2 = -3; 
 					Vector3 myPos2 = GameObject.Find("launch3").transform.position; 
-					myPos2.y = curr2; 
+					myPos2.y = -3; 
 					GameObject.Find("launch3").transform.position = myPos2; 						
 
 					
@@ -509,9 +497,8 @@ public class menus : MonoBehaviour
 					
 					// remove fuel tanks
 				
-					float currY = -1000.10962f; 
 					Vector3 myPos3 = farring2.transform.localPosition; 
-					myPos3.y = currY; 
+					myPos3.y = -1000.10962f; 
 					farring2.transform.localPosition = myPos3; 				
 				
 					// change texture + nose. 
