@@ -1154,7 +1154,7 @@ public class menus : MonoBehaviour
 			}
 			
 			
-		GUI.DrawTexture(new Rect(new Rect(0, 0, 325, 400)), helpBuild2);	
+		GUI.DrawTexture(new Rect(0, 0, 325, 400), helpBuild2);	
 		if (GUI.Button(new Rect(10, 364, 305, 26), "Close", whiteButton)) {
 			graphWindow2 = 0; 
 			GameObject.Find("Main Camera").GetComponent<AudioSource>().Play();	
