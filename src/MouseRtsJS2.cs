@@ -50,12 +50,11 @@ public class MouseRtsJS2 : MonoBehaviour
 		}
 
 		if (Input.GetKeyDown (KeyCode.Mouse0)) {
-			(Camera.main.GetComponent<MouseRtsJS>() as MonoBehaviour).enabled = true;
-			(Camera.main.GetComponent<MouseRtsJS2>() as MonoBehaviour).enabled = false;
+			Camera.main.GetComponent<MouseRtsJS>().enabled = true;
+			Camera.main.GetComponent<MouseRtsJS2>().enabled = false;
 			Camera.main.transform.parent = null;
 			var rt = Camera.main.transform.rotation;
-			var euA = new Vector3(60.0f,0,0.0f);
-			rt.eulerAngles = euA;
+			rt.eulerAngles = new Vector3(60.0f,0,0.0f);
 			Camera.main.transform.rotation = rt;
 			Camera.main.transform.position = new Vector3(58.0f,19.0f,35.0f);
 		}
