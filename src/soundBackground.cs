@@ -27,7 +27,7 @@ public class soundBackground : MonoBehaviour
 		while (true){
 			yield return new WaitForSeconds(2);
 			if (AudioS.isPlaying == false) {
-				musicnum = int.Parse(Random.Range(0,5)+"");
+				musicnum = Random.Range(0,5);
 				playSound(musicnum);
 			}
 		}
