@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class tutorial : MonoBehaviour
@@ -136,7 +135,7 @@ public class tutorial : MonoBehaviour
           "greenhouse_small(Clone)").GetComponentInChildren<bld_greenhouse1>()
           .GetOxygen() > 39)
           tutItem = 14;
-        if (RuntimeServices.EqualityOperator(GUIHandlerMars.minerals, 1) && tutItem == 15)
+        if (GUIHandlerMars.minerals == 1 && tutItem == 15)
           tutItem = 16;
         if (GameObject.Find("cryotank(Clone)") != null && tutItem == 17)
           tutItem = 18;
