@@ -67,8 +67,7 @@ public partial class GUIHandlerMars : MonoBehaviour
         labelStyle3.fontStyle = FontStyle.Bold;
         labelStyle3.alignment = TextAnchor.LowerRight;
         
-        string tmpText = "Select Microflora";
-        GUI.Label(new Rect(6, 0, 400, 25), tmpText, labelStyle3);
+        GUI.Label(new Rect(6, 0, 400, 25), "Select Microflora", labelStyle3);
 		Array tmpArr = UnitManager.bacteriaArr;
 
 		if(UnitManager.uType != 33)
