@@ -267,7 +267,7 @@ public partial class GUIHandlerMars : MonoBehaviour
 	
 	public void SwitchMap(){
 		Camera.main.GetComponent<soundManager>().playSound(1001);
-		if(Equals(minerals, 0)){
+		if(minerals == 0){
 			if(PlayerPrefs.GetInt("toggleShadow", 0) != 0)
 				this.GetComponent<Camera>().cullingMask = 46871;
 			else
