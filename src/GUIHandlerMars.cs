@@ -315,9 +315,9 @@ public partial class GUIHandlerMars : MonoBehaviour
         
         public virtual void MakeNewsWindow(int windowID)
         {
-            int c1x = 62;
-            int x1y = 7;
-            int bhY = 172;
+            int buttonWidth = 62;
+            int gap = 7;
+            int bottomY = 172;
             GUIStyle popStyle9 = new GUIStyle();
             popStyle9.normal.textColor = new Color(0.9f, 0.9f, 0.9f);
             popStyle9.fontSize = 12;
@@ -330,7 +330,7 @@ public partial class GUIHandlerMars : MonoBehaviour
             string newsStr = ("Notification " + newsWindowItem.ToString() + "/" + newsWindow.ToString());
             GUI.Label(new Rect(6, 0, 216, 25), newsStr, popStyle10);
             GUI.Label(new Rect(10, 40, 196, 120), GetNewsText(((int) newsWindowText[newsWindowItem])), popStyle9);
-            if(GUI.Button(new Rect(x1y + 1, bhY, c1x, uButHeight-6), "Previous", whiteButton))
+            if(GUI.Button(new Rect(gap + 1, bottomY, buttonWidth, uButHeight-6), "Previous", whiteButton))
             {
                 ((soundManager) UnityEngine.Camera.main.GetComponent(typeof(soundManager))).playSound(1001);
                 if(newsWindowItem > 1)
@@ -338,7 +338,7 @@ public partial class GUIHandlerMars : MonoBehaviour
                     newsWindowItem--;
                 }
             }
-            if(GUI.Button(new Rect(x1y*2 + c1x + 1, bhY, c1x, uButHeight-6), "Next", whiteButton))
+            if(GUI.Button(new Rect(gap*2 + buttonWidth + 1, bottomY, buttonWidth, uButHeight-6), "Next", whiteButton))
             {
                 ((soundManager) UnityEngine.Camera.main.GetComponent(typeof(soundManager))).playSound(1001);
                 if(newsWindowItem < newsWindow)
@@ -346,7 +346,7 @@ public partial class GUIHandlerMars : MonoBehaviour
                     newsWindowItem++;
                 }
             }
-            if(GUI.Button(new Rect(x1y*3 + c1x*2 + 1, bhY, c1x, uButHeight-6), "Close", whiteButton))
+            if(GUI.Button(new Rect(gap*3 + buttonWidth*2 + 1, bottomY, buttonWidth, uButHeight-6), "Close", whiteButton))
             {
                 ((soundManager) UnityEngine.Camera.main.GetComponent(typeof(soundManager))).playSound(1001);
                 newsWindow = 0;
@@ -620,9 +620,9 @@ public partial class GUIHandlerMars : MonoBehaviour
         
         public virtual void MakeGraphWindow(int windowID)
         {
-            int c1x = 100;
-            int x1y = 7;
-            int bhY = 172;
+            int buttonWidth = 100;
+            int gap = 7;
+            int bottomY = 172;
             GUIStyle popStyle9 = new GUIStyle();
             popStyle9.normal.textColor = new Color(0.1f, 0.1f, 0.1f);
             popStyle9.fontSize = 12;
@@ -635,8 +635,8 @@ public partial class GUIHandlerMars : MonoBehaviour
             popStyle10.alignment = TextAnchor.LowerCenter;
             string newsStr = "Rover Instrument: Laser Raman Spectrometer";
             GUI.Label(new Rect(6, 0, 400, 25), newsStr, popStyle10);
-            GUI.Label(new Rect(90, bhY, 200, 14), "Wavenumber [cm-1]", popStyle9);
-            if(GUI.Button(new Rect(290, 140, c1x, uButHeight-6), "Close", whiteButton))
+            GUI.Label(new Rect(90, bottomY, 200, 14), "Wavenumber [cm-1]", popStyle9);
+            if(GUI.Button(new Rect(290, 140, buttonWidth, uButHeight-6), "Close", whiteButton))
             {
                 graphWindow = 0;
                 ((soundManager) UnityEngine.Camera.main.GetComponent(typeof(soundManager))).playSound(1001);
