@@ -633,16 +633,14 @@ public partial class GUIHandlerMars : MonoBehaviour
             popStyle10.fontSize = 12;
             popStyle10.fontStyle = FontStyle.Bold;
             popStyle10.alignment = TextAnchor.LowerCenter;
-            string newsStr = "Rover Instrument: Laser Raman Spectrometer";
-            GUI.Label(new Rect(6, 0, 400, 25), newsStr, popStyle10);
+            GUI.Label(new Rect(6, 0, 400, 25), "Rover Instrument: Laser Raman Spectrometer", popStyle10);
             GUI.Label(new Rect(90, bottomY, 200, 14), "Wavenumber [cm-1]", popStyle9);
             if(GUI.Button(new Rect(290, 140, buttonWidth, uButHeight-6), "Close", whiteButton))
             {
                 graphWindow = 0;
                 ((soundManager) UnityEngine.Camera.main.GetComponent(typeof(soundManager))).playSound(1001);
             }
-            Color[] tmpp = graphPlot.GetPixels(0,0,260,120);
-            graphPlot2.SetPixels(tmpp);
+            graphPlot2.SetPixels(graphPlot.GetPixels(0,0,260,120));
             Color pcolor = Color.cyan;
             if(Time.time > graphTimer)
             {
