@@ -350,7 +350,7 @@ public partial class GUIHandlerMars : MonoBehaviour
             {
                 ((soundManager) UnityEngine.Camera.main.GetComponent(typeof(soundManager))).playSound(1001);
                 newsWindow = 0;
-                UnityRuntimeServices.Invoke(newsWindowText, "Clear", new object[]{}, typeof(UnityEngine.MonoBehaviour));
+                newsWindowText.Clear();
             }
             GUI.DragWindow(new Rect(0,0,300,32));
         }
@@ -981,7 +981,7 @@ public partial class GUIHandlerMars : MonoBehaviour
                 levelGen.newUnitX = spot.x;
                 levelGen.newUnitY = 0;
             }
-            GameObject unit = (GameObject)Instantiate(prefab, spot, Quaternion.identity);
+            GameObject unit = Instantiate(prefab, spot, Quaternion.identity);
             UnitManager.numRovers += 1;
             levelGen.levelUnits[UnitManager.numRovers] = unit;
             unit.BroadcastMessage("SetID", UnitManager.numRovers, SendMessageOptions.DontRequireReceiver);
