@@ -7,18 +7,18 @@ public partial class GUIHandlerMars : MonoBehaviour
         {
             if(typ == 17)
             {
-                GameObject zlauncher = GameObject.Find("launchpad");
-                float zlx = zlauncher.transform.root.position.x;
+                GameObject launchpad = GameObject.Find("launchpad");
+                float zlx = launchpad.transform.root.position.x;
                 Vector3 zz = UnityEngine.Camera.main.transform.position;
                 zz.x = zlx;
                 UnityEngine.Camera.main.transform.position = zz;
 
-                float zly = (zlauncher.transform.root.position.z - (1/Mathf.Sqrt(3) * UnityEngine.Camera.main.transform.position.y));
+                float zly = (launchpad.transform.root.position.z - (1/Mathf.Sqrt(3) * UnityEngine.Camera.main.transform.position.y));
                 Vector3 zzz = UnityEngine.Camera.main.transform.position;
                 zzz.z = zly;
                 UnityEngine.Camera.main.transform.position = zzz;
-                bld_lander g5 = (bld_lander) zlauncher.GetComponent(typeof(bld_lander));
-                g5.OnMouseDown();
+                bld_lander lander = (bld_lander) launchpad.GetComponent(typeof(bld_lander));
+                lander.OnMouseDown();
             }
             else
             {
@@ -37,13 +37,13 @@ public partial class GUIHandlerMars : MonoBehaviour
                 int g = ((genericUnit) uglob.GetComponent(typeof(genericUnit))).getType();
 			    if(g == 1)
 			    {
-				    AstronautMove g1 = (AstronautMove) uglob.GetComponent(typeof(AstronautMove));
-                    g1.OnMouseDown();
+				    AstronautMove astronaut = (AstronautMove) uglob.GetComponent(typeof(AstronautMove));
+                    astronaut.OnMouseDown();
 			    }
 			    else if(g == 2)
 			    {
-                    ClickToMove u = (ClickToMove) uglob.GetComponentInChildren(typeof(ClickToMove));
-				    u.OnMouseDown();
+                    ClickToMove rover = (ClickToMove) uglob.GetComponentInChildren(typeof(ClickToMove));
+				    rover.OnMouseDown();
 			    }
 			    else if(g == 12)
 			    {
@@ -71,8 +71,8 @@ public partial class GUIHandlerMars : MonoBehaviour
                     Vector3 zzz = UnityEngine.Camera.main.transform.position;
                     zzz.z = zly;
                     UnityEngine.Camera.main.transform.position = zzz;
-                    bld_lander g5 = (bld_lander) uglob.GetComponent(typeof(bld_lander));
-                    g5.OnMouseDown();
+                    bld_lander lander = (bld_lander) uglob.GetComponent(typeof(bld_lander));
+                    lander.OnMouseDown();
                 }
 			    else if(g == 10)
 			    {
