@@ -17,45 +17,45 @@ public class SaveAction : MonoBehaviour
 	}
 	
 	public virtual void  Lo (){
-		GameObject[] Astronauts = null;
+		GameObject[] units = null;
 		
-		var  SAstronauts = PlayerPrefs.GetString("SaveGameAction" + UnitManager.LevStr,"0");
-		if (SAstronauts.Length > 2) {
-			var  arAst = SAstronauts.Split(","[0]);
-			for (var i=0; i<arAst.Length; i++) {
-				var  arAstParts = arAst[i].Split(":"[0]);
-				if (UnityBuiltins.parseInt(UnityBuiltins.parseFloat(arAstParts[0])) != 0) {
-					if (UnityBuiltins.parseInt(arAstParts[3]) == 1) {
-						Astronauts = GameObject.FindGameObjectsWithTag("astronaut");
-						foreach (var Astronaut2 in Astronauts) {
-							if (UnityBuiltins.parseInt(Astronaut2.transform.position.x)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(arAstParts[0])))
-								if (UnityBuiltins.parseInt (Astronaut2.transform.position.z)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(arAstParts[2])))
-									 (Astronaut2.GetComponent(typeof(AstronautMove)) as AstronautMove)
-										 .SetSaveAction(arAst[i].Split(":"[0], 5)[4]);
+		var  savedActions = PlayerPrefs.GetString("SaveGameAction" + UnitManager.LevStr,"0");
+		if (savedActions.Length > 2) {
+			var  entries = savedActions.Split(","[0]);
+			for (var i=0; i<entries.Length; i++) {
+				var  parts = entries[i].Split(":"[0]);
+				if (UnityBuiltins.parseInt(UnityBuiltins.parseFloat(parts[0])) != 0) {
+					if (UnityBuiltins.parseInt(parts[3]) == 1) {
+						units = GameObject.FindGameObjectsWithTag("astronaut");
+						foreach (var unit in units) {
+							if (UnityBuiltins.parseInt(unit.transform.position.x)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(parts[0])))
+								if (UnityBuiltins.parseInt (unit.transform.position.z)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(parts[2])))
+									 (unit.GetComponent(typeof(AstronautMove)) as AstronautMove)
+										 .SetSaveAction(entries[i].Split(":"[0], 5)[4]);
 						}
-					} else if (UnityBuiltins.parseInt(arAstParts[3]) == 23) { // miner
-					Astronauts = GameObject.FindGameObjectsWithTag("miner");
-						foreach (var Astronaut2 in Astronauts) {
-							if (UnityBuiltins.parseInt(Astronaut2.transform.position.x)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(arAstParts[0])))
-								if (UnityBuiltins.parseInt (Astronaut2.transform.position.z)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(arAstParts[2])))
-									 (Astronaut2.GetComponentInChildren(typeof(miner)) as miner)
-										 .SetSaveAction(arAst[i]);
+					} else if (UnityBuiltins.parseInt(parts[3]) == 23) { // miner
+					units = GameObject.FindGameObjectsWithTag("miner");
+						foreach (var unit in units) {
+							if (UnityBuiltins.parseInt(unit.transform.position.x)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(parts[0])))
+								if (UnityBuiltins.parseInt (unit.transform.position.z)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(parts[2])))
+									 (unit.GetComponentInChildren(typeof(miner)) as miner)
+										 .SetSaveAction(entries[i]);
 						}
-					} else if (UnityBuiltins.parseInt(arAstParts[3]) == 27) { // dozer
-						Astronauts = GameObject.FindGameObjectsWithTag("dozer");
-						foreach (var Astronaut2 in Astronauts) {
-							if (UnityBuiltins.parseInt(Astronaut2.transform.position.x)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(arAstParts[0])))
-								if (UnityBuiltins.parseInt (Astronaut2.transform.position.z)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(arAstParts[2])))
-									 (Astronaut2.GetComponentInChildren(typeof(dozer)) as dozer)
-										 .SetSaveAction(arAst[i]);
+					} else if (UnityBuiltins.parseInt(parts[3]) == 27) { // dozer
+						units = GameObject.FindGameObjectsWithTag("dozer");
+						foreach (var unit in units) {
+							if (UnityBuiltins.parseInt(unit.transform.position.x)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(parts[0])))
+								if (UnityBuiltins.parseInt (unit.transform.position.z)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(parts[2])))
+									 (unit.GetComponentInChildren(typeof(dozer)) as dozer)
+										 .SetSaveAction(entries[i]);
 						}
-					} else if (UnityBuiltins.parseInt(arAstParts[3]) == 36) { // forklift
-						Astronauts = GameObject.FindGameObjectsWithTag("forklift");
-						foreach (var Astronaut2 in Astronauts) {
-							if (UnityBuiltins.parseInt(Astronaut2.transform.position.x)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(arAstParts[0])))
-								if (UnityBuiltins.parseInt (Astronaut2.transform.position.z)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(arAstParts[2])))
-									 (Astronaut2.GetComponent(typeof(forklift)) as forklift)
-										 .SetSaveAction(arAst[i]);
+					} else if (UnityBuiltins.parseInt(parts[3]) == 36) { // forklift
+						units = GameObject.FindGameObjectsWithTag("forklift");
+						foreach (var unit in units) {
+							if (UnityBuiltins.parseInt(unit.transform.position.x)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(parts[0])))
+								if (UnityBuiltins.parseInt (unit.transform.position.z)==UnityBuiltins.parseInt(UnityBuiltins.parseFloat(parts[2])))
+									 (unit.GetComponent(typeof(forklift)) as forklift)
+										 .SetSaveAction(entries[i]);
 						}
 					}
 				}
