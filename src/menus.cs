@@ -974,46 +974,46 @@ public class menus : MonoBehaviour
 		// dimensions for help elements
 		int posX = 100;
 
-		Texture2D dit = null; 
+		Texture2D icon = null; 
 		string tit = null; string Help = null; 
 		if (infoNumber == 0) {
-			dit = miniRover; 
+			icon = miniRover; 
 			tit = "Mars Rover"; 
 			Help = "Mars rovers are essential for exploring the Martian surface and for locating minerals and other natural resources.\n\nRovers are self-sustaining thanks to a solar panel, and do not require any resources to operate."; 
 		} else if (infoNumber == 2) {
-			dit = miniAstronaut; 
+			icon = miniAstronaut; 
 			tit = "Astronaut"; 
 			Help =  "Astronauts require 240 kg of food and 120 L of water to survive between launches, or 2 kg of food and 1 L of water per sol. Astronauts require a place to live (a lander is fine).\n\nBefore sending astronauts to the Martian surface, it is a good idea to send an unmanned lander with food, water, supplies, and a rover to search for ice.";		
 		} else if (infoNumber == 1) { 
-			dit = miniMethaneExtractor; 
+			icon = miniMethaneExtractor; 
 			tit = "Methane Extractor"; 
 			Help = "Methane extractors generate rocket fuel by extracting methane from the Martian atmosphere. These units are automated, and provide a good way to refuel landers for the return trip to Earth. Unfortunately these units do not provide enough fuel for larger rockets.";		
 		} else if (infoNumber == 3) { 
-			dit = miniForklift; 
+			icon = miniForklift; 
 			tit = "Forklift"; 
 			Help = "Forklifts are capable of carrying up to six supply boxes. These machines can greatly speed up the construction of a colony, as astronauts can carry only one supply box at a time. Once an astronaut has initiated construction of a building, a forklift can drop off the remaining supplies to complete the structure.";		
 		} else if (infoNumber == 4) { 
-			dit = miniColonist; 
+			icon = miniColonist; 
 			tit = "Colonist"; 
 			Help = "Colonists are required to build some of the more advanced laboratories and buildings that the colony needs to grow. If the population of the colony is not high enough, buildings will start to fall into disrepair. Colonists require 1 kg of food and 1 kg of water per sol.\n\nRequires: Launchpad";		
 		} else if (infoNumber == 6) { 
-			dit = miniDozer; 
+			icon = miniDozer; 
 			tit = "Dozer"; 
 			Help = "Dozers are heavy machinery, and require a large rocket to bring to the Martian surface. These machines can easily push boulders, clearing space for more development.\n\nRequires: Launchpad";		
 		} else if (infoNumber == 5) { 
-			dit = miniMiner; 
+			icon = miniMiner; 
 			tit = "Resource Miner"; 
 			Help = "There are several resources available to mine on the Martian surface. Gypsum, clay, and ore may all be extracted with a miner. Once a load of minerals has been mined, the miner must return to a refinery to process the load.\n\nRequires: Launchpad";		
 		} else if (infoNumber == 7) { 
-			dit = miniSatellite; 
+			icon = miniSatellite; 
 			tit = "Weather Satellite"; 
 			Help = "A weather satellite, coupled with a radar array on the Martian surface, allows meteorite and dust storms to be predicted in advance. Build multiple radar systems to increase the lead time on weather events. A geology lab is required to launch a weather satellite.";		
 		} else if (infoNumber == 99) { 
-			dit = miniMars; 
+			icon = miniMars; 
 			tit = "Suggested Launch Payloads"; 
 			Help = "A new launch will occur every 120 sols (Martian days). Our scientists have suggested that it might be wise to send supplies and a rover on the first launch to characterize the Martain landscape before sending the first astronaut. Three possible launch payloads have been provided as suggestions.";	
 		} else if (infoNumber == 999) { 
-			dit = miniMars; 
+			icon = miniMars; 
 			tit = "Confirm Launch"; 
 			Help = "Are you sure you wish to send an astronaut on the first launch? Astronauts require 240 kg of food and 120 L of water to survive between launches. It is recommended to first send an unmanned launch with food, water, supplies, and a rover to search for water.";					
 		}
@@ -1035,7 +1035,7 @@ public class menus : MonoBehaviour
 		if (infoNumber == 99) myStr = tit; 
 		
 		GUI.Label(new Rect(6, 0, 400,25), myStr, textStyle2);
-		GUI.DrawTexture(new Rect(posX - 84, 42, 60, 60), dit);	
+		GUI.DrawTexture(new Rect(posX - 84, 42, 60, 60), icon);	
 		GUI.Label(new Rect(posX - 14, 42, 294 ,  120), Help, textStyle);
 		
 		if (infoNumber == 999) { 
