@@ -147,10 +147,10 @@ public static  int  camRot;
 
 		CamPos.position = new Vector3(CamPos.position.x + Convert.ToSingle(fX),Mathf.Lerp(CamPos.position.y,(float)vertPos,smooth*6),CamPos.position.z + Convert.ToSingle(fZ));
 
-		var aPosie = BackPlane.transform.position;
-		aPosie.x += Convert.ToSingle(fX);
-		aPosie.z += Convert.ToSingle(fZ);
-		BackPlane.transform.position = aPosie;
+		var planePos = BackPlane.transform.position;
+		planePos.x += Convert.ToSingle(fX);
+		planePos.z += Convert.ToSingle(fZ);
+		BackPlane.transform.position = planePos;
 
 		if (Input.GetAxis ("Resource")!=0) {
 			if (Time.time - Convert.ToSingle(tC) > 0.5f) {
