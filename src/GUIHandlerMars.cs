@@ -37,13 +37,13 @@ public partial class GUIHandlerMars : MonoBehaviour
                 int g = ((genericUnit) uglob.GetComponent(typeof(genericUnit))).getType();
 			    if(g == 1)
 			    {
-				    AstronautMove astronaut = (AstronautMove) uglob.GetComponent(typeof(AstronautMove));
-                    astronaut.OnMouseDown();
+				    AstronautMove astronautMove = (AstronautMove) uglob.GetComponent(typeof(AstronautMove));
+                    astronautMove.OnMouseDown();
 			    }
 			    else if(g == 2)
 			    {
-                    ClickToMove rover = (ClickToMove) uglob.GetComponentInChildren(typeof(ClickToMove));
-				    rover.OnMouseDown();
+                    ClickToMove clickToMove = (ClickToMove) uglob.GetComponentInChildren(typeof(ClickToMove));
+				    clickToMove.OnMouseDown();
 			    }
 			    else if(g == 12)
 			    {
